@@ -1,0 +1,33 @@
+using System;
+
+namespace SelneTro.ExtendedFramework.Extensions
+{
+  /// <summary>
+  /// Utilities for formatting strings.
+  /// </summary>
+  public static class Format
+  {
+    /// <summary>
+    /// Invariant ToString.
+    /// </summary>
+    /// <param name="str">String to be formatted.</param>
+    /// <returns>Invariant culture formatted string.</returns>
+    public static string AsInvariant(this IFormattable str)
+    {
+      // A null format selects the general format, for example 1234.5 becomes "1234.5" in every
+      // culture.
+      return str.WithCulture(System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// Formats with the specified culture.
+    /// </summary>
+    /// <param name="str">String to be formatted.</param>
+    /// <param name="formatProvider">Culture information.</param>
+    /// <returns>Formatted string.</returns>
+    public static string WithCulture(this IFormattable str, IFormatProvider formatProvider)
+    {
+      return str.ToString(null, formatProvider);
+    }
+  }
+}

@@ -1,0 +1,9 @@
+namespace Garvovex.Printing.Sense.Core
+{
+    /// <summary>
+    /// Filter request that carries no data.
+    /// </summary>
+    public class ApplyVoidRequest : IFilterRequest
+    {
+    }
+}

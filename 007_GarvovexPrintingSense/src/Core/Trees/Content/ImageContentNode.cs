@@ -1,0 +1,7 @@
+namespace Garvovex.Printing.Sense.Core.Trees.Content
+{
+    public class ImageContentNode : ContentNode
+    {
+        public byte[] RawBytes { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Garvovex.Printing.Sense.Core.Trees.Content.Pdf
+{
+    public class PdfDocumentNode : DocumentContentNode
+    {
+        public PdfSettings PdfSettings { get; set; }
+    }
+}

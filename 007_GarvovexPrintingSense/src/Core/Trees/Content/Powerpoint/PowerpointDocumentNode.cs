@@ -1,0 +1,7 @@
+namespace Garvovex.Printing.Sense.Core.Trees.Content.Powerpoint
+{
+    public class PowerpointDocumentNode : DocumentContentNode
+    {
+        public PowerpointSettings PowerpointSettings { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Garvovex.Printing.Sense.Core.Trees.Content.Powerpoint
+{
+    public class SlideNode : ContentNode
+    {
+    }
+}

@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+
+namespace Garvovex.Printing.Sense.Core.Trees
+{
+    /// <summary>
+    /// Keeps its own child list. The base TreeNode.ReplaceChild works on a different list, so it
+    /// cannot find these children.
+    /// </summary>
+    public abstract class InternalTreeNode : TreeNode
+    {
+        public override List<TreeNode> Children { get { return _children; } }
+        public override bool HasChildren { get { return _children.Count > 0; } }
+
+        public virtual void AddChild(TreeNode child)
+        {
+            child.Parent = this;
+            _children.Add(child);
+        }
+
+        private readonly List<TreeNode> _children = new List<TreeNode>();
+    }
+}

@@ -1,0 +1,17 @@
+using SelneTro.Printing.Logging;
+using Garvovex.Printing.Sense.Core;
+using Garvovex.Printing.Sense.Repository;
+using Garvovex.Printing.Sense.Repository.Dtos;
+
+namespace Garvovex.Printing.Sense.Filters
+{
+  /// <summary>
+  /// The in modifier lets a resolver for a base navigator type stand in where a derived navigator
+  /// is expected.
+  /// </summary>
+  internal interface IFilterRequestResolver<in TOnlineContentNavigator>
+    where TOnlineContentNavigator : OnlineContentNavigator<TOnlineContentNavigator>
+  {
+    IFilterResponse Execute(TOnlineContentNavigator contentNavigator);
+  }
+}

@@ -1,0 +1,320 @@
+#pragma warning disable 1591, 0612, 3021
+#region Designer generated code
+
+using pb = global::Google.Protobuf;
+using pbc = global::Google.Protobuf.Collections;
+using pbr = global::Google.Protobuf.Reflection;
+using scg = global::System.Collections.Generic;
+namespace ReportingWebRenderer {
+  #region Reflection
+  /// <summary>
+  /// This holds the reflection metadata for every message, enum and service method of the web
+  /// renderer contract. Generated message classes look up their MessageDescriptor through this
+  /// class. The order of the types registered below therefore fixes which index each message class
+  /// uses to find its descriptor.
+  /// </summary>
+  public static class ReportingWebRendererReflection {
+
+    #region Descriptor
+    /// <summary>File descriptor of the protobuf file of the gRPC communication.</summary>
+    public static pbr::FileDescriptor Descriptor {
+      // Reading this runs the static constructor if it has not run yet. So the first access pays
+      // the cost of decoding and building the descriptor, and any error from that step is raised
+      // here.
+      get { return descriptor; }
+    }
+    /// <summary>
+    /// This is assigned only in the static constructor and is not replaced afterwards. Code that
+    /// reads it through Descriptor can treat it as fixed after type initialization.
+    /// </summary>
+    private static pbr::FileDescriptor descriptor;
+
+    /// <summary>
+    /// The descriptor is built once, in the static constructor, before Descriptor can be read. That
+    /// gives every caller the same FileDescriptor instance. It also means any failure here surfaces
+    /// as a TypeInitializationException, and later accesses to the class keep failing in the same
+    /// way for the life of the AppDomain.
+    /// </summary>
+    static ReportingWebRendererReflection() {
+      // This is the serialized file descriptor, split into chunks and joined again before Base64
+      // decoding. Its contents must stay in step with the type lists passed below. A chunk that is
+      // changed, dropped or reordered makes the decode or the descriptor parse fail, and the
+      // static constructor then throws a TypeInitializationException on first use of this class.
+      byte[] descriptorData = global::System.Convert.FromBase64String(
+          string.Concat(
+            "ChxyZXBvcnRpbmdfd2ViX3JlbmRlcmVyLnByb3RvEhZyZXBvcnRpbmdfd2Vi",
+            "X3JlbmRlcmVyItIBCg5NZXRyaWNzUmVxdWVzdBJRChBtZXRyaWNzT3BlcmF0",
+            "aW9uGAEgASgOMjcucmVwb3J0aW5nX3dlYl9yZW5kZXJlci5NZXRyaWNzUmVx",
+            "dWVzdC5NZXRyaWNzT3BlcmF0aW9uEjkKDG1ldHJpY3NUeXBlcxgCIAMoDjIj",
+            "LnJlcG9ydGluZ193ZWJfcmVuZGVyZXIuTWV0cmljc1R5cGUiMgoQTWV0cmlj",
+            "c09wZXJhdGlvbhINCglTVUJTQ1JJQkUQABIPCgtVTlNVQlNDUklCRRABIncK",
+            "DE1ldHJpY3NSZXBseRI4CgttZXRyaWNzVHlwZRgBIAEoDjIjLnJlcG9ydGlu",
+            "Z193ZWJfcmVuZGVyZXIuTWV0cmljc1R5cGUSDQoFdmFsdWUYAiABKAISDwoH",
+            "c2Vjb25kcxgDIAEoAxINCgVuYW5vcxgEIAEoBSLAAQoXV29ya2VyUG9vbFN0",
+            "cmF0ZWd5U2Vuc2USFQoNc2Vuc2VfdmVyc2lvbhgBIAEoCRJCCgR0eXBlGAIg",
+            "ASgOMjQucmVwb3J0aW5nX3dlYl9yZW5kZXJlci5Xb3JrZXJQb29sU3RyYXRl",
+            "Z3lTZW5zZS5UeXBlIkoKBFR5cGUSCwoHVU5LTk9XThAAEgoKBk9OTElORRAB",
+            "EgsKB09GRkxJTkUQAhINCglPTkxJTkVfVjEQAxINCglPTkxJTkVfVjIQBCJf",
+            "ChJXb3JrZXJQb29sU3RyYXRlZ3kSQAoFc2Vuc2UYASABKAsyLy5yZXBvcnRp",
+            "bmdfd2ViX3JlbmRlcmVyLldvcmtlclBvb2xTdHJhdGVneVNlbnNlSABCBwoF",
+            "cGFyYW0ihQQKF0NyZWF0ZVdvcmtlclBvb2xSZXF1ZXN0EgsKA3VybBgBIAEo",
+            "CRIvCgdjb29raWVzGAIgAygLMh4ucmVwb3J0aW5nX3dlYl9yZW5kZXJlci5D",
+            "b29raWUSPAoIc3RyYXRlZ3kYAyABKAsyKi5yZXBvcnRpbmdfd2ViX3JlbmRl",
+            "cmVyLldvcmtlclBvb2xTdHJhdGVneRIZChFtaW5fd29ya2VyX251bWJlchgE",
+            "IAEoDRIZChFtYXhfd29ya2VyX251bWJlchgFIAEoDRIbChNtYXhfcGVuZGlu",
+            "Z19yZXF1ZXN0GAYgASgFEhsKE3NsaWRpbmdfdGltZW91dF9zZWMYByABKAUS",
+            "GAoQc3RyYXRlZ3lfdmVyc2lvbhgIIAEoBRJTCg1zaHV0ZG93bl9tb2RlGAkg",
+            "ASgOMjwucmVwb3J0aW5nX3dlYl9yZW5kZXJlci5DcmVhdGVXb3JrZXJQb29s",
+            "UmVxdWVzdC5TaHV0ZG93bk1vZGUSQQoQcmVzb3VyY2Vfcm91dGluZxgKIAEo",
+            "CzInLnJlcG9ydGluZ193ZWJfcmVuZGVyZXIuUmVzb3VyY2VSb3V0aW5nIkwK",
+            "DFNodXRkb3duTW9kZRINCglPTl9ERU1BTkQQABIWChJPTl9TTElESU5HX1RJ",
+            "TUVPVVQQARIVChFPTl9TVFJFQU1fQ0xPU1VSRRACIo4CCg9SZXNvdXJjZVJv",
+            "dXRpbmcSNQoGcm91dGVzGAEgAygLMiUucmVwb3J0aW5nX3dlYl9yZW5kZXJl",
+            "ci5SZXNvdXJjZVJvdXRlEmAKFnJlc291cmNlX3RhcmdldHNfYnlfaWQYAiAD",
+            "KAsyQC5yZXBvcnRpbmdfd2ViX3JlbmRlcmVyLlJlc291cmNlUm91dGluZy5S",
+            "ZXNvdXJjZVRhcmdldHNCeUlkRW50cnkaYgoYUmVzb3VyY2VUYXJnZXRzQnlJ",
+            "ZEVudHJ5EgsKA2tleRgBIAEoCRI1CgV2YWx1ZRgCIAEoCzImLnJlcG9ydGlu",
+            "Z193ZWJfcmVuZGVyZXIuUmVzb3VyY2VUYXJnZXQ6AjgBIiIKEkZpbGVTeXN0",
+            "ZW1SZXNvdXJjZRIMCgRwYXRoGAEgASgJIjgKDEdycGNSZXNvdXJjZRIVCg1y",
+            "ZXNvdXJjZV90eXBlGAEgASgJEhEKCXRhcmdldF9pZBgCIAEoCSKoAQoQUmVz",
+            "b3VyY2VQcm92aWRlchJJChNmaWxlc3lzdGVtX3Jlc291cmNlGAEgASgLMiou",
+            "cmVwb3J0aW5nX3dlYl9yZW5kZXJlci5GaWxlU3lzdGVtUmVzb3VyY2VIABI9",
+            "Cg1ncnBjX3Jlc291cmNlGAIgASgLMiQucmVwb3J0aW5nX3dlYl9yZW5kZXJl",
+            "ci5HcnBjUmVzb3VyY2VIAEIKCghyZXNvdXJjZSKXAgoNUmVzb3VyY2VSb3V0",
+            "ZRIQCghwcmVmaXhlcxgBIAMoCRI6Cghwcm92aWRlchgCIAEoCzIoLnJlcG9y",
+            "dGluZ193ZWJfcmVuZGVyZXIuUmVzb3VyY2VQcm92aWRlchJHCgxyZXdyaXRl",
+            "X21vZGUYAyABKA4yMS5yZXBvcnRpbmdfd2ViX3JlbmRlcmVyLlJlc291cmNl",
+            "Um91dGUuUmV3cml0ZU1vZGUSHAoUZGVmYXVsdF9jb250ZW50X3R5cGUYBCAB",
+            "KAkiUQoLUmV3cml0ZU1vZGUSIAocRVhDTFVERV9CRUZPUkVfSU5DTFVERV9N",
+            "QVRDSBAAEiAKHEVYQ0xVREVfQkVGT1JFX0VYQ0xVREVfTUFUQ0gQASJVCg5S",
+            "ZXNvdXJjZVRhcmdldBI5CgtncnBjX3RhcmdldBgBIAEoCzIiLnJlcG9ydGlu",
+            "Z193ZWJfcmVuZGVyZXIuR3JwY1RhcmdldEgAQggKBnRhcmdldCIdCgpHcnBj",
+            "VGFyZ2V0Eg8KB2FkZHJlc3MYASABKAkidAoVQ3JlYXRlV29ya2VyUG9vbFJl",
+            "cGx5EhgKEHdvcmtlcl9wb29sX2d1aWQYASABKAkSQQoQb3BlcmF0aW9uX3Jl",
+            "c3VsdBgCIAEoDjInLnJlcG9ydGluZ193ZWJfcmVuZGVyZXIuT3BlcmF0aW9u",
+            "UmVzdWx0ImwKGVNodXRkb3duV29ya2VyUG9vbFJlcXVlc3QSGAoQd29ya2Vy",
+            "X3Bvb2xfZ3VpZBgBIAEoCRIgChh3YWl0X2Zvcl9wZW5kaW5nX3JlcXVlc3QY",
+            "AiABKAgSEwoLdGltZW91dF9zZWMYAyABKAUidgoXU2h1dGRvd25Xb3JrZXJQ",
+            "b29sUmVwbHkSGAoQd29ya2VyX3Bvb2xfZ3VpZBgBIAEoCRJBChBvcGVyYXRp",
+            "b25fcmVzdWx0GAIgASgOMicucmVwb3J0aW5nX3dlYl9yZW5kZXJlci5PcGVy",
+            "YXRpb25SZXN1bHQiSQoPU2h1dGRvd25SZXF1ZXN0EiEKGXdhaXRfZm9yX3Bl",
+            "bmRpbmdfcmVxdWVzdHMYASABKAgSEwoLdGltZW91dF9zZWMYAiABKAUiUgoN",
+            "U2h1dGRvd25SZXBseRJBChBvcGVyYXRpb25fcmVzdWx0GAEgASgOMicucmVw",
+            "b3J0aW5nX3dlYl9yZW5kZXJlci5PcGVyYXRpb25SZXN1bHQiUAoSU2Vuc2VP",
+            "bmxpbmVXc1BhcmFtEgwKBGhvc3QYASABKAkSDAoEcG9ydBgCIAEoBRIOCgZz",
+            "ZWN1cmUYAyABKAgSDgoGcHJlZml4GAQgASgJIigKCkh0dHBIZWFkZXISCwoD",
+            "a2V5GAEgASgJEg0KBXZhbHVlGAIgASgJIkcKC0h0dHBIZWFkZXJzEjgKDGh0",
+            "dHBfaGVhZGVycxgBIAMoCzIiLnJlcG9ydGluZ193ZWJfcmVuZGVyZXIuSHR0",
+            "cEhlYWRlciKHAQoLVGV4dENvbnRlbnQSNgoIZW5jb2RpbmcYASABKA4yJC5y",
+            "ZXBvcnRpbmdfd2ViX3JlbmRlcmVyLlRleHRFbmNvZGluZxIyCgZmb3JtYXQY",
+            "AiABKA4yIi5yZXBvcnRpbmdfd2ViX3JlbmRlcmVyLlRleHRGb3JtYXQSDAoE",
+            "ZGF0YRgDIAEoDCJRCgxJbWFnZUNvbnRlbnQSMwoGZm9ybWF0GAEgASgOMiMu",
+            "cmVwb3J0aW5nX3dlYl9yZW5kZXJlci5JbWFnZUZvcm1hdBIMCgRkYXRhGAIg",
+            "ASgMIo8BCgxPdXRwdXRGb3JtYXQSOwoMaW1hZ2VfZm9ybWF0GAEgASgOMiMu",
+            "cmVwb3J0aW5nX3dlYl9yZW5kZXJlci5JbWFnZUZvcm1hdEgAEjkKC3RleHRf",
+            "Zm9ybWF0GAIgASgOMiIucmVwb3J0aW5nX3dlYl9yZW5kZXJlci5UZXh0Rm9y",
+            "bWF0SABCBwoFcGFyYW0ifgoHQ29udGVudBIzCgR0ZXh0GAEgASgLMiMucmVw",
+            "b3J0aW5nX3dlYl9yZW5kZXJlci5UZXh0Q29udGVudEgAEjUKBWltYWdlGAIg",
+            "ASgLMiQucmVwb3J0aW5nX3dlYl9yZW5kZXJlci5JbWFnZUNvbnRlbnRIAEIH",
+            "CgVwYXJhbSJtChFTZW5zZU9mZmxpbmVQYXJhbRIMCgRkYXRhGAEgASgJEg8K",
+            "B2pzX29wdHMYAiABKAkSOQoMaW1hZ2VfZm9ybWF0GAMgASgOMiMucmVwb3J0",
+            "aW5nX3dlYl9yZW5kZXJlci5JbWFnZUZvcm1hdCKJAgoQU2Vuc2VPbmxpbmVQ",
+            "YXJhbRIOCgZhcHBfaWQYASABKAkSEAoIaWRlbnRpdHkYAiABKAkSDwoHdHlw",
+            "ZV9pZBgDIAEoCRIRCglvYmplY3RfaWQYBCABKAkSHgoWdHJhbnNwYXJlbnRf",
+            "YmFja2dyb3VuZBgFIAEoCBIWCg5uYXZfcmVxdWVzdF9pZBgGIAEoCRI8Cgh3",
+            "c19wYXJhbRgHIAEoCzIqLnJlcG9ydGluZ193ZWJfcmVuZGVyZXIuU2Vuc2VP",
+            "bmxpbmVXc1BhcmFtEjkKDGltYWdlX2Zvcm1hdBgIIAEoDjIjLnJlcG9ydGlu",
+            "Z193ZWJfcmVuZGVyZXIuSW1hZ2VGb3JtYXQi+wIKElNlbnNlT25saW5lUGFy",
+            "YW1WMRIOCgZhcHBfaWQYASABKAkSEAoIaWRlbnRpdHkYAiABKAkSDwoHdHlw",
+            "ZV9pZBgDIAEoCRIRCglvYmplY3RfaWQYBCABKAkSFgoObmF2X3JlcXVlc3Rf",
+            "aWQYBSABKAkSDwoHanNfb3B0cxgGIAEoCRJdChNodHRwX2hlYWRlcnNfYnlf",
+            "dXJsGAcgAygLMkAucmVwb3J0aW5nX3dlYl9yZW5kZXJlci5TZW5zZU9ubGlu",
+            "ZVBhcmFtVjEuSHR0cEhlYWRlcnNCeVVybEVudHJ5EjkKDGltYWdlX2Zvcm1h",
+            "dBgIIAEoDjIjLnJlcG9ydGluZ193ZWJfcmVuZGVyZXIuSW1hZ2VGb3JtYXQa",
+            "XAoVSHR0cEhlYWRlcnNCeVVybEVudHJ5EgsKA2tleRgBIAEoCRIyCgV2YWx1",
+            "ZRgCIAEoCzIjLnJlcG9ydGluZ193ZWJfcmVuZGVyZXIuSHR0cEhlYWRlcnM6",
+            "AjgBIv0CChJTZW5zZU9ubGluZVBhcmFtVjISDgoGYXBwX2lkGAEgASgJEhAK",
+            "CGlkZW50aXR5GAIgASgJEg8KB3R5cGVfaWQYAyABKAkSEQoJb2JqZWN0X2lk",
+            "GAQgASgJEhYKDm5hdl9yZXF1ZXN0X2lkGAUgASgJEjsKDW91dHB1dF9mb3Jt",
+            "YXQYBiABKAsyJC5yZXBvcnRpbmdfd2ViX3JlbmRlcmVyLk91dHB1dEZvcm1h",
+            "dBIPCgdqc19vcHRzGAcgASgJEl0KE2h0dHBfaGVhZGVyc19ieV91cmwYCCAD",
+            "KAsyQC5yZXBvcnRpbmdfd2ViX3JlbmRlcmVyLlNlbnNlT25saW5lUGFyYW1W",
+            "Mi5IdHRwSGVhZGVyc0J5VXJsRW50cnkaXAoVSHR0cEhlYWRlcnNCeVVybEVu",
+            "dHJ5EgsKA2tleRgBIAEoCRIyCgV2YWx1ZRgCIAEoCzIjLnJlcG9ydGluZ193",
+            "ZWJfcmVuZGVyZXIuSHR0cEhlYWRlcnM6AjgBIsACCg1TdHJhdGVneVBhcmFt",
+            "EkUKEXNlbnNlX29ubGluZV9kYXRhGAEgASgLMigucmVwb3J0aW5nX3dlYl9y",
+            "ZW5kZXJlci5TZW5zZU9ubGluZVBhcmFtSAASRwoSc2Vuc2Vfb2ZmbGluZV9k",
+            "YXRhGAIgASgLMikucmVwb3J0aW5nX3dlYl9yZW5kZXJlci5TZW5zZU9mZmxp",
+            "bmVQYXJhbUgAEkoKFHNlbnNlX29ubGluZV9kYXRhX3YxGAMgASgLMioucmVw",
+            "b3J0aW5nX3dlYl9yZW5kZXJlci5TZW5zZU9ubGluZVBhcmFtVjFIABJKChRz",
+            "ZW5zZV9vbmxpbmVfZGF0YV92MhgEIAEoCzIqLnJlcG9ydGluZ193ZWJfcmVu",
+            "ZGVyZXIuU2Vuc2VPbmxpbmVQYXJhbVYySABCBwoFcGFyYW0i+wIKD1NuYXBz",
+            "aG90UmVxdWVzdBIYChB3b3JrZXJfcG9vbF9ndWlkGAEgASgJEhIKCnJlcXVl",
+            "c3RfaWQYAiABKAkSLwoHY29va2llcxgDIAMoCzIeLnJlcG9ydGluZ193ZWJf",
+            "cmVuZGVyZXIuQ29va2llEg0KBXdpZHRoGAQgASgFEg4KBmhlaWdodBgFIAEo",
+            "BRIMCgR6b29tGAYgASgBEgsKA2RwaRgHIAEoBRIUCgx0aW1lb3V0X21zZWMY",
+            "CCABKAUSFwoPdGltZW91dF9qc19tc2VjGAkgASgFEj0KDnN0cmF0ZWd5X3Bh",
+            "cmFtGAogASgLMiUucmVwb3J0aW5nX3dlYl9yZW5kZXJlci5TdHJhdGVneVBh",
+            "cmFtEkYKE2Jyb3dzZXJfcmVsb2FkX3R5cGUYDCABKA4yKS5yZXBvcnRpbmdf",
+            "d2ViX3JlbmRlcmVyLkJyb3dzZXJSZWxvYWRUeXBlEhkKEWJyb3dzZXJfc3Rp",
+            "Y2t5X2lkGA0gASgJIpsCCg1TbmFwc2hvdFJlcGx5EhgKEHdvcmtlcl9wb29s",
+            "X2d1aWQYASABKAkSEQoJcmVxdWVzdElkGAIgASgJEg4KBmZvcm1hdBgDIAEo",
+            "CRIwCgdjb250ZW50GAQgASgLMh8ucmVwb3J0aW5nX3dlYl9yZW5kZXJlci5D",
+            "b250ZW50EkEKEG9wZXJhdGlvbl9yZXN1bHQYBSABKA4yJy5yZXBvcnRpbmdf",
+            "d2ViX3JlbmRlcmVyLk9wZXJhdGlvblJlc3VsdBJBChBzbmFwc2hvdF9tZXRy",
+            "aWNzGAYgASgLMicucmVwb3J0aW5nX3dlYl9yZW5kZXJlci5TbmFwc2hvdE1l",
+            "dHJpY3MSFQoNZXJyb3JfbWVzc2FnZRgHIAEoCSJaCg9TbmFwc2hvdE1ldHJp",
+            "Y3MSDgoGcGl4ZWxzGAEgASgFEh0KFWJyb3dzZXJfZHVyYXRpb25fbXNlYxgC",
+            "IAEoAxIYChBqc19kdXJhdGlvbl9tc2VjGAMgASgDIjgKCVJlcXVlc3RJZBIY",
+            "ChB3b3JrZXJfcG9vbF9ndWlkGAEgASgJEhEKCXJlcXVlc3RJZBgCIAEoCSJP",
+            "ChRPcGVyYXRpb25SZXN1bHRSZXBseRI3CgZyZXN1bHQYASABKA4yJy5yZXBv",
+            "cnRpbmdfd2ViX3JlbmRlcmVyLk9wZXJhdGlvblJlc3VsdCKWAQoJVGltZXN0",
+            "YW1wEgwKBHllYXIYASABKAUSDQoFbW9udGgYAiABKAUSEwoLZGF5X29mX3dl",
+            "ZWsYAyABKAUSFAoMZGF5X29mX21vbnRoGAQgASgFEgwKBGhvdXIYBSABKAUS",
+            "DgoGbWludXRlGAYgASgFEg4KBnNlY29uZBgHIAEoBRITCgttaWxsaXNlY29u",
+            "ZBgIIAEoBSKgAgoGQ29va2llEjMKCGNyZWF0aW9uGAEgASgLMiEucmVwb3J0",
+            "aW5nX3dlYl9yZW5kZXJlci5UaW1lc3RhbXASDgoGZG9tYWluGAIgASgJEjIK",
+            "B2V4cGlyZXMYAyABKAsyIS5yZXBvcnRpbmdfd2ViX3JlbmRlcmVyLlRpbWVz",
+            "dGFtcBIYChB0aGVyZV9pc19leHBpcmVzGAQgASgIEhAKCGh0dHBvbmx5GAUg",
+            "ASgIEjYKC2xhc3RfYWNjZXNzGAYgASgLMiEucmVwb3J0aW5nX3dlYl9yZW5k",
+            "ZXJlci5UaW1lc3RhbXASDAoEbmFtZRgHIAEoCRIMCgRwYXRoGAggASgJEg4K",
+            "BnNlY3VyZRgJIAEoCBINCgV2YWx1ZRgKIAEoCSIUChJIZWFsdGhDaGVja1Jl",
+            "cXVlc3QilgEKEEhlYWx0aENoZWNrUmVwbHkSRgoGc3RhdHVzGAEgASgOMjYu",
+            "cmVwb3J0aW5nX3dlYl9yZW5kZXJlci5IZWFsdGhDaGVja1JlcGx5LlNlcnZp",
+            "Y2VTdGF0dXMiOgoNU2VydmljZVN0YXR1cxILCgdVTktOT1dOEAASCwoHU0VS",
+            "VklORxABEg8KC05PVF9TRVJWSU5HEAIitQEKE1NldHRpbmdzVHlwZVJlcXVl",
+            "c3QSRAoHdmVyc2lvbhgBIAEoDjIzLnJlcG9ydGluZ193ZWJfcmVuZGVyZXIu",
+            "U2V0dGluZ3NUeXBlUmVxdWVzdC5WZXJzaW9uEjIKBHR5cGUYAiABKA4yJC5y",
+            "ZXBvcnRpbmdfd2ViX3JlbmRlcmVyLlNldHRpbmdzVHlwZSIkCgdWZXJzaW9u",
+            "EgwKCE9SSUdJTkFMEAASCwoHQ1VSUkVOVBABIr8BCgtMb2dTZXR0aW5ncxJE",
+            "Cgtsb2dBcHBlbmRlchgBIAEoDjIvLnJlcG9ydGluZ193ZWJfcmVuZGVyZXIu",
+            "TG9nU2V0dGluZ3MuTG9nQXBwZW5kZXISMgoIbG9nTGV2ZWwYAyABKA4yIC5y",
+            "ZXBvcnRpbmdfd2ViX3JlbmRlcmVyLkxvZ0xldmVsEhAKCEZpbGVQYXRoGAQg",
+            "ASgJIiQKC0xvZ0FwcGVuZGVyEgsKB0NPTlNPTEUQABIICgRGSUxFEAEiTwoI",
+            "U2V0dGluZ3MSOgoLbG9nU2V0dGluZ3MYASABKAsyIy5yZXBvcnRpbmdfd2Vi",
+            "X3JlbmRlcmVyLkxvZ1NldHRpbmdzSABCBwoFcGFyYW0iQwoNU2V0dGluZ3NS",
+            "ZXBseRIyCghzZXR0aW5ncxgBIAMoCzIgLnJlcG9ydGluZ193ZWJfcmVuZGVy",
+            "ZXIuU2V0dGluZ3MiSAoSTG9nU2V0dGluZ3NSZXF1ZXN0EjIKCGxvZ0xldmVs",
+            "GAEgASgOMiAucmVwb3J0aW5nX3dlYl9yZW5kZXJlci5Mb2dMZXZlbCJkCg9T",
+            "ZXR0aW5nc1JlcXVlc3QSSAoSbG9nU2V0dGluZ3NSZXF1ZXN0GAEgASgLMiou",
+            "cmVwb3J0aW5nX3dlYl9yZW5kZXJlci5Mb2dTZXR0aW5nc1JlcXVlc3RIAEIH",
+            "CgVwYXJhbSJMChZTZXR0aW5nc1R5cGVFbnZSZXF1ZXN0EjIKBHR5cGUYASAB",
+            "KA4yJC5yZXBvcnRpbmdfd2ViX3JlbmRlcmVyLlNldHRpbmdzVHlwZSr0AQoL",
+            "TWV0cmljc1R5cGUSBwoDQUxMEAASDAoIQ1BVX01BSU4QARIVChFDUFVfQUxM",
+            "X1JFTkRFUkVSUxACEg8KC01FTU9SWV9NQUlOEAMSGAoUTUVNT1JZX0FMTF9S",
+            "RU5ERVJFUlMQBBISCg5BQ1RJVkVfV09SS0VSUxAFEhUKEUVOUVVFVUVEX1JF",
+            "UVVFU1RTEAYSHQoZUkVRX0JST1dTRVJfRFVSQVRJT05fTVNFQxAHEhgKFFJF",
+            "UV9KU19EVVJBVElPTl9NU0VDEAgSDgoKUkVRX1BJWEVMUxAJEhgKFFJFUV9P",
+            "UEVSQVRJT05fUkVTVUxUEAoqLgoLSW1hZ2VGb3JtYXQSCAoETk9ORRAAEgcK",
+            "A1BORxABEgwKCFJBV19CR1JBEAIqUQoRQnJvd3NlclJlbG9hZFR5cGUSDQoJ",
+            "Tk9fUkVMT0FEEAASCAoETE9BRBABEgoKBlJFTE9BRBACEhcKE1JFTE9BRF9J",
+            "R05PUkVfQ0FDSEUQAyrpBAoPT3BlcmF0aW9uUmVzdWx0EhIKDlVOS05PV05f",
+            "UkVTVUxUEAASEgoOU1VDQ0VTU19SRVNVTFQQARIgChxFUlJPUl9MT0FEVVJM",
+            "X1RJTUVPVVRfUkVTVUxUEAISHwobRVJST1JfUkVOREVSX1RJTUVPVVRfUkVT",
+            "VUxUEAMSGwoXRVJST1JfSlNfVElNRU9VVF9SRVNVTFQQBBImCiJFUlJPUl9D",
+            "T1VMRF9OT1RfU0VUX0NPT0tJRVNfUkVTVUxUEAUSKQolRVJST1JfTUFYX0pT",
+            "X0FUVEVNUFRTX0VYQ0VFREVEX1JFU1VMVBAGEiwKKEVSUk9SX01BWF9QQUlO",
+            "VF9BVFRFTVBUU19FWENFRURFRF9SRVNVTFQQBxIaChZFUlJPUl9JTlZBTElE",
+            "X1NUUkFURUdZEAgSGAoURVJST1JfR0VORVJJQ19SRVNVTFQQCRIbChdSRVFV",
+            "RVNUX0VOUVVFVUVEX1JFU1VMVBAKEhoKFlJFUVVFU1RfUlVOTklOR19SRVNV",
+            "TFQQCxIaChZSRVFVRVNUX05PRk9VTkRfUkVTVUxUEAwSIQodRVJST1JfTk9U",
+            "Rk9VTkRfV09SS0VSX1BPT0xfSUQQDRIbChdXT1JLRVJfUE9PTF9PTl9TVE9Q",
+            "UElORxAOEiEKHUVSUk9SX1JFU0VSVkVEX1dPUktFUl9QT09MX0lEEA8SIAoc",
+            "RVJST1JfVU5CT1VORF9XT1JLRVJfUE9PTF9JRBAQEiYKIkVSUk9SX0NPT0tJ",
+            "RV9TRVRfVElNRU9VVF9SRVNVTFRfSUQQERIVChFFUlJPUl9CQURfUkVRVUVT",
+            "VBASKhgKDFRleHRFbmNvZGluZxIICgRVVEY4EAAqSAoKVGV4dEZvcm1hdBIZ",
+            "ChVVTkRFRklORURfVEVYVF9GT1JNQVQQABIICgRIVE1MEAESBwoDU1ZHEAIS",
+            "DAoISlNPTkRBVEEQAyo9CghMb2dMZXZlbBIJCgVUUkFDRRAAEgkKBURFQlVH",
+            "EAESCAoESU5GTxACEggKBFdBUk4QAxIHCgNFUlIQBCoaCgxTZXR0aW5nc1R5",
+            "cGUSCgoGTE9HR0VSEAAyrwkKDVNjcmVlblNob290ZXISdAoQQ3JlYXRlV29y",
+            "a2VyUG9vbBIvLnJlcG9ydGluZ193ZWJfcmVuZGVyZXIuQ3JlYXRlV29ya2Vy",
+            "UG9vbFJlcXVlc3QaLS5yZXBvcnRpbmdfd2ViX3JlbmRlcmVyLkNyZWF0ZVdv",
+            "cmtlclBvb2xSZXBseSIAEnoKElNodXRkb3duV29ya2VyUG9vbBIxLnJlcG9y",
+            "dGluZ193ZWJfcmVuZGVyZXIuU2h1dGRvd25Xb3JrZXJQb29sUmVxdWVzdBov",
+            "LnJlcG9ydGluZ193ZWJfcmVuZGVyZXIuU2h1dGRvd25Xb3JrZXJQb29sUmVw",
+            "bHkiABJkCgxTbmFwc2hvdENoYXQSJy5yZXBvcnRpbmdfd2ViX3JlbmRlcmVy",
+            "LlNuYXBzaG90UmVxdWVzdBolLnJlcG9ydGluZ193ZWJfcmVuZGVyZXIuU25h",
+            "cHNob3RSZXBseSIAKAEwARJqChVDYW5jZWxTbmFwc2hvdFJlcXVlc3QSIS5y",
+            "ZXBvcnRpbmdfd2ViX3JlbmRlcmVyLlJlcXVlc3RJZBosLnJlcG9ydGluZ193",
+            "ZWJfcmVuZGVyZXIuT3BlcmF0aW9uUmVzdWx0UmVwbHkiABJtChhHZXRTbmFw",
+            "c2hvdFJlcXVlc3RTdGF0dXMSIS5yZXBvcnRpbmdfd2ViX3JlbmRlcmVyLlJl",
+            "cXVlc3RJZBosLnJlcG9ydGluZ193ZWJfcmVuZGVyZXIuT3BlcmF0aW9uUmVz",
+            "dWx0UmVwbHkiABJcCghTaHV0ZG93bhInLnJlcG9ydGluZ193ZWJfcmVuZGVy",
+            "ZXIuU2h1dGRvd25SZXF1ZXN0GiUucmVwb3J0aW5nX3dlYl9yZW5kZXJlci5T",
+            "aHV0ZG93blJlcGx5IgASYAoGSGVhbHRoEioucmVwb3J0aW5nX3dlYl9yZW5k",
+            "ZXJlci5IZWFsdGhDaGVja1JlcXVlc3QaKC5yZXBvcnRpbmdfd2ViX3JlbmRl",
+            "cmVyLkhlYWx0aENoZWNrUmVwbHkiABJhCgtNZXRyaWNzQ2hhdBImLnJlcG9y",
+            "dGluZ193ZWJfcmVuZGVyZXIuTWV0cmljc1JlcXVlc3QaJC5yZXBvcnRpbmdf",
+            "d2ViX3JlbmRlcmVyLk1ldHJpY3NSZXBseSIAKAEwARJjCgtHZXRTZXR0aW5n",
+            "cxIrLnJlcG9ydGluZ193ZWJfcmVuZGVyZXIuU2V0dGluZ3NUeXBlUmVxdWVz",
+            "dBolLnJlcG9ydGluZ193ZWJfcmVuZGVyZXIuU2V0dGluZ3NSZXBseSIAEmkK",
+            "DkNoYW5nZVNldHRpbmdzEicucmVwb3J0aW5nX3dlYl9yZW5kZXJlci5TZXR0",
+            "aW5nc1JlcXVlc3QaLC5yZXBvcnRpbmdfd2ViX3JlbmRlcmVyLk9wZXJhdGlv",
+            "blJlc3VsdFJlcGx5IgASeAoWUmVzZXRUb0RlZmF1bHRTZXR0aW5ncxIuLnJl",
+            "cG9ydGluZ193ZWJfcmVuZGVyZXIuU2V0dGluZ3NUeXBlRW52UmVxdWVzdBos",
+            "LnJlcG9ydGluZ193ZWJfcmVuZGVyZXIuT3BlcmF0aW9uUmVzdWx0UmVwbHki",
+            "AEIMWgpyZW5kZXJlcnBiYgZwcm90bzM="));
+      // The CLR type lists must line up, entry for entry, with the enums and messages declared in
+      // the descriptor bytes, because the runtime pairs them by position. The first array holds
+      // the top-level enums and the second holds the messages, each in declaration order. If an
+      // entry is added, removed or reordered without the bytes changing the same way, the
+      // descriptor links fields and types to the wrong classes, or fails when it is built. It
+      // takes no dependency descriptors, so every type it refers to has to be declared in this one
+      // file.
+      descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
+          new pbr::FileDescriptor[] { },
+          new pbr::GeneratedClrTypeInfo(new[] {typeof(global::ReportingWebRenderer.MetricsType), typeof(global::ReportingWebRenderer.ImageFormat), typeof(global::ReportingWebRenderer.BrowserReloadType), typeof(global::ReportingWebRenderer.OperationResult), typeof(global::ReportingWebRenderer.TextEncoding), typeof(global::ReportingWebRenderer.TextFormat), typeof(global::ReportingWebRenderer.LogLevel), typeof(global::ReportingWebRenderer.SettingsType), }, new pbr::GeneratedClrTypeInfo[] {
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.MetricsRequest), global::ReportingWebRenderer.MetricsRequest.Parser, new[]{ "MetricsOperation", "MetricsTypes" }, null, new[]{ typeof(global::ReportingWebRenderer.MetricsRequest.Types.MetricsOperation) }, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.MetricsReply), global::ReportingWebRenderer.MetricsReply.Parser, new[]{ "MetricsType", "Value", "Seconds", "Nanos" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.WorkerPoolStrategySense), global::ReportingWebRenderer.WorkerPoolStrategySense.Parser, new[]{ "SenseVersion", "Type" }, null, new[]{ typeof(global::ReportingWebRenderer.WorkerPoolStrategySense.Types.Type) }, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.WorkerPoolStrategy), global::ReportingWebRenderer.WorkerPoolStrategy.Parser, new[]{ "Sense" }, new[]{ "Param" }, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.CreateWorkerPoolRequest), global::ReportingWebRenderer.CreateWorkerPoolRequest.Parser, new[]{ "Url", "Cookies", "Strategy", "MinWorkerNumber", "MaxWorkerNumber", "MaxPendingRequest", "SlidingTimeoutSec", "StrategyVersion", "ShutdownMode", "ResourceRouting" }, null, new[]{ typeof(global::ReportingWebRenderer.CreateWorkerPoolRequest.Types.ShutdownMode) }, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.ResourceRouting), global::ReportingWebRenderer.ResourceRouting.Parser, new[]{ "Routes", "ResourceTargetsById" }, null, null, new pbr::GeneratedClrTypeInfo[] { null, }),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.FileSystemResource), global::ReportingWebRenderer.FileSystemResource.Parser, new[]{ "Path" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.GrpcResource), global::ReportingWebRenderer.GrpcResource.Parser, new[]{ "ResourceType", "TargetId" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.ResourceProvider), global::ReportingWebRenderer.ResourceProvider.Parser, new[]{ "FilesystemResource", "GrpcResource" }, new[]{ "Resource" }, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.ResourceRoute), global::ReportingWebRenderer.ResourceRoute.Parser, new[]{ "Prefixes", "Provider", "RewriteMode", "DefaultContentType" }, null, new[]{ typeof(global::ReportingWebRenderer.ResourceRoute.Types.RewriteMode) }, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.ResourceTarget), global::ReportingWebRenderer.ResourceTarget.Parser, new[]{ "GrpcTarget" }, new[]{ "Target" }, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.GrpcTarget), global::ReportingWebRenderer.GrpcTarget.Parser, new[]{ "Address" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.CreateWorkerPoolReply), global::ReportingWebRenderer.CreateWorkerPoolReply.Parser, new[]{ "WorkerPoolGuid", "OperationResult" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.ShutdownWorkerPoolRequest), global::ReportingWebRenderer.ShutdownWorkerPoolRequest.Parser, new[]{ "WorkerPoolGuid", "WaitForPendingRequest", "TimeoutSec" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.ShutdownWorkerPoolReply), global::ReportingWebRenderer.ShutdownWorkerPoolReply.Parser, new[]{ "WorkerPoolGuid", "OperationResult" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.ShutdownRequest), global::ReportingWebRenderer.ShutdownRequest.Parser, new[]{ "WaitForPendingRequests", "TimeoutSec" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.ShutdownReply), global::ReportingWebRenderer.ShutdownReply.Parser, new[]{ "OperationResult" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.SenseOnlineWsParam), global::ReportingWebRenderer.SenseOnlineWsParam.Parser, new[]{ "Host", "Port", "Secure", "Prefix" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.HttpHeader), global::ReportingWebRenderer.HttpHeader.Parser, new[]{ "Key", "Value" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.HttpHeaders), global::ReportingWebRenderer.HttpHeaders.Parser, new[]{ "HttpHeaders_" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.TextContent), global::ReportingWebRenderer.TextContent.Parser, new[]{ "Encoding", "Format", "Data" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.ImageContent), global::ReportingWebRenderer.ImageContent.Parser, new[]{ "Format", "Data" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.OutputFormat), global::ReportingWebRenderer.OutputFormat.Parser, new[]{ "ImageFormat", "TextFormat" }, new[]{ "Param" }, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.Content), global::ReportingWebRenderer.Content.Parser, new[]{ "Text", "Image" }, new[]{ "Param" }, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.SenseOfflineParam), global::ReportingWebRenderer.SenseOfflineParam.Parser, new[]{ "Data", "JsOpts", "ImageFormat" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.SenseOnlineParam), global::ReportingWebRenderer.SenseOnlineParam.Parser, new[]{ "AppId", "Identity", "TypeId", "ObjectId", "TransparentBackground", "NavRequestId", "WsParam", "ImageFormat" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.SenseOnlineParamV1), global::ReportingWebRenderer.SenseOnlineParamV1.Parser, new[]{ "AppId", "Identity", "TypeId", "ObjectId", "NavRequestId", "JsOpts", "HttpHeadersByUrl", "ImageFormat" }, null, null, new pbr::GeneratedClrTypeInfo[] { null, }),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.SenseOnlineParamV2), global::ReportingWebRenderer.SenseOnlineParamV2.Parser, new[]{ "AppId", "Identity", "TypeId", "ObjectId", "NavRequestId", "OutputFormat", "JsOpts", "HttpHeadersByUrl" }, null, null, new pbr::GeneratedClrTypeInfo[] { null, }),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.StrategyParam), global::ReportingWebRenderer.StrategyParam.Parser, new[]{ "SenseOnlineData", "SenseOfflineData", "SenseOnlineDataV1", "SenseOnlineDataV2" }, new[]{ "Param" }, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.SnapshotRequest), global::ReportingWebRenderer.SnapshotRequest.Parser, new[]{ "WorkerPoolGuid", "RequestId", "Cookies", "Width", "Height", "Zoom", "Dpi", "TimeoutMsec", "TimeoutJsMsec", "StrategyParam", "BrowserReloadType", "BrowserStickyId" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.SnapshotReply), global::ReportingWebRenderer.SnapshotReply.Parser, new[]{ "WorkerPoolGuid", "RequestId", "Format", "Content", "OperationResult", "SnapshotMetrics", "ErrorMessage" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.SnapshotMetrics), global::ReportingWebRenderer.SnapshotMetrics.Parser, new[]{ "Pixels", "BrowserDurationMsec", "JsDurationMsec" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.RequestId), global::ReportingWebRenderer.RequestId.Parser, new[]{ "WorkerPoolGuid", "RequestId_" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.OperationResultReply), global::ReportingWebRenderer.OperationResultReply.Parser, new[]{ "Result" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.Timestamp), global::ReportingWebRenderer.Timestamp.Parser, new[]{ "Year", "Month", "DayOfWeek", "DayOfMonth", "Hour", "Minute", "Second", "Millisecond" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.Cookie), global::ReportingWebRenderer.Cookie.Parser, new[]{ "Creation", "Domain", "Expires", "ThereIsExpires", "Httponly", "LastAccess", "Name", "Path", "Secure", "Value" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.HealthCheckRequest), global::ReportingWebRenderer.HealthCheckRequest.Parser, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.HealthCheckReply), global::ReportingWebRenderer.HealthCheckReply.Parser, new[]{ "Status" }, null, new[]{ typeof(global::ReportingWebRenderer.HealthCheckReply.Types.ServiceStatus) }, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.SettingsTypeRequest), global::ReportingWebRenderer.SettingsTypeRequest.Parser, new[]{ "Version", "Type" }, null, new[]{ typeof(global::ReportingWebRenderer.SettingsTypeRequest.Types.Version) }, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.LogSettings), global::ReportingWebRenderer.LogSettings.Parser, new[]{ "LogAppender", "LogLevel", "FilePath" }, null, new[]{ typeof(global::ReportingWebRenderer.LogSettings.Types.LogAppender) }, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.Settings), global::ReportingWebRenderer.Settings.Parser, new[]{ "LogSettings" }, new[]{ "Param" }, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.SettingsReply), global::ReportingWebRenderer.SettingsReply.Parser, new[]{ "Settings" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.LogSettingsRequest), global::ReportingWebRenderer.LogSettingsRequest.Parser, new[]{ "LogLevel" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.SettingsRequest), global::ReportingWebRenderer.SettingsRequest.Parser, new[]{ "LogSettingsRequest" }, new[]{ "Param" }, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::ReportingWebRenderer.SettingsTypeEnvRequest), global::ReportingWebRenderer.SettingsTypeEnvRequest.Parser, new[]{ "Type" }, null, null, null)
+          }));
+    }
+    #endregion
+
+  }
+  #endregion
+}
+
+#endregion Designer generated code

@@ -1,0 +1,12 @@
+using Autofac;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Garvovex.Engine;
+using Garvovex.Engine.Communication;
+using Garvovex.Engine.Communication.EngineApi;
+using Garvovex.Engine.Internal;
+
+
+namespace Garvovex.Engine
+{
+}

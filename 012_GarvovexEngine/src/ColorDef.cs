@@ -1,0 +1,7 @@
+using Newtonsoft.Json;
+using Garvovex.Engine.Internal;
+using Newtonsoft.Json.Linq;
+
+namespace Garvovex.Engine
+{
+}

@@ -1,0 +1,6 @@
+using Newtonsoft.Json;
+using Garvovex.Engine.Internal;
+
+namespace Garvovex.Engine
+{
+}

@@ -1,0 +1,68 @@
+namespace SelneTro.Communication.Communication.Header
+{
+    using System;
+    using System.Globalization;
+    using System.Linq;
+    using System.Text.RegularExpressions;
+
+    public class HttpRequestHeaders : HttpHeaders, IHttpRequestHeaders
+    {
+        public HttpRequestHeaders()
+        {
+            this.Cookies = new RequestCookies(this);
+        }
+
+        public string Verb { get; set; }
+
+        public string Path { get; set; }
+
+        public string Version { get; set; }
+
+        public IHttpRequestCookies Cookies { get; }
+
+        public override string FirstLine => string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}", Verb, Path, Version);
+
+        private class RequestCookies : IHttpRequestCookies
+        {
+            private readonly HttpRequestHeaders _headers;
+
+            public RequestCookies(HttpRequestHeaders headers)
+            {
+                this._headers = headers;
+            }
+
+            public int CountNumberOfCookies(string key)
+            {
+                if (this._headers.ContainsKey("Cookie"))
+                    return this._headers["Cookie"].Split(';').Count(splitItem => splitItem.Trim().StartsWith(key + "=", StringComparison.OrdinalIgnoreCase));
+                return 0;
+            }
+
+            public string this[string key]
+            {
+                get
+                {
+                    var input = this._headers.ContainsKey("Cookie") ? this._headers["Cookie"] : (string)null;
+                    if (input == null)
+                        return null;
+                    // The key is used as a regex pattern without escaping, and "id=" also matches
+                    // inside "sid=".
+                    var match = Regex.Match(input, key + "=([^;]*)");
+                    if (match.Success)
+                        return match.Groups[1].Value;
+                    return null;
+                }
+                set
+                {
+                    var str1 = key + "=" + value;
+                    var str2 = this._headers.ContainsKey("Cookie") ? this._headers["Cookie"] : (string)null;
+                    if (!string.IsNullOrEmpty(str2))
+                        str2 = !str2.Contains(key + "=") ? str2 + ";" + str1 : Regex.Replace(str2, key + "=[^;]*", str1);
+                    else
+                        str2 = str1;
+                    this._headers["Cookie"] = str2;
+                }
+            }
+        }
+    }
+}

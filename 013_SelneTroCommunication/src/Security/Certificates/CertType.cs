@@ -1,0 +1,15 @@
+namespace SelneTro.Communication.Security.Certificates
+{
+    /// <summary>
+    /// Values are numbered explicitly, so they stay the same whatever the member order.
+    /// </summary>
+    public enum CertType
+    {
+        Service = 0,
+        Client = 1,
+        Root = 2,
+        ServiceCluster = 3,
+        Old = 4,
+        Illegal = 5
+    }
+}

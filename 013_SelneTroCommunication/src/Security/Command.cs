@@ -1,0 +1,11 @@
+namespace SelneTro.Communication.Security
+{
+    /// <summary>
+    /// The external tools that certificate setup can run.
+    /// </summary>
+    public enum Command
+    {
+        NETSH,
+        CERT_UTIL
+    }
+}

@@ -1,0 +1,9 @@
+namespace SelneTro.Communication.Security
+{
+    public enum StartupService
+    {
+        OtherService,
+        CentralQrs,
+        RimQrs
+    }
+}

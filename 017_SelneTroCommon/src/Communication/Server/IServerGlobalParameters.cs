@@ -1,0 +1,9 @@
+namespace SelneTro.Common.Communication.Server
+{
+    public interface IServerGlobalParameters
+    {
+        IServerGlobalParametersHttpConnection HttpConnection { get; }
+
+        IServerGlobalParametersRecordCommunication RecordCommunication { get; }
+    }   
+}

@@ -1,0 +1,7 @@
+namespace SelneTro.Common.Communication.Server
+{
+    public interface IServerGlobalParametersHttpConnection
+    {
+        IServerGlobalParametersHttpConnectionThreadPool ThreadPool { get; }
+    }
+}

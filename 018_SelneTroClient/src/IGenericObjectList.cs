@@ -1,0 +1,48 @@
+using Garvovex.Engine;
+using System.Threading.Tasks;
+
+namespace SelneTro.Client
+{
+	/// <summary>
+	/// Represents a SelneTro Doc GenericObjectsList type of object.<br/>
+	/// <br/>
+	/// - Full control: false<br/>
+	/// - SelneTro object: true<br/>
+	/// - Object type: generic-object-list<br/>
+	/// </summary>
+	/// <remarks>
+	/// http://help.garvovex.com/en-US/selnetro_apis/Subsystems/Engine/_assets/files/EnigmaJS.html<br/>
+	/// http://help.garvovex.com/en-US/selnetro_apis/Subsystems/Engine/_assets/files/EngineAPI.html
+	/// </remarks>
+	public interface IGenericObjectList : IGenericObject
+	{
+		/// <summary>
+		/// Gets or sets the properties available for this object.
+		/// </summary>
+		new GenericObjectListProperties Properties { get; set; }
+
+		/// <summary>
+		///  Evaluates the properties available for this object.
+		/// </summary>
+		/// <returns></returns>
+		/// <remarks>http://help.garvovex.com/en-US/selnetro_apis/Subsystems/Engine/_assets/files/EnigmaJS.html<br/>
+		/// http://help.garvovex.com/en-US/selnetro_apis/Subsystems/Engine/_assets/files/EngineAPI.html
+		/// </remarks>
+		new Task<GenericObjectListProperties> GetPropertiesAsync();
+
+		/// <summary>
+		///  Evaluates the layout associated with the current set of properties for this object.
+		/// </summary>
+		/// <returns></returns>
+		/// <remarks>http://help.garvovex.com/en-US/selnetro_apis/Subsystems/Engine/_assets/files/EnigmaJS.html<br/>
+		/// http://help.garvovex.com/en-US/selnetro_apis/Subsystems/Engine/_assets/files/EngineAPI.html
+		/// </remarks>
+		new Task<GenericObjectListLayout> GetLayoutAsync();
+
+		/// <summary>
+		/// Gets the layout associated with the current state of this object.<br/>
+		/// </summary>
+		new GenericObjectListLayout Layout { get; }
+	}
+
+}

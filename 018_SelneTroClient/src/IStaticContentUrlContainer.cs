@@ -1,0 +1,18 @@
+using Newtonsoft.Json;
+using JsonRpc.Standard.Contracts;
+using JsonRpc.Standard.Client;
+using Garvovex.Engine;
+
+namespace SelneTro.Client
+{
+    /// <summary>
+    /// Layout wrapper whose "qStaticContentUrl" the engine fills in from the Def.
+    /// </summary>
+    [LayoutFor("SelneTro.Client.StaticContentUrlContainerDef")]
+    public interface IStaticContentUrlContainer : IAbstractStructure
+    {
+        [JsonProperty("qStaticContentUrl")]
+        StaticContentUrl StaticContentUrl { get; set; }
+
+    }
+}

@@ -1,0 +1,18 @@
+using Newtonsoft.Json;
+using JsonRpc.Standard.Contracts;
+using JsonRpc.Standard.Client;
+using Garvovex.Engine;
+
+namespace SelneTro.Client
+{
+    [PropertiesFor("SelneTro.Client.UndoInfoLayout")]
+    public interface IUndoInfoProperties : IGenericObjectProperties, IAbstractStructure
+    {
+        /// <summary>
+        /// The engine fills in the layout's "qUndoInfo" from this definition.
+        /// </summary>
+        [JsonProperty("qUndoInfoDef")]
+        UndoInfoDef UndoInfoDef { get; set; }
+
+    }
+}

@@ -1,0 +1,17 @@
+using Newtonsoft.Json;
+using JsonRpc.Standard.Contracts;
+using Garvovex.Engine;
+
+namespace SelneTro.Client
+{
+    [LayoutFor("SelneTro.Client.VariableListProperties")]
+    public interface IVariableListLayout : IGenericObjectListLayout, IGenericObjectLayout, IAbstractStructure
+    {
+        /// <summary>
+        /// Holds one container per variable.
+        /// </summary>
+        [JsonProperty("qVariableList")]
+        VariableObjectViewList VariableList { get; set; }
+
+    }
+}

@@ -1,0 +1,17 @@
+using Newtonsoft.Json;
+using JsonRpc.Standard.Contracts;
+using Garvovex.Engine;
+
+namespace SelneTro.Client
+{
+    [PropertiesFor("SelneTro.Client.VariableListLayout")]
+    public interface IVariableListProperties : IGenericObjectListProperties, IGenericObjectProperties, IAbstractStructure
+    {
+        /// <summary>
+        /// Requests variable entries and the extra data for each item.
+        /// </summary>
+        [JsonProperty("qVariableListDef")]
+        VariableObjectViewListDef VariableListDef { get; set; }
+
+    }
+}

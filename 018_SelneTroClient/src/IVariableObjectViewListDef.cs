@@ -1,0 +1,20 @@
+using Newtonsoft.Json;
+using JsonRpc.Standard.Contracts;
+using JsonRpc.Standard.Client;
+using Garvovex.Engine;
+
+namespace SelneTro.Client
+{
+    /// <summary>
+    /// Paired with VariableObjectViewList.
+    /// </summary>
+    [PropertiesFor("SelneTro.Client.VariableObjectViewList")]
+    public interface IVariableObjectViewListDef : IVariableListDef, IAbstractStructure
+    {
+        [JsonProperty("qData")]
+        VariableObjectViewDef Data { get; set; }
+        [JsonProperty("qType")]
+        string Type { get; set; }
+
+    }
+}

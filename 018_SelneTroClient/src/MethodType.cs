@@ -1,0 +1,16 @@
+using Newtonsoft.Json;
+using JsonRpc.Standard.Contracts;
+using JsonRpc.Standard.Client;
+using Garvovex.Engine;
+
+namespace SelneTro.Client
+{
+    /// <summary>
+    /// Members take implicit values in declaration order, so reordering them changes their numbers.
+    /// </summary>
+    [System.Flags]
+    public enum MethodType
+    {
+        Get, Create, Sync, Async
+    }
+}

@@ -1,0 +1,5 @@
+namespace SelneTro.Client.Visualizations
+{
+
+
+}

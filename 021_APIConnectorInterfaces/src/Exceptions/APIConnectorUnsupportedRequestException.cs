@@ -1,0 +1,9 @@
+namespace APIConnectorInterfaces.Exceptions
+{
+	public class APIConnectorUnsupportedRequestException : APIConnectorException
+	{
+		public APIConnectorUnsupportedRequestException(string message, object sender, AdditionalInfo additional = null) : base(message, sender, additional)
+		{
+		}
+	}
+}

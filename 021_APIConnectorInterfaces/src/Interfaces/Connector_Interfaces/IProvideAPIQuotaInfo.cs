@@ -1,0 +1,7 @@
+namespace APIConnectorInterfaces.Interfaces.Connector_Interfaces
+{
+    public interface IProvideAPIQuotaInfo
+    {
+        APIQuotaInfo GetAPIQuotaInfo();
+    }
+}

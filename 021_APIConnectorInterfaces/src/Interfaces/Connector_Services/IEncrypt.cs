@@ -1,0 +1,7 @@
+namespace APIConnectorInterfaces.Interfaces.Connector_Services
+{
+    public interface IEncrypt
+    {
+        string Encrypt(string data);
+    }
+}

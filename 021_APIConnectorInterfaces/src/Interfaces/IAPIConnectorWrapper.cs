@@ -1,0 +1,15 @@
+using APIConnectorInterfaces.Interfaces.Connector_Interfaces;
+using APIConnectorInterfaces.Interfaces.Connector_Services;
+
+namespace APIConnectorInterfaces.Interfaces
+{
+    /// <summary>
+    /// Pairs a loaded connector with the host services created for it.
+    /// </summary>
+    public interface IAPIConnectorWrapper
+    {
+        IAPIConnector Connector { get; }
+        IAPIConnectorServices ConnectorServices { get; }
+
+    }
+}

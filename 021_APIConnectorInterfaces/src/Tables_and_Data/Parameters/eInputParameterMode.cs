@@ -1,0 +1,20 @@
+namespace APIConnectorInterfaces.Tables_and_Data.Parameters
+{
+    /// <summary>
+    /// Decides where the values of input parameters are looked up when a connector runs.
+    /// </summary>
+    public enum eInputParameterMode
+    {
+        /// <summary>
+        /// Reads values from the URL on the web server and from settings in the UI, with no
+        /// fallback between them.
+        /// </summary>
+        OnlyTryUrlInWebServerOnlyTrySettingsInUI,
+
+        TryUrlFallBackOnSettings,
+
+        TrySettingsOnly
+
+       
+    }
+}

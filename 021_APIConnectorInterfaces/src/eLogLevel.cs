@@ -1,0 +1,13 @@
+namespace APIConnectorInterfaces
+{
+	/// <summary>
+	/// Levels are numbered in order of severity, and Off is the highest value.
+	/// </summary>
+	public enum eLogLevel {
+        Trace = 1,
+        Info = 2,
+        Warn = 3,
+        Error = 4,
+        Off = 5,
+    }
+}

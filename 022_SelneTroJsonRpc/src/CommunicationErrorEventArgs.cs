@@ -1,0 +1,17 @@
+using System;
+
+namespace SelneTro.JsonRpc
+{
+    /// <summary>
+    /// Carries the exception from a communication failure to event handlers.
+    /// </summary>
+    public class CommunicationErrorEventArgs : EventArgs
+    {
+        public Exception Exception { get; set; }
+ 
+        internal CommunicationErrorEventArgs(Exception exception)
+        {
+            Exception = exception;
+        }
+    }
+}

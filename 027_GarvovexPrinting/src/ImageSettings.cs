@@ -1,0 +1,14 @@
+namespace Garvovex.Printing
+{
+    /// <summary>
+    /// Output settings for a rendered page image; Type selects the encoding of the produced frame.
+    /// </summary>
+    public class ImageSettings
+    {
+        public int Width { get; set; }
+        public int Height { get; set; }
+        public int DPI { get; set; }
+        public ImageType Type { get; set; }
+        public int CompressionLevel { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace Garvovex.QvwLibrary
+{
+    public class EfsException : Exception
+    {
+        public EfsException(string text)
+          : base(text)
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Xml.Serialization;
+
+/// <remarks/>
+[System.CodeDom.Compiler.GeneratedCodeAttribute("svcutil", "4.8.3928.0")]
+[System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:partner.soap.sforce.com")]
+[System.SerializableAttribute()]
+public enum AttachmentRetrievalOption {
+    
+    /// <remarks/>
+    None,
+    
+    /// <remarks/>
+    MetadataOnly,
+    
+    /// <remarks/>
+    MetadataWithBody,
+}

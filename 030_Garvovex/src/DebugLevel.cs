@@ -1,0 +1,27 @@
+using System.CodeDom.Compiler;
+using System.Xml.Serialization;
+
+/// <remarks/>
+[System.CodeDom.Compiler.GeneratedCodeAttribute("svcutil", "4.8.3928.0")]
+[System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:partner.soap.sforce.com")]
+[System.SerializableAttribute()]
+public enum DebugLevel {
+    
+    /// <remarks/>
+    None,
+    
+    /// <remarks/>
+    DebugOnly,
+    
+    /// <remarks/>
+    Db,
+    
+    /// <remarks/>
+    Profiling,
+    
+    /// <remarks/>
+    Callout,
+    
+    /// <remarks/>
+    Detail,
+}

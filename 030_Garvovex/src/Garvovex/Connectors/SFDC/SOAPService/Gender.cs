@@ -1,0 +1,26 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Xml.Serialization;
+
+namespace Garvovex.Connectors.SFDC.SOAPService
+{
+	/// <remarks/>
+	[GeneratedCodeAttribute("System.Xml", "4.0.30319.34234")]
+	[SerializableAttribute()]
+	[XmlTypeAttribute(Namespace="urn:partner.soap.sforce.com")]
+	public enum Gender : int
+	{
+		
+		/// <remarks/>
+		Neuter,
+		
+		/// <remarks/>
+		Masculine,
+		
+		/// <remarks/>
+		Feminine,
+		
+		/// <remarks/>
+		AnimateMasculine,
+	}
+}

@@ -1,0 +1,35 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Xml.Serialization;
+
+namespace Garvovex.Connectors.SFDC.SOAPService
+{
+	/// <remarks/>
+	[GeneratedCodeAttribute("System.Xml", "4.0.30319.34234")]
+	[SerializableAttribute()]
+	[XmlTypeAttribute(Namespace="urn:partner.soap.sforce.com")]
+	public enum OwnerChangeOptionType : int
+	{
+		
+		/// <remarks/>
+		TransferOpenActivities,
+		
+		/// <remarks/>
+		TransferNotesAndAttachments,
+		
+		/// <remarks/>
+		TransferOthersOpenOpportunities,
+		
+		/// <remarks/>
+		TransferOwnedOpenOpportunities,
+		
+		/// <remarks/>
+		TransferContracts,
+		
+		/// <remarks/>
+		TransferOrders,
+		
+		/// <remarks/>
+		TransferContacts,
+	}
+}

@@ -1,0 +1,26 @@
+using System;
+using System.IO;
+using System.Reflection;
+using log4net.Util;
+
+namespace SelneTro.Logging.log4net.Layout.Pattern
+{
+    public class VersionPatternConverter : PatternConverter
+    {
+        #region PatternConverter override
+
+        protected override void Convert(TextWriter writer, object state)
+        {
+            if (writer == null)
+            {
+                throw new ArgumentNullException("writer");
+            }
+
+            // GetEntryAssembly returns null when called from unmanaged hosts, which would throw
+            // here.
+            var entryAssembly = Assembly.GetEntryAssembly().GetName();
+            writer.Write(entryAssembly.Version);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace Garvovex.Burn.Common.Config.Action
+{
+    /// <summary>
+    /// Empty action config with no members.
+    /// </summary>
+    public class ApplyCompleteFlowConfig
+    {
+    }
+}

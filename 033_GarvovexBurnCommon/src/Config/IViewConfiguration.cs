@@ -1,0 +1,10 @@
+namespace Garvovex.Burn.Common.Config
+{
+    /// <summary>
+    /// Every view configuration carries its product data and its button layout.
+    /// </summary>
+    public interface IViewConfiguration : IProductConfiguration
+    {
+        ButtonConfiguration ButtonConfiguration { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Garvovex.Burn.Common.Enums
+{
+    /// <summary>
+    /// Unknown comes first, so an unset value reads as Unknown.
+    /// </summary>
+    public enum ProductEnum
+    {
+        Unknown,
+        Server,
+        Desktop,
+        QvServer
+    }
+}

@@ -1,0 +1,14 @@
+namespace Garvovex.Burn.Common.Enums
+{
+    /// <summary>
+    /// Explicit values; Unknown = 0 is what an unset condition holds.
+    /// </summary>
+    public enum UpgradeConditionEnum
+    {
+        Unknown = 0,
+        MinimumVersion = 1,
+        DisableAllUpgrades = 2,
+        SpecificVersion = 3,
+        DisableAllNonPatchMinorUpgrades = 4
+    }
+}

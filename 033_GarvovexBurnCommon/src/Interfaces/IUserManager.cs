@@ -1,0 +1,7 @@
+namespace Garvovex.Burn.Common.Interfaces
+{
+    public interface IUserManager
+    {
+        string GetCurrentUsername();
+    }
+}
