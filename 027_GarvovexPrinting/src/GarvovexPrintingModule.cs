@@ -8,7 +8,7 @@ using Autofac.Core.Registration;
 
 namespace Garvovex.Printing
 {
-    public partial class GarvovexPrintingModule : Module
+    public partial class GarvovexPrintingModule : Autofac.Module
     {
         /// <summary>
         /// The navigator of a connection string picks both the string type and the content

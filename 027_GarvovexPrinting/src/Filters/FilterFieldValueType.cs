@@ -8,6 +8,7 @@ namespace Garvovex.Printing.Filters
 		Numeric,
 		String,
 		Evaluate,
-		AdvancedSearch
+		AdvancedSearch,
+		Value
 	}
 }

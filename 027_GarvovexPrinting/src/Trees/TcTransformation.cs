@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
-using Garvovex.Printing.Common;
 using Garvovex.Printing.Trees.Content;
 using Garvovex.Printing.Trees.Template;
 
