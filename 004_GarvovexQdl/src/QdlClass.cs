@@ -5,6 +5,11 @@ namespace Garvovex.Qdl
     /// </summary>
     public class QdlClass : QdlMethodOwner
     {
+        /// <summary>
+        /// The class number of a null handle.
+        /// </summary>
+        public const int NoClass = -1;
+
         internal QdlClass(QdlDocument document, int line, QdlProperties props)
             : base(document, line, props)
         {

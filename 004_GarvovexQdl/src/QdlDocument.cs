@@ -136,3 +136,196 @@ namespace Garvovex.Qdl
     }
   }
 }
+
+namespace Garvovex.Qdl
+{
+  public class QdlDocument
+  {
+    private Dictionary<string, QdlType> m_Types = new Dictionary<string, QdlType>();
+
+    public QdlDocument(System.IO.Stream stream)
+    {
+      string text;
+      using (System.IO.StreamReader reader = new System.IO.StreamReader(stream))
+        text = reader.ReadToEnd();
+      QdlType[] builtins = {new QdlBool(this), new QdlChar(this), new QdlByte(this), new QdlDouble(this), new QdlFloat(this),
+        new QdlShort(this), new QdlInt(this), new QdlInt64(this), new QdlString(this), new QdlBlob(this)};
+      foreach (QdlType builtin in builtins)
+        m_Types.Add(builtin.Name, builtin);
+
+      // library Name { declarations }
+      QdlParser parser = new QdlParser(text);
+      parser.Skip("library");
+      parser.Name();
+      parser.Skip("{");
+      while (! parser.Next("}"))
+      {
+        int line = parser.Line;
+        QdlProperties props = parser.Properties();
+        string keyword = parser.Name();
+        switch (keyword)
+        {
+          case "struct":
+            ParseStruct(parser, new QdlStruct(this, line, props), props);
+            break;
+          case "enum":
+            ParseEnum(parser, new QdlEnum(this, line, props), props);
+            break;
+          case "typedef":
+            QdlArray array = new QdlArray(this, line, props);
+            Consumed(parser, props);
+            array.SetMember(parser.Name());
+            array.Name = parser.Name();
+            parser.Skip("[");
+            parser.Skip("]");
+            parser.Skip(";");
+            Add(array);
+            break;
+          case "class":
+            ParseOwner(parser, new QdlClass(this, line, props), props);
+            break;
+          case "interface":
+            ParseOwner(parser, new QdlInterface(this, line, props), props);
+            break;
+          default:
+            throw parser.Error("Declaration expected");
+        }
+      }
+      parser.Next(";");
+      parser.Close();
+
+      foreach (QdlType type in m_Types.Values)
+        type.Phase2();
+      foreach (QdlType type in m_Types.Values)
+        if (type is QdlMethodOwner)
+          ((QdlMethodOwner)type).SetMethodNumbers();
+    }
+
+    public QdlType FindType(string name)
+    {
+      QdlType type;
+      return m_Types.TryGetValue(name, out type) ? type : null;
+    }
+
+    void Add(QdlType type)
+    {
+      QdlType current;
+      if (m_Types.TryGetValue(type.Name, out current))
+        current.Merge(type);
+      else
+        m_Types.Add(type.Name, type);
+    }
+
+    static void Consumed(QdlParser parser, QdlProperties props)
+    {
+      foreach (string name in props.Keys)
+        throw parser.Error("Property '" + name + "' not allowed");
+    }
+
+    // struct Name [{ [props] Type Name[[]]; ... }] [;]
+    void ParseStruct(QdlParser parser, QdlStruct type, QdlProperties props)
+    {
+      Consumed(parser, props);
+      type.Name = parser.Name();
+      if (parser.Next("{"))
+      {
+        while (! parser.Next("}"))
+        {
+          int line = parser.Line;
+          QdlProperties mps = parser.Properties();
+          QdlMember member = type.AddMember(line, mps);
+          Consumed(parser, mps);
+          member.SetType(parser.Name());
+          member.Name = parser.Name();
+          if (parser.Next("["))
+          {
+            parser.Skip("]");
+            member.Array();
+          }
+          parser.Skip(";");
+        }
+      }
+      parser.Next(";");
+      Add(type);
+      if (type.Def != null)
+        Add(type.Def);
+      if (type.Val != null)
+        Add(type.Val);
+    }
+
+    // enum Name { NAME [= Number], ... } [;]
+    void ParseEnum(QdlParser parser, QdlEnum type, QdlProperties props)
+    {
+      Consumed(parser, props);
+      type.Name = parser.Name();
+      parser.Skip("{");
+      while (! parser.Next("}"))
+      {
+        QdlEnumValue value = type.AddValue(parser.Name());
+        if (parser.Next("="))
+          value.Value = parser.Number();
+        if (! parser.Next(","))
+        {
+          parser.Skip("}");
+          break;
+        }
+      }
+      parser.Next(";");
+      Add(type);
+    }
+
+    // class|interface Name ; or Name [: Base, ...] { [props] Type[*] Name([[props] Type[*] Name[[]], ...]) [const]; ... } [;]
+    void ParseOwner(QdlParser parser, QdlMethodOwner type, QdlProperties props)
+    {
+      Consumed(parser, props);
+      type.Name = parser.Name();
+      if (! parser.Next(";"))
+      {
+        type.Open();
+        if (parser.Next(":"))
+          do
+            type.AddInherit(parser.Name());
+          while (parser.Next(","));
+        parser.Skip("{");
+        while (! parser.Next("}"))
+        {
+          int line = parser.Line;
+          QdlProperties mps = parser.Properties();
+          QdlMethod method = type.AddMethod(line, mps);
+          Consumed(parser, mps);
+          string returnType = parser.Name();
+          parser.Next("*");
+          if (returnType != "void")
+            method.SetReturnType(returnType);
+          method.Name = parser.Name();
+          parser.Skip("(");
+          if (! parser.Next(")"))
+          {
+            do
+            {
+              int pline = parser.Line;
+              QdlProperties pps = parser.Properties();
+              QdlMember param = method.AddParameter(pline, pps);
+              Consumed(parser, pps);
+              param.SetType(parser.Name());
+              parser.Next("*");
+              param.Name = parser.Name();
+              if (parser.Next("["))
+              {
+                parser.Skip("]");
+                param.Array();
+              }
+            }
+            while (parser.Next(","));
+            parser.Skip(")");
+          }
+          if (parser.Next("const"))
+            method.Const();
+          parser.Skip(";");
+        }
+        parser.Next(";");
+      }
+      Add(type);
+    }
+  }
+}

@@ -39,7 +39,7 @@ namespace Garvovex.QvExport
             {
                 try
                 {
-                    var qvwFile = new QvwFile(qvwFileName, skipPermissionsCheck: false);
+                    var qvwFile = new QvwFile(qvwFileName, inclTable: false);
                     if (qvwFile.Errors.Any())
                     {
                         foreach (var error in qvwFile.Errors)
