@@ -52,6 +52,7 @@ namespace XMLA.Core.XMLAService
 		/// Used for both login and password whenever the matching property is null or empty.
 		/// </summary>
 		private string defaultLoginAndPassword = "default";
+		private string scheme = "http";
 
 		public string Server
 		{
@@ -78,7 +79,7 @@ namespace XMLA.Core.XMLAService
 		{
 			get
 			{
-				return string.Format("http://{0}:{1}/aps/XMLA", Server, Port);
+				return string.Format("{0}://{1}:{2}/aps/XMLA", scheme, Server, Port);
 			}
 		}
 
@@ -88,6 +89,14 @@ namespace XMLA.Core.XMLAService
 			this.Port = port;
 			this.Login = login;
 			this.Password = password;
+		}
+
+		/// <summary>
+		/// With ssl "true" (any case) the service is called over https.
+		/// </summary>
+		public XMLAService(string server, string port, string login, string password, string ssl) : this(server, port, login, password)
+		{
+			scheme = bool.TryParse(ssl, out var useSsl) && useSsl ? "https" : "http";
 		}
 
 		public List<DataSource> GetDataSources()
@@ -400,6 +409,7 @@ namespace XMLA.Core.XMLAService
 						Row row = new Row();
 						int rowIndex = 0;	// Current processed XML row index
 						int columnIndex = 0;	// Current column index
+						bool positioned = false;	// Reader already on the next node
 
 						while (!reader.EOF)
 						{
@@ -428,11 +438,11 @@ namespace XMLA.Core.XMLAService
 											else
 											{
 												// ReadElementContentAsString already moves past the
-												// end element, so the following Read may skip a
-												// node; a sibling placed right after it is still
-												// matched by name through the loop.
+												// end element onto the next node, so the Read at the
+												// end of the loop is skipped once.
 												row.Cells.Add(reader.ReadElementContentAsString());
 												columnIndex++;
+												positioned = true;
 												break;
 											}
 										}
@@ -455,7 +465,11 @@ namespace XMLA.Core.XMLAService
 									rowIndex++;
 								}
 							}
-							reader.Read();
+							if (!positioned)
+							{
+								reader.Read();
+							}
+							positioned = false;
 						}
 					}
 				}
