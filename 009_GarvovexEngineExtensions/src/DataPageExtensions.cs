@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-// ReSharper disable once RedundantUsingDirective
-using SelneTro.Client;
 
 namespace Garvovex.Engine.Extensions
 {

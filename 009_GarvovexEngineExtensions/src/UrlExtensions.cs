@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using SelneTro.Client;
-using SelneTro.Client.Visualizations;
 
 namespace Garvovex.Engine.Extensions
 {

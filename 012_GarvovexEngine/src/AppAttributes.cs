@@ -3,7 +3,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Garvovex.Engine;
 using Garvovex.Engine.Communication;
-using Garvovex.Engine.Communication.EngineApi;
 using Garvovex.Engine.Internal;
 
 

@@ -9,7 +9,7 @@ namespace Garvovex.Engine
     /// match the JsonProperty names.
     /// </summary>
     [JsonObject]
-	[ValueClass, LayoutFor(typeof(AppObjectListDef))]
+	[ValueClass, LayoutFor("Garvovex.Engine.AppObjectListDef")]
 	public class AppObjectList : AbstractStructure, IAppObjectList
 	{
 		[JsonProperty("qItems")]

@@ -8,7 +8,7 @@ namespace Garvovex.Engine
     /// Same layout as AppObjectList: items are kept in the structure store under "qItems".
     /// </summary>
     [JsonObject]
-    [ValueClass, LayoutFor(typeof(BookmarkListDef))]
+    [ValueClass, LayoutFor("Garvovex.Engine.BookmarkListDef")]
     public class BookmarkList : AbstractStructure, IBookmarkList
     {
         [JsonProperty("qItems")]

@@ -4,14 +4,6 @@ using System.Collections.Generic;
 namespace Garvovex.Engine
 {
   /// <summary>
-  /// Tagging interface for interfaces holding properties for sorting bookmarks.
-  /// @version v11.2.1
-  /// </summary>
-  public interface IBookmarkSortOrder
-  {
-  }
-
-  /// <summary>
   /// Used in GetBookmarkList.
   /// RecallCountOrder, RecallTimeOrder and CreateTimeOrder can not be combined.
   /// If none of them is true then user defined order will be used.

@@ -4,15 +4,6 @@ using System.Collections.Generic;
 namespace Garvovex.Engine
 {
   /// <summary>
-  /// Tagging interface for interfaces holding properties for contained action items.
-  /// 
-  /// @version v11.0.1
-  /// </summary>
-  public interface IActionItemDef
-  {
-  }
-
-  /// <summary>
   /// An abstract action, can be used in ClearSheetExcept, FramePrivate, FramePublic, FramePublicPrivate and TitleBar controls and more as contained shortcut items. Possible actions are the contained ShortcutType subtypes.
   /// 
   /// @version v11.0.1
@@ -59,14 +50,6 @@ namespace Garvovex.Engine
     }
 
     private StringExpr _stateName;
-  }
-
-  /// <summary>
-  /// Tagging interface for interfaces holding properties for color definitions .
-  /// @version v11.0.1
-  /// </summary>
-  public interface IColorDef
-  {
   }
 
   /// <summary>
@@ -121,14 +104,6 @@ namespace Garvovex.Engine
   }
 
   /// <summary>
-  /// Tagging interface for interfaces holding properties for frame background image .
-  /// @version v11.2.1
-  /// </summary>
-  public interface IPrinterImage
-  {
-  }
-
-  /// <summary>
   /// Note that img is base64 encoded blob in utf8 and has no defined dimension constraint.
   /// @version v11.2.1
   /// </summary>
@@ -161,14 +136,6 @@ namespace Garvovex.Engine
     }
 
     private string _name;
-  }
-
-  /// <summary>
-  /// Tagging interface for interfaces related to image styling for contained image cells .
-  /// @version v11.0.1
-  /// </summary>
-  public interface ICellImageStyle
-  {
   }
 
   /// <summary>
@@ -207,14 +174,6 @@ namespace Garvovex.Engine
     /// Byte defaulting to 0, as documented.
     /// </summary>
     private byte _imgFallBack;
-  }
-
-  /// <summary>
-  /// Tagging interface for interfaces holding properties for frame background image.
-  /// @version v11.0.1
-  /// </summary>
-  public interface IBackgroundDef
-  {
   }
 
   /// <summary>
@@ -293,14 +252,6 @@ namespace Garvovex.Engine
   }
 
   /// <summary>
-  /// Tagging interface for interfaces holding properties for extended properties.
-  /// @version v11.0.1
-  /// </summary>
-  public interface IExtendedProperty
-  {
-  }
-
-  /// <summary>
   /// An unsupported name/value container.
   /// @version v11.0.1
   /// </summary>
@@ -334,14 +285,6 @@ namespace Garvovex.Engine
     /// by the caller.
     /// </summary>
     private string _value;
-  }
-
-  /// <summary>
-  /// Tagging interface for interfaces holding properties for extended data.
-  /// @version v11.0.1
-  /// </summary>
-  public interface IExtendedValueDef
-  {
   }
 
   /// <summary>

@@ -4,14 +4,6 @@ using System.Collections.Generic;
 namespace Garvovex.Engine
 {
   /// <summary>
-  /// Tagging interface for interfaces holding properties for all garvovex frames.
-  /// @version v11.0.1
-  /// </summary>
-  public interface IFrameDef
-  {
-  }
-
-  /// <summary>
   /// Definition of a Garvovex frame.
   /// @version v11.0.1
   /// </summary>

@@ -6,7 +6,7 @@ namespace Garvovex.Engine
     /// <summary>
     /// A JSON-RPC session bound to one app identifier.
     /// </summary>
-    public interface ISession : Sense.JsonRpc.ISession
+    public interface ISession : SelneTro.JsonRpc.ISession
     {
         IAppIdentifier AppIdentifier { get; }
     }

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Garvovex.Engine;
-using SelneTro.Json;
-using Garvovex.GarvovexData;
 using Garvovex.Engine.Communication;
 using Garvovex.Engine.Communication.IO;
 using Newtonsoft.Json;

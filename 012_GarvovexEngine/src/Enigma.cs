@@ -4,14 +4,6 @@ using System.Collections.Generic;
 namespace Garvovex.Engine
 {
   /// <summary>
-  /// Tagging interface for interfaces holding properties for object ‘alerts’. With Garvovex Sense, alerts are scripted behaviors that can be triggered using variables. In this release only ‘writedatainfile’ actions are supported.
-  /// @version v11.1.1
-  /// </summary>
-  public interface IAlert
-  {
-  }
-
-  /// <summary>
   /// Interface for holding properties for object ‘alerts’.
   /// @version v11.1.1
   /// </summary>

@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using System.Linq;
 using System.Collections.Generic;
 using Garvovex.Engine.Communication;
-using Garvovex.Engine.Communication.Transports;
 using Newtonsoft.Json.Linq;
 
 namespace Garvovex.Engine

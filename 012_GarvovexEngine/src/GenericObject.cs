@@ -4,9 +4,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using Garvovex.Engine.Communication;
 using Garvovex.Engine.Communication.IO;
-using SelneTro.JsonRpc;
+using RpcConnection = SelneTro.JsonRpc.RpcConnection;
 using System.Collections.Generic;
-using Garvovex.Engine.CommunicationAsyncExtensions;
 
 #pragma warning disable 612, 618
 

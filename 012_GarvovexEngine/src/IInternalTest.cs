@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 namespace Garvovex.Engine
 {
 	using Communication.IO;
-	using Communication.Utility;
 
 	/// <summary>
 	/// Shape of one entry returned by GetQixCounters; the JSON names carry the server's "q" prefix
@@ -25,7 +24,6 @@ namespace Garvovex.Engine
 namespace Garvovex.Engine
 {
 	using Communication.IO;
-	using Communication.Utility;
 	#region Interface Definition
 
 	/// <summary>

@@ -21,7 +21,7 @@ namespace Garvovex.Engine
     /// </remarks>
 	[JsonObject]
 	[ValueClass]
-    [LayoutFor(typeof(NxInlineDimensionDef))]
+    [LayoutFor("Garvovex.Engine.NxInlineDimensionDef")]
     public interface INxTreeDimensionInfo : IAbstractStructure
     {
 		/// <summary>

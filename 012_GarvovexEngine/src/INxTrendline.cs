@@ -20,7 +20,7 @@ namespace Garvovex.Engine
     /// </remarks>
 	[JsonObject]
 	[ValueClass]
-    [LayoutFor(typeof(NxTrendlineDef))]
+    [LayoutFor("Garvovex.Engine.NxTrendlineDef")]
     public interface INxTrendline : IAbstractStructure
     {
 		/// <summary>

@@ -19,7 +19,7 @@ namespace Garvovex.Engine
     /// </remarks>
 	[JsonObject]
 	[ValueClass]
-    [PropertiesFor(typeof(NxTrendline))]
+    [PropertiesFor("Garvovex.Engine.NxTrendline")]
     public interface INxTrendlineDef : IAbstractStructure
     {
 		/// <summary>

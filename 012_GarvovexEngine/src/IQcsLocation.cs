@@ -8,7 +8,7 @@ namespace Garvovex.Engine
     /// <summary>
     /// Location information telling Garvovex Sense which app to use.
     /// </summary>
-    public interface IQcsLocation : Sense.JsonRpc.IQcsLocation
+    public interface IQcsLocation : SelneTro.JsonRpc.IQcsLocation
     {
         /// <summary>
         /// Optional arguments default to no session token and to opening with data; pass noData

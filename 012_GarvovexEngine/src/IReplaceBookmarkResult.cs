@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Garvovex.Engine.Bookmark;
 
 namespace Garvovex.Engine
 {

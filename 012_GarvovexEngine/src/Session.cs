@@ -5,7 +5,7 @@ using SelneTro.JsonRpc;
 // ReSharper disable once CheckNamespace
 namespace Garvovex.Engine
 {
-  public class Session : Sense.JsonRpc.Session, ISession
+  public class Session : SelneTro.JsonRpc.Session, ISession
   {
     private static ISession _default;
 

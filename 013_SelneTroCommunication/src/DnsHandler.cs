@@ -61,7 +61,7 @@ namespace SelneTro.Communication
         {
             LocalHostInfo result;
             if (!_localHostInfoPersistence.TryGetLocalHostInfo(out result))
-                throw new Communication.Security.Exceptions.HostFileNotFoundException("No host name file present. Installation may be corrupt.");
+                throw new Security.Exceptions.HostFileNotFoundException("No host name file present. Installation may be corrupt.");
 
             return result;
         }

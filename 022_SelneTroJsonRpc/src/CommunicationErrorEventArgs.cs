@@ -9,7 +9,7 @@ namespace SelneTro.JsonRpc
     {
         public Exception Exception { get; set; }
  
-        internal CommunicationErrorEventArgs(Exception exception)
+        protected internal CommunicationErrorEventArgs(Exception exception)
         {
             Exception = exception;
         }

@@ -61,6 +61,10 @@ namespace SelneTro.JsonRpc
             CustomUserUrlParameters = new Dictionary<string, string>();
         }
 
+        protected Location(Uri serverUri) : this(() => serverUri)
+        {
+        }
+
         /// <summary>
         /// Describe the location of the Garvovex Associative Engine.
         /// </summary>
@@ -251,6 +255,20 @@ namespace SelneTro.JsonRpc
         public Task AsDirectConnectionAsync(string userDirectory, string userId, bool extendedSecurityEnvironment = false, bool certificateValidation = true, X509Certificate2Collection certificateCollection = null)
         {
             return OpenAsAsync(securityConfigurator => securityConfigurator.OpenDirectConnectionAs(userDirectory, userId, extendedSecurityEnvironment, certificateValidation, certificateCollection), false);
+        }
+
+        public void AsDirectConnection(string userDirectory, string userId, bool extendedSecurityEnvironment = false, bool certificateValidation = true, X509Certificate2Collection certificateCollection = null)
+        {
+            AsDirectConnectionAsync(userDirectory, userId, extendedSecurityEnvironment, certificateValidation, certificateCollection).GetAwaiter().GetResult();
+        }
+
+        /// <summary>
+        /// Moves the server address to the given port of the desktop engine, then opens directly.
+        /// </summary>
+        public void AsDirectConnectionToPersonalEdition(int port = 4848)
+        {
+            ServerUri = new UriBuilder(ServerUri) { Port = port }.Uri;
+            AsDirectConnectionToPersonalEditionAsync().GetAwaiter().GetResult();
         }
 
         public Task AsDirectConnectionToPersonalEditionAsync()

@@ -24,7 +24,7 @@ namespace SelneTro.JsonRpc
         /// Shares the same session, completion source, request and exception as e. ErrorHandled is
         /// not copied and starts false.
         /// </summary>
-        internal MethodInvocationErrorEventArgs(MethodInvocationErrorEventArgs e)
+        protected internal MethodInvocationErrorEventArgs(MethodInvocationErrorEventArgs e)
         {
             _session = e._session;
             _taskCompletionSource = e._taskCompletionSource;

@@ -8,7 +8,7 @@ namespace SelneTro.JsonRpc
         /// <summary>
         /// Message is the same JSON object as Response.Json, exposed directly.
         /// </summary>
-        internal PushMessageEventArgs(Response response)
+        protected internal PushMessageEventArgs(Response response)
         {
             Response = response;
             Message = response.Json;

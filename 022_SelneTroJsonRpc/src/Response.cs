@@ -37,12 +37,17 @@ namespace SelneTro.JsonRpc
             }
         }
 
-        internal Response(JObject response)
+        protected internal Response(JObject response)
         {
             Json = response;
         }
 
         #region Values
+
+        /// <summary>
+        /// The connection's inbound serializer, used by <see cref="Result{T}(string)"/>.
+        /// </summary>
+        internal JsonSerializer Serializer { get; set; }
 
         internal IEnumerable<string> Keys => Json.Properties().Select(property => property.Name);
 
@@ -67,6 +72,11 @@ namespace SelneTro.JsonRpc
             // Paths are relative to "result". For example, name "qLayout" reads result.qLayout,
             // and Return reads result.qReturn.
             return Value<T>(string.Format("result.{0}", name), deserializer);
+        }
+
+        public T Result<T>(string name)
+        {
+            return Result(name, token => token == null ? default(T) : token.ToObject<T>(Serializer ?? JsonSerializer.CreateDefault()));
         }
 
         public T Return<T>(Func<JToken, T> deserializer)

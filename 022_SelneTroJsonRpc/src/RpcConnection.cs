@@ -392,7 +392,7 @@ namespace SelneTro.JsonRpc
             try
             {
                 var timestamp = Stopwatch.GetTimestamp();
-                var response = new Response(JObject.Parse(message));
+                var response = new Response(JObject.Parse(message)) { Serializer = InboundSerializer };
                 var id = response.Id;
                 LogPerformance(PerformanceType.MessageReceived, timestamp, id, message.Length, message);
                 Log(string.Format(CultureInfo.InvariantCulture, "RECEIVE: --- {2} [{0}]{3}{1}", id, response.Json.ToString(Formatting.Indented), GetHashCode(), Environment.NewLine));

@@ -16,7 +16,7 @@ namespace SelneTro.JsonRpc
         /// </summary>
         public static ISession Random => new Session(null, Guid.NewGuid().ToString());
 
-        internal Session(string path = null, string token = null)
+        protected internal Session(string path = null, string token = null)
         {
             ApplicationPath = path ?? string.Empty;
             // The token defaults to the app path; for example, path "a" with no token gives "/a".

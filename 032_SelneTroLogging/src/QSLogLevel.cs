@@ -38,6 +38,7 @@ namespace SelneTro.Logging
             /// <summary>
             /// The <c>Off</c> Level is used to turn of logging.
             /// </summary>
-            Off
+            Off,
+            All
         }
     }

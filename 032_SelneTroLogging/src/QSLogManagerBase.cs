@@ -266,6 +266,22 @@ namespace SelneTro.Logging
 
             if (config.CustomAppenderConfigurations != null)
                 SetCustomAppenderConfiguration(config.CustomAppenderConfigurations);
+
+            if (config.MaxFileSizes != null)
+                SetMaxFileSizes(config.MaxFileSizes);
+        }
+
+        /// <summary>
+        /// Sizes are in kilobytes, as LogFacilityConfig.MaxFileSize; the configuration is pushed once.
+        /// </summary>
+        private void SetMaxFileSizes(IEnumerable<Tuple<Facility, long>> maxFileSizes)
+        {
+            var settings = _configurationManager.GetConfiguration();
+            foreach (var maxFileSize in maxFileSizes)
+            {
+                settings[maxFileSize.Item1].MaxFileSize = maxFileSize.Item2;
+            }
+            _configurationManager.SetConfiguration(settings);
         }
 
         public void SetFilterProperties(IEnumerable<Tuple<Facility, Tuple<string, string>>> filterProperties)

@@ -1,5 +1,6 @@
 using SelneTro.Communication.Log;
 using System;
+using SelneTro.ExtendedFramework.Extensions;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;

@@ -20,6 +20,7 @@ namespace SelneTro.Communication.Communication
         WebSocketUnexpectedMask,
         WebSocketUnexpectedTextFrame,
         WebSocketUnknownOpcode,
-        WebSocketUnsupportedBinaryFrame
+        WebSocketUnsupportedBinaryFrame,
+        CloseDataMessageReceived
     }
 }

@@ -82,7 +82,7 @@ namespace SelneTro.Communication.Ioc
   /// Registers this assembly's components. Later registrations of the same interface win in
   /// Autofac, so the explicit lines below take precedence over the assembly scan.
   /// </summary>
-  public class CommunicationInjectionModule : Module
+  public class CommunicationInjectionModule : Autofac.Module
   {
     /// <summary>
     /// The load method for Autofac.
@@ -107,7 +107,7 @@ namespace SelneTro.Communication.Ioc
       builder.RegisterType<SecureRandomUtil>().AsImplementedInterfaces().SingleInstance();
       builder.RegisterType<CommandLineExecutor>();
       builder.RegisterType<CertUtil>().SingleInstance();
-      builder.RegisterType<IDotNetStoreWorkScope>().AsImplementedInterfaces();
+      builder.RegisterType<DotNetStoreWorkScope>().AsImplementedInterfaces();
 
         builder.RegisterType<CertValidator>().AsImplementedInterfaces().SingleInstance();
         builder.RegisterType<DnsHandler>().AsImplementedInterfaces().SingleInstance();

@@ -91,7 +91,7 @@ namespace SelneTro.Communication.Security
             {
                 var storeLocation = rootCertContainer.StoreLocation; var storeName = rootCertContainer.StoreName;
                 // Reads every certificate in the root store just to count them.
-                IList<DotNetCert> currentlyFoundRootCertificates = _certUtil.DoStoreAction(storeLocation, storeName, (store, netCert) => store.GetAllCertificates(), true);
+                IList<DotNetCert> currentlyFoundRootCertificates = _certUtil.DoStoreAction(storeLocation, storeName, (store, netCert) => store.GetAllCertificates(), true, null);
                 // A count of exactly 300 passes without a warning; 301 or more warns.
                 if (currentlyFoundRootCertificates.Count > CERT_CHAIN_MAX_LENGTH)
                 {

@@ -49,7 +49,7 @@ namespace SelneTro.Logging.Configuration
                 {
                     userName = DEFAULT_READER_USERID;
                 }
-                var connString = _connectionProvider.GetConnectionString(userName, privilegedAccessContext: JimToken.JimTokenContext.PRIVILEGED_ACCESS_CONTEXT);
+                var connString = _connectionProvider.GetConnectionString(userName, null);
                 // A null or empty connection string returns null here and is never encrypted.
                 if (string.IsNullOrEmpty(connString))
                 {
@@ -58,7 +58,7 @@ namespace SelneTro.Logging.Configuration
                 // The string is encoded as UTF-16, protected with LocalMachine scope and no
                 // entropy, then Base64 encoded. It can only be decrypted on this machine, passing
                 // null entropy.
-                return Convert.ToBase64String(ProtectedData.Protect(Unicode.GetBytes(connString), null, DataProtectionScope.LocalMachine));
+                return System.Convert.ToBase64String(ProtectedData.Protect(Unicode.GetBytes(connString), null, DataProtectionScope.LocalMachine));
             }
             catch (Exception)
             {

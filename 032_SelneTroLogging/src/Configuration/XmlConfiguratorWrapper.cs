@@ -15,7 +15,7 @@ namespace SelneTro.Logging.Configuration
         {
             // Every call applies the whole element to the default log4net repository, on whichever
             // thread asked for reconfiguration.
-            log4net.Config.XmlConfigurator.Configure(log4net.LogManager.GetRepository(), xelement.ToXmlElement());
+            global::log4net.Config.XmlConfigurator.Configure(global::log4net.LogManager.GetRepository(), xelement.ToXmlElement());
         }
     }
 }

@@ -6,7 +6,7 @@ using SelneTro.IO.Ioc;
 
 namespace SelneTro.Logging.Ioc
 {
-    public class LogInjectionModule : Module
+    public class LogInjectionModule : Autofac.Module
     {
         /// <summary>
         /// QSLogManager is registered once as a singleton, and every other class in this assembly

@@ -11,7 +11,7 @@ namespace SelneTro.Logging.Utility
     /// </summary>
     public static class ConfigurationSettingsHelperUtility
     {
-        private static readonly Configuration LoggingDllConfig;
+        private static readonly System.Configuration.Configuration LoggingDllConfig;
         private static readonly AppSettingsSection AppSettingsSection;
         private static readonly ConnectionStringsSection ConnectionStringsSection;
 

@@ -1,6 +1,7 @@
 namespace SelneTro.Communication.Communication.Engine
 {
     using System;
+    using SelneTro.ExtendedFramework.Extensions;
     using System.Collections.Concurrent;
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;
@@ -99,7 +100,7 @@ namespace SelneTro.Communication.Communication.Engine
             else
             {
                 this._webSocketFactory.GetWebSocketSessionAsync(settings.Item1, "",
-                    this._securityConfigurator.OpenAsService(senseService, mtls: false, restricted: true),
+                    this._securityConfigurator.OpenAsService(senseService),
                     webSocketSession => this.SocketEstablished(webSocketSession, senseService, cancellationToken),
                     exception =>
                     {

@@ -63,5 +63,22 @@ namespace SelneTro.Communication.Communication.Proxy
 
         [EnumMember(Value = "OnExcessLicenseAssignment")]
         ExcessLicenseAssignment,
+
+        [EnumMember(Value = "OnEngineSessionLost")]
+        EngineSessionLost,
+
+        [EnumMember(Value = "OnResourceCommunicationError")]
+        ResourceCommunicationError,
+
+        [EnumMember(Value = "OnPersistenceLevel")]
+        PersistenceLevel,
+
+        [EnumMember(Value = "OnAuthorizationHandler")]
+        AuthorizationHandler,
+
+        [EnumMember(Value = "OnUnmanaged")]
+        Unmanaged,
+
+        Unknown,
     }
 }

@@ -39,6 +39,7 @@ namespace SelneTro.Communication.Communication.Proxy
         Broker,
         SamlSlo,
         WindowsAuthentication, // Depracated 11.57
-        FormsAuthentication    // Depracated 11.57
+        FormsAuthentication,    // Depracated 11.57
+        None
     }
 }

@@ -7,6 +7,8 @@ namespace SelneTro.Communication.Communication.Security
     {
         NoSsl,
         SslNoClientValidation,
-        FullSsl
+        FullSsl,
+        None = NoSsl,
+        Unsecure = NoSsl
     }
 }

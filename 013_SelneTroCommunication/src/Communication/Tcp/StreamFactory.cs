@@ -1,4 +1,5 @@
 using System;
+using SelneTro.ExtendedFramework.Extensions;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

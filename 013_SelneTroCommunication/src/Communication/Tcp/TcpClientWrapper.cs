@@ -1,4 +1,6 @@
 using System;
+using SelneTro.ExtendedFramework;
+using SelneTro.ExtendedFramework.Extensions;
 using System.IO;
 using System.Net;
 using System.Net.Security;

@@ -1,5 +1,6 @@
 #define CODE_ANALYSIS
 using System;
+using SelneTro.ExtendedFramework.Extensions;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.Net.Sockets;

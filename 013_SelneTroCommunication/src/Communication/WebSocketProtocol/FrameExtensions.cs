@@ -35,7 +35,7 @@ namespace SelneTro.Communication.Communication.WebSocketProtocol
         /// Reads a big-endian 16-bit length at offset. The size check ignores offset, so a short
         /// array fails in Array.Copy instead.
         /// </summary>
-        public static Int64 Parse16BitHeaderLength(Byte[] frameBytes, int offset)
+        public static Int64 Parse16BitHeaderLength(this Byte[] frameBytes, int offset)
         {
             if (frameBytes == null || frameBytes.Length < 2)
             {
@@ -51,7 +51,7 @@ namespace SelneTro.Communication.Communication.WebSocketProtocol
         /// <summary>
         /// Reads a big-endian 64-bit length; a set top bit gives a negative value.
         /// </summary>
-        public static Int64 Parse64BitHeaderLength(Byte[] frameBytes, int offset)
+        public static Int64 Parse64BitHeaderLength(this Byte[] frameBytes, int offset)
         {
             if (frameBytes == null || frameBytes.Length < 8)
             {

@@ -100,7 +100,7 @@ namespace SelneTro.Communication.Communication.WebSocketProtocol
                 ["Cache-Control"] = "no-store"
             };
 
-            response.WriteToStream(isClient: false, target: clientStream, 
+            response.WriteToStream(skipCacheValidatorHeaders: false, stream: clientStream, 
                 onComplete: () =>
                 {
                     if (content.Length > 0)
@@ -112,8 +112,7 @@ namespace SelneTro.Communication.Communication.WebSocketProtocol
                         onComplete.Invoke();
                     }
                 },
-                onError: onError,
-                flushStream: true);
+                onError: onError);
         }
 
         public void SendHandshakeRequest(string wsKey, string wsHost, IAsyncStream stream, IHeaderContainer injectHeaders, string path, Action<IHttpResponseHeaders> onComplete, Action<Exception> onError)

@@ -1,4 +1,5 @@
 using System;
+using SelneTro.ExtendedFramework;
 using SelneTro.Communication.Communication.Header;
 using SelneTro.Communication.Log;
 using SelneTro.ExtendedFramework.Extensions;
@@ -157,7 +158,7 @@ namespace SelneTro.Communication.Communication.WebSocketProtocol
                     {
                         this._auditLog.Debug(string.Format("Failed to send web socket frame {0} <-> {1} ; {2}",
                             this._stream.LocalEndPoint,
-                            this._stream.RemoteEndPoint, frame.TraceString(includePayload: true, mask: this.IsClient && !this.IsProxy)), exception);
+                            this._stream.RemoteEndPoint, frame.TraceString(omitPayload: false, maskPayload: this.IsClient && !this.IsProxy)), exception);
                     }
 
                     this.CloseUnderlyingStream(forceClose: true);

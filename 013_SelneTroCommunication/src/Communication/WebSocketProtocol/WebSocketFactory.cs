@@ -48,14 +48,14 @@ namespace SelneTro.Communication.Communication.WebSocketProtocol
                 return; // The listener has been shutdown.
             }
 
-            NewWebSocketHandler().IncomingServerWebSocketAsync(listener, securityConfiguration, restart: () => SetupListenerToAcceptWebSocketAsync(listener, securityConfiguration, onConnect, onError, webSocketUpgradeValidator, progressLogger),
-                onHandshake: onConnect,
-                onStreamError: (exception) =>
+            NewWebSocketHandler().IncomingServerWebSocketAsync(listener, securityConfiguration, onAccept: () => SetupListenerToAcceptWebSocketAsync(listener, securityConfiguration, onConnect, onError, webSocketUpgradeValidator, progressLogger),
+                onComplete: onConnect,
+                onAcceptError: (exception) =>
                 {
                     SetupListenerToAcceptWebSocketAsync(listener, securityConfiguration, onConnect, onError, webSocketUpgradeValidator, progressLogger);
                     onError(exception);
                 },
-                onHandshakeError: onError, onIncomingSocket: webSocketUpgradeValidator, progressLogger: progressLogger);
+                onError: onError, websocketUpgradeValidator: webSocketUpgradeValidator, progressLogger: progressLogger);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using SelneTro.ExtendedFramework.Extensions;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;

@@ -14,6 +14,8 @@ namespace SelneTro.Communication.Communication.WebSocketProtocol
         /// </summary>
         Direct, // "Direct" routing - No redirecting
         DirectToProxy, // From centralized service (QPS) or the Printingservice towards the proxy
-        FollowProxyRedirect // From anywhere which is not QPS and towards the proxy for re-routing
+        FollowProxyRedirect, // From anywhere which is not QPS and towards the proxy for re-routing
+        FollowRedirect = FollowProxyRedirect,
+        DontFollowRedirect = DirectToProxy
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using SelneTro.ExtendedFramework;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Reflection;

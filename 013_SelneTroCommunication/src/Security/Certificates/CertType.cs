@@ -10,6 +10,11 @@ namespace SelneTro.Communication.Security.Certificates
         Root = 2,
         ServiceCluster = 3,
         Old = 4,
-        Illegal = 5
+        Illegal = 5,
+        Legacy = 6,
+        Personal = 7,
+        Proxy = 8,
+        Sense = 9,
+        Central = 10
     }
 }

@@ -9,6 +9,7 @@ namespace SelneTro.Logging.log4net.DateFormatter
     {
 
         Local,
-        Utc
+        Utc,
+        LocalTime = Local
     }
 }

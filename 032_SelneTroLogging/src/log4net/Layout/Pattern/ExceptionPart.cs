@@ -15,5 +15,6 @@ namespace SelneTro.Logging.log4net.Layout.Pattern
         TargetSite,
         HelpLink,
         InnermostStackTrace,
+        None,
     }
 }

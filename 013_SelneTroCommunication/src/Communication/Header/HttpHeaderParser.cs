@@ -3,7 +3,7 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Text.RegularExpressions;
 
-namespace SelneTro.Common.Communication.Header
+namespace SelneTro.Communication.Communication.Header
 {
     public class HttpHeaderParser : IHttpHeaderParser
     {

@@ -1,0 +1,9 @@
+namespace Garvovex.Engine
+{
+	/// <summary>
+	/// Engine enumeration; holds the members this code names.
+	/// </summary>
+	public enum FileType
+	{
+	}
+}

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace Garvovex.Engine
+{
+    /// <summary>
+    /// An app open in the engine.
+    /// </summary>
+    public interface IApp : IQixClassBase
+    {
+        IHub Hub { get; }
+        GenericObject GetGenericObject([QixName("qId")] string id);
+        IEnumerable<Connection> GetConnections();
+        Task<IEnumerable<Connection>> GetConnectionsAsync();
+        string CreateConnection([QixName("qConnection")] Connection connection);
+        Task<string> CreateConnectionAsync([QixName("qConnection")] Connection connection);
+        string GetScript();
+        Task<string> GetScriptAsync();
+        void SetScript([QixName("qScript")] string script);
+        Task SetScriptAsync([QixName("qScript")] string script);
+        bool DoReload([QixName("qMode")] int mode = 0, [QixName("qPartial")] bool partial = false, [QixName("qDebug")] bool debug = false);
+        Task<bool> DoReloadAsync([QixName("qMode")] int mode = 0, [QixName("qPartial")] bool partial = false, [QixName("qDebug")] bool debug = false);
+        void DoSave([QixName("qFileName")] string fileName = null);
+        Task DoSaveAsync([QixName("qFileName")] string fileName = null);
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
+using Garvovex.Engine.Internal;
+
+namespace Garvovex.Engine
+{
+	/// <summary>
+	/// The members of <see cref="NxCellRows"/>.
+	/// </summary>
+	[ValueClass]
+	public interface INxCellRows : IList<NxCell>
+	{
+	}
+}

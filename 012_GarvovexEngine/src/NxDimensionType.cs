@@ -1,0 +1,10 @@
+namespace Garvovex.Engine
+{
+	/// <summary>
+	/// Engine enumeration; holds the members this code names.
+	/// </summary>
+	public enum NxDimensionType
+	{
+		Discrete = 0,
+	}
+}

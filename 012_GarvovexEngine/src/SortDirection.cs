@@ -1,0 +1,10 @@
+namespace Garvovex.Engine.Internal
+{
+	/// <summary>
+	/// Engine enumeration; holds the members this code names.
+	/// </summary>
+	public enum SortDirection
+	{
+		Ascending = 0,
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace SelneTro.JsonRpc
+{
+    public class QcsLocation : Location, IQcsLocation
+    {
+        protected QcsLocation(Uri serverUri) : base(serverUri)
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace SelneTro.JsonRpc
+{
+    public enum WebSocketConnectionResults
+    {
+        Connected,
+        AlreadyOpen,
+        Failed,
+        Cancelled,
+        TimedOut
+    }
+}

@@ -1,0 +1,1 @@
+DO $$ BEGIN EXECUTE format('CREATE ROLE %I', '{0}'); END $$;

@@ -1,0 +1,274 @@
+// Stand-in for the engine: apps, their data connections, scripts and generic objects, kept in
+// memory and shared by all sessions. Reloads run no load script.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace EngineStandIn
+{
+    public class Engine
+    {
+        public class AppState
+        {
+            public string Id;
+            public string Name;
+            public string Script = string.Empty;
+            public string LastReloadTime;
+            public int Saves;
+            public readonly List<JObject> Connections = new List<JObject>();
+            public readonly Dictionary<string, JObject> Objects = new Dictionary<string, JObject>();
+        }
+
+        private readonly object _lock = new object();
+        private readonly List<AppState> _apps = new List<AppState>();
+        private readonly List<string> _calls = new List<string>();
+
+        /// <param name="desktopMode">A desktop engine names its apps by file name, which is also their id; otherwise ids are new GUIDs.</param>
+        public Engine(bool desktopMode = true)
+        {
+            DesktopMode = desktopMode;
+        }
+
+        public bool DesktopMode { get; }
+
+        public IReadOnlyList<AppState> Apps
+        {
+            get { lock (_lock) return _apps.ToList(); }
+        }
+
+        /// <summary>
+        /// Each call received, as "method" or "method(param, ...)".
+        /// </summary>
+        public IReadOnlyList<string> Calls
+        {
+            get { lock (_lock) return _calls.ToList(); }
+        }
+
+        public Session OpenSession(string path)
+        {
+            return new Session(this, path);
+        }
+
+        private AppState FindApp(string idOrName)
+        {
+            return _apps.FirstOrDefault(a => string.Equals(a.Id, idOrName, StringComparison.OrdinalIgnoreCase))
+                ?? _apps.FirstOrDefault(a => string.Equals(a.Name, idOrName, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// One WebSocket session: handle -1 is the global object, handles from 1 up are the app
+        /// and the objects it opened.
+        /// </summary>
+        public class Session
+        {
+            private readonly Engine _engine;
+            private readonly Dictionary<int, Func<string, Func<string, int, JToken>, JObject>> _handles = new Dictionary<int, Func<string, Func<string, int, JToken>, JObject>>();
+            private int _lastHandle;
+
+            public Session(Engine engine, string path)
+            {
+                _engine = engine;
+                Path = path;
+                _handles[-1] = Global;
+            }
+
+            public string Path { get; }
+
+            /// <summary>
+            /// Answers one JSON-RPC request.
+            /// </summary>
+            public string Handle(string message)
+            {
+                var request = JObject.Parse(message);
+                var id = request["id"];
+                var method = (string)request["method"];
+                var handle = (int?)request["handle"] ?? -1;
+                var parameters = request["params"];
+                Func<string, int, JToken> param = (name, index) =>
+                {
+                    var token = parameters is JObject named ? named[name] : parameters is JArray positional && index < positional.Count ? positional[index] : null;
+                    return token == null || token.Type == JTokenType.Null ? null : token;
+                };
+                var answer = new JObject { ["jsonrpc"] = "2.0", ["id"] = id };
+                lock (_engine._lock)
+                {
+                    _engine._calls.Add(parameters is JArray array && array.Count > 0 || parameters is JObject obj && obj.Count > 0
+                        ? $"{method}({string.Join(", ", Values(parameters))})" : method);
+                    Func<string, Func<string, int, JToken>, JObject> target;
+                    JObject result = null;
+                    string error = null;
+                    if (!_handles.TryGetValue(handle, out target))
+                    {
+                        error = $"Invalid handle {handle}";
+                    }
+                    else
+                    {
+                        try
+                        {
+                            result = target(method, param);
+                            if (result == null) error = $"Method not found: {method}";
+                        }
+                        catch (EngineError e)
+                        {
+                            error = e.Message;
+                        }
+                    }
+                    if (error != null)
+                    {
+                        answer["error"] = new JObject { ["code"] = -32601, ["message"] = error, ["parameter"] = method };
+                    }
+                    else
+                    {
+                        answer["result"] = result;
+                    }
+                }
+                return answer.ToString(Formatting.None);
+            }
+
+            private static IEnumerable<string> Values(JToken parameters)
+            {
+                var values = parameters is JObject obj ? obj.Properties().Select(p => p.Value) : parameters.Children();
+                return values.Select(v => v.Type == JTokenType.String ? (string)v : v.ToString(Formatting.None));
+            }
+
+            private JObject Reference(string type, Func<string, Func<string, int, JToken>, JObject> target, string genericId)
+            {
+                var handle = ++_lastHandle;
+                _handles[handle] = target;
+                return new JObject { ["qType"] = type, ["qHandle"] = handle, ["qGenericId"] = genericId };
+            }
+
+            private JObject AppEntry(AppState app)
+            {
+                return new JObject { ["qDocName"] = app.Name, ["qDocId"] = app.Id, ["qTitle"] = app.Name, ["qLastReloadTime"] = app.LastReloadTime };
+            }
+
+            private JObject Global(string method, Func<string, int, JToken> param)
+            {
+                var apps = _engine._apps;
+                switch (method)
+                {
+                    case "ProductVersion":
+                        return new JObject { ["qReturn"] = "12.4.1-stand-in" };
+                    case "QTProduct":
+                        return new JObject { ["qReturn"] = "Engine stand-in" };
+                    case "IsDesktopMode":
+                        return new JObject { ["qReturn"] = _engine.DesktopMode };
+                    case "AllowCreateApp":
+                        return new JObject { ["qReturn"] = true };
+                    case "GetAppList":
+                        return new JObject { ["qDocList"] = new JArray(apps.Select(AppEntry)) };
+                    case "CreateApp":
+                    {
+                        var name = (string)param("qAppName", 0);
+                        if (string.IsNullOrEmpty(name) || apps.Any(a => string.Equals(a.Name, name, StringComparison.OrdinalIgnoreCase)))
+                        {
+                            return new JObject { ["qSuccess"] = false, ["qAppId"] = string.Empty };
+                        }
+                        var app = new AppState { Name = name, Id = _engine.DesktopMode ? name : Guid.NewGuid().ToString() };
+                        apps.Add(app);
+                        return new JObject { ["qSuccess"] = true, ["qAppId"] = app.Id };
+                    }
+                    case "DestroyApp":
+                    {
+                        var app = _engine.FindApp((string)param("qAppId", 0));
+                        return new JObject { ["qSuccess"] = app != null && apps.Remove(app) };
+                    }
+                    case "OpenApp":
+                    {
+                        var app = _engine.FindApp((string)param("qDocName", 0));
+                        if (app == null) throw new EngineError("App not found");
+                        return new JObject { ["qReturn"] = Reference("Doc", (m, p) => Doc(app, m, p), app.Id) };
+                    }
+                    case "GetActiveDoc":
+                    {
+                        // The session path names the app: "/app/<app path>[/identity/<token>]".
+                        var segments = Path.Split('?')[0].Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+                        var appPath = Uri.UnescapeDataString(segments.Length > 1 ? segments[1] : string.Empty);
+                        var app = _engine.FindApp(appPath) ?? _engine.FindApp(appPath + ".qvf");
+                        if (app == null) throw new EngineError("No active app");
+                        return new JObject { ["qReturn"] = Reference("Doc", (m, p) => Doc(app, m, p), app.Id) };
+                    }
+                }
+                return null;
+            }
+
+            private JObject Doc(AppState app, string method, Func<string, int, JToken> param)
+            {
+                if (!_engine._apps.Contains(app)) throw new EngineError("App was deleted");
+                switch (method)
+                {
+                    case "GetConnections":
+                        return new JObject { ["qConnections"] = new JArray(app.Connections.Select(c => c.DeepClone())) };
+                    case "CreateConnection":
+                    {
+                        var connection = (JObject)(param("qConnection", 0) ?? new JObject()).DeepClone();
+                        var name = (string)connection["qName"];
+                        if (string.IsNullOrEmpty(name) || app.Connections.Any(c => string.Equals((string)c["qName"], name, StringComparison.OrdinalIgnoreCase)))
+                        {
+                            throw new EngineError($"Connection name not unique: {name}");
+                        }
+                        connection["qId"] = Guid.NewGuid().ToString();
+                        app.Connections.Add(connection);
+                        return new JObject { ["qConnectionId"] = connection["qId"] };
+                    }
+                    case "GetScript":
+                        return new JObject { ["qScript"] = app.Script };
+                    case "SetScript":
+                        app.Script = (string)param("qScript", 0) ?? string.Empty;
+                        return new JObject();
+                    case "DoReload":
+                        app.LastReloadTime = DateTime.UtcNow.ToString("o");
+                        return new JObject { ["qReturn"] = true };
+                    case "DoSave":
+                        app.Saves++;
+                        return new JObject();
+                    case "CreateGenericObject":
+                    {
+                        var properties = (JObject)(param("qProp", 0) ?? new JObject()).DeepClone();
+                        var info = properties["qInfo"] as JObject ?? new JObject();
+                        if (string.IsNullOrEmpty((string)info["qId"])) info["qId"] = Guid.NewGuid().ToString("N");
+                        properties["qInfo"] = info;
+                        app.Objects[(string)info["qId"]] = properties;
+                        return new JObject { ["qInfo"] = info.DeepClone(), ["qReturn"] = ObjectReference(app, properties) };
+                    }
+                    case "GetObject":
+                    {
+                        JObject properties;
+                        var id = (string)param("qId", 0) ?? string.Empty;
+                        return new JObject { ["qReturn"] = app.Objects.TryGetValue(id, out properties) ? ObjectReference(app, properties) : null };
+                    }
+                    case "DestroySessionObject":
+                        return new JObject { ["qSuccess"] = app.Objects.Remove((string)param("qId", 0) ?? string.Empty) };
+                }
+                return null;
+            }
+
+            private JObject ObjectReference(AppState app, JObject properties)
+            {
+                return Reference("GenericObject", (method, param) =>
+                {
+                    switch (method)
+                    {
+                        case "GetInfo":
+                            return new JObject { ["qInfo"] = properties["qInfo"].DeepClone() };
+                        case "GetProperties":
+                            return new JObject { ["qProp"] = properties.DeepClone() };
+                        case "GetLayout":
+                            return new JObject { ["qLayout"] = properties.DeepClone() };
+                    }
+                    return null;
+                }, (string)properties["qInfo"]["qId"]);
+            }
+        }
+
+        private class EngineError : Exception
+        {
+            public EngineError(string message) : base(message)
+            {
+            }
+        }
+    }
+}
