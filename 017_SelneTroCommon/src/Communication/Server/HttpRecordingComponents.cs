@@ -458,7 +458,7 @@ namespace SelneTro.Common.Communication.Server
     {
         #region Constructors (1)
 
-        protected ServerGlobalParameters(Sense.IO.ISystemFolderInformation systemFolderInformation)
+        protected ServerGlobalParameters(SelneTro.IO.ISystemFolderInformation systemFolderInformation)
         {
             this.HttpConnection = new ServerGlobalParametersHttpConnection();
             // Recording files default to the system root folder.
