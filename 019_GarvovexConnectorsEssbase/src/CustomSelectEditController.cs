@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Garvovex.Connectors.Essbase.DataContracts;

@@ -87,7 +87,7 @@ namespace Garvovex.Connectors.Essbase
                 OnMetadataReadComplete.Invoke(this, new MetadataReadCompleteEventArgs(tableInfo));
                 metadataRead = true;
 
-                IEnumerable<Row> rows = xmlaSvc.Execute(dataSource, sourceQueryDescriptor.SourceQueryText, colNames);
+                IEnumerable<Row> rows = xmlaSvc.Execute(dataSource, sourceQueryDescriptor.SourceQueryText, colNames, false);
                 foreach (Row row in rows)
                 {
                     // Cancellation is checked once per row, so a row already being built is

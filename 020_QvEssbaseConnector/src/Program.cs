@@ -19,7 +19,8 @@ using Garvovex.Connectors.SDK.Common.Source;
 using Garvovex.Connectors.SDK.Common.Windows;
 using Garvovex.Connectors.SDK.Common.Windows.Select;
 
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using GarvovexView.Qvx.QvxLibrary;
 
 namespace QvEssbaseConnector
@@ -71,7 +72,7 @@ namespace QvEssbaseConnector
 			// This name must match the embedded resource exactly. GetManifestResourceStream
 			// returns null when no resource has that name.
 			var metadataStream = Assembly.GetAssembly(typeof(EssbaseConnectorSourceConnection)).GetManifestResourceStream("Garvovex.Connectors.Essbase.ConnectorMetadata.xml");
-			var metadata = Factories.ConnectorMetadataFactory.Create(metadataStream);
+			var metadata = ConnectorMetadataFactory.Create(metadataStream);
 			container.RegisterInstance("ConnectorMetadata", metadata);
 			// Transient registrations give a new instance on every resolve. The
 			// container-controlled ones below are shared for the container's lifetime.
@@ -93,13 +94,28 @@ namespace QvEssbaseConnector
 			container.RegisterType<IPropertiesEditingAdapter, DefaultPropertiesEditingAdapter>(new ContainerControlledLifetimeManager());
 
 			// Registering custom editor controllers
-			container.RegisterType<Window, SelectBuilderDialog>("SelectBuilderDialog", new TransientLifetimeManager());
+			try
+			{
+				RegisterSelectBuilderDialog(container);
+			}
+			catch (FileNotFoundException e)
+			{
+				// WPF is missing where the connector runs under Mono; the select dialog is then not offered.
+				log.Warn("WPF is not available; the select dialog is not registered.", e);
+			}
 			// These are named registrations, so they are resolved by these exact names.
 			container.RegisterType<IEditorController, CustomConnectionEditController>("ConnectionEditorController", new ContainerControlledLifetimeManager());
 			container.RegisterType<IEditorController, CustomSelectEditController>("SelectEditorController", new ContainerControlledLifetimeManager());
 			// Registering custom select properties override
 			container.RegisterType<ISelectPropertiesOverrider, DefaultSelectPropertiesOverrider>(new ContainerControlledLifetimeManager());
 			container.RegisterType<ISessionData, SessionsDataService>(new ContainerControlledLifetimeManager());
+		}
+
+		/// <summary>Apart from Configure, so that only this method needs the WPF assemblies.</summary>
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private static void RegisterSelectBuilderDialog(IUnityContainer container)
+		{
+			container.RegisterType<Window, SelectBuilderDialog>("SelectBuilderDialog", new TransientLifetimeManager());
 		}
 	}
 }

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Garvovex.Connectors.Essbase.DataContracts;
 using Garvovex.Connectors.SDK.Common.Commands;
 using Garvovex.Connectors.SDK.Common.JSON;

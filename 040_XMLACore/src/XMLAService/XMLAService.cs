@@ -371,12 +371,14 @@ namespace XMLA.Core.XMLAService
 				{
 					if (reader.ReadToDescendant("faultstring"))
 					{
-						throw new XMLARequestProcessingException(WebUtility.HtmlDecode(reader.ReadElementContentAsString()));
+						string fault = WebUtility.HtmlDecode(reader.ReadElementContentAsString());
+						connect.Abort();
+						httpWebResponse.Close();
+						throw new XMLARequestProcessingException(fault);
 					}
 				}
 			}
-			// Both the request and the response are released only when no exception is raised
-			// while reading.
+			// Both the request and the response are released, after a fault too.
 			connect.Abort();
 			httpWebResponse.Close();
 			return result;

@@ -1,0 +1,343 @@
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Threading.Tasks;
+using Garvovex.Connectors.SDK.Common.DataContracts;
+using Garvovex.Connectors.SDK.Common.Factories;
+using Garvovex.Connectors.SDK.Common.JSON;
+using Garvovex.Connectors.SDK.Common.Metadata;
+using Garvovex.Connectors.SDK.Common.Services;
+using Garvovex.Connectors.SDK.Common.Source;
+using Garvovex.Connectors.SDK.Common.Windows;
+using Unity;
+
+namespace Garvovex.Connectors.SDK.Common.Commands
+{
+    /// <summary>
+    /// Commands that read the source catalog. User parameters by index: 0 database, 1 owner,
+    /// 2 table (getTables/getTablesFromHierarchy take their custom parameters at 2), 3 the next
+    /// command-specific value.
+    /// </summary>
+    public abstract class MetadataCommandBase : IConnectorCommand
+    {
+        protected readonly IConnectionPropertiesFactory connectionPropertiesFactory;
+        protected readonly ISourceMetadataService metadataService;
+
+        protected MetadataCommandBase(IConnectionPropertiesFactory connectionPropertiesFactory, ISourceMetadataService metadataService)
+        {
+            this.connectionPropertiesFactory = connectionPropertiesFactory;
+            this.metadataService = metadataService;
+        }
+
+        public DataContractResponse Execute(ICommandContext commandContext, ICommandRequestParameters requestParameters)
+        {
+            var parameters = (CommandParametersBase)requestParameters;
+            var properties = connectionPropertiesFactory.CreateFromConnectionString(parameters.ConnectionStringJson, parameters.UserId ?? commandContext.UserId, parameters.CredentialsConnectionString);
+            return Execute(commandContext, parameters, properties);
+        }
+
+        protected abstract DataContractResponse Execute(ICommandContext commandContext, CommandParametersBase parameters, ConnectionProperties properties);
+
+        protected GetFieldMetadataParameters FieldParameters(CommandParametersBase parameters)
+        {
+            return new GetFieldMetadataParameters { ContainerName = parameters.GetUserParameter(0), OwnerName = parameters.GetUserParameter(1), TableName = parameters.GetUserParameter(2) };
+        }
+
+        protected TableInfo GetTableInfo(ConnectionProperties properties, GetFieldMetadataParameters fieldParameters)
+        {
+            var fields = metadataService.GetFields(properties, fieldParameters).ToArray();
+            var qualifiers = new[] { fieldParameters.ContainerName, fieldParameters.OwnerName }.Where(q => q != null).ToArray();
+            return new TableInfo(fieldParameters.TableName, null, fields, qualifiers);
+        }
+    }
+
+    public class GetConnectionStringCommand : MetadataCommandBase
+    {
+        public GetConnectionStringCommand(IConnectionPropertiesFactory f, ISourceMetadataService m) : base(f, m) { }
+
+        protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
+        {
+            return new ValueResponse(properties.ToSourceConnectionString());
+        }
+    }
+
+    public class GetConnectionInfoCommand<T> : MetadataCommandBase where T : ConnectionProperties
+    {
+        public GetConnectionInfoCommand(IConnectionPropertiesFactory f, ISourceMetadataService m) : base(f, m) { }
+
+        protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
+        {
+            return new ValueResponse((T)properties);
+        }
+    }
+
+    [DataContract]
+    public class TestConnectionResponse : DataContractResponse
+    {
+        [DataMember(Name = "message")]
+        public string Message { get; set; }
+
+        [DataMember(Name = "detailMessage", EmitDefaultValue = false)]
+        public string DetailMessage { get; set; }
+    }
+
+    public class TestConnectionCommand : MetadataCommandBase
+    {
+        private readonly ITestConnectionService testConnectionService;
+
+        public TestConnectionCommand(IConnectionPropertiesFactory f, ISourceMetadataService m, ITestConnectionService testConnectionService) : base(f, m)
+        {
+            this.testConnectionService = testConnectionService;
+        }
+
+        protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
+        {
+            var success = testConnectionService.Test(properties, out var message, out var detailMessage);
+            return new TestConnectionResponse { Success = success, Message = message, DetailMessage = detailMessage };
+        }
+    }
+
+    public class GetDatabasesCommand : MetadataCommandBase
+    {
+        public GetDatabasesCommand(IConnectionPropertiesFactory f, ISourceMetadataService m) : base(f, m) { }
+
+        protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
+        {
+            return new ValueResponse(metadataService.GetContainerNames(properties).Select(n => new DatabaseInfo(n)).ToArray());
+        }
+    }
+
+    public class GetOwnersCommand : MetadataCommandBase
+    {
+        public GetOwnersCommand(IConnectionPropertiesFactory f, ISourceMetadataService m) : base(f, m) { }
+
+        protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
+        {
+            var owners = metadataService.GetOwnerNames(properties, new GetOwnerMetadataParameters { ContainerName = p.GetUserParameter(0) });
+            return new ValueResponse((owners ?? new string[0]).ToArray());
+        }
+    }
+
+    public class GetTablesCommand : MetadataCommandBase
+    {
+        public GetTablesCommand(IConnectionPropertiesFactory f, ISourceMetadataService m) : base(f, m) { }
+
+        protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
+        {
+            var parameters = new GetTableMetadataParameters { ContainerName = p.GetUserParameter(0), OwnerName = p.GetUserParameter(1), CustomParameters = p.GetCustomParameters(2) };
+            return new ValueResponse(metadataService.GetTables(properties, parameters).ToArray());
+        }
+    }
+
+    [DataContract]
+    public class TableHierarchyResponse : DataContractResponse
+    {
+        [DataMember(Name = "qTables")]
+        public HierarchicalTableInfo[] Tables { get; set; }
+
+        [DataMember(Name = "completeHierarchyLoad")]
+        public bool CompleteHierarchyLoad { get; set; }
+    }
+
+    public class GetTablesFromHierarchyCommand : MetadataCommandBase
+    {
+        public GetTablesFromHierarchyCommand(IConnectionPropertiesFactory f, ISourceMetadataService m) : base(f, m) { }
+
+        protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
+        {
+            var parameters = new GetTableMetadataParameters { ContainerName = p.GetUserParameter(0), OwnerName = p.GetUserParameter(1), CustomParameters = p.GetCustomParameters(2) };
+            var tables = metadataService.GetTableHierarchy(properties, parameters, out var complete).ToArray();
+            return new TableHierarchyResponse { Success = true, Tables = tables, CompleteHierarchyLoad = complete };
+        }
+    }
+
+    public class GetFieldsCommand : MetadataCommandBase
+    {
+        public GetFieldsCommand(IConnectionPropertiesFactory f, ISourceMetadataService m) : base(f, m) { }
+
+        protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
+        {
+            return new ValueResponse(metadataService.GetFields(properties, FieldParameters(p)).ToArray());
+        }
+    }
+
+    /// <summary>User parameter 3 is the row count (default 10).</summary>
+    public class GetPreviewCommand : MetadataCommandBase
+    {
+        private readonly IConnectorSourceDataReaderFactory readerFactory;
+        private readonly ISourceConnectionFactory sourceConnectionFactory;
+
+        public GetPreviewCommand(IConnectionPropertiesFactory f, ISourceMetadataService m, IConnectorSourceDataReaderFactory readerFactory, ISourceConnectionFactory sourceConnectionFactory) : base(f, m)
+        {
+            this.readerFactory = readerFactory;
+            this.sourceConnectionFactory = sourceConnectionFactory;
+        }
+
+        protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
+        {
+            var fieldParameters = FieldParameters(p);
+            var tableInfo = GetTableInfo(properties, fieldParameters);
+            var descriptor = readerFactory.GetDefaultQueryDescriptor(tableInfo, metadataService.GetSourceInfoMetadata(properties), fieldParameters);
+            var reader = readerFactory.Create(sourceConnectionFactory.Create(properties), descriptor);
+            int rowCount = int.TryParse(p.GetUserParameter(3), out var n) ? n : 10;
+            return new ValueResponse(new PreviewDataResult(reader.PreviewData(rowCount)));
+        }
+    }
+
+    /// <summary>User parameter 3 is a JSON array of the field names to select (all when absent).</summary>
+    public class GetSelectScriptCommand : MetadataCommandBase
+    {
+        private readonly IQueryBuilderService queryBuilder;
+
+        public GetSelectScriptCommand(IConnectionPropertiesFactory f, ISourceMetadataService m, IQueryBuilderService queryBuilder) : base(f, m)
+        {
+            this.queryBuilder = queryBuilder;
+        }
+
+        protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
+        {
+            return new ValueResponse(BuildSelect(p, properties));
+        }
+
+        protected string BuildSelect(CommandParametersBase p, ConnectionProperties properties)
+        {
+            var fieldParameters = FieldParameters(p);
+            var names = p.GetUserParameter(3) == null ? null : JsonUtils.ParseJson<string[]>(p.GetUserParameter(3));
+            var table = GetTableInfo(properties, fieldParameters);
+            return queryBuilder.BuildSelectStatement(table, names, metadataService.GetSourceInfoMetadata(properties));
+        }
+    }
+
+    /// <summary>The load script lines for a table: its label and the SQL SELECT.</summary>
+    public class GetGeneratedScriptCommand : GetSelectScriptCommand
+    {
+        public GetGeneratedScriptCommand(IConnectionPropertiesFactory f, ISourceMetadataService m, IQueryBuilderService q) : base(f, m, q) { }
+
+        protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
+        {
+            return new ValueResponse("[" + p.GetUserParameter(2) + "]:\nSQL " + BuildSelect(p, properties) + ";");
+        }
+    }
+
+    [DataContract]
+    public class SelectInfoResponse : DataContractResponse
+    {
+        [DataMember(Name = "tableName")]
+        public string TableName { get; set; }
+
+        [DataMember(Name = "query")]
+        public string Query { get; set; }
+
+        [DataMember(Name = "fields")]
+        public FieldInfo[] Fields { get; set; }
+    }
+
+    /// <summary>Parses the select script in user parameter 0 the way a load would.</summary>
+    public class GetSelectInfoCommand : MetadataCommandBase
+    {
+        private readonly IQueryParserService queryParser;
+        private readonly ISourceConnectionFactory sourceConnectionFactory;
+
+        public GetSelectInfoCommand(IConnectionPropertiesFactory f, ISourceMetadataService m, IQueryParserService queryParser, ISourceConnectionFactory sourceConnectionFactory) : base(f, m)
+        {
+            this.queryParser = queryParser;
+            this.sourceConnectionFactory = sourceConnectionFactory;
+        }
+
+        protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
+        {
+            var descriptor = queryParser.Parse(sourceConnectionFactory.Create(properties), p.GetUserParameter(0) ?? string.Empty);
+            return new SelectInfoResponse { Success = true, TableName = descriptor.TableName, Query = descriptor.SourceQueryText, Fields = descriptor.Fields };
+        }
+    }
+
+    [DataContract]
+    public class ExecuteCommandResponse : DataContractResponse
+    {
+        [DataMember(Name = "updates")]
+        public List<PropertyUpdateInfo> Updates { get; set; }
+
+        [DataMember(Name = "notification", EmitDefaultValue = false)]
+        public UserNotificationInfo Notification { get; set; }
+    }
+
+    /// <summary>
+    /// Runs an editor controller command: user parameters 0 the command id, 1 the controller's
+    /// registered name, 2 the select script (for the select editor).
+    /// </summary>
+    public class ExecuteCommandCommand : MetadataCommandBase
+    {
+        private readonly IUnityContainer container;
+
+        public ExecuteCommandCommand(IConnectionPropertiesFactory f, ISourceMetadataService m, IUnityContainer container) : base(f, m)
+        {
+            this.container = container;
+        }
+
+        protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
+        {
+            var controller = container.Resolve<IEditorController>(p.GetUserParameter(1) ?? "ConnectionEditorController");
+            IExecuteCommandParameters commandParameters = p.GetUserParameter(2) == null
+                ? new ExecuteCommandParameters(properties)
+                : new Windows.Select.SelectDialogCommandParameters(properties, p.GetUserParameter(2));
+            var updates = controller.ExecuteCommand(p.GetUserParameter(0), commandParameters, out var notification);
+            return new ExecuteCommandResponse
+            {
+                Success = notification == null,
+                Updates = updates,
+                Notification = notification == null ? null : new UserNotificationInfo(notification.Title, notification.Message),
+            };
+        }
+    }
+
+    [DataContract]
+    public class ExecuteSqlResponse : DataContractResponse
+    {
+        [DataMember(Name = "fields")]
+        public FieldInfo[] Fields { get; set; }
+
+        [DataMember(Name = "rows")]
+        public List<object[]> Rows { get; set; }
+    }
+
+    /// <summary>Runs user parameter 0 as a query and returns at most user parameter 1 rows (default 100).</summary>
+    public class ExecuteSqlCommand : MetadataCommandBase
+    {
+        private readonly IQueryParserService queryParser;
+        private readonly ISourceConnectionFactory sourceConnectionFactory;
+        private readonly IConnectorSourceDataReaderFactory readerFactory;
+
+        public ExecuteSqlCommand(IConnectionPropertiesFactory f, ISourceMetadataService m, IQueryParserService queryParser, ISourceConnectionFactory sourceConnectionFactory, IConnectorSourceDataReaderFactory readerFactory) : base(f, m)
+        {
+            this.queryParser = queryParser;
+            this.sourceConnectionFactory = sourceConnectionFactory;
+            this.readerFactory = readerFactory;
+        }
+
+        protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
+        {
+            int max = int.TryParse(p.GetUserParameter(1), out var n) ? n : 100;
+            var connection = sourceConnectionFactory.Create(properties);
+            var descriptor = queryParser.Parse(connection, p.GetUserParameter(0) ?? string.Empty);
+            var table = SourceDataPump.Start(readerFactory.Create(connection, descriptor), descriptor, out var rows, out var readTask);
+            var result = rows.GetConsumingEnumerable().Take(max).ToList();
+            return new ExecuteSqlResponse { Success = true, Fields = table.Fields, Rows = result };
+        }
+    }
+
+    public class GetConnectionStringCommandParametersFactory : CommandParametersFactoryBase { }
+    public class GetConnectionInfoCommandParametersFactory : CommandParametersFactoryBase { }
+    public class TestConnectionCommandParametersFactory : CommandParametersFactoryBase { }
+    public class GetDatabasesCommandParametersFactory : CommandParametersFactoryBase { }
+    public class GetOwnersCommandParametersFactory : CommandParametersFactoryBase { }
+    public class GetTablesCommandParametersFactory : CommandParametersFactoryBase { }
+    public class GetTablesFromHierarchyCommandParametersFactory : CommandParametersFactoryBase { }
+    public class GetFieldsCommandParametersFactory : CommandParametersFactoryBase { }
+    public class GetPreviewCommandParametersFactory : CommandParametersFactoryBase { }
+    public class GetSelectScriptCommandParametersFactory : CommandParametersFactoryBase { }
+    public class GetSelectInfoCommandParametersFactory : CommandParametersFactoryBase { }
+    public class GetGeneratedScriptCommandParametersFactory : CommandParametersFactoryBase { }
+    public class ExecuteCommandCommandParametersFactory : CommandParametersFactoryBase { }
+    public class ExecuteSqlCommandParametersFactory : CommandParametersFactoryBase { }
+}

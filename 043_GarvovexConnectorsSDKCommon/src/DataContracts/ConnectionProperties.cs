@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Text;
+using Garvovex.Connectors.SDK.Common.Metadata;
+
+namespace Garvovex.Connectors.SDK.Common.DataContracts
+{
+    /// <summary>
+    /// The values of one connection, one Property per name. JSON form:
+    /// {"connectionProperties":[{"name":"..","value":".."}, ...]}.
+    /// </summary>
+    [DataContract]
+    public class ConnectionProperties : IConnectionProperties
+    {
+        public ConnectionProperties()
+        {
+            PropertiesList = new List<Property>();
+        }
+
+        [DataMember(Name = "connectionProperties")]
+        public List<Property> PropertiesList { get; set; }
+
+        /// <summary>The configuration (property set) these values belong to.</summary>
+        [DataMember(Name = "setKey", EmitDefaultValue = false)]
+        public string SetKey { get; set; }
+
+        public string UserId { get; set; }
+
+        public Property GetConnectionProperty(string name)
+        {
+            return PropertiesList?.FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public string GetStringValue(string name, string defaultValue)
+        {
+            var property = GetConnectionProperty(name);
+            return property?.Value ?? defaultValue;
+        }
+
+        /// <summary>Sets the value, adding the property when it is not there yet.</summary>
+        public void SetValue(string name, string value)
+        {
+            var property = GetConnectionProperty(name);
+            if (property == null)
+            {
+                PropertiesList.Add(new Property(name, name) { Value = value });
+            }
+            else
+            {
+                property.Value = value;
+            }
+        }
+
+        /// <summary>"name=value;" for every property with a value; values holding ';' or braces are braced.</summary>
+        public string ToSourceConnectionString()
+        {
+            var builder = new StringBuilder();
+            foreach (var property in PropertiesList.Where(p => p.Value != null))
+            {
+                builder.Append(property.Name).Append('=').Append(Quote(property.Value)).Append(';');
+            }
+            return builder.ToString();
+        }
+
+        private static string Quote(string value)
+        {
+            return value.IndexOfAny(new[] { ';', '{', '}' }) < 0 ? value : "{" + value.Replace("}", "}}") + "}";
+        }
+    }
+}

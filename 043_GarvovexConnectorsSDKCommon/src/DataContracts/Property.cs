@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using System.Xml.Serialization;
+
+namespace Garvovex.Connectors.SDK.Common.DataContracts
+{
+    /// <summary>
+    /// One connection or select property: read from ConnectorMetadata.xml, sent to the UI as JSON.
+    /// </summary>
+    [DataContract]
+    public class Property
+    {
+        public Property()
+        {
+        }
+
+        public Property(string name, string label)
+        {
+            Name = name;
+            Label = label;
+        }
+
+        [DataMember(Name = "name")]
+        public string Name { get; set; }
+
+        [DataMember(Name = "label", EmitDefaultValue = false)]
+        public string Label { get; set; }
+
+        [DataMember(Name = "value")]
+        public string Value { get; set; }
+
+        [DataMember(Name = "description", EmitDefaultValue = false)]
+        public string Description { get; set; }
+
+        [DataMember(Name = "inputType", EmitDefaultValue = false)]
+        public string InputType { get; set; }
+
+        [DataMember(Name = "isRequired")]
+        public bool IsRequired { get; set; }
+
+        /// <summary>Credential properties (user, password) are not written into the source connection string's log form.</summary>
+        [DataMember(Name = "isCredential", EmitDefaultValue = false)]
+        public bool IsCredential { get; set; }
+
+        [XmlIgnore]
+        [DataMember(Name = "inputOptions", EmitDefaultValue = false)]
+        public List<NameValuePair> InputOptions { get; set; }
+
+        public Property Clone()
+        {
+            var clone = (Property)MemberwiseClone();
+            clone.InputOptions = InputOptions == null ? null : new List<NameValuePair>(InputOptions);
+            return clone;
+        }
+    }
+
+    [DataContract]
+    public class NameValuePair
+    {
+        public NameValuePair()
+        {
+        }
+
+        /// <summary>A pair whose value is its name.</summary>
+        public NameValuePair(string name) : this(name, name)
+        {
+        }
+
+        public NameValuePair(string name, string value)
+        {
+            Name = name;
+            Value = value;
+        }
+
+        [DataMember(Name = "name")]
+        public string Name { get; set; }
+
+        [DataMember(Name = "value")]
+        public string Value { get; set; }
+    }
+
+    /// <summary>Parameters the UI sends beside the fixed ones, by name.</summary>
+    public class CustomParametersDictionary : Dictionary<string, string>
+    {
+        public string GetStringValue(string key, string defaultValue)
+        {
+            return key != null && TryGetValue(key, out var value) && value != null ? value : defaultValue;
+        }
+    }
+}

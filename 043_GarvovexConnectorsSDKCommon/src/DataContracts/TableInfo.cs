@@ -1,0 +1,115 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+
+namespace Garvovex.Connectors.SDK.Common.DataContracts
+{
+    [DataContract]
+    public class FieldInfo
+    {
+        public FieldInfo()
+        {
+        }
+
+        public FieldInfo(string name) : this(name, null, null, null)
+        {
+        }
+
+        public FieldInfo(string name, string tableName, string type, string nativeName)
+        {
+            Name = name;
+            TableName = tableName;
+            Type = type;
+            NativeName = nativeName;
+        }
+
+        [DataMember(Name = "name")]
+        public string Name { get; set; }
+
+        [DataMember(Name = "tableName", EmitDefaultValue = false)]
+        public string TableName { get; set; }
+
+        /// <summary>The source type name, such as "int" or "string"; null when the source gives none.</summary>
+        [DataMember(Name = "type", EmitDefaultValue = false)]
+        public string Type { get; set; }
+
+        [DataMember(Name = "nativeName", EmitDefaultValue = false)]
+        public string NativeName { get; set; }
+    }
+
+    [DataContract]
+    public class TableInfo
+    {
+        public TableInfo()
+        {
+        }
+
+        public TableInfo(string tableName, string[] tableQualifiers) : this(tableName, null, new FieldInfo[0], tableQualifiers)
+        {
+        }
+
+        public TableInfo(string tableName, string nativeName, FieldInfo[] fields, string[] tableQualifiers)
+        {
+            TableName = tableName;
+            NativeName = nativeName;
+            Fields = fields ?? new FieldInfo[0];
+            TableQualifiers = tableQualifiers;
+        }
+
+        [DataMember(Name = "qName")]
+        public string TableName { get; set; }
+
+        [DataMember(Name = "nativeName", EmitDefaultValue = false)]
+        public string NativeName { get; set; }
+
+        [DataMember(Name = "fields", EmitDefaultValue = false)]
+        public FieldInfo[] Fields { get; set; }
+
+        /// <summary>Database and owner the table sits in, outermost first.</summary>
+        [DataMember(Name = "qualifiers", EmitDefaultValue = false)]
+        public string[] TableQualifiers { get; set; }
+    }
+
+    /// <summary>A table in a tree of tables; Nodes are its children.</summary>
+    [DataContract]
+    public class HierarchicalTableInfo : TableInfo
+    {
+        public HierarchicalTableInfo()
+        {
+        }
+
+        public HierarchicalTableInfo(string tableName, string[] tableQualifiers, IEnumerable<FieldInfo> fields, List<HierarchicalTableInfo> nodes)
+            : base(tableName, null, fields?.ToArray(), tableQualifiers)
+        {
+            Nodes = nodes ?? new List<HierarchicalTableInfo>();
+        }
+
+        [DataMember(Name = "nodes")]
+        public List<HierarchicalTableInfo> Nodes { get; set; }
+    }
+
+    /// <summary>One preview row: the first row of a preview holds the field names.</summary>
+    [DataContract]
+    public class PreviewDataRow
+    {
+        public PreviewDataRow(string[] values)
+        {
+            Values = values;
+        }
+
+        [DataMember(Name = "qValues")]
+        public string[] Values { get; set; }
+    }
+
+    [DataContract]
+    public class PreviewDataResult
+    {
+        public PreviewDataResult(IEnumerable<PreviewDataRow> rows)
+        {
+            Rows = rows.ToArray();
+        }
+
+        [DataMember(Name = "qPreview")]
+        public PreviewDataRow[] Rows { get; set; }
+    }
+}

@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using Garvovex.Connectors.SDK.Common.DataContracts;
+using Garvovex.Connectors.SDK.Common.JSON;
+using Garvovex.Connectors.SDK.Common.Metadata;
+using Garvovex.Connectors.SDK.Common.Services;
+using Garvovex.Connectors.SDK.Common.Source;
+using GarvovexView.Qvx.QvxLibrary;
+using Unity;
+using Unity.Resolution;
+
+namespace Garvovex.Connectors.SDK.Common.Factories
+{
+    public interface IConnectionPropertiesFactory
+    {
+        ConnectionProperties CreateFromJson(string json, string userId, string credentialsConnectionString);
+        ConnectionProperties CreateFromPropertyMap(IDictionary<string, string> map, string userId = null, string credentialsConnectionString = null);
+        ConnectionProperties CreateFromConnectionString(string connectionString, string userId = null, string credentialsConnectionString = null);
+    }
+
+    /// <summary>
+    /// Builds connection properties from the connector's declared properties (ConnectorMetadata.xml),
+    /// their defaults overridden by the given values and then by the credentials.
+    /// </summary>
+    public class DefaultConnectionPropertiesFactory : IConnectionPropertiesFactory
+    {
+        private readonly IConnectorMetadataService connectorMetadataService;
+
+        public DefaultConnectionPropertiesFactory(IConnectorMetadataService connectorMetadataService)
+        {
+            this.connectorMetadataService = connectorMetadataService;
+        }
+
+        public virtual ConnectionProperties CreateFromJson(string json, string userId, string credentialsConnectionString)
+        {
+            var properties = JsonUtils.ParseJson<ConnectionProperties>(json);
+            return CreateFromPropertyMap(GetValues(properties), userId, credentialsConnectionString);
+        }
+
+        public virtual ConnectionProperties CreateFromPropertyMap(IDictionary<string, string> map, string userId = null, string credentialsConnectionString = null)
+        {
+            var properties = new ConnectionProperties();
+            Initialize(properties, map, userId, credentialsConnectionString);
+            return properties;
+        }
+
+        /// <summary>A connection string in JSON form ("{...}") or as "name=value;" pairs.</summary>
+        public ConnectionProperties CreateFromConnectionString(string connectionString, string userId = null, string credentialsConnectionString = null)
+        {
+            if (!string.IsNullOrEmpty(connectionString) && connectionString.TrimStart().StartsWith("{"))
+            {
+                return CreateFromJson(connectionString, userId, credentialsConnectionString);
+            }
+            return CreateFromPropertyMap(QvxConnection.ParseConnectionString(connectionString), userId, credentialsConnectionString);
+        }
+
+        protected void Initialize(ConnectionProperties connectionProperties, IDictionary<string, string> map, string userId, string credentialsConnectionString)
+        {
+            connectionProperties.PropertiesList = connectorMetadataService.GetConnectionProperties();
+            connectionProperties.UserId = userId;
+            if (map != null)
+            {
+                foreach (var pair in map)
+                {
+                    connectionProperties.SetValue(pair.Key, pair.Value);
+                }
+            }
+            foreach (var pair in QvxConnection.ParseConnectionString(credentialsConnectionString))
+            {
+                connectionProperties.SetValue(pair.Key, pair.Value);
+            }
+        }
+
+        /// <summary>The properties that hold a value, by name.</summary>
+        protected IDictionary<string, string> GetValues(ConnectionProperties connectionProperties)
+        {
+            var result = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (var property in connectionProperties?.PropertiesList ?? new List<Property>())
+            {
+                if (property?.Name != null && property.Value != null) result[property.Name] = property.Value;
+            }
+            return result;
+        }
+    }
+
+    public interface IConnectorSourceDataReaderFactory
+    {
+        IConnectorSourceDataReader Create(ISourceConnection sourceConnection, SourceQueryDescriptor sourceQueryDescriptor);
+        SourceQueryDescriptor GetDefaultQueryDescriptor(TableInfo tableInfo, SourceInfoMetadata sourceInfoMetadata, GetFieldMetadataParameters parameters);
+    }
+
+    public interface ISourceConnectionFactory
+    {
+        ISourceConnection Create(IConnectionProperties connectionProperties);
+    }
+
+    /// <summary>Resolves the connector's ISourceConnection with the given properties.</summary>
+    public class DefaultSourceConnectionFactory : ISourceConnectionFactory
+    {
+        private readonly IUnityContainer container;
+
+        public DefaultSourceConnectionFactory(IUnityContainer container)
+        {
+            this.container = container;
+        }
+
+        public ISourceConnection Create(IConnectionProperties connectionProperties)
+        {
+            return container.Resolve<ISourceConnection>(new ParameterOverride("connectionProperties", connectionProperties));
+        }
+    }
+
+    public static class ConnectorMetadataFactory
+    {
+        public static ConnectorMetadata Create(Stream stream)
+        {
+            if (stream == null) throw new ArgumentNullException(nameof(stream), "The connector metadata resource was not found.");
+            using (stream)
+            {
+                return (ConnectorMetadata)new XmlSerializer(typeof(ConnectorMetadata)).Deserialize(stream);
+            }
+        }
+    }
+}

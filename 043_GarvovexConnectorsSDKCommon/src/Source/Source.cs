@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using Garvovex.Connectors.SDK.Common.DataContracts;
+using Garvovex.Connectors.SDK.Common.Metadata;
+
+namespace Garvovex.Connectors.SDK.Common.Source
+{
+    public interface ISourceConnection
+    {
+        object NativeConnection { get; }
+        IConnectionProperties ConnectionProperties { get; }
+        bool IsConnected { get; }
+        bool TestConnect(out string message, out string detailMessage);
+        void Connect();
+        void Close();
+    }
+
+    /// <summary>Reads the rows of one query into a collection that the server drains into QVX.</summary>
+    public interface IConnectorSourceDataReader
+    {
+        ISourceConnection SourceConnection { get; }
+        /// <summary>Adds rows, then completes the collection (also on error or cancel).</summary>
+        void Read(BlockingCollection<object[]> sourceDataRows);
+        void CancelAsync();
+        IEnumerable<PreviewDataRow> PreviewData(int rowCount);
+        Exception ReadException { get; }
+    }
+
+    /// <summary>A reader that learns its fields only from the data and announces them through this event.</summary>
+    public interface IEmbeddedMetadata
+    {
+        event EventHandler<MetadataReadCompleteEventArgs> OnMetadataReadComplete;
+    }
+
+    public class MetadataReadCompleteEventArgs : EventArgs
+    {
+        public MetadataReadCompleteEventArgs(TableInfo tableInfo)
+        {
+            TableInfo = tableInfo;
+        }
+
+        public MetadataReadCompleteEventArgs(Exception exception)
+        {
+            Exception = exception;
+        }
+
+        public TableInfo TableInfo { get; private set; }
+        public Exception Exception { get; private set; }
+    }
+
+    public class SourceDataReadException : Exception
+    {
+        public SourceDataReadException(string message, Exception innerException) : base(message, innerException)
+        {
+        }
+    }
+
+    /// <summary>A parsed query: its text as the source runs it, and the table and fields it reads.</summary>
+    public class SourceQueryDescriptor
+    {
+        public string SourceQueryText { get; set; }
+        public string TableName { get; set; }
+        public FieldInfo[] Fields { get; set; }
+        public string[] TableQualifiers { get; set; }
+        public string WhereClause { get; set; }
+        public bool IsDistinct { get; set; }
+        /// <summary>Set when the reader reports the fields itself, through IEmbeddedMetadata.</summary>
+        public bool MetadataLoadedWithData { get; set; }
+
+        public static SourceQueryDescriptor CreateSingleTableDescriptor(string query, string tableName, FieldInfo[] fields = null, string[] tableQualifiers = null, string whereClause = null, bool isDistinct = false)
+        {
+            return new SourceQueryDescriptor
+            {
+                SourceQueryText = query,
+                TableName = tableName,
+                Fields = fields ?? new FieldInfo[0],
+                TableQualifiers = tableQualifiers,
+                WhereClause = whereClause,
+                IsDistinct = isDistinct,
+            };
+        }
+    }
+}

@@ -1,0 +1,89 @@
+using System;
+using System.Linq;
+using System.Windows;
+using Garvovex.Connectors.SDK.Common.Factories;
+using Garvovex.Connectors.SDK.Common.Windows.Connection;
+using Garvovex.Connectors.SDK.Common.Windows.Select;
+using Garvovex.Connectors.SDK.Common.Windows.Services;
+using GarvovexView.Qvx.QvxLibrary;
+using Unity;
+
+namespace Garvovex.Connectors.SDK.Common.Windows
+{
+    public interface IEditRequestHandler
+    {
+        QvxReply HandleEditRequest(QvxRequest request);
+    }
+
+    /// <summary>
+    /// QvxEditConnect (parameter 0 the connection string) opens the connection dialog and replies
+    /// with the new connection string; QvxEditSelect (0 the connection string, 1 the script) opens
+    /// the select dialog and replies with the script in output value 0.
+    /// </summary>
+    public class DefaultEditRequestHandler : IEditRequestHandler
+    {
+        private readonly IUnityContainer container;
+        private readonly IConnectionPropertiesFactory connectionPropertiesFactory;
+        private readonly IPropertiesEditingAdapter editingAdapter;
+
+        public DefaultEditRequestHandler(IUnityContainer container, IConnectionPropertiesFactory connectionPropertiesFactory, IPropertiesEditingAdapter editingAdapter)
+        {
+            this.container = container;
+            this.connectionPropertiesFactory = connectionPropertiesFactory;
+            this.editingAdapter = editingAdapter;
+        }
+
+        public QvxReply HandleEditRequest(QvxRequest request)
+        {
+            var properties = connectionPropertiesFactory.CreateFromConnectionString(request.Parameters.FirstOrDefault(), request.UserId);
+            QvxReply reply = null;
+            RunOnStaThread(() =>
+            {
+                if (request.Command == QvxCommand.QvxEditConnect)
+                {
+                    var controller = container.Resolve<IEditorController>("ConnectionEditorController");
+                    var viewModel = new ConnectionDialogViewModel(properties, editingAdapter, controller);
+                    var dialog = new EditConnectionDialog(viewModel);
+                    reply = dialog.ShowDialog() == true
+                        ? new QvxReply { SetConnectionString = viewModel.Apply().ToSourceConnectionString() }
+                        : new QvxReply(QvxResult.QvxError, null, "Cancelled");
+                }
+                else
+                {
+                    var dialog = (SelectBuilderDialog)new WindowFactory(container).Create("SelectBuilderDialog");
+                    dialog.Controller = container.Resolve<IEditorController>("SelectEditorController");
+                    dialog.Properties = properties;
+                    dialog.SelectProperties = container.Resolve<ISelectPropertiesOverrider>().Override(editingAdapter.CreateModels(properties));
+                    dialog.Script = request.Parameters.Length > 1 ? request.Parameters[1] : string.Empty;
+                    reply = dialog.ShowDialog() == true
+                        ? new QvxReply(QvxResult.QvxOK, new[] { dialog.Script }, null)
+                        : new QvxReply(QvxResult.QvxError, null, "Cancelled");
+                }
+            });
+            return reply;
+        }
+
+        private static void RunOnStaThread(Action action)
+        {
+            Exception error = null;
+            var thread = new System.Threading.Thread(() =>
+            {
+                try { action(); }
+                catch (Exception e) { error = e; }
+            });
+            thread.SetApartmentState(System.Threading.ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (error != null) throw error;
+        }
+    }
+
+    /// <summary>For connectors without dialogs: every edit request is refused.</summary>
+    public class UnsupportedEditRequestHandler : IEditRequestHandler
+    {
+        public QvxReply HandleEditRequest(QvxRequest request)
+        {
+            return new QvxReply(QvxResult.QVX_UNSUPPORTED_COMMAND, null, "This connector has no edit dialogs.");
+        }
+    }
+}
