@@ -59,6 +59,8 @@ namespace SelneTro.ExtendedFramework.Tests
 
             Assert.Equal(new[] { 3, 1, 2 }, started);
             Assert.Equal(new[] { 30, 10, 20 }, results);
+            await Assert.ThrowsAsync<InvalidOperationException>(() =>
+                new[] { 1, 2 }.ForEach<int, int>(i => Task.FromException<int>(new InvalidOperationException())));
             Assert.Equal(5, await Utilities.RunDelayed(TimeSpan.FromMilliseconds(10), () => 5));
             await Assert.ThrowsAsync<InvalidOperationException>(() =>
                 Utilities.RunDelayed<int>(TimeSpan.Zero, () => throw new InvalidOperationException()));

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.ExceptionServices;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace SelneTro.ExtendedFramework.Tasks
@@ -83,17 +81,6 @@ namespace SelneTro.ExtendedFramework.Tasks
                     t.GetAwaiter().GetResult();
                 }
             }, TaskContinuationOptions.ExecuteSynchronously);
-        }
-
-        /// <summary>
-        /// A fault of the task is rethrown on a thread-pool thread, where it fails the process as
-        /// an unhandled exception.
-        /// </summary>
-        public static void FailOnFaulted(this Task task)
-        {
-            task.ContinueWith(t => ThreadPool.QueueUserWorkItem(
-                    _ => ExceptionDispatchInfo.Capture(Inner(t.Exception)).Throw()),
-                TaskContinuationOptions.OnlyOnFaulted | TaskContinuationOptions.ExecuteSynchronously);
         }
 
         /// <summary>

@@ -206,8 +206,9 @@ namespace SelneTro.ExtendedFramework.Tasks
                     .Then(x => result.Add(x));
             }
             // With no items the result is an empty list at once; after a fault later items never
-            // run.
-            task.Then(() => tcs.TrySetResult(result)).FailOnFaulted();
+            // run, and the fault ends the returned task.
+            task.ContinueWith(t => t.IsFaulted ? tcs.TrySetException(t.Exception.InnerExceptions)
+                : t.IsCanceled ? tcs.TrySetCanceled() : tcs.TrySetResult(result));
             return tcs.Task;
         }
 
