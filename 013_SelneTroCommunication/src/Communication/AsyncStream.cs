@@ -145,10 +145,12 @@ namespace SelneTro.Communication.Communication
 		{
 			onError.TryCatch(() =>
 			{
-				_stream.BeginWrite(
+				// WriteAsync rather than BeginWrite: Mono's SslStream has no BeginWrite of its own, and
+				// the base one waits for the pending BeginRead to finish.
+				_stream.WriteAsync(
 					buffer,
 					offset,
-					length,
+					length).ContinueWith(
 					result =>
 					{
 						onError.TryCatch(
@@ -156,12 +158,11 @@ namespace SelneTro.Communication.Communication
 							{
 								if (_stream.CanWrite)
 								{
-									_stream.EndWrite(result);
+									result.GetAwaiter().GetResult();
 								}
 								onComplete();
 							});
-					},
-					_stream);
+					});
 			});
 		}
 

@@ -1,0 +1,43 @@
+using SelneTro.Communication.Communication.Header;
+using Xunit;
+
+namespace SelneTro.Communication.Tests
+{
+    public class HeaderParsingTests
+    {
+        private static readonly IHttpHeaderParser Parser = Autofac.ResolutionExtensions.Resolve<IHttpHeaderParser>(TestHost.Container);
+
+        [Fact]
+        public void HeadersParseWithFoldedLines()
+        {
+            var headers = Parser.Parse("Host: example\r\nX-Long: a\r\n b\r\nAccept: */*");
+            Assert.Equal(3, headers.Count);
+            Assert.Equal(" example", headers["Host"]);
+            Assert.Equal(" a\r\n b", headers["X-Long"]);
+            Assert.Equal(2, Parser.Parse("A: 1\nB: 2", strictCrlf: false).Count);
+            Assert.Equal(0, Parser.Parse("  ").Count);
+        }
+
+        [Fact]
+        public void MalformedHeadersAreRefused()
+        {
+            Assert.Throws<HttpHeaderParserException>(() => Parser.Parse("NoColon"));
+            Assert.Throws<HttpHeaderParserException>(() => Parser.Parse("A: 1\r\na: 2"));
+            Assert.Throws<HttpHeaderParserException>(() => Parser.Parse("Bad Name: 1"));
+            Assert.Throws<HttpHeaderParserException>(() => Parser.Parse("A: \u00e9"));
+        }
+
+        [Fact]
+        public void TypedHeadersFollowTheirValues()
+        {
+            var headers = new HttpResponseHeaders { ["Age"] = "30", ["X-Forwarded-Host"] = "a.com,b.com", ["Cache-Control"] = "no-store", ["Set-Cookie"] = "s=1" };
+            Assert.Equal(30, headers.Age.Value.TotalSeconds);
+            Assert.Equal("a.com", headers["X-Forwarded-Host"]);
+            Assert.Single(headers.DebugMessages);
+            Assert.Equal("no-store", headers.CacheControl.Value);
+            Assert.Null(headers["Set-Cookie"]);
+            Assert.Equal(new[] { "s=1" }, headers.SetCookie);
+            Assert.Throws<HttpHeaderParserException>(() => headers["Date"] = "not a date");
+        }
+    }
+}
