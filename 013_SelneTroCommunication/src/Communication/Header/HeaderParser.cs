@@ -5,10 +5,6 @@ using SelneTro.Communication.Log;
 
 namespace SelneTro.Communication.Communication.Header
 {
-    /// <summary>
-    /// Reads the first line and the header lines of an HTTP request or response from a stream, line
-    /// by line, within the size and line limits of ParseHeaderConfig.
-    /// </summary>
     public class HeaderParser : IHeaderParser
     {
         private static readonly Regex _requestExpression = new Regex(@"^(HEAD|GET|POST|PUT|DELETE|TRACE|OPTIONS|CONNECT|PATCH)\s([^\s]+)\s(HTTP/1\.[01])?\r\n$");
@@ -21,9 +17,9 @@ namespace SelneTro.Communication.Communication.Header
 
         public HeaderParser(ICommLogManager logManager, Func<IAsyncStream, ParseHeaderConfig, IHttpHeaderLineReader> newHeaderLineReader, ParseHeaderConfig config)
         {
-            if (logManager == null) throw new ArgumentNullException(nameof(logManager));
-            if (newHeaderLineReader == null) throw new ArgumentNullException(nameof(newHeaderLineReader));
-            if (config == null) throw new ArgumentNullException(nameof(config));
+            if (logManager == null) throw new ArgumentNullException("logManager");
+            if (newHeaderLineReader == null) throw new ArgumentNullException("newHeaderLineReader");
+            if (config == null) throw new ArgumentNullException("config");
 
             _newHeaderLineReader = newHeaderLineReader;
             _config = config;
@@ -33,51 +29,74 @@ namespace SelneTro.Communication.Communication.Header
         public void ParseRequestHeaders(IAsyncStream requestStream, Action<IHttpRequestHeaders> onComplete, Action<Exception> onError)
         {
             var parseId = Guid.NewGuid();
-            ParseRequestHeaders(_newHeaderLineReader(requestStream, _config), 0, parseId, onComplete, onError);
+
+            if (requestStream != null && _auditLog.IsDebugEnabled)
+            {
+                _auditLog.Debug(string.Format("Parsing request headers; {0} <-> {1} [{2}]", requestStream.LocalEndPoint, requestStream.RemoteEndPoint, parseId));
+            }
+
+            var reader = _newHeaderLineReader(requestStream, _config);
+            ParseRequestHeaders(reader, 0, parseId, onComplete, onError);
         }
 
         public void ParseResponseHeaders(IAsyncStream targetStream, Action<IHttpResponseHeaders> onComplete, Action<Exception> onError)
         {
             var parseId = Guid.NewGuid();
-            ParseResponseHeaders(_newHeaderLineReader(targetStream, _config), 0, parseId, onComplete, onError);
+
+            if (targetStream != null && _auditLog.IsDebugEnabled)
+            {
+                _auditLog.Debug(string.Format("Parsing response headers; stream {0} <-> {1} [{2}]", targetStream.LocalEndPoint, targetStream.RemoteEndPoint, parseId));
+            }
+
+            var reader = _newHeaderLineReader(targetStream, _config);
+            ParseResponseHeaders(reader, 0, parseId, onComplete, onError);
         }
 
+        // We are tracking the total bytes read just to keep a clear track of 'maximum bytes' allowed. The number
+        // of bytes read may exceed maxBytes because of our buffering.
         private void ParseRequestHeaders(IHttpHeaderLineReader reader, int linesRead, Guid parseId, Action<IHttpRequestHeaders> onComplete, Action<Exception> onError)
         {
             reader.ReadLine(_config.KeepAliveTimeoutMilliseconds, 0, firstLine =>
             {
-                var bytesRead = 0;
+                int bytesRead = 0;
                 UpdateBytesAndLinesRead(firstLine, ref bytesRead, ref linesRead, parseId);
 
-                // Blank lines before the request line are skipped (RFC 2616, 4.1).
+                // RFC 2068 (http://www.w3.org/Protocols/rfc2068/rfc2068) recommends the server reading a
+                // request to ignore an empty line read prior to the request line. RFC 2616 recommends ignoring
+                // at least one blank line prior to the request line
                 if (firstLine == "\r\n")
                 {
                     ParseRequestHeaders(reader, linesRead, parseId, onComplete, onError);
                     return;
                 }
 
-                var match = _requestExpression.Match(firstLine);
-                if (match.Success)
+                MatchCollection matchCollection = _requestExpression.Matches(firstLine);
+                if (matchCollection.Count == 1)
                 {
+                    var match = matchCollection[0];
                     IHttpRequestHeaders requestHeaders = new HttpRequestHeaders
                     {
                         Verb = match.Groups[1].Value,
                         Path = match.Groups[2].Value,
-                        Version = match.Groups[3].Value
+                        Version = match.Groups.Count > 3 ? match.Groups[3].Value : ""
                     };
-                    AddHeaderValues(requestHeaders, reader, "request", bytesRead, linesRead, parseId, () => onComplete(requestHeaders), onError);
-                    return;
-                }
 
-                // The peer closed the connection before sending a request.
-                if (string.IsNullOrEmpty(firstLine))
+                    AddHeaderValues(requestHeaders, reader, "request", bytesRead, linesRead, parseId,
+                        () => onComplete(requestHeaders),
+                        onError);
+                }
+                else
                 {
-                    onComplete(null);
-                    return;
-                }
+                    if (string.IsNullOrEmpty(firstLine))
+                    {
+                        onComplete(null);
+                        return;
+                    }
 
-                _auditLog.WarnFormat("Bad request, malformed first line: {0} [{1}]", firstLine, parseId);
-                onError(new GeneralCommunicationException(CommunicationErrorType.MalformedRequestHeader, 400));
+                    // Invalid as first line in request
+                    _auditLog.Warn(string.Format("Bad request, malformed first line: {0} [{1}]", firstLine, parseId));
+                    onError(new GeneralCommunicationException(CommunicationErrorType.MalformedRequestHeader, 400));
+                }
             }, onError);
         }
 
@@ -85,29 +104,36 @@ namespace SelneTro.Communication.Communication.Header
         {
             reader.ReadLine(0, 0, firstLine =>
             {
-                var bytesRead = 0;
+                int bytesRead = 0;
                 UpdateBytesAndLinesRead(firstLine, ref bytesRead, ref linesRead, parseId);
 
+                // RFC 2068 (http://www.w3.org/Protocols/rfc2068/rfc2068) recommends the server reading a
+                // response to ignore an empty line read prior to the status line
                 if (firstLine == "\r\n")
                 {
                     ParseResponseHeaders(reader, linesRead, parseId, onComplete, onError);
                     return;
                 }
 
-                var match = _responseExpression.Match(firstLine);
-                if (match.Success)
+                MatchCollection matchCollection = _responseExpression.Matches(firstLine);
+                if (matchCollection.Count == 1)
                 {
+                    var match = matchCollection[0];
                     IHttpResponseHeaders responseHeaders = new HttpResponseHeaders
                     {
                         Version = match.Groups[1].Value,
                         Code = match.Groups[2].Value,
-                        Reason = match.Groups[3].Value
+                        Reason = match.Groups[3].Value,
                     };
-                    AddHeaderValues(responseHeaders, reader, "response", bytesRead, linesRead, parseId, () => onComplete(responseHeaders), onError);
+
+                    AddHeaderValues(responseHeaders, reader, "response", bytesRead, linesRead, parseId,
+                        () => onComplete(responseHeaders),
+                        onError);
                     return;
                 }
 
-                _auditLog.WarnFormat("Bad response, malformed first line: {0} [{1}]", firstLine, parseId);
+                // Invalid as first line in response
+                _auditLog.Warn(string.Format("Bad response, malformed first line: {0} [{1}]", firstLine, parseId));
                 onError(new GeneralCommunicationException(CommunicationErrorType.MalformedResponseHeader, 500));
             }, onError);
         }
@@ -116,43 +142,44 @@ namespace SelneTro.Communication.Communication.Header
         {
             reader.ReadLine(_config.KeepAliveTimeoutMilliseconds, bytesRead, line =>
             {
-                // The empty line ends the headers.
+                // Consume the last empty line that is sent at the completion of the headers
                 if (line == "\r\n")
                 {
-                    _auditLog.DebugFormat("Finished parsing {0} headers [{1}]", type, parseId);
+                    _auditLog.Debug(string.Format("Finished parsing {0} headers [{1}]", type, parseId));
                     onComplete();
                     return;
                 }
 
                 UpdateBytesAndLinesRead(line, ref bytesRead, ref linesRead, parseId);
 
-                var pair = line.Split(new[] { ':' }, 2);
-                if (pair.Length < 2)
-                {
-                    _auditLog.WarnFormat("Bad {0} header line: {1} [{2}]", type, line, parseId);
-                    onError(new GeneralCommunicationException(type == "request" ? CommunicationErrorType.MalformedRequestHeader : CommunicationErrorType.MalformedResponseHeader, type == "request" ? 400 : 500));
-                    return;
-                }
+                string[] pair = line.Split(new[] { ':' }, 2);
                 headers[pair[0]] = pair[1].Trim();
 
                 AddHeaderValues(headers, reader, type, bytesRead, linesRead, parseId, onComplete, onError);
-            }, onError);
+            }, onError
+            );
         }
 
         private void UpdateBytesAndLinesRead(string line, ref int bytesRead, ref int linesRead, Guid parseId)
         {
-            bytesRead += (line ?? string.Empty).Length;
+            // Find the total length of data received from start of header parsing
+            bytesRead += (line.Length + 2);
             if (bytesRead > _config.MaxHeaderSizeBytes)
             {
-                _auditLog.WarnFormat("Header size exceeded maximum allowed size ({0}) [{1}]", _config.MaxHeaderSizeBytes, parseId);
-                throw new GeneralCommunicationException(CommunicationErrorType.HttpHeaderTooLarge, 431);
+                _auditLog.Warn(string.Format("Header size exceeded maximum allowed size ({0}) [{1}]", _config.MaxHeaderSizeBytes, parseId));
+                ThrowTooLarge();
             }
             linesRead++;
             if (linesRead > _config.MaxHeaderLines)
             {
-                _auditLog.WarnFormat("Header size exceeded maximum allowed number of lines ({0}) [{1}]", _config.MaxHeaderLines, parseId);
-                throw new GeneralCommunicationException(CommunicationErrorType.HttpHeaderTooLarge, 431);
+                _auditLog.Warn(string.Format("Header size exceeded maximum allowed number of lines ({0}) [{1}]", _config.MaxHeaderLines, parseId));
+                ThrowTooLarge();
             }
+        }
+
+        private static void ThrowTooLarge()
+        {
+            throw new GeneralCommunicationException(CommunicationErrorType.HttpHeaderTooLarge, 431);
         }
     }
 }
