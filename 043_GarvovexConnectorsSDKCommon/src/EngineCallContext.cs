@@ -1,20 +1,5 @@
 namespace Garvovex.Connectors.SDK.Common
 {
-    /// <summary>Who in the engine made a call: the app and the user, when the engine says.</summary>
-    public class EngineCallContext
-    {
-        public static readonly EngineCallContext UnavailableEngineCallContext = new EngineCallContext(null, null);
-
-        public EngineCallContext(string appId, string userId)
-        {
-            AppId = appId;
-            UserId = userId;
-        }
-
-        public string AppId { get; private set; }
-        public string UserId { get; private set; }
-    }
-
     public enum ExecutionMode
     {
         /// <summary>Started by the engine with a pipe name.</summary>

@@ -14,7 +14,11 @@ namespace Garvovex.Connectors.SDK.Common
     /// </summary>
     public static class LoggingService
     {
-        private const string LogName = "Connector";
+        /// <summary>The log GetLog returns; a program may point it at its own logger.</summary>
+        public static string LogName { get; set; } = "Connector";
+
+        /// <summary>The log4net repository GetLog reads from, when a program created its own.</summary>
+        public static string RepositoryName { get; set; }
 
         public static void Configure(string logName, string level, string pattern, string maximumFileSize, int maxSizeRollBackups)
         {
@@ -45,7 +49,32 @@ namespace Garvovex.Connectors.SDK.Common
 
         public static ILog GetLog()
         {
-            return LogManager.GetLogger(typeof(LoggingService).Assembly, LogName);
+            return RepositoryName == null ? LogManager.GetLogger(typeof(LoggingService).Assembly, LogName) : LogManager.GetLogger(RepositoryName, LogName);
         }
+
+        /// <summary>A new appender of the standard kind, with the connector's pattern layout.</summary>
+        public static IAppender GetDefaultAppender(StandardL4NAppenders kind)
+        {
+            var layout = new PatternLayout("%date [%thread] %-5level %logger [%property{pipeName}] - %message%newline%exception");
+            layout.ActivateOptions();
+            AppenderSkeleton appender;
+            if (kind == StandardL4NAppenders.Memory)
+            {
+                appender = new MemoryAppender { Name = "Memory" };
+            }
+            else
+            {
+                appender = new ConsoleAppender { Name = "Console" };
+            }
+            appender.Layout = layout;
+            appender.ActivateOptions();
+            return appender;
+        }
+    }
+
+    public enum StandardL4NAppenders
+    {
+        Memory,
+        Console
     }
 }

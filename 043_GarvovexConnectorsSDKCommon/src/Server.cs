@@ -9,6 +9,8 @@ using Garvovex.Connectors.SDK.Common.Factories;
 using Garvovex.Connectors.SDK.Common.JSON;
 using Garvovex.Connectors.SDK.Common.Services;
 using Garvovex.Connectors.SDK.Common.Source;
+using Garvovex.Connectors.SDK.Common.Utilities.EventAggregator;
+using Garvovex.Connectors.SDK.Common.Utilities.EventAggregator.Events;
 using Garvovex.Connectors.SDK.Common.Windows;
 using GarvovexView.Qvx.QvxLibrary;
 
@@ -28,11 +30,21 @@ namespace Garvovex.Connectors.SDK.Common
         private readonly ISourceConnectionFactory sourceConnectionFactory;
         private readonly IQueryParserService queryParserService;
         private readonly IConnectorSourceDataReaderFactory dataReaderFactory;
+        private readonly IEventAggregator eventAggregator;
 
         private ISourceConnection sourceConnection;
         private Task executeTask;
         private Exception executeError;
 
+        /// <summary>Each request is first published on the event aggregator; a subscriber may answer it.</summary>
+        public Server(IJsonRequestHandler jsonRequestHandler, IEditRequestHandler editRequestHandler, IConnectionPropertiesFactory connectionPropertiesFactory,
+            ISourceConnectionFactory sourceConnectionFactory, IQueryParserService queryParserService, IConnectorSourceDataReaderFactory dataReaderFactory, IEventAggregator eventAggregator)
+            : this(jsonRequestHandler, editRequestHandler, connectionPropertiesFactory, sourceConnectionFactory, queryParserService, dataReaderFactory)
+        {
+            this.eventAggregator = eventAggregator;
+        }
+
+        [Unity.InjectionConstructor]
         public Server(IJsonRequestHandler jsonRequestHandler, IEditRequestHandler editRequestHandler, IConnectionPropertiesFactory connectionPropertiesFactory,
             ISourceConnectionFactory sourceConnectionFactory, IQueryParserService queryParserService, IConnectorSourceDataReaderFactory dataReaderFactory)
         {
@@ -88,8 +100,18 @@ namespace Garvovex.Connectors.SDK.Common
                 return 0;
             }
 
-            new QvxServer(HandleRequest).Run(pipeName ?? arg0);
+            var proxy = new QvxCommandProxy(HandleRequest);
+            if (eventAggregator != null) proxy.AddListener(PublishRequest);
+            new QvxServer(proxy.HandleRequest).Run(pipeName ?? arg0);
             return 0;
+        }
+
+        private QvxCommandProxyFeedback PublishRequest(QvxRequest request, out QvxReply reply)
+        {
+            var message = new RequestReceivedEventProxy(request);
+            eventAggregator.Publish(message);
+            reply = message.Reply;
+            return message.Feedback;
         }
 
         public QvxReply HandleRequest(QvxRequest request)
@@ -173,7 +195,12 @@ namespace Garvovex.Connectors.SDK.Common
                         pipe.Connect(30000);
                         var writer = new QvxTableWriter(pipe, header);
                         writer.WriteHeader();
-                        foreach (var row in rows.GetConsumingEnumerable()) writer.WriteRow(row);
+                        foreach (var row in rows.GetConsumingEnumerable())
+                        {
+                            // A reader may add a one-item row holding a batch of rows.
+                            if (row.Length == 1 && row[0] is RowBatch batch) writer.WriteRows(batch.Rows);
+                            else writer.WriteRow(row);
+                        }
                         writer.Close();
                     }
                     readTask.Wait();

@@ -17,8 +17,13 @@ namespace GarvovexView.Qvx.QvxLibrary
         public static void Log(QvxLogFacility facility, QvxLogSeverity severity, string message)
         {
             var log = externalLog;
-            if (log == null) return;
             message = facility == QvxLogFacility.Audit ? "AUDIT: " + message : message;
+            if (log == null)
+            {
+                // Without a log4net log the library writes through QvxLogger, when a program configured it.
+                Logging.QvxLogger.Debug(severity + ": " + message);
+                return;
+            }
             switch (severity)
             {
                 case QvxLogSeverity.Debug: log.Debug(message); break;

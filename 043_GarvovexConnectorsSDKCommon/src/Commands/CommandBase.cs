@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Garvovex.Connectors.SDK.Common.DataContracts;
 using Garvovex.Connectors.SDK.Common.JSON;
+using GarvovexView.Qvx.QvxLibrary;
 
 namespace Garvovex.Connectors.SDK.Common.Commands
 {

@@ -101,14 +101,25 @@ namespace Garvovex.Connectors.SDK.Common.Factories
     public class DefaultSourceConnectionFactory : ISourceConnectionFactory
     {
         private readonly IUnityContainer container;
+        private readonly Autofac.IContainer autofacContainer;
 
+        [InjectionConstructor]
         public DefaultSourceConnectionFactory(IUnityContainer container)
         {
             this.container = container;
         }
 
+        public DefaultSourceConnectionFactory(Autofac.IContainer container)
+        {
+            autofacContainer = container;
+        }
+
         public ISourceConnection Create(IConnectionProperties connectionProperties)
         {
+            if (autofacContainer != null)
+            {
+                return Autofac.ResolutionExtensions.Resolve<ISourceConnection>(autofacContainer, new Autofac.NamedParameter("connectionProperties", connectionProperties));
+            }
             return container.Resolve<ISourceConnection>(new ParameterOverride("connectionProperties", connectionProperties));
         }
     }

@@ -45,7 +45,16 @@ namespace Garvovex.Connectors.SDK.Common.JSON
             RegisterCommands(container);
         }
 
+        protected JsonRequestHandlerBase(Autofac.IContainer container)
+        {
+            RegisterCommands(container);
+        }
+
         protected virtual void RegisterCommands(IUnityContainer container)
+        {
+        }
+
+        protected virtual void RegisterCommands(Autofac.IContainer container)
         {
         }
 

@@ -7,6 +7,7 @@ namespace Garvovex.Connectors.SDK.Common.Metadata
     public interface IConnectionProperties
     {
         string UserId { get; }
+        List<Property> PropertiesList { get; }
         Property GetConnectionProperty(string name);
     }
 

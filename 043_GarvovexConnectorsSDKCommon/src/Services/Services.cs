@@ -22,7 +22,7 @@ namespace Garvovex.Connectors.SDK.Common.Services
     {
         private readonly ConnectorMetadata connectorMetadata;
 
-        public ConnectorMetadataService([Dependency("ConnectorMetadata")] ConnectorMetadata connectorMetadata)
+        public ConnectorMetadataService([Dependency("ConnectorMetadata"), Autofac.Features.AttributeFilters.KeyFilter("ConnectorMetadata")] ConnectorMetadata connectorMetadata)
         {
             this.connectorMetadata = connectorMetadata;
         }

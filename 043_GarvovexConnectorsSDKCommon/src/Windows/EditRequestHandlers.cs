@@ -23,14 +23,33 @@ namespace Garvovex.Connectors.SDK.Common.Windows
     public class DefaultEditRequestHandler : IEditRequestHandler
     {
         private readonly IUnityContainer container;
+        private readonly Autofac.IContainer autofacContainer;
         private readonly IConnectionPropertiesFactory connectionPropertiesFactory;
         private readonly IPropertiesEditingAdapter editingAdapter;
 
+        [InjectionConstructor]
         public DefaultEditRequestHandler(IUnityContainer container, IConnectionPropertiesFactory connectionPropertiesFactory, IPropertiesEditingAdapter editingAdapter)
         {
             this.container = container;
             this.connectionPropertiesFactory = connectionPropertiesFactory;
             this.editingAdapter = editingAdapter;
+        }
+
+        public DefaultEditRequestHandler(Autofac.IContainer container, IConnectionPropertiesFactory connectionPropertiesFactory, IPropertiesEditingAdapter editingAdapter)
+        {
+            autofacContainer = container;
+            this.connectionPropertiesFactory = connectionPropertiesFactory;
+            this.editingAdapter = editingAdapter;
+        }
+
+        /// <summary>The registration of T under the name (the default one when name is null), from whichever container was handed in.</summary>
+        private T Resolve<T>(string name = null)
+        {
+            if (autofacContainer != null)
+            {
+                return name == null ? Autofac.ResolutionExtensions.Resolve<T>(autofacContainer) : Autofac.ResolutionExtensions.ResolveKeyed<T>(autofacContainer, name);
+            }
+            return name == null ? container.Resolve<T>() : container.Resolve<T>(name);
         }
 
         public QvxReply HandleEditRequest(QvxRequest request)
@@ -41,7 +60,7 @@ namespace Garvovex.Connectors.SDK.Common.Windows
             {
                 if (request.Command == QvxCommand.QvxEditConnect)
                 {
-                    var controller = container.Resolve<IEditorController>("ConnectionEditorController");
+                    var controller = Resolve<IEditorController>("ConnectionEditorController");
                     var viewModel = new ConnectionDialogViewModel(properties, editingAdapter, controller);
                     var dialog = new EditConnectionDialog(viewModel);
                     reply = dialog.ShowDialog() == true
@@ -50,10 +69,10 @@ namespace Garvovex.Connectors.SDK.Common.Windows
                 }
                 else
                 {
-                    var dialog = (SelectBuilderDialog)new WindowFactory(container).Create("SelectBuilderDialog");
-                    dialog.Controller = container.Resolve<IEditorController>("SelectEditorController");
+                    var dialog = (SelectBuilderDialog)Resolve<Window>("SelectBuilderDialog");
+                    dialog.Controller = Resolve<IEditorController>("SelectEditorController");
                     dialog.Properties = properties;
-                    dialog.SelectProperties = container.Resolve<ISelectPropertiesOverrider>().Override(editingAdapter.CreateModels(properties));
+                    dialog.SelectProperties = Resolve<ISelectPropertiesOverrider>().Override(editingAdapter.CreateModels(properties));
                     dialog.Script = request.Parameters.Length > 1 ? request.Parameters[1] : string.Empty;
                     reply = dialog.ShowDialog() == true
                         ? new QvxReply(QvxResult.QvxOK, new[] { dialog.Script }, null)

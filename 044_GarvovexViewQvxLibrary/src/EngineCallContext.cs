@@ -1,0 +1,19 @@
+namespace GarvovexView.Qvx.QvxLibrary
+{
+    /// <summary>Who in the engine made a call: the app, the user and the engine session, when the engine says.</summary>
+    public class EngineCallContext
+    {
+        public static readonly EngineCallContext UnavailableEngineCallContext = new EngineCallContext(null, null);
+
+        public EngineCallContext(string appId, string userId, string engineSessionId = null)
+        {
+            AppId = appId;
+            UserId = userId;
+            EngineSessionId = engineSessionId;
+        }
+
+        public string AppId { get; private set; }
+        public string UserId { get; private set; }
+        public string EngineSessionId { get; private set; }
+    }
+}
