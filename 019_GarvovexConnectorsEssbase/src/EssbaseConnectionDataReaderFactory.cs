@@ -12,12 +12,12 @@ namespace Garvovex.Connectors.Essbase
     /// </summary>
     public class EssbaseConnectionDataReaderFactory : IConnectorSourceDataReaderFactory
     {
-        public IConnectorSourceDataReader Create(ISourceConnection sourceConnection, SourceQueryDescriptor sourceQueryDescriptor)
+        public IConnectorSourceDataReader Create(ISourceConnection sourceConnection, SourceQueryDescriptor sourceQueryDescriptor, System.Collections.Generic.IEnumerable<Property> selectProperties = null)
         {
             return new EssbaseConnectorDataReader(sourceConnection, sourceQueryDescriptor);
         }
 
-        public SourceQueryDescriptor GetDefaultQueryDescriptor(TableInfo tableInfo, SourceInfoMetadata sourceInfoMetadata, GetFieldMetadataParameters parameters)
+        public SourceQueryDescriptor GetDefaultQueryDescriptor(SDK.Common.Commands.ICommandContext commandContext, TableInfo tableInfo, SourceInfoMetadata sourceInfoMetadata, GetFieldMetadataParameters parameters)
         {
             // Field names and the table name are joined as they stand, with no quoting; two fields
             // A and B on table T give "SELECT A, B FROM T".

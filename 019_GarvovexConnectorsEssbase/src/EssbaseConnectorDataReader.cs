@@ -11,6 +11,7 @@ using Garvovex.Connectors.SDK.Common;
 using Garvovex.Connectors.SDK.Common.DataContracts;
 using Garvovex.Connectors.SDK.Common.Source;
 using Garvovex.Connectors.SDK.Common.Utilities;
+using GarvovexView.Qvx.QvxLibrary;
 
 using XMLA.Core;
 using XMLA.Core.ResponseModel;
@@ -42,7 +43,7 @@ namespace Garvovex.Connectors.Essbase
         public ISourceConnection SourceConnection { get; private set; }
 
 
-        public void Read(BlockingCollection<object[]> sourceDataRows)
+        public void Read(BlockingCollection<object[]> sourceDataRows, EngineCallContext engineCallContext, GetDataOptions getDataOptions)
         {
             bool metadataRead = false;
 
@@ -181,7 +182,7 @@ namespace Garvovex.Connectors.Essbase
          *
          * Return values as string.
          */
-        public IEnumerable<PreviewDataRow> PreviewData(int rowCount)
+        public PreviewDataResult PreviewData(int rowCount, EngineCallContext engineCallContext)
         {
             List<PreviewDataRow> previewData = new List<PreviewDataRow>();
 
@@ -189,7 +190,7 @@ namespace Garvovex.Connectors.Essbase
             {
                 // Connecting first makes preview fail into an empty result when the connection
                 // cannot be opened.
-                SourceConnection.Connect();
+                SourceConnection.Connect(engineCallContext);
 
                 // The first row holds column headers and the rows after it hold the values.
                 previewData.AddRange(
@@ -212,7 +213,7 @@ namespace Garvovex.Connectors.Essbase
                 SourceConnection.Close();
             }
 
-            return previewData;
+            return new PreviewDataResult(previewData);
         }
 
         /*

@@ -45,7 +45,7 @@ namespace Garvovex.Connectors.Essbase
             get { return connection != null; }
         }
 
-        public bool TestConnect(out string message, out string detailMessage)
+        public bool TestConnect(GarvovexView.Qvx.QvxLibrary.EngineCallContext engineCallContext, out string message, out string detailMessage, string connectionName = null, string connectionId = null)
         {
             bool result = false;
             message = string.Empty;
@@ -76,7 +76,7 @@ namespace Garvovex.Connectors.Essbase
         }
 
 
-        public void Connect()
+        public void Connect(GarvovexView.Qvx.QvxLibrary.EngineCallContext engineCallContext)
         {
             Connect(testConnectOnly: false);
         }

@@ -122,13 +122,13 @@ namespace Garvovex.Connectors.SDK.Common
                     sourceConnection?.Close();
                     var map = QvxConnection.ParseConnectionString(request.Parameters.FirstOrDefault());
                     sourceConnection = sourceConnectionFactory.Create(connectionPropertiesFactory.CreateFromPropertyMap(map, request.UserId));
-                    sourceConnection.Connect();
+                    sourceConnection.Connect(new EngineCallContext(request.AppId, request.UserId));
                     return new QvxReply();
 
                 case QvxCommand.QvxExecute:
                     if (request.Parameters.Length < 2) return new QvxReply(QvxResult.QvxError, null, "Failed to receive query and datapipe.");
                     if (sourceConnection == null) return new QvxReply(QvxResult.QvxError, null, "Not connected.");
-                    return Execute(request.Parameters[0], request.Parameters[1]);
+                    return Execute(request.Parameters[0], request.Parameters[1], new EngineCallContext(request.AppId, request.UserId));
 
                 case QvxCommand.QvxGetExecuteError:
                     executeTask?.Wait();
@@ -164,16 +164,16 @@ namespace Garvovex.Connectors.SDK.Common
         /// error; the rows then go to the data pipe in the background, and a failure there is told by
         /// QvxGetExecuteError.
         /// </summary>
-        private QvxReply Execute(string query, string dataPipeName)
+        private QvxReply Execute(string query, string dataPipeName, EngineCallContext engineCallContext)
         {
-            var descriptor = queryParserService.Parse(sourceConnection, query);
+            var descriptor = queryParserService.Parse(sourceConnection, query, engineCallContext, null);
             var reader = dataReaderFactory.Create(sourceConnection, descriptor);
             TableInfo table;
             System.Collections.Concurrent.BlockingCollection<object[]> rows;
             Task readTask;
             try
             {
-                table = SourceDataPump.Start(reader, descriptor, out rows, out readTask);
+                table = SourceDataPump.Start(reader, descriptor, engineCallContext, out rows, out readTask);
             }
             catch (Exception e)
             {

@@ -4,6 +4,7 @@ using Garvovex.Connectors.Essbase.Services;
 using Garvovex.Connectors.SDK.Common.DataContracts;
 using Garvovex.Connectors.SDK.Common.Metadata;
 using Garvovex.Connectors.SDK.Common.Services;
+using GarvovexView.Qvx.QvxLibrary;
 
 namespace Garvovex.Connectors.Essbase.Services
 {
@@ -13,12 +14,12 @@ namespace Garvovex.Connectors.Essbase.Services
         /// Passes the connection properties straight through, unlike the table and field methods,
         /// which first build a source connection string.
         /// </summary>
-        public IEnumerable<string> GetContainerNames(IConnectionProperties connectionProperties)
+        public IEnumerable<string> GetContainerNames(IConnectionProperties connectionProperties, EngineCallContext engineCallContext = null)
         {
             return EssbaseMetadataUtils.GetDatabases(connectionProperties);
         }
 
-        public IEnumerable<string> GetOwnerNames(IConnectionProperties connectionProperties, GetOwnerMetadataParameters parameters)
+        public IEnumerable<string> GetOwnerNames(IConnectionProperties connectionProperties, GetOwnerMetadataParameters parameters, EngineCallContext engineCallContext = null)
         {
             // Owners exist only inside a database, so with no container selected this returns null
             // rather than an empty list.
@@ -26,7 +27,7 @@ namespace Garvovex.Connectors.Essbase.Services
             return EssbaseMetadataUtils.GetOwners(connectionProperties, parameters.ContainerName);
         }
 
-        public IEnumerable<TableInfo> GetTables(IConnectionProperties connectionProperties, GetTableMetadataParameters parameters)
+        public IEnumerable<TableInfo> GetTables(IConnectionProperties connectionProperties, GetTableMetadataParameters parameters, EngineCallContext engineCallContext)
         {
             // The second argument is always null here; container and owner narrow the table list.
             return EssbaseMetadataUtils.GetTables(GetEssbaseConnectionString(connectionProperties), null, parameters.ContainerName, parameters.OwnerName);
@@ -43,7 +44,7 @@ namespace Garvovex.Connectors.Essbase.Services
                 out completeHierarchyLoad);
         }
 
-        public IEnumerable<FieldInfo> GetFields(IConnectionProperties connectionProperties, GetFieldMetadataParameters parameters)
+        public IEnumerable<FieldInfo> GetFields(IConnectionProperties connectionProperties, GetFieldMetadataParameters parameters, EngineCallContext engineCallContext)
         {
             return EssbaseMetadataUtils.GetFields(GetEssbaseConnectionString(connectionProperties), null, parameters.ContainerName, parameters.OwnerName, parameters.TableName);
         }
@@ -74,10 +75,12 @@ namespace Garvovex.Connectors.Essbase.Services
             return new List<NameValuePair>();
         }
 
+        ItemsData ISourceMetadataService.GetItemsByProperty(SDK.Common.Commands.ICommandContext context, IConnectionProperties connectionProperties, CustomParametersDictionary parameters, string propertyName, string tableKey) => new ItemsData(GetItemsByProperty(connectionProperties, parameters, propertyName));
+
         /// <summary>
         /// Names are quoted with double quotes, and "FIRST" and "SUM" are treated as keywords.
         /// </summary>
-        public SourceInfoMetadata GetSourceInfoMetadata(IConnectionProperties connectionProperties)
+        public SourceInfoMetadata GetSourceInfoMetadata(IConnectionProperties connectionProperties, EngineCallContext engineCallContext)
         {
             return new SourceInfoMetadata
             {

@@ -7,7 +7,7 @@ namespace Garvovex.Connectors.Essbase.Services
 {
     public class EssbaseQueryParserService : IQueryParserService
     {
-        public SourceQueryDescriptor Parse(ISourceConnection sourceConnection, string query)
+        public SourceQueryDescriptor Parse(ISourceConnection sourceConnection, string query, GarvovexView.Qvx.QvxLibrary.EngineCallContext engineCallContext, GetTableMetadataParameters tableMetadataParameters)
         {
             // Trimming whitespace first lets a trailing ";" followed by spaces or a newline be
             // removed as well.

@@ -24,7 +24,7 @@ namespace Garvovex.Connectors.Essbase.Services
         /// <param name="message">Common message on the result of the test</param>
         /// <param name="detailMessage">Detailed message on teh result of the test</param>
         /// <returns>bool representing success/failure of the test</returns>
-        public bool Test(IConnectionProperties properties, out string message, out string detailMessage)
+        public bool Test(IConnectionProperties properties, out string message, out string detailMessage, GarvovexView.Qvx.QvxLibrary.EngineCallContext engineCallContext)
         {
             // Field checks run before any network call, so an invalid address or port fails fast
             // without contacting the server.

@@ -10,6 +10,7 @@ using Garvovex.Connectors.SDK.Common.Metadata;
 using Garvovex.Connectors.SDK.Common.Services;
 using Garvovex.Connectors.SDK.Common.Source;
 using Garvovex.Connectors.SDK.Common.Windows;
+using GarvovexView.Qvx.QvxLibrary;
 using Unity;
 
 namespace Garvovex.Connectors.SDK.Common.Commands
@@ -44,9 +45,9 @@ namespace Garvovex.Connectors.SDK.Common.Commands
             return new GetFieldMetadataParameters { ContainerName = parameters.GetUserParameter(0), OwnerName = parameters.GetUserParameter(1), TableName = parameters.GetUserParameter(2) };
         }
 
-        protected TableInfo GetTableInfo(ConnectionProperties properties, GetFieldMetadataParameters fieldParameters)
+        protected TableInfo GetTableInfo(ConnectionProperties properties, GetFieldMetadataParameters fieldParameters, EngineCallContext engineCallContext)
         {
-            var fields = metadataService.GetFields(properties, fieldParameters).ToArray();
+            var fields = metadataService.GetFields(properties, fieldParameters, engineCallContext).ToArray();
             var qualifiers = new[] { fieldParameters.ContainerName, fieldParameters.OwnerName }.Where(q => q != null).ToArray();
             return new TableInfo(fieldParameters.TableName, null, fields, qualifiers);
         }
@@ -93,7 +94,7 @@ namespace Garvovex.Connectors.SDK.Common.Commands
 
         protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
         {
-            var success = testConnectionService.Test(properties, out var message, out var detailMessage);
+            var success = testConnectionService.Test(properties, out var message, out var detailMessage, c.EngineCallContext);
             return new TestConnectionResponse { Success = success, Message = message, DetailMessage = detailMessage };
         }
     }
@@ -104,7 +105,7 @@ namespace Garvovex.Connectors.SDK.Common.Commands
 
         protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
         {
-            return new ValueResponse(metadataService.GetContainerNames(properties).Select(n => new DatabaseInfo(n)).ToArray());
+            return new ValueResponse(metadataService.GetContainerNames(properties, c.EngineCallContext).Select(n => new DatabaseInfo(n)).ToArray());
         }
     }
 
@@ -114,7 +115,7 @@ namespace Garvovex.Connectors.SDK.Common.Commands
 
         protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
         {
-            var owners = metadataService.GetOwnerNames(properties, new GetOwnerMetadataParameters { ContainerName = p.GetUserParameter(0) });
+            var owners = metadataService.GetOwnerNames(properties, new GetOwnerMetadataParameters { ContainerName = p.GetUserParameter(0) }, c.EngineCallContext);
             return new ValueResponse((owners ?? new string[0]).ToArray());
         }
     }
@@ -126,7 +127,7 @@ namespace Garvovex.Connectors.SDK.Common.Commands
         protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
         {
             var parameters = new GetTableMetadataParameters { ContainerName = p.GetUserParameter(0), OwnerName = p.GetUserParameter(1), CustomParameters = p.GetCustomParameters(2) };
-            return new ValueResponse(metadataService.GetTables(properties, parameters).ToArray());
+            return new ValueResponse(metadataService.GetTables(properties, parameters, c.EngineCallContext).ToArray());
         }
     }
 
@@ -147,7 +148,18 @@ namespace Garvovex.Connectors.SDK.Common.Commands
         protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
         {
             var parameters = new GetTableMetadataParameters { ContainerName = p.GetUserParameter(0), OwnerName = p.GetUserParameter(1), CustomParameters = p.GetCustomParameters(2) };
-            var tables = metadataService.GetTableHierarchy(properties, parameters, out var complete).ToArray();
+            bool complete;
+            IEnumerable<HierarchicalTableInfo> hierarchy;
+            try
+            {
+                // Only sources with a tree of tables have GetTableHierarchy (not on ISourceMetadataService).
+                hierarchy = ((dynamic)metadataService).GetTableHierarchy((IConnectionProperties)properties, parameters, out complete);
+            }
+            catch (Microsoft.CSharp.RuntimeBinder.RuntimeBinderException)
+            {
+                throw new Exceptions.UserNotificationException("Unsupported command", "The connector has no table hierarchy.");
+            }
+            var tables = hierarchy.ToArray();
             return new TableHierarchyResponse { Success = true, Tables = tables, CompleteHierarchyLoad = complete };
         }
     }
@@ -158,7 +170,7 @@ namespace Garvovex.Connectors.SDK.Common.Commands
 
         protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
         {
-            return new ValueResponse(metadataService.GetFields(properties, FieldParameters(p)).ToArray());
+            return new ValueResponse(metadataService.GetFields(properties, FieldParameters(p), c.EngineCallContext).ToArray());
         }
     }
 
@@ -177,11 +189,11 @@ namespace Garvovex.Connectors.SDK.Common.Commands
         protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
         {
             var fieldParameters = FieldParameters(p);
-            var tableInfo = GetTableInfo(properties, fieldParameters);
-            var descriptor = readerFactory.GetDefaultQueryDescriptor(tableInfo, metadataService.GetSourceInfoMetadata(properties), fieldParameters);
+            var tableInfo = GetTableInfo(properties, fieldParameters, c.EngineCallContext);
+            var descriptor = readerFactory.GetDefaultQueryDescriptor(c, tableInfo, metadataService.GetSourceInfoMetadata(properties, c.EngineCallContext), fieldParameters);
             var reader = readerFactory.Create(sourceConnectionFactory.Create(properties), descriptor);
             int rowCount = int.TryParse(p.GetUserParameter(3), out var n) ? n : 10;
-            return new ValueResponse(new PreviewDataResult(reader.PreviewData(rowCount)));
+            return new ValueResponse(reader.PreviewData(rowCount, c.EngineCallContext));
         }
     }
 
@@ -197,15 +209,15 @@ namespace Garvovex.Connectors.SDK.Common.Commands
 
         protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
         {
-            return new ValueResponse(BuildSelect(p, properties));
+            return new ValueResponse(BuildSelect(c, p, properties));
         }
 
-        protected string BuildSelect(CommandParametersBase p, ConnectionProperties properties)
+        protected string BuildSelect(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
         {
             var fieldParameters = FieldParameters(p);
             var names = p.GetUserParameter(3) == null ? null : JsonUtils.ParseJson<string[]>(p.GetUserParameter(3));
-            var table = GetTableInfo(properties, fieldParameters);
-            return queryBuilder.BuildSelectStatement(table, names, metadataService.GetSourceInfoMetadata(properties));
+            var table = GetTableInfo(properties, fieldParameters, c.EngineCallContext);
+            return queryBuilder.BuildSelectStatement(table, names, metadataService.GetSourceInfoMetadata(properties, c.EngineCallContext));
         }
     }
 
@@ -216,7 +228,7 @@ namespace Garvovex.Connectors.SDK.Common.Commands
 
         protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
         {
-            return new ValueResponse("[" + p.GetUserParameter(2) + "]:\nSQL " + BuildSelect(p, properties) + ";");
+            return new ValueResponse("[" + p.GetUserParameter(2) + "]:\nSQL " + BuildSelect(c, p, properties) + ";");
         }
     }
 
@@ -247,7 +259,7 @@ namespace Garvovex.Connectors.SDK.Common.Commands
 
         protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
         {
-            var descriptor = queryParser.Parse(sourceConnectionFactory.Create(properties), p.GetUserParameter(0) ?? string.Empty);
+            var descriptor = queryParser.Parse(sourceConnectionFactory.Create(properties), p.GetUserParameter(0) ?? string.Empty, c.EngineCallContext, null);
             return new SelectInfoResponse { Success = true, TableName = descriptor.TableName, Query = descriptor.SourceQueryText, Fields = descriptor.Fields };
         }
     }
@@ -319,8 +331,8 @@ namespace Garvovex.Connectors.SDK.Common.Commands
         {
             int max = int.TryParse(p.GetUserParameter(1), out var n) ? n : 100;
             var connection = sourceConnectionFactory.Create(properties);
-            var descriptor = queryParser.Parse(connection, p.GetUserParameter(0) ?? string.Empty);
-            var table = SourceDataPump.Start(readerFactory.Create(connection, descriptor), descriptor, out var rows, out var readTask);
+            var descriptor = queryParser.Parse(connection, p.GetUserParameter(0) ?? string.Empty, c.EngineCallContext, null);
+            var table = SourceDataPump.Start(readerFactory.Create(connection, descriptor), descriptor, c.EngineCallContext, out var rows, out var readTask);
             var result = rows.GetConsumingEnumerable().Take(max).ToList();
             return new ExecuteSqlResponse { Success = true, Fields = table.Fields, Rows = result };
         }

@@ -33,10 +33,33 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
             return PropertiesList?.FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
         }
 
-        public string GetStringValue(string name, string defaultValue)
+        public string GetStringValue(string name, string defaultValue = null)
         {
             var property = GetConnectionProperty(name);
             return property?.Value ?? defaultValue;
+        }
+
+        /// <summary>The first property carrying the metadata tag, or null.</summary>
+        public Property GetConnectionPropertyByMetadataTag(string tag)
+        {
+            return PropertiesList?.FirstOrDefault(p => p.HasMetadataTag(tag));
+        }
+
+        /// <summary>
+        /// The OAuth server from the properties tagged (else named) OAuthServerAuthUrl,
+        /// OAuthServerTokenUrl, OAuthClientId, OAuthClientSecret and OAuthScope.
+        /// </summary>
+        public virtual OAuth.OAuthServer GetOAuthServerSettings()
+        {
+            Func<string, string> value = key => (GetConnectionPropertyByMetadataTag(key) ?? GetConnectionProperty(key))?.Value;
+            return new OAuth.OAuthServer
+            {
+                AuthorizeUrl = value("OAuthServerAuthUrl"),
+                TokenUrl = value("OAuthServerTokenUrl"),
+                ClientId = value("OAuthClientId"),
+                ClientSecret = value("OAuthClientSecret"),
+                RequestScope = value("OAuthScope"),
+            };
         }
 
         /// <summary>Sets the value, adding the property when it is not there yet.</summary>
@@ -54,7 +77,7 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         }
 
         /// <summary>"name=value;" for every property with a value; values holding ';' or braces are braced.</summary>
-        public string ToSourceConnectionString()
+        public virtual string ToSourceConnectionString()
         {
             var builder = new StringBuilder();
             foreach (var property in PropertiesList.Where(p => p.Value != null))

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 
@@ -46,6 +47,20 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         [DataMember(Name = "inputOptions", EmitDefaultValue = false)]
         public List<NameValuePair> InputOptions { get; set; }
 
+        /// <summary>Tags that say what the property is for, comma separated (e.g. "database,OAuthClientSecret").</summary>
+        [DataMember(Name = "metadataTag", EmitDefaultValue = false)]
+        public string MetadataTag { get; set; }
+
+        public bool HasMetadataTag(string tag)
+        {
+            return !string.IsNullOrEmpty(MetadataTag) && MetadataTag.Split(',').Any(t => string.Equals(t.Trim(), tag, System.StringComparison.OrdinalIgnoreCase));
+        }
+
+        public void AddMetadataTag(string tag)
+        {
+            if (!HasMetadataTag(tag)) MetadataTag = string.IsNullOrEmpty(MetadataTag) ? tag : MetadataTag + "," + tag;
+        }
+
         public Property Clone()
         {
             var clone = (Property)MemberwiseClone();
@@ -77,6 +92,23 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
 
         [DataMember(Name = "value")]
         public string Value { get; set; }
+    }
+
+    /// <summary>The items a selection dialog lists for a property, and the value to preselect (null for none).</summary>
+    [DataContract]
+    public class ItemsData
+    {
+        public ItemsData(IEnumerable<NameValuePair> items, string defaultValue = null)
+        {
+            Items = new List<NameValuePair>(items ?? new NameValuePair[0]);
+            DefaultValue = defaultValue;
+        }
+
+        [DataMember(Name = "qItems")]
+        public List<NameValuePair> Items { get; set; }
+
+        [DataMember(Name = "defaultValue", EmitDefaultValue = false)]
+        public string DefaultValue { get; set; }
     }
 
     /// <summary>Parameters the UI sends beside the fixed ones, by name.</summary>

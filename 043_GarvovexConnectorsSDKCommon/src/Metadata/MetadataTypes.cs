@@ -47,6 +47,33 @@ namespace Garvovex.Connectors.SDK.Common.Metadata
         }
     }
 
+    [DataContract]
+    public class DatabaseInfo
+    {
+        public DatabaseInfo(string name)
+        {
+            Name = name;
+        }
+
+        [DataMember(Name = "qName")]
+        public string Name { get; set; }
+
+        [DataMember(Name = "qIsDefault")]
+        public bool IsDefault { get; set; }
+    }
+
+    /// <summary>What a select needs chosen before it can be built.</summary>
+    public enum SelectPrerequisiteType
+    {
+        None,
+        Catalog,
+        Owner,
+        GeneratesStatement
+    }
+}
+
+namespace Garvovex.Connectors.SDK.Common.Services
+{
     public class GetOwnerMetadataParameters
     {
         public string ContainerName { get; set; }
@@ -72,29 +99,5 @@ namespace Garvovex.Connectors.SDK.Common.Metadata
         public string OwnerName { get; set; }
         public string TableName { get; set; }
         public CustomParametersDictionary CustomParameters { get; set; } = new CustomParametersDictionary();
-    }
-
-    [DataContract]
-    public class DatabaseInfo
-    {
-        public DatabaseInfo(string name)
-        {
-            Name = name;
-        }
-
-        [DataMember(Name = "qName")]
-        public string Name { get; set; }
-
-        [DataMember(Name = "qIsDefault")]
-        public bool IsDefault { get; set; }
-    }
-
-    /// <summary>What a select needs chosen before it can be built.</summary>
-    public enum SelectPrerequisiteType
-    {
-        None,
-        Catalog,
-        Owner,
-        GeneratesStatement
     }
 }

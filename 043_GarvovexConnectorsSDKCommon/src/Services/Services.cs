@@ -2,10 +2,12 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using Garvovex.Connectors.SDK.Common.Commands;
 using Garvovex.Connectors.SDK.Common.DataContracts;
 using Garvovex.Connectors.SDK.Common.Metadata;
 using Garvovex.Connectors.SDK.Common.Properties;
 using Garvovex.Connectors.SDK.Common.Source;
+using GarvovexView.Qvx.QvxLibrary;
 using Unity;
 
 namespace Garvovex.Connectors.SDK.Common.Services
@@ -38,21 +40,24 @@ namespace Garvovex.Connectors.SDK.Common.Services
         }
     }
 
-    /// <summary>The source's catalog: databases, owners, tables and fields.</summary>
+    /// <summary>
+    /// The source's catalog: databases, owners, tables and fields. GetTableHierarchy is optional: a
+    /// source with a tree of tables adds it with this signature (see GetTablesFromHierarchyCommand).
+    /// </summary>
     public interface ISourceMetadataService
     {
-        IEnumerable<string> GetContainerNames(IConnectionProperties connectionProperties);
-        IEnumerable<string> GetOwnerNames(IConnectionProperties connectionProperties, GetOwnerMetadataParameters parameters);
-        IEnumerable<TableInfo> GetTables(IConnectionProperties connectionProperties, GetTableMetadataParameters parameters);
-        IEnumerable<HierarchicalTableInfo> GetTableHierarchy(IConnectionProperties connectionProperties, GetTableMetadataParameters parameters, out bool completeHierarchyLoad);
-        IEnumerable<FieldInfo> GetFields(IConnectionProperties connectionProperties, GetFieldMetadataParameters parameters);
-        IEnumerable<NameValuePair> GetItemsByProperty(IConnectionProperties connectionProperties, CustomParametersDictionary parameters, string propertyName);
-        SourceInfoMetadata GetSourceInfoMetadata(IConnectionProperties connectionProperties);
+        IEnumerable<string> GetContainerNames(IConnectionProperties connectionProperties, EngineCallContext engineCallContext);
+        IEnumerable<string> GetOwnerNames(IConnectionProperties connectionProperties, GetOwnerMetadataParameters parameters, EngineCallContext engineCallContext);
+        IEnumerable<TableInfo> GetTables(IConnectionProperties connectionProperties, GetTableMetadataParameters parameters, EngineCallContext engineCallContext);
+        IEnumerable<FieldInfo> GetFields(IConnectionProperties connectionProperties, GetFieldMetadataParameters parameters, EngineCallContext engineCallContext);
+        /// <summary>The choices a selection dialog shows for the property, and the one to preselect.</summary>
+        ItemsData GetItemsByProperty(ICommandContext context, IConnectionProperties connectionProperties, CustomParametersDictionary parameters, string propertyName, string tableKey = null);
+        SourceInfoMetadata GetSourceInfoMetadata(IConnectionProperties connectionProperties, EngineCallContext engineCallContext);
     }
 
     public interface ITestConnectionService
     {
-        bool Test(IConnectionProperties properties, out string message, out string detailMessage);
+        bool Test(IConnectionProperties properties, out string message, out string detailMessage, EngineCallContext engineCallContext);
     }
 
     /// <summary>Tests by opening the source connection.</summary>
@@ -65,10 +70,16 @@ namespace Garvovex.Connectors.SDK.Common.Services
             this.sourceConnectionFactory = sourceConnectionFactory;
         }
 
-        public bool Test(IConnectionProperties properties, out string message, out string detailMessage)
+        public virtual bool Test(IConnectionProperties properties, out string message, out string detailMessage, EngineCallContext engineCallContext)
+        {
+            return Test(properties, out message, out detailMessage, engineCallContext, null);
+        }
+
+        /// <summary>The connection name and id are handed to the source connection's test.</summary>
+        public virtual bool Test(IConnectionProperties properties, out string message, out string detailMessage, EngineCallContext engineCallContext, string connectionName = null, string connectionId = null)
         {
             var connection = sourceConnectionFactory.Create(properties);
-            var result = connection.TestConnect(out message, out detailMessage);
+            var result = connection.TestConnect(engineCallContext, out message, out detailMessage, connectionName, connectionId);
             if (result) message = LocalizableResourcesUI.ConnectionTestSuccessMessage;
             return result;
         }
@@ -76,7 +87,8 @@ namespace Garvovex.Connectors.SDK.Common.Services
 
     public interface IQueryParserService
     {
-        SourceQueryDescriptor Parse(ISourceConnection sourceConnection, string query);
+        /// <summary>tableMetadataParameters: the database and owner the query runs in, when known.</summary>
+        SourceQueryDescriptor Parse(ISourceConnection sourceConnection, string query, EngineCallContext engineCallContext, GetTableMetadataParameters tableMetadataParameters);
     }
 
     public interface IQueryBuilderService

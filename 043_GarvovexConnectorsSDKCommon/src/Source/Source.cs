@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using Garvovex.Connectors.SDK.Common.DataContracts;
 using Garvovex.Connectors.SDK.Common.Metadata;
+using GarvovexView.Qvx.QvxLibrary;
 
 namespace Garvovex.Connectors.SDK.Common.Source
 {
@@ -11,8 +12,8 @@ namespace Garvovex.Connectors.SDK.Common.Source
         object NativeConnection { get; }
         IConnectionProperties ConnectionProperties { get; }
         bool IsConnected { get; }
-        bool TestConnect(out string message, out string detailMessage);
-        void Connect();
+        bool TestConnect(EngineCallContext engineCallContext, out string message, out string detailMessage, string connectionName = null, string connectionId = null);
+        void Connect(EngineCallContext engineCallContext);
         void Close();
     }
 
@@ -21,9 +22,9 @@ namespace Garvovex.Connectors.SDK.Common.Source
     {
         ISourceConnection SourceConnection { get; }
         /// <summary>Adds rows, then completes the collection (also on error or cancel).</summary>
-        void Read(BlockingCollection<object[]> sourceDataRows);
+        void Read(BlockingCollection<object[]> sourceDataRows, EngineCallContext engineCallContext, GetDataOptions getDataOptions);
         void CancelAsync();
-        IEnumerable<PreviewDataRow> PreviewData(int rowCount);
+        PreviewDataResult PreviewData(int rowCount, EngineCallContext engineCallContext);
         Exception ReadException { get; }
     }
 

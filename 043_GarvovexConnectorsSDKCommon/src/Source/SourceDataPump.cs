@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Threading;
 using System.Threading.Tasks;
 using Garvovex.Connectors.SDK.Common.DataContracts;
+using GarvovexView.Qvx.QvxLibrary;
 
 namespace Garvovex.Connectors.SDK.Common.Source
 {
@@ -12,7 +13,7 @@ namespace Garvovex.Connectors.SDK.Common.Source
     /// </summary>
     public static class SourceDataPump
     {
-        public static TableInfo Start(IConnectorSourceDataReader reader, SourceQueryDescriptor descriptor, out BlockingCollection<object[]> rows, out Task readTask)
+        public static TableInfo Start(IConnectorSourceDataReader reader, SourceQueryDescriptor descriptor, EngineCallContext engineCallContext, out BlockingCollection<object[]> rows, out Task readTask)
         {
             var collection = new BlockingCollection<object[]>(1000);
             rows = collection;
@@ -28,7 +29,7 @@ namespace Garvovex.Connectors.SDK.Common.Source
                 };
             }
 
-            readTask = Task.Factory.StartNew(() => reader.Read(collection), TaskCreationOptions.LongRunning);
+            readTask = Task.Factory.StartNew(() => reader.Read(collection, engineCallContext, new GetDataOptions()), TaskCreationOptions.LongRunning);
             if (embedded == null)
             {
                 return new TableInfo(descriptor.TableName, null, descriptor.Fields, descriptor.TableQualifiers);
