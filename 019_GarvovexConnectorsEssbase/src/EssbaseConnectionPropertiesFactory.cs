@@ -24,7 +24,7 @@ namespace Garvovex.Connectors.Essbase
         public override ConnectionProperties CreateFromJson(string json, string userId, string credentialsConnectionString)
         {
             EssbaseConnectionProperties essbaseConnectionProperties = JsonUtils.ParseJson<EssbaseConnectionProperties>(json);
-            IDictionary<string, string> map = GetValues(essbaseConnectionProperties);
+            IDictionary<string, string> map = GetValues(essbaseConnectionProperties).Values;
 
             return CreateFromPropertyMap(map, userId, credentialsConnectionString);
         }

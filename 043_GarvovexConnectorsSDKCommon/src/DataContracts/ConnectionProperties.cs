@@ -79,8 +79,19 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         /// <summary>"name=value;" for every property with a value; values holding ';' or braces are braced.</summary>
         public virtual string ToSourceConnectionString()
         {
+            return Write(false);
+        }
+
+        /// <summary>The same "name=value;" form; excludeCredentials leaves out the credential properties (for logs).</summary>
+        public virtual string ToGarvovexConnectionString(bool excludeCredentials = false)
+        {
+            return Write(excludeCredentials);
+        }
+
+        private string Write(bool excludeCredentials)
+        {
             var builder = new StringBuilder();
-            foreach (var property in PropertiesList.Where(p => p.Value != null))
+            foreach (var property in PropertiesList.Where(p => p.Value != null && !(excludeCredentials && p.IsCredential)))
             {
                 builder.Append(property.Name).Append('=').Append(Quote(property.Value)).Append(';');
             }

@@ -9,6 +9,7 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
     /// One connection or select property: read from ConnectorMetadata.xml, sent to the UI as JSON.
     /// </summary>
     [DataContract]
+    [XmlInclude(typeof(NameValuePairCollectionProperty)), XmlInclude(typeof(FileUploadProperty))]
     public class Property
     {
         public Property()

@@ -28,23 +28,33 @@ namespace Garvovex.Connectors.SDK.Common.Factories
     /// </summary>
     public class DefaultConnectionPropertiesFactory : IConnectionPropertiesFactory
     {
-        private readonly IConnectorMetadataService connectorMetadataService;
+        protected readonly IConnectorMetadataService connectorMetadataService;
 
         public DefaultConnectionPropertiesFactory(IConnectorMetadataService connectorMetadataService)
         {
             this.connectorMetadataService = connectorMetadataService;
         }
 
+        /// <summary>
+        /// The JSON's values go through the property map; the pairs of its name/value pair
+        /// properties, which a map cannot carry, go along as an encrypted string.
+        /// </summary>
         public virtual ConnectionProperties CreateFromJson(string json, string userId, string credentialsConnectionString)
         {
-            var properties = JsonUtils.ParseJson<ConnectionProperties>(json);
-            return CreateFromPropertyMap(GetValues(properties), userId, credentialsConnectionString);
+            var values = GetValues(JsonUtils.ParseJson<ConnectionProperties>(json));
+            return CreateFromPropertyMap(values.Values, userId, credentialsConnectionString, values.GetEncryptedNameValuePairsString());
         }
 
         public virtual ConnectionProperties CreateFromPropertyMap(IDictionary<string, string> map, string userId = null, string credentialsConnectionString = null)
         {
+            return CreateFromPropertyMap(map, userId, credentialsConnectionString, null);
+        }
+
+        /// <summary>nvpCredentialsString: the pairs of the name/value pair properties (PropertyValues.GetEncryptedNameValuePairsString), or null.</summary>
+        public virtual ConnectionProperties CreateFromPropertyMap(IDictionary<string, string> map, string userId, string credentialsConnectionString, string nvpCredentialsString)
+        {
             var properties = new ConnectionProperties();
-            Initialize(properties, map, userId, credentialsConnectionString);
+            Initialize(properties, map, userId, credentialsConnectionString, nvpCredentialsString);
             return properties;
         }
 
@@ -60,6 +70,15 @@ namespace Garvovex.Connectors.SDK.Common.Factories
 
         protected void Initialize(ConnectionProperties connectionProperties, IDictionary<string, string> map, string userId, string credentialsConnectionString)
         {
+            Initialize(connectionProperties, map, userId, credentialsConnectionString, null);
+        }
+
+        /// <summary>
+        /// The declared properties, their values set from the map, then from the credentials; the
+        /// name/value pair properties get their pairs from nvpCredentialsString.
+        /// </summary>
+        protected virtual void Initialize(ConnectionProperties connectionProperties, IDictionary<string, string> map, string userId, string credentialsConnectionString, string nvpCredentialsString)
+        {
             connectionProperties.PropertiesList = connectorMetadataService.GetConnectionProperties();
             connectionProperties.UserId = userId;
             if (map != null)
@@ -73,15 +92,25 @@ namespace Garvovex.Connectors.SDK.Common.Factories
             {
                 connectionProperties.SetValue(pair.Key, pair.Value);
             }
+            var nameValuePairs = PropertyValues.DecryptNameValuePairs(nvpCredentialsString);
+            foreach (var property in connectionProperties.PropertiesList.OfType<NameValuePairCollectionProperty>())
+            {
+                if (nameValuePairs.TryGetValue(property.Name, out var pairs)) property.NameValuePairs = pairs;
+            }
         }
 
-        /// <summary>The properties that hold a value, by name.</summary>
-        protected IDictionary<string, string> GetValues(ConnectionProperties connectionProperties)
+        /// <summary>The properties that hold a value, by name, and the pairs of the name/value pair properties.</summary>
+        protected PropertyValues GetValues(ConnectionProperties connectionProperties)
         {
-            var result = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            var result = new PropertyValues();
             foreach (var property in connectionProperties?.PropertiesList ?? new List<Property>())
             {
-                if (property?.Name != null && property.Value != null) result[property.Name] = property.Value;
+                if (property?.Name == null) continue;
+                if (property.Value != null) result.Values[property.Name] = property.Value;
+                if (property is NameValuePairCollectionProperty collection && collection.NameValuePairs != null && collection.NameValuePairs.Count > 0)
+                {
+                    result.NameValuePairs[property.Name] = collection.NameValuePairs;
+                }
             }
             return result;
         }

@@ -99,5 +99,7 @@ namespace Garvovex.Connectors.SDK.Common.Services
         public string OwnerName { get; set; }
         public string TableName { get; set; }
         public CustomParametersDictionary CustomParameters { get; set; } = new CustomParametersDictionary();
+        /// <summary>The table's select properties, when the query gives any.</summary>
+        public List<Property> TableProperties { get; set; } = new List<Property>();
     }
 }

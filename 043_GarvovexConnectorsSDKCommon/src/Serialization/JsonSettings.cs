@@ -9,6 +9,7 @@ namespace Garvovex.Connectors.SDK.Common.Serialization
         {
             NullValueHandling = NullValueHandling.Ignore,
             MissingMemberHandling = MissingMemberHandling.Ignore,
+            Converters = { new DataContracts.PropertyJsonConverter() },
         };
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using Garvovex.Connectors.SDK.Common.Commands;
 using Garvovex.Connectors.SDK.Common.DataContracts;
 using Garvovex.Connectors.SDK.Common.Metadata;
@@ -93,19 +94,88 @@ namespace Garvovex.Connectors.SDK.Common.Services
 
     public interface IQueryBuilderService
     {
-        /// <summary>A SELECT of the given fields (all when none) from the table, names quoted as the source needs.</summary>
-        string BuildSelectStatement(TableInfo tableInfo, IEnumerable<string> fieldNames, SourceInfoMetadata sourceInfoMetadata);
+        /// <summary>
+        /// A SELECT of the given fields (all when none) from the table, names quoted as the source needs;
+        /// the table's select properties, when given, follow it (AddTableProperties).
+        /// </summary>
+        string BuildSelectStatement(TableInfo tableInfo, IEnumerable<string> fieldNames, SourceInfoMetadata sourceInfoMetadata, IEnumerable<Property> tableProperties = null);
+
+        /// <summary>The query a load of the whole table runs, in the database and owner the parameters name.</summary>
+        string BuildQueryDescriptorScript(SourceInfoMetadata sourceInfoMetadata, TableInfo tableInfo, GetFieldMetadataParameters parameters);
+
+        /// <summary>The script with what the select properties ask for that the connection does not already give.</summary>
+        string OverridePropertiesForScript(string query, IConnectionProperties connectionProperties, IList<Property> selectParameters);
+
+        /// <summary>Whether the select dialog offers the "include LOAD statement" option.</summary>
+        bool ShowIncludeLoadStatement(IConnectionProperties connectionProperties);
+
+        /// <summary>The option's initial state.</summary>
+        bool IncludeLoadStatementDefault(IConnectionProperties connectionProperties);
+
+        /// <summary>Whether the connector writes the LOAD statement itself rather than the dialog.</summary>
+        bool GeneratesCustomLoadStatement(IConnectionProperties connectionProperties);
+
+        /// <summary>Whether the script names the table by its name as an alias of its native name.</summary>
+        bool UseTableNameAlias(IConnectionProperties connectionProperties);
     }
 
+    /// <summary>Plain SQL SELECTs; the dialog offers a LOAD statement, included by default, that it writes itself.</summary>
     public class DefaultQueryBuilderService : IQueryBuilderService
     {
-        public string BuildSelectStatement(TableInfo tableInfo, IEnumerable<string> fieldNames, SourceInfoMetadata sourceInfoMetadata)
+        public virtual string BuildSelectStatement(TableInfo tableInfo, IEnumerable<string> fieldNames, SourceInfoMetadata sourceInfoMetadata, IEnumerable<Property> tableProperties = null)
         {
             var names = (fieldNames ?? Enumerable.Empty<string>()).ToList();
             if (names.Count == 0) names = (tableInfo.Fields ?? new FieldInfo[0]).Select(f => f.Name).ToList();
             Func<string, string> quote = n => sourceInfoMetadata == null ? n : sourceInfoMetadata.QuoteName(n);
             var from = string.Join(".", (tableInfo.TableQualifiers ?? new string[0]).Where(q => !string.IsNullOrEmpty(q)).Concat(new[] { tableInfo.TableName }).Select(quote));
-            return "SELECT " + (names.Count == 0 ? "*" : string.Join(", ", names.Select(quote))) + " FROM " + from;
+            var builder = new StringBuilder("SELECT " + (names.Count == 0 ? "*" : string.Join(", ", names.Select(quote))) + " FROM " + from);
+            var properties = (tableProperties ?? Enumerable.Empty<Property>()).ToList();
+            if (properties.Count > 0) AddTableProperties(builder, properties);
+            return builder.ToString();
+        }
+
+        /// <summary>All the table's fields; the parameters' database and owner qualify a table that names none.</summary>
+        public virtual string BuildQueryDescriptorScript(SourceInfoMetadata sourceInfoMetadata, TableInfo tableInfo, GetFieldMetadataParameters parameters)
+        {
+            var table = tableInfo;
+            if ((tableInfo.TableQualifiers == null || tableInfo.TableQualifiers.Length == 0) && parameters != null)
+            {
+                table = new TableInfo(tableInfo.TableName, tableInfo.NativeName, tableInfo.Fields, new[] { parameters.ContainerName, parameters.OwnerName });
+            }
+            return BuildSelectStatement(table, null, sourceInfoMetadata);
+        }
+
+        public virtual string OverridePropertiesForScript(string query, IConnectionProperties connectionProperties, IList<Property> selectParameters)
+        {
+            return query;
+        }
+
+        public virtual bool ShowIncludeLoadStatement(IConnectionProperties connectionProperties)
+        {
+            return true;
+        }
+
+        public virtual bool IncludeLoadStatementDefault(IConnectionProperties connectionProperties)
+        {
+            return true;
+        }
+
+        public virtual bool GeneratesCustomLoadStatement(IConnectionProperties connectionProperties)
+        {
+            return false;
+        }
+
+        public virtual bool UseTableNameAlias(IConnectionProperties connectionProperties)
+        {
+            return false;
+        }
+
+        /// <summary>" WITH PROPERTIES (name='value', ...)"; a quote in a value is doubled.</summary>
+        protected virtual void AddTableProperties(StringBuilder sb, IEnumerable<Property> propertiesList)
+        {
+            sb.Append(" WITH PROPERTIES (");
+            sb.Append(string.Join(", ", propertiesList.Select(p => p.Name + "='" + (p.Value ?? string.Empty).Replace("'", "''") + "'")));
+            sb.Append(")");
         }
     }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using Garvovex.Connectors.SDK.Common.DataContracts;
 using Garvovex.Connectors.SDK.Common.Metadata;
 using GarvovexView.Qvx.QvxLibrary;
@@ -68,6 +69,10 @@ namespace Garvovex.Connectors.SDK.Common.Source
         public bool IsDistinct { get; set; }
         /// <summary>Set when the reader reports the fields itself, through IEmbeddedMetadata.</summary>
         public bool MetadataLoadedWithData { get; set; }
+        /// <summary>The select properties of the query (its WITH PROPERTIES clause), by name.</summary>
+        public List<Property> TableProperties { get; set; }
+        /// <summary>Set when the query selects all fields ("*").</summary>
+        public bool SelectAllFields { get; set; }
 
         public static SourceQueryDescriptor CreateSingleTableDescriptor(string query, string tableName, FieldInfo[] fields = null, string[] tableQualifiers = null, string whereClause = null, bool isDistinct = false)
         {
@@ -80,6 +85,16 @@ namespace Garvovex.Connectors.SDK.Common.Source
                 WhereClause = whereClause,
                 IsDistinct = isDistinct,
             };
+        }
+
+        /// <summary>A query with select properties: selectAllFields for "SELECT *", metadataLoadedWithData when the reader reports the fields.</summary>
+        public static SourceQueryDescriptor CreateSingleTableDescriptor(string query, string tableName, FieldInfo[] fields, IEnumerable<string> tableQualifiers, IEnumerable<Property> tableProperties, bool selectAllFields, bool metadataLoadedWithData)
+        {
+            var descriptor = CreateSingleTableDescriptor(query, tableName, fields, tableQualifiers?.ToArray());
+            descriptor.TableProperties = new List<Property>(tableProperties ?? new Property[0]);
+            descriptor.SelectAllFields = selectAllFields;
+            descriptor.MetadataLoadedWithData = metadataLoadedWithData;
+            return descriptor;
         }
     }
 }
