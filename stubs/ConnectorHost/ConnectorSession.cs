@@ -55,7 +55,9 @@ namespace ConnectorHost
             {
                 var reply = Send(QvxCommand.QvxExecute, query, "\\\\.\\pipe\\" + dataPipeName);
                 if (reply.Result != QvxResult.QvxOK) return reply;
-                dataPipe.WaitForConnection();
+                var dataWait = dataPipe.BeginWaitForConnection(null, null);
+                if (!dataWait.AsyncWaitHandle.WaitOne(60000)) throw new TimeoutException("The connector did not open the data pipe " + dataPipeName);
+                dataPipe.EndWaitForConnection(dataWait);
                 header = QvxTableReader.Read(dataPipe, out rows);
                 executeError = Send(QvxCommand.QvxGetExecuteError);
                 return reply;

@@ -102,6 +102,11 @@ namespace EngineStandIn
             catch (ObjectDisposedException)
             {
             }
+            catch (Exception e)
+            {
+                // A malformed handshake or message ends that connection only, not the stand-in.
+                Log($"connection dropped: {e.Message}");
+            }
             finally
             {
                 lock (_clients) _clients.Remove(client);

@@ -5,7 +5,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using System.Web;
-using Garvovex.Connectors.SDK.Common.Exceptions;
+using Garvovex.Connectors.SDK.Common.Commands;
 using Garvovex.Connectors.SDK.Common.OAuth;
 using GarvovexView.Qvx.QvxLibrary;
 using GarvovexView.Qvx.QvxLibrary.Services;
@@ -57,7 +57,7 @@ namespace Garvovex.Connectors.SDK.Common.Tests
 
                 var error = Assert.Throws<UserNotificationException>(() => helper.GetToken(settings, "used", EngineCallContext.UnavailableEngineCallContext));
                 Assert.Equal("invalid_grant: Bad code", error.Message);
-                server.Wait(5000);
+                Assert.True(server.Wait(5000));
             }
             finally
             {

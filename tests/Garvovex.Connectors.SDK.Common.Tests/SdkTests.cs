@@ -23,7 +23,7 @@ namespace Garvovex.Connectors.SDK.Common.Tests
         {
             public DataContractResponse Execute(ICommandContext commandContext, ICommandRequestParameters requestParameters)
             {
-                if (requestParameters.UserParameters.Length == 0) throw new UserNotificationException("Title", "No parameters");
+                if (requestParameters.UserParameters.Length == 0) throw new UserNotificationException("No parameters") { Title = "Title" };
                 return new ValueResponse(commandContext.UserId + ":" + requestParameters.ConnectionStringJson + ":" + string.Join(",", requestParameters.UserParameters));
             }
         }
@@ -120,7 +120,9 @@ namespace Garvovex.Connectors.SDK.Common.Tests
             {
                 var thread = new Thread(() => qvxServer.Run(@"\\.\pipe\" + name));
                 thread.Start();
-                pipe.WaitForConnection();
+                var wait = pipe.BeginWaitForConnection(null, null);
+                Assert.True(wait.AsyncWaitHandle.WaitOne(30000), "the server did not connect");
+                pipe.EndWaitForConnection(wait);
                 Func<QvxCommand, string[], QvxReply> send = (command, parameters) =>
                 {
                     QvxPipe.WriteMessage(pipe, new QvxRequest { Command = command, Parameters = parameters, UserId = "me" }.ToXmlString());
