@@ -5,7 +5,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using System.Web;
-using Garvovex.Connectors.SDK.Common.Exceptions;
+using Garvovex.Connectors.SDK.Common.Commands;
 using Garvovex.Connectors.SDK.Common.OAuth;
 using GarvovexView.Qvx.QvxLibrary;
 using GarvovexView.Qvx.QvxLibrary.Services;

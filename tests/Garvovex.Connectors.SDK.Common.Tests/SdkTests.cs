@@ -23,7 +23,7 @@ namespace Garvovex.Connectors.SDK.Common.Tests
         {
             public DataContractResponse Execute(ICommandContext commandContext, ICommandRequestParameters requestParameters)
             {
-                if (requestParameters.UserParameters.Length == 0) throw new UserNotificationException("Title", "No parameters");
+                if (requestParameters.UserParameters.Length == 0) throw new UserNotificationException("No parameters") { Title = "Title" };
                 return new ValueResponse(commandContext.UserId + ":" + requestParameters.ConnectionStringJson + ":" + string.Join(",", requestParameters.UserParameters));
             }
         }

@@ -157,7 +157,7 @@ namespace Garvovex.Connectors.SDK.Common.Commands
             }
             catch (Microsoft.CSharp.RuntimeBinder.RuntimeBinderException)
             {
-                throw new Exceptions.UserNotificationException("Unsupported command", "The connector has no table hierarchy.");
+                throw new UserNotificationException("The connector has no table hierarchy.") { Title = "Unsupported command" };
             }
             var tables = hierarchy.ToArray();
             return new TableHierarchyResponse { Success = true, Tables = tables, CompleteHierarchyLoad = complete };

@@ -1,6 +1,5 @@
 using Autofac;
 using Garvovex.Connectors.SDK.Common.Commands;
-using Garvovex.Connectors.SDK.Common.Exceptions;
 
 namespace Garvovex.Connectors.SDK.Common.Factories
 {
@@ -23,7 +22,7 @@ namespace Garvovex.Connectors.SDK.Common.Factories
         {
             if (commandName == null || !container.TryResolveKeyed(commandName, typeof(IConnectorCommand), out var command))
             {
-                throw new UserNotificationException("Unknown command", "The connector has no command " + commandName + ".");
+                throw new UserNotificationException("The connector has no command " + commandName + ".") { Title = "Unknown command" };
             }
             return (IConnectorCommand)command;
         }

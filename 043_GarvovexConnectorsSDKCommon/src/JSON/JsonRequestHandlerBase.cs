@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Garvovex.Connectors.SDK.Common.Commands;
-using Garvovex.Connectors.SDK.Common.Exceptions;
 using Unity;
 
 namespace Garvovex.Connectors.SDK.Common.JSON

@@ -8,7 +8,7 @@ using System.Runtime.Serialization;
 using System.Security.Cryptography;
 using System.Text;
 using Garvovex.Connectors.SDK.Common.DataContracts;
-using Garvovex.Connectors.SDK.Common.Exceptions;
+using Garvovex.Connectors.SDK.Common.Commands;
 using Garvovex.Connectors.SDK.Common.JSON;
 using GarvovexView.Qvx.QvxLibrary;
 using GarvovexView.Qvx.QvxLibrary.Services;
@@ -211,7 +211,7 @@ namespace Garvovex.Connectors.SDK.Common.OAuth
         public virtual string UpdateOAuthToken(ConnectionProperties properties, OAuthServer server, bool forceRefresh = false)
         {
             var encryptedRefreshToken = properties.GetConnectionPropertyByMetadataTag("OAuthEncryptedRefreshToken")?.Value;
-            if (string.IsNullOrEmpty(encryptedRefreshToken)) throw new UserNotificationException("OAuth error", "The connection holds no refresh token: sign in again.");
+            if (string.IsNullOrEmpty(encryptedRefreshToken)) throw new UserNotificationException("The connection holds no refresh token: sign in again.") { Title = "OAuth error" };
             var refreshToken = DecryptToken(encryptedRefreshToken);
             var cacheKey = "oauth-access-token:" + server.TokenUrl + ":" + Hash(refreshToken);
 
@@ -287,7 +287,7 @@ namespace Garvovex.Connectors.SDK.Common.OAuth
                     var message = error?.Error == null
                         ? (int)errorResponse.StatusCode + " " + errorResponse.StatusDescription
                         : error.Error + (string.IsNullOrEmpty(error.ErrorDescription) ? string.Empty : ": " + error.ErrorDescription);
-                    throw new UserNotificationException("OAuth error", message);
+                    throw new UserNotificationException(message) { Title = "OAuth error" };
                 }
             }
         }

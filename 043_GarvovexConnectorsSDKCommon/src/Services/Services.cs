@@ -56,6 +56,12 @@ namespace Garvovex.Connectors.SDK.Common.Services
         SourceInfoMetadata GetSourceInfoMetadata(IConnectionProperties connectionProperties, EngineCallContext engineCallContext);
     }
 
+    /// <summary>The data types a source knows, each with how it maps to a QVX field.</summary>
+    public interface ISourceDataTypeMetadataService
+    {
+        IEnumerable<Contracts.MetadataInfo> GetTypeMetadata(IConnectionProperties connectionProperties, EngineCallContext engineCallContext);
+    }
+
     public interface ITestConnectionService
     {
         bool Test(IConnectionProperties properties, out string message, out string detailMessage, EngineCallContext engineCallContext);
