@@ -20,7 +20,7 @@ namespace Garvovex.Connectors.SDK.Common.Encryption
         }
     }
 
-    /// <summary>Encrypts a connection's credentials where the program's settings say so.</summary>
+    /// <summary>Says whether a connection's credentials are encrypted, as the program's settings decide.</summary>
     public class EncryptionService : IEncryptionService
     {
         private readonly EncryptionSettings settings;
