@@ -28,8 +28,8 @@ namespace SelneTro.Communication.Tests
 
         private static IContainer Create(Action<ContainerBuilder> builderSetup)
         {
-            // Without the SenseHome setting the host file is read from the program's data folder.
-            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"Garvovex\Sense");
+            // The SenseHome setting (App.config) is the folder the host file is read from.
+            var folder = System.Configuration.ConfigurationManager.AppSettings["SenseHome"];
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "host.cfg"), Convert.ToBase64String(Encoding.UTF8.GetBytes("localhost")));
             return IoCContainer.CreateContainer(builderSetup);
