@@ -110,6 +110,12 @@ namespace GarvovexView.Qvx.QvxLibrary
         public int TargetFieldLength { get; set; }
         public string FieldFormat { get; set; }
 
+        [System.Xml.Serialization.XmlIgnore]
+        public QvxFieldType Type { get { return FieldType; } }
+
+        [System.Xml.Serialization.XmlIgnore]
+        public FieldAttrType AttrType { get { return FieldAttrType; } }
+
         public QvxFieldHeader CreateFieldHeader(string fieldName)
         {
             var header = new QvxFieldHeader(fieldName, FieldType, NullRepresentation);

@@ -16,6 +16,25 @@ namespace Garvovex.Connectors.SDK.Common.Tests
     public class ServicesTests
     {
         [Fact]
+        public void SourceConfigurationsComeFromTheMetadataXmlAndFallBackToTheConnector()
+        {
+            var xml = "<ConnectorMetadata><SelectPrerequisiteType>Owner</SelectPrerequisiteType>"
+                + "<RequiredSelectProperties><Property><Name>top</Name></Property></RequiredSelectProperties>"
+                + "<SourceConfigurationSelectionProperties><Property><Name>sourceType</Name></Property></SourceConfigurationSelectionProperties>"
+                + "<SourceConfigurations><SourceConfiguration><Id>pg</Id><DisplayName>PostgreSQL</DisplayName><SelectPrerequisiteType>OwnerAndDatabaseRequired</SelectPrerequisiteType>"
+                + "<Properties><Property><Name>port</Name><Value>5432</Value></Property></Properties><RequiredSelectProperties /></SourceConfiguration>"
+                + "<SourceConfiguration><Id>old</Id><DisplayName>Old</DisplayName><Hidden>true</Hidden></SourceConfiguration></SourceConfigurations></ConnectorMetadata>";
+            var service = new Services.ConnectorMetadataService(ConnectorMetadataFactory.Create(new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(xml))));
+            Assert.Equal(new[] { "pg" }, System.Linq.Enumerable.Select(service.GetConfigurations(), c => c.Value));
+            Assert.Equal("sourceType", service.GetSourceConfigurationSetId());
+            Assert.Equal("5432", service.GetConnectorProperties("pg")[0].Value);
+            Assert.Empty(service.GetRequiredSelectProperties("pg", out var type));
+            Assert.Equal(Metadata.SelectPrerequisiteType.OwnerAndDatabaseRequired, type);
+            Assert.Equal("top", service.GetRequiredSelectProperties("none", out type)[0].Name);
+            Assert.Equal(Metadata.SelectPrerequisiteType.Owner, type);
+        }
+
+        [Fact]
         public void CachedValueExpiresAfterItsMinutes()
         {
             var now = new DateTime(2020, 1, 1, 0, 0, 0, DateTimeKind.Utc);

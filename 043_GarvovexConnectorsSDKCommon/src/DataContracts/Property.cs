@@ -44,6 +44,10 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         [DataMember(Name = "isCredential", EmitDefaultValue = false)]
         public bool IsCredential { get; set; }
 
+        /// <summary>How the value goes into the source connection string.</summary>
+        [DataMember(Name = "emit", EmitDefaultValue = false)]
+        public EmitType Emit { get; set; }
+
         [XmlIgnore]
         [DataMember(Name = "inputOptions", EmitDefaultValue = false)]
         public List<NameValuePair> InputOptions { get; set; }
@@ -68,6 +72,20 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
             clone.InputOptions = InputOptions == null ? null : new List<NameValuePair>(InputOptions);
             return clone;
         }
+    }
+
+    /// <summary>
+    /// String: as name=value; DriverName, DatabaseName: as the driver or the database, which the
+    /// connector writes in their own places; true_Changed, true_Unchanged: as a flag, whether or not
+    /// the user changed it, and not as a request parameter.
+    /// </summary>
+    public enum EmitType
+    {
+        String,
+        DriverName,
+        DatabaseName,
+        true_Changed,
+        true_Unchanged
     }
 
     [DataContract]

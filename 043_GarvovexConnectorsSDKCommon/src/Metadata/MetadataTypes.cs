@@ -68,7 +68,10 @@ namespace Garvovex.Connectors.SDK.Common.Metadata
         None,
         Catalog,
         Owner,
-        GeneratesStatement
+        GeneratesStatement,
+        OwnerRequired,
+        OwnerOrDatabaseRequired,
+        OwnerAndDatabaseRequired
     }
 }
 

@@ -19,6 +19,28 @@ namespace Garvovex.Connectors.SDK.Common.Services
 
         /// <summary>Copies of the declared connection properties, so callers may set their values.</summary>
         List<Property> GetConnectionProperties();
+
+        /// <summary>The source configurations a user chooses from: display name and id.</summary>
+        IEnumerable<NameValuePair> GetConfigurations();
+
+        /// <summary>The source configuration with the id, or null.</summary>
+        SourceConfiguration GetSourceConfiguration(string id);
+
+        /// <summary>The name of the property whose value names the source configuration, or null when there is none.</summary>
+        string GetSourceConfigurationSetId();
+
+        /// <summary>Copies of the connection properties and then those of the source configuration with the key.</summary>
+        List<Property> GetConnectorProperties(string key);
+
+        List<Property> GetExecutionOptionsProperties();
+
+        List<Property> GetSourceConfigurationSelectionProperties();
+
+        /// <summary>Copies of the source configuration's select properties, or of the connector's when it has no configuration with the id.</summary>
+        List<Property> GetRequiredSelectProperties(string id, out SelectPrerequisiteType selectPrerequisiteType);
+
+        /// <summary>How the source type maps, from the source configuration, else from the connector; null when neither maps it.</summary>
+        TypeMappingInfo GetTypeMapping(string id, string sourceType);
     }
 
     public class ConnectorMetadataService : IConnectorMetadataService
@@ -38,6 +60,56 @@ namespace Garvovex.Connectors.SDK.Common.Services
         public List<Property> GetConnectionProperties()
         {
             return connectorMetadata.ConnectionProperties.Select(p => p.Clone()).ToList();
+        }
+
+        public IEnumerable<NameValuePair> GetConfigurations()
+        {
+            return connectorMetadata.SourceConfigurationsDictionary.Values.Where(c => !c.Hidden).Select(c => new NameValuePair(c.DisplayName, c.Id));
+        }
+
+        public SourceConfiguration GetSourceConfiguration(string id)
+        {
+            return id != null && connectorMetadata.SourceConfigurationsDictionary.TryGetValue(id, out var configuration) ? configuration : null;
+        }
+
+        public string GetSourceConfigurationSetId()
+        {
+            return connectorMetadata.SourceConfigurationSelectionProperties.FirstOrDefault()?.Name;
+        }
+
+        public List<Property> GetConnectorProperties(string key)
+        {
+            var configuration = GetSourceConfiguration(key);
+            return GetConnectionProperties().Concat(configuration == null ? new List<Property>() : Copy(configuration.Properties)).ToList();
+        }
+
+        public List<Property> GetExecutionOptionsProperties()
+        {
+            return Copy(connectorMetadata.ExecutionOptionsProperties);
+        }
+
+        public List<Property> GetSourceConfigurationSelectionProperties()
+        {
+            return Copy(connectorMetadata.SourceConfigurationSelectionProperties);
+        }
+
+        public List<Property> GetRequiredSelectProperties(string id, out SelectPrerequisiteType selectPrerequisiteType)
+        {
+            var configuration = GetSourceConfiguration(id);
+            selectPrerequisiteType = configuration?.SelectPrerequisiteType ?? connectorMetadata.SelectPrerequisiteType;
+            return Copy(configuration?.RequiredSelectProperties ?? connectorMetadata.RequiredSelectProperties);
+        }
+
+        public TypeMappingInfo GetTypeMapping(string id, string sourceType)
+        {
+            Func<IEnumerable<TypeMappingInfo>, TypeMappingInfo> find = mappings => (mappings ?? Enumerable.Empty<TypeMappingInfo>())
+                .FirstOrDefault(m => string.Equals(m.SourceType?.SourceSystemType, sourceType, StringComparison.OrdinalIgnoreCase));
+            return find(GetSourceConfiguration(id)?.TypeMappings) ?? find(connectorMetadata.TypeMappings);
+        }
+
+        private static List<Property> Copy(IEnumerable<Property> properties)
+        {
+            return (properties ?? Enumerable.Empty<Property>()).Select(p => p.Clone()).ToList();
         }
     }
 
