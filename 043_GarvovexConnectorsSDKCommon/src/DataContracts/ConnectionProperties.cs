@@ -26,6 +26,10 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         [DataMember(Name = "setKey", EmitDefaultValue = false)]
         public string SetKey { get; set; }
 
+        /// <summary>The display name of that configuration.</summary>
+        [DataMember(Name = "setKeyDisplayName", EmitDefaultValue = false)]
+        public string SetKeyDisplayName { get; set; }
+
         public string UserId { get; set; }
 
         public Property GetConnectionProperty(string name)
@@ -60,6 +64,35 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
                 ClientSecret = value("OAuthClientSecret"),
                 RequestScope = value("OAuthScope"),
             };
+        }
+
+        /// <summary>
+        /// The declared properties: the connector's, then the execution options, then the source
+        /// configuration selectors that are not among them yet.
+        /// </summary>
+        public void Initialize(IList<Property> connectorProperties, IList<Property> executionOptions, IList<Property> selectorProperties)
+        {
+            PropertiesList = new List<Property>(connectorProperties ?? new Property[0]);
+            PropertiesList.AddRange(executionOptions ?? new Property[0]);
+            foreach (var selector in selectorProperties ?? new Property[0])
+            {
+                if (GetConnectionProperty(selector.Name) == null) PropertiesList.Add(selector.Clone());
+            }
+        }
+
+        /// <summary>Sets each value of the map (name to value).</summary>
+        public void ApplyValues(IDictionary<string, string> map)
+        {
+            foreach (var pair in map ?? new Dictionary<string, string>())
+            {
+                SetValue(pair.Key, pair.Value);
+            }
+        }
+
+        /// <summary>Sets the values of a "name=value;" credentials string.</summary>
+        public void ApplyCredentialsFromConnectionString(string credentialsConnectionString)
+        {
+            ApplyValues(GarvovexView.Qvx.QvxLibrary.QvxConnection.ParseConnectionString(credentialsConnectionString));
         }
 
         /// <summary>Sets the value, adding the property when it is not there yet.</summary>
@@ -102,5 +135,14 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         {
             return value.IndexOfAny(new[] { ';', '{', '}' }) < 0 ? value : "{" + value.Replace("}", "}}") + "}";
         }
+    }
+
+    /// <summary>
+    /// Marks the property of a connection properties class that holds the source configurations
+    /// (display name and id) the connection may choose from.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class SourceConfigurationIdentifierCollectionAttribute : Attribute
+    {
     }
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
+using Garvovex.Connectors.SDK.Common.Metadata;
 
 namespace Garvovex.Connectors.SDK.Common.DataContracts
 {
@@ -50,7 +51,42 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
 
         [XmlIgnore]
         [DataMember(Name = "inputOptions", EmitDefaultValue = false)]
-        public List<NameValuePair> InputOptions { get; set; }
+        public OptionsList InputOptions { get; set; }
+
+        /// <summary>The group the dialog shows the property in.</summary>
+        [DataMember(Name = "groupName", EmitDefaultValue = false)]
+        public string GroupName { get; set; }
+
+        /// <summary>The source's (driver's) name for the property, when it differs from Name.</summary>
+        [DataMember(Name = "nativeName", EmitDefaultValue = false)]
+        public string NativeName { get; set; }
+
+        [DataMember(Name = "styleName", EmitDefaultValue = false)]
+        public string StyleName { get; set; }
+
+        /// <summary>Properties shown under this one.</summary>
+        [DataMember(Name = "subPropertyList", EmitDefaultValue = false)]
+        public List<Property> SubPropertyList { get; set; }
+
+        /// <summary>The property shows when each named property holds the value.</summary>
+        [DataMember(Name = "attributeConditionList", EmitDefaultValue = false)]
+        public List<NameValuePair> AttributeConditionList { get; set; }
+
+        /// <summary>Commands the dialog runs for the property.</summary>
+        [DataMember(Name = "commands", EmitDefaultValue = false)]
+        public List<CommandInfo> Commands { get; set; }
+
+        /// <summary>The order in which dependent properties are filled.</summary>
+        [DataMember(Name = "dependencyIndex")]
+        public int DependencyIndex { get; set; }
+
+        /// <summary>Rule names and their arguments that the value must pass.</summary>
+        [DataMember(Name = "validationRules", EmitDefaultValue = false)]
+        public List<NameValuePair> ValidationRules { get; set; }
+
+        /// <summary>The value is shared by all connections of the user rather than kept per connection.</summary>
+        [DataMember(Name = "useSharedValue", EmitDefaultValue = false)]
+        public bool UseSharedValue { get; set; }
 
         /// <summary>Tags that say what the property is for, comma separated (e.g. "database,OAuthClientSecret").</summary>
         [DataMember(Name = "metadataTag", EmitDefaultValue = false)]
@@ -69,7 +105,7 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         public Property Clone()
         {
             var clone = (Property)MemberwiseClone();
-            clone.InputOptions = InputOptions == null ? null : new List<NameValuePair>(InputOptions);
+            clone.InputOptions = InputOptions == null ? null : new OptionsList(InputOptions.Items) { CollectionProperty = InputOptions.CollectionProperty };
             return clone;
         }
     }
@@ -128,6 +164,30 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
 
         [DataMember(Name = "defaultValue", EmitDefaultValue = false)]
         public string DefaultValue { get; set; }
+    }
+
+    /// <summary>
+    /// The options of a select property: fixed items, or, with CollectionProperty set, items the
+    /// dialog asks for (getInputOptions) under that name.
+    /// </summary>
+    [DataContract]
+    public class OptionsList
+    {
+        public OptionsList()
+        {
+            Items = new List<NameValuePair>();
+        }
+
+        public OptionsList(IEnumerable<NameValuePair> items)
+        {
+            Items = new List<NameValuePair>(items ?? new NameValuePair[0]);
+        }
+
+        [DataMember(Name = "items")]
+        public List<NameValuePair> Items { get; set; }
+
+        [DataMember(Name = "collectionProperty", EmitDefaultValue = false)]
+        public string CollectionProperty { get; set; }
     }
 
     /// <summary>Parameters the UI sends beside the fixed ones, by name.</summary>

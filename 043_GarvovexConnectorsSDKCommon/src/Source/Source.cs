@@ -73,6 +73,10 @@ namespace Garvovex.Connectors.SDK.Common.Source
         public List<Property> TableProperties { get; set; }
         /// <summary>Set when the query selects all fields ("*").</summary>
         public bool SelectAllFields { get; set; }
+        /// <summary>Set when the query loads a whole file as binary data (FilePath, FileName) rather than fields of a table.</summary>
+        public bool IsBinaryFile { get; set; }
+        public string FilePath { get; set; }
+        public string FileName { get; set; }
 
         public static SourceQueryDescriptor CreateSingleTableDescriptor(string query, string tableName, FieldInfo[] fields = null, string[] tableQualifiers = null, string whereClause = null, bool isDistinct = false)
         {
@@ -94,6 +98,16 @@ namespace Garvovex.Connectors.SDK.Common.Source
             descriptor.TableProperties = new List<Property>(tableProperties ?? new Property[0]);
             descriptor.SelectAllFields = selectAllFields;
             descriptor.MetadataLoadedWithData = metadataLoadedWithData;
+            return descriptor;
+        }
+
+        /// <summary>A file load statement: the file at filePath, loaded whole, its name the table name.</summary>
+        public static SourceQueryDescriptor CreateBinaryFileTableDescriptor(string query, string filePath, string fileName)
+        {
+            var descriptor = CreateSingleTableDescriptor(query, fileName);
+            descriptor.IsBinaryFile = true;
+            descriptor.FilePath = filePath;
+            descriptor.FileName = fileName;
             return descriptor;
         }
     }
