@@ -100,6 +100,21 @@ namespace Garvovex.Connectors.SDK.Common.Commands
         public string ErrorTitle { get; set; }
     }
 
+    /// <summary>A reply base with its outcome, a message for the user and the detail behind it (e.g. the source's own error).</summary>
+    [DataContract]
+    public class Info : DataContractResponse
+    {
+        public Info(string errorMessage, string detailErrorMessage, bool success)
+        {
+            ErrorMessage = errorMessage;
+            DetailErrorMessage = detailErrorMessage;
+            Success = success;
+        }
+
+        [DataMember(Name = "detailErrorMessage", EmitDefaultValue = false)]
+        public string DetailErrorMessage { get; set; }
+    }
+
     /// <summary>A successful reply carrying one named value.</summary>
     [DataContract]
     public class ValueResponse : DataContractResponse

@@ -338,6 +338,21 @@ namespace Garvovex.Connectors.SDK.Common.Commands
         }
     }
 
+    /// <summary>
+    /// What the connector can do for the connection (e.g. row counts), from a metadata service that
+    /// is also an IConnectorCapabilitiesInfo; none for one that is not.
+    /// </summary>
+    public class GetConnectorCapabilitiesCommand : MetadataCommandBase
+    {
+        public GetConnectorCapabilitiesCommand(IConnectionPropertiesFactory f, ISourceMetadataService m) : base(f, m) { }
+
+        protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
+        {
+            var capabilitiesInfo = metadataService as IConnectorCapabilitiesInfo;
+            return new ValueResponse(capabilitiesInfo?.GetCapabilities(properties) ?? new ConnectorCapabilities());
+        }
+    }
+
     public class GetConnectionStringCommandParametersFactory : CommandParametersFactoryBase { }
     public class GetConnectionInfoCommandParametersFactory : CommandParametersFactoryBase { }
     public class TestConnectionCommandParametersFactory : CommandParametersFactoryBase { }
@@ -352,4 +367,5 @@ namespace Garvovex.Connectors.SDK.Common.Commands
     public class GetGeneratedScriptCommandParametersFactory : CommandParametersFactoryBase { }
     public class ExecuteCommandCommandParametersFactory : CommandParametersFactoryBase { }
     public class ExecuteSqlCommandParametersFactory : CommandParametersFactoryBase { }
+    public class GetConnectorCapabilitiesCommandParametersFactory : CommandParametersFactoryBase { }
 }

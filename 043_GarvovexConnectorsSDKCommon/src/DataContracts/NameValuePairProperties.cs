@@ -95,7 +95,7 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         }
     }
 
-    /// <summary>Reads a property in JSON as the type its input type says ("keyvaluepairs", "fileupload").</summary>
+    /// <summary>Reads a property in JSON as the type its input type says ("keyvaluepairs", "fileupload", "radio").</summary>
     public class PropertyJsonConverter : JsonConverter
     {
         public override bool CanWrite => false;
@@ -112,6 +112,7 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
             var inputType = (string)json["inputType"];
             Property property = inputType == "fileupload" ? new FileUploadProperty()
                 : inputType == "keyvaluepairs" ? new NameValuePairCollectionProperty()
+                : inputType == "radio" ? new RadioOptionsProperty()
                 : new Property();
             serializer.Populate(json.CreateReader(), property);
             return property;

@@ -10,7 +10,7 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
     /// One connection or select property: read from ConnectorMetadata.xml, sent to the UI as JSON.
     /// </summary>
     [DataContract]
-    [XmlInclude(typeof(NameValuePairCollectionProperty)), XmlInclude(typeof(FileUploadProperty))]
+    [XmlInclude(typeof(NameValuePairCollectionProperty)), XmlInclude(typeof(FileUploadProperty)), XmlInclude(typeof(RadioOptionsProperty))]
     public class Property
     {
         public Property()
@@ -105,7 +105,11 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         public Property Clone()
         {
             var clone = (Property)MemberwiseClone();
-            clone.InputOptions = InputOptions == null ? null : new OptionsList(InputOptions.Items) { CollectionProperty = InputOptions.CollectionProperty };
+            clone.InputOptions = InputOptions == null ? null : new OptionsList(InputOptions.Items)
+            {
+                CollectionProperty = InputOptions.CollectionProperty,
+                Options = (InputOptions.Options ?? new List<RadioOption>()).Select(o => new RadioOption { Key = o.Key, Properties = (o.Properties ?? new List<Property>()).Select(op => op.Clone()).ToList() }).ToList(),
+            };
             return clone;
         }
     }
@@ -176,11 +180,13 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         public OptionsList()
         {
             Items = new List<NameValuePair>();
+            Options = new List<RadioOption>();
         }
 
         public OptionsList(IEnumerable<NameValuePair> items)
         {
             Items = new List<NameValuePair>(items ?? new NameValuePair[0]);
+            Options = new List<RadioOption>();
         }
 
         [DataMember(Name = "items")]
@@ -188,6 +194,38 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
 
         [DataMember(Name = "collectionProperty", EmitDefaultValue = false)]
         public string CollectionProperty { get; set; }
+
+        /// <summary>The options of a radio property, each with the properties that go with it.</summary>
+        [DataMember(Name = "options")]
+        public List<RadioOption> Options { get; set; }
+    }
+
+    /// <summary>One option of a radio property: the property's value that picks it, and the properties it brings.</summary>
+    [DataContract]
+    public class RadioOption
+    {
+        public RadioOption()
+        {
+            Properties = new List<Property>();
+        }
+
+        [DataMember(Name = "key")]
+        public string Key { get; set; }
+
+        [DataMember(Name = "properties")]
+        public List<Property> Properties { get; set; }
+    }
+
+    /// <summary>A property (input type "radio") whose value is the key of one of its options.</summary>
+    [DataContract]
+    public class RadioOptionsProperty : Property
+    {
+        [XmlIgnore]
+        public OptionsList OptionsList
+        {
+            get { return InputOptions ?? (InputOptions = new OptionsList()); }
+            set { InputOptions = value; }
+        }
     }
 
     /// <summary>Parameters the UI sends beside the fixed ones, by name.</summary>

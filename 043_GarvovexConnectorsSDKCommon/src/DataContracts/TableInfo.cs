@@ -42,6 +42,7 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
     {
         public TableInfo()
         {
+            PropertiesList = new List<Property>();
         }
 
         public TableInfo(string tableName, string[] tableQualifiers) : this(tableName, null, new FieldInfo[0], tableQualifiers)
@@ -54,6 +55,7 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
             NativeName = nativeName;
             Fields = fields ?? new FieldInfo[0];
             TableQualifiers = tableQualifiers;
+            PropertiesList = new List<Property>();
         }
 
         [DataMember(Name = "qName")]
@@ -68,6 +70,10 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         /// <summary>Database and owner the table sits in, outermost first.</summary>
         [DataMember(Name = "qualifiers", EmitDefaultValue = false)]
         public string[] TableQualifiers { get; set; }
+
+        /// <summary>The table's select properties (the parameters a load of it takes).</summary>
+        [DataMember(Name = "properties", EmitDefaultValue = false)]
+        public List<Property> PropertiesList { get; set; }
     }
 
     /// <summary>A table in a tree of tables; Nodes are its children.</summary>

@@ -228,6 +228,32 @@ namespace Garvovex.Connectors.SDK.Common.Services
             return query;
         }
 
+        /// <summary>
+        /// The script of the fields the user picked: "[table]:" when labelled, a preceding LOAD naming each
+        /// field "as" its alias when any alias is given, then "SQL " and the SELECT.
+        /// </summary>
+        public virtual string Build(SourceInfoMetadata sourceInfoMetadata, TableInfo tableInfo, SelectedFieldsInfo selectedFieldsInfo, IEnumerable<string> objectQualifiers = null, bool forQDL = false, bool includeTableLabel = true, IConnectionProperties connectionProperties = null, string connectionName = null)
+        {
+            var query = "SQL " + BuildForPreview(sourceInfoMetadata, tableInfo, selectedFieldsInfo, objectQualifiers) + ";";
+            var fields = selectedFieldsInfo?.SelectedFieldFullNames ?? new List<SelectedField>();
+            if (fields.Any(f => !string.IsNullOrEmpty(f.UserAlias)))
+            {
+                query = "LOAD " + string.Join("," + Environment.NewLine + "\t", fields.Select(f => f.FieldName + " as " + (string.IsNullOrEmpty(f.UserAlias) ? f.FieldName : f.UserAlias)))
+                    + ";" + Environment.NewLine + query;
+            }
+            return includeTableLabel ? "[" + tableInfo.TableName + "]:" + Environment.NewLine + query : query;
+        }
+
+        /// <summary>
+        /// The SELECT of the picked fields (all when none) from the table in the given qualifiers (the table's own
+        /// when none are given). A row limit needs the source's own syntax, so this base reads all rows.
+        /// </summary>
+        public virtual string BuildForPreview(SourceInfoMetadata sourceInfoMetadata, TableInfo tableInfo, SelectedFieldsInfo selectedFieldsInfo, IEnumerable<string> objectQualifiers = null, int rowsToLoad = -1)
+        {
+            var table = objectQualifiers == null ? tableInfo : new TableInfo(tableInfo.TableName, tableInfo.NativeName, tableInfo.Fields, objectQualifiers.ToArray());
+            return BuildSelectStatement(table, selectedFieldsInfo?.SelectedFieldFullNames.Select(f => f.FieldName), sourceInfoMetadata);
+        }
+
         public virtual bool ShowIncludeLoadStatement(IConnectionProperties connectionProperties)
         {
             return true;

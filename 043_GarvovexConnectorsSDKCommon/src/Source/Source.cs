@@ -73,6 +73,9 @@ namespace Garvovex.Connectors.SDK.Common.Source
         public List<Property> TableProperties { get; set; }
         /// <summary>Set when the query selects all fields ("*").</summary>
         public bool SelectAllFields { get; set; }
+        public bool HasStarSyntaxSpecified => SelectAllFields;
+        /// <summary>The one table the query reads, with its select properties.</summary>
+        public TableInfo SingleTableInfo => new TableInfo(TableName, null, Fields, TableQualifiers) { PropertiesList = TableProperties ?? new List<Property>() };
         /// <summary>Set when the query loads a whole file as binary data (FilePath, FileName) rather than fields of a table.</summary>
         public bool IsBinaryFile { get; set; }
         public string FilePath { get; set; }
