@@ -43,6 +43,15 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         public TableInfo()
         {
             PropertiesList = new List<Property>();
+            CustomProperties = new Dictionary<string, object>();
+        }
+
+        public TableInfo(string tableName) : this(tableName, null, new FieldInfo[0], null)
+        {
+        }
+
+        public TableInfo(string tableName, string nativeName, FieldInfo[] fields) : this(tableName, nativeName, fields, null)
+        {
         }
 
         public TableInfo(string tableName, string[] tableQualifiers) : this(tableName, null, new FieldInfo[0], tableQualifiers)
@@ -56,6 +65,7 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
             Fields = fields ?? new FieldInfo[0];
             TableQualifiers = tableQualifiers;
             PropertiesList = new List<Property>();
+            CustomProperties = new Dictionary<string, object>();
         }
 
         [DataMember(Name = "qName")]
@@ -74,6 +84,34 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         /// <summary>The table's select properties (the parameters a load of it takes).</summary>
         [DataMember(Name = "properties", EmitDefaultValue = false)]
         public List<Property> PropertiesList { get; set; }
+
+        /// <summary>The name shown to the user.</summary>
+        [DataMember(Name = "displayName", EmitDefaultValue = false)]
+        public string DisplayName { get; set; }
+
+        [DataMember(Name = "description", EmitDefaultValue = false)]
+        public string Description { get; set; }
+
+        /// <summary>Where the table comes in a list of tables, lowest first.</summary>
+        [DataMember(Name = "sortOrder", EmitDefaultValue = false)]
+        public int SortOrder { get; set; }
+
+        /// <summary>Connector-specific flags and values that travel with the table.</summary>
+        [DataMember(Name = "customProperties", EmitDefaultValue = false)]
+        public Dictionary<string, object> CustomProperties { get; set; }
+
+        /// <summary>The custom property's value; null when the table has none of that name.</summary>
+        public object GetCustomProperty(string name)
+        {
+            object value;
+            return CustomProperties != null && CustomProperties.TryGetValue(name, out value) ? value : null;
+        }
+
+        /// <summary>An empty CustomProperties is left out of the JSON, so tables without any read as before.</summary>
+        public bool ShouldSerializeCustomProperties()
+        {
+            return CustomProperties != null && CustomProperties.Count > 0;
+        }
     }
 
     /// <summary>A table in a tree of tables; Nodes are its children.</summary>

@@ -117,4 +117,29 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         public string FieldName { get; set; }
         public string UserAlias { get; set; }
     }
+
+    /// <summary>One table the user picked for a generated script, with the fields picked from it.</summary>
+    public class GenerateScriptSelectionInfo
+    {
+        public TableInfo TableInfo { get; set; }
+        public SelectedFieldsInfo SelectedFieldsInfo { get; set; }
+    }
+
+    /// <summary>A table of the query builder, with the alias the user gave each field (or none).</summary>
+    public class QueryBuilderInfo
+    {
+        public QueryBuilderInfo()
+        {
+            Fields = new List<QueryBuilderFieldInfo>();
+        }
+
+        public string TableName { get; set; }
+        public List<QueryBuilderFieldInfo> Fields { get; set; }
+    }
+
+    public class QueryBuilderFieldInfo
+    {
+        public string DisplayName { get; set; }
+        public string AliasName { get; set; }
+    }
 }

@@ -254,6 +254,29 @@ namespace Garvovex.Connectors.SDK.Common.Services
             return BuildSelectStatement(table, selectedFieldsInfo?.SelectedFieldFullNames.Select(f => f.FieldName), sourceInfoMetadata);
         }
 
+        /// <summary>
+        /// The query under a LOAD the connector writes (GeneratesCustomLoadStatement): each field the selections
+        /// picked "as" its alias, else each query builder field "as" its alias, else *; then "SQL " and the query.
+        /// forQDL changes nothing here.
+        /// </summary>
+        public virtual string BuildWithGeneratedLoad(IConnectionProperties connectionProperties, SourceInfoMetadata sourceInfoMetadata,
+                                                     IEnumerable<GenerateScriptSelectionInfo> generateScriptSelectionInfoList,
+                                                     string queryString, IList<QueryBuilderInfo> queryBuilderInfoList,
+                                                     bool forQDL)
+        {
+            var fields = (generateScriptSelectionInfoList ?? Enumerable.Empty<GenerateScriptSelectionInfo>())
+                .SelectMany(s => s.SelectedFieldsInfo?.SelectedFieldFullNames ?? new List<SelectedField>())
+                .Select(f => f.FieldName + " as " + (string.IsNullOrEmpty(f.UserAlias) ? f.FieldName : f.UserAlias)).ToList();
+            if (fields.Count == 0 && queryBuilderInfoList != null)
+            {
+                fields = queryBuilderInfoList.SelectMany(t => t.Fields ?? new List<QueryBuilderFieldInfo>())
+                    .Select(f => f.DisplayName + " as " + (string.IsNullOrWhiteSpace(f.AliasName) ? f.DisplayName : f.AliasName)).ToList();
+            }
+            var query = (queryString ?? string.Empty).Trim().TrimEnd(';').Trim();
+            if (!query.StartsWith("SQL ", StringComparison.OrdinalIgnoreCase)) query = "SQL " + query;
+            return "LOAD " + (fields.Count == 0 ? "*" : string.Join("," + Environment.NewLine + "\t", fields)) + ";" + Environment.NewLine + query + ";";
+        }
+
         public virtual bool ShowIncludeLoadStatement(IConnectionProperties connectionProperties)
         {
             return true;
