@@ -5,9 +5,5 @@ namespace Garvovex.Engine
     /// </summary>
     public interface ILocation : SelneTro.JsonRpc.ILocation
     {
-        /// <summary>
-        /// Connects directly to a personal edition engine, waiting until that is set up.
-        /// </summary>
-        void AsDirectConnectionToPersonalEdition();
     }
 }

@@ -33,13 +33,5 @@ namespace Garvovex.Engine
         private Location(Uri serverUri) : base(serverUri)
         {
         }
-
-        /// <summary>
-        /// Connects directly to the personal edition engine at the port of the server address.
-        /// </summary>
-        public void AsDirectConnectionToPersonalEdition()
-        {
-            AsDirectConnectionToPersonalEditionAsync().ConfigureAwait(false).GetAwaiter().GetResult();
-        }
     }
 }

@@ -13,7 +13,7 @@ namespace Garvovex.Engine.Extensions.Tests
             {
                 server.Start();
                 var location = Location.FromUri(new Uri($"ws://127.0.0.1:{server.Port}"));
-                location.AsDirectConnectionToPersonalEdition();
+                location.AsDirectConnectionToPersonalEdition(server.Port);
                 var appIdentifier = location.CreateAppWithName("Sales");
                 using (var app = (App)location.App(appIdentifier))
                 {

@@ -17,7 +17,7 @@ namespace Garvovex.Engine.Tests
             _server = new EngineServer(Engine, 0);
             _server.Start();
             Location = Garvovex.Engine.Location.FromUri(new Uri($"ws://127.0.0.1:{_server.Port}"));
-            Location.AsDirectConnectionToPersonalEdition();
+            Location.AsDirectConnectionToPersonalEdition(_server.Port);
         }
 
         public StandInEngine Engine { get; }
