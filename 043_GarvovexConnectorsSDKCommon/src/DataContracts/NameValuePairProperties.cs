@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
-using System.Security.Cryptography;
-using System.Text;
 using Garvovex.Connectors.SDK.Common.JSON;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -77,8 +75,7 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         public string GetEncryptedNameValuePairsString()
         {
             if (NameValuePairs.Count == 0) return null;
-            var bytes = Encoding.UTF8.GetBytes(JsonUtils.ToJson(NameValuePairs));
-            return Convert.ToBase64String(ProtectedData.Protect(bytes, null, DataProtectionScope.CurrentUser));
+            return Encryption.UserDataProtection.Protect(JsonUtils.ToJson(NameValuePairs));
         }
 
         /// <summary>The pairs of a string made by GetEncryptedNameValuePairsString; empty for null or empty.</summary>
@@ -86,8 +83,8 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         {
             var result = new Dictionary<string, List<NameValuePair>>(StringComparer.OrdinalIgnoreCase);
             if (string.IsNullOrEmpty(encryptedNameValuePairs)) return result;
-            var bytes = ProtectedData.Unprotect(Convert.FromBase64String(encryptedNameValuePairs), null, DataProtectionScope.CurrentUser);
-            foreach (var pair in JsonUtils.ParseJson<Dictionary<string, List<NameValuePair>>>(Encoding.UTF8.GetString(bytes)) ?? new Dictionary<string, List<NameValuePair>>())
+            var json = Encryption.UserDataProtection.Unprotect(encryptedNameValuePairs);
+            foreach (var pair in JsonUtils.ParseJson<Dictionary<string, List<NameValuePair>>>(json) ?? new Dictionary<string, List<NameValuePair>>())
             {
                 result[pair.Key] = pair.Value ?? new List<NameValuePair>();
             }

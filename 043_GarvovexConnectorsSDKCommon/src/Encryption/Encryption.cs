@@ -1,4 +1,7 @@
+using System;
 using System.Configuration;
+using System.Security.Cryptography;
+using System.Text;
 using Garvovex.Connectors.SDK.Common.Metadata;
 
 namespace Garvovex.Connectors.SDK.Common.Encryption
@@ -42,6 +45,20 @@ namespace Garvovex.Connectors.SDK.Common.Encryption
         public bool IsEncryptionEnabled(IConnectionProperties connectionProperties)
         {
             return false;
+        }
+    }
+
+    /// <summary>Texts encrypted for this user on this machine (DPAPI), Base64 encoded.</summary>
+    internal static class UserDataProtection
+    {
+        public static string Protect(string text)
+        {
+            return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(text), null, DataProtectionScope.CurrentUser));
+        }
+
+        public static string Unprotect(string protectedText)
+        {
+            return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(protectedText), null, DataProtectionScope.CurrentUser));
         }
     }
 }

@@ -241,13 +241,13 @@ namespace Garvovex.Connectors.SDK.Common.OAuth
         public virtual string EncryptToken(string token)
         {
             if (token == null) return null;
-            return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(token), null, DataProtectionScope.CurrentUser));
+            return Encryption.UserDataProtection.Protect(token);
         }
 
         public virtual string DecryptToken(string encryptedToken)
         {
             if (string.IsNullOrEmpty(encryptedToken)) return encryptedToken;
-            return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(encryptedToken), null, DataProtectionScope.CurrentUser));
+            return Encryption.UserDataProtection.Unprotect(encryptedToken);
         }
 
         /// <summary>
