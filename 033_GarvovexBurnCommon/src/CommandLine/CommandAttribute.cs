@@ -35,6 +35,19 @@ namespace Garvovex.Burn.Common.CommandLine
             IsBoolean = isBoolean;
         }
 
+        /// <summary>
+        /// Several-alias form that is not a boolean; isBasicCommand is false for the switches that
+        /// only the server bundles know.
+        /// </summary>
+        public CommandAttribute(string[] commandText, string commandHelp, bool hasArgumentValue, bool isBasicCommand = true) : this(commandText, commandHelp, hasArgumentValue, null, false)
+        {
+            IsBasicCommand = isBasicCommand;
+        }
+
+        public CommandAttribute(string[] commandText, string commandHelp, bool hasArgumentValue, Type mapper) : this(commandText, commandHelp, hasArgumentValue, mapper, false)
+        {
+        }
+
         public string[] CommandText { get; private set; }
         public string CommandHelp { get; private set; }
         /// <summary>
@@ -52,5 +65,7 @@ namespace Garvovex.Burn.Common.CommandLine
         public string[] Validators { get; set; }
 
         public bool IsBoolean { get; set; }
+
+        public bool IsBasicCommand { get; private set; } = true;
     }
 }

@@ -15,7 +15,7 @@ namespace Garvovex.Burn.Common.Config
         {
             // The maintenance type page and the repair page share the same product configuration
             // and existing setup.
-            MainteanceConfiguration = new MaintenanceTypeUIConfiguration(resourceHandler, productConfiguration, existingSetup);
+            MainteanceConfiguration = new MaintenanceTypeUIConfiguration(productConfiguration as ProductConfig, existingSetup);
             RepairUiConfiguration = new RepairUIConfiguration(resourceHandler, productConfiguration, existingSetup);
         }
 

@@ -14,7 +14,7 @@ namespace Garvovex.Burn.Common.Config
                                               ProductConfiguration productConfiguration, bool displayDialog, ExistingSetupEntity existingSetup)
             : base(resourceHandler, productConfiguration, existingSetup)
         {
-            FeatureConfiguration = new FeatureUIConfiguration(resourceHandler, productConfiguration, ExistingSetup);
+            FeatureConfiguration = new FeatureUIConfiguration(productConfiguration as ProductConfig, ExistingSetup);
             // The page starts enabled and shows the destination passed in.
             Enabled = true;
             Destination = destination;

@@ -77,6 +77,19 @@ namespace Garvovex.Burn.Common.Config
         }
 
         public ProductConfiguration ProductConfiguration { get; set; }
+
+        ButtonConfig IUiConfig.ButtonConfig
+        {
+            get => ButtonConfiguration;
+            set => ButtonConfiguration = (ButtonConfiguration)value;
+        }
+
+        ProductConfig IProductConfig.ProductConfig
+        {
+            get => ProductConfiguration as ProductConfig;
+            set => ProductConfiguration = value;
+        }
+
         public RunSetupDesktopInstallConfiguration RunSetupDesktopInstallConfiguration { get; set; }
         public RunSetupDesktopUpgradeConfiguration RunSetupDesktopUpgradeConfiguration { get; set; }
         public RunSetupUpgradeServerConfiguration RunSetupUpgradeServerConfiguration { get; set; }

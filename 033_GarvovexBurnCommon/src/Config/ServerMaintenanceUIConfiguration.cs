@@ -22,7 +22,7 @@ namespace Garvovex.Burn.Common.Config
             // configuration and existing setup from it itself.
             ModifyUiConfiguration = new ModifyUIConfiguration(resourceHandler, skipUserValidation, initConfiguration);
             UninstallPatchUiConfiguration = new UninstallPatchUiConfiguration(resourceHandler, productConfiguration, setupEntity);
-            MaintenanceTypeUiConfiguration = new MaintenanceTypeUIConfiguration(resourceHandler, productConfiguration, setupEntity);
+            MaintenanceTypeUiConfiguration = new MaintenanceTypeUIConfiguration(productConfiguration as ProductConfig, setupEntity);
             // Running-service detection is on by default for server maintenance.
             DetectRunningService = true;
             // Hidden by default. IsPatch is left at false until a caller sets it.

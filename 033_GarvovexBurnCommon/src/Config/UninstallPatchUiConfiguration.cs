@@ -11,7 +11,7 @@ namespace Garvovex.Burn.Common.Config
         public UninstallPatchUiConfiguration(IResourceHandler resourceHandler,
             ProductConfiguration productConfiguration, ExistingSetupEntity existingSetup) : base(resourceHandler, productConfiguration, existingSetup)
         {
-            UninstallPatchViewConfiguration = new UninstallPatchViewConfiguration(resourceHandler, productConfiguration, existingSetup);
+            UninstallPatchViewConfiguration = new UninstallPatchViewConfiguration(productConfiguration as ProductConfig, existingSetup);
         }
 
         public UninstallPatchViewConfiguration UninstallPatchViewConfiguration { get; set; }

@@ -26,6 +26,8 @@ namespace Garvovex.Burn.Common.Constants
         /// The database folder includes a fixed version number; moving to another database version
         /// means changing both this path and the relative bin path.
         /// </summary>
+        public static string POSTGRESQL_CONF_FILE_NAME = "postgresql.conf";
+        public static string PG_HBA_CONF_FILE_NAME = "pg_hba.conf";
         public static string POSTGRE_DATABASE_SUBDIR = "\\Garvovex\\Sense\\repository\\postgresql\\9.3";
         /// <summary>
         /// This path is relative and ends with a separator, so an executable name can be appended

@@ -67,5 +67,7 @@ namespace Garvovex.Burn.Common.Interfaces
         /// Tells whether the path lies inside the current user's profile folder.
         /// </summary>
         bool PathStartsWithCurrentUserProfile(string path);
+        List<string> ReadAllLines(string path);
+        string GetInstallerIdValue(string qrsConfigurationPath);
     }
 }

@@ -4,7 +4,9 @@ using System.ComponentModel.Composition;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Web.Script.Serialization;
 using Garvovex.Burn.Common.Constants;
+using Garvovex.Burn.Common.Entities;
 using Garvovex.Burn.Common.Interfaces;
 
 namespace Garvovex.Burn.Common.Managers
@@ -255,6 +257,20 @@ namespace Garvovex.Burn.Common.Managers
             int filesCount = EnumerateFiles(directoryInfo).Count();
             int directoriesCount = EnumerateDirectories(directoryInfo).Count();
             return filesCount == 0 && directoriesCount == 0;
+        }
+
+        public List<string> ReadAllLines(string path)
+        {
+            return File.ReadAllLines(path).ToList();
+        }
+
+        /// <summary>
+        /// The InstallerId value of a qrs-configuration.json; null when the file names none.
+        /// </summary>
+        public string GetInstallerIdValue(string qrsConfigurationPath)
+        {
+            var configuration = new JavaScriptSerializer().Deserialize<QrsConfiguration>(ReadText(qrsConfigurationPath));
+            return configuration?.InstallerId?.Value;
         }
 
         #endregion

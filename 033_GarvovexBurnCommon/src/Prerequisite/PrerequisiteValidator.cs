@@ -83,6 +83,14 @@ namespace Garvovex.Burn.Common.Prerequisite
             return ports.Where(port => ipEndPoints.Any(endPoint => endPoint.Port == port)).ToList();
         }
 
+        /// <summary>
+        /// Fails when the folder of a repository database exists and holds anything.
+        /// </summary>
+        public ValidationEnum NoExistingDatabaseExists(string databasePath)
+        {
+            return _fileSystemManager.FolderExists(databasePath) && !_fileSystemManager.IsDirectoryEmpty(databasePath) ? ValidationEnum.Error : ValidationEnum.Pass;
+        }
+
         public ValidationEnum SufficientDiskspace(string path, long requiredDiskSpace)
         {
             var drive = new DriveInfo(_fileSystemManager.GetPathRoot(path));

@@ -52,7 +52,7 @@ namespace Garvovex.Burn.Common.Validators
                     // A non-empty password is tested by a real login. An empty one is judged only
                     // by whether pg_hba.conf requires md5.
                     isValidated = _superPass.Length > 0
-                        ? databasePasswordValidator.ValidateSuperUserPassword(_port, _superUser, LogonUserWin32.ConvertToUnsecureString(_superPass), _postgresBinariesDir)
+                        ? databasePasswordValidator.ValidateSuperUserPassword(_port, _superUser, SecureStringHelper.ConvertSecureStringToString(_superPass), _postgresBinariesDir)
                         : databasePasswordValidator.EmptySuperUserPasswordIsAccepted(_postgresDatabaseDir);
                 }
                 catch (Exception err)

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using Garvovex.Burn.Common.Interfaces;
 using System.Text.RegularExpressions;
@@ -17,6 +18,32 @@ namespace Garvovex.Burn.Common.Validators
         public PathValidator(IResourceHandler resourceHandler)
         {
             _resourceHandler = resourceHandler;
+        }
+
+        /// <summary>
+        /// Rejects characters that Windows refuses in a path (a colon only stands after the drive
+        /// letter), and a path that cannot be made full.
+        /// </summary>
+        public string ValidateAgainstInvalidPaths(string path)
+        {
+            if (path.IndexOfAny(Path.GetInvalidPathChars().Concat(new[] { '<', '>', '"', '|', '?', '*' }).ToArray()) >= 0 || path.IndexOf(':', Math.Min(2, path.Length)) >= 0)
+            {
+                return _resourceHandler.GetStringResource("PATH_VALIDATION_ERROR_BASE") + _resourceHandler.GetStringResource("PATH_VALIDATION_ERROR_ILLEGAL_CHARACTERS");
+            }
+            try
+            {
+                Path.GetFullPath(path);
+            }
+            catch (PathTooLongException)
+            {
+                return _resourceHandler.GetStringResource("PATH_VALIDATION_ERROR_BASE") + _resourceHandler.GetStringResource("PATH_VALIDATION_ERROR_WINDOW_MAX_PATH_EXCEEDED");
+            }
+            catch (Exception exception) when (exception is ArgumentException || exception is NotSupportedException)
+            {
+                return _resourceHandler.GetStringResource("PATH_VALIDATION_ERROR_BASE") + _resourceHandler.GetStringResource("PATH_VALIDATION_ERROR_ARGUMENTEXCEPTION");
+            }
+
+            return string.Empty;
         }
 
         public string ValidateAgainstSpecialCharactersInPath(string path)
