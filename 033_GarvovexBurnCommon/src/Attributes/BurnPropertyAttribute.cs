@@ -22,7 +22,12 @@ namespace Garvovex.Burn.Common.Attributes
     {
         StringProperty,
         BoolProperty,
-        SecureStringProperty
+        SecureStringProperty,
+        String = StringProperty,
+        STRING = StringProperty,
+        Boolean = BoolProperty,
+        BOOLEAN = BoolProperty,
+        ENCRYPTED = SecureStringProperty
     }
 
 }

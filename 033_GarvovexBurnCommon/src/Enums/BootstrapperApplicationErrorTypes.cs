@@ -15,6 +15,17 @@ namespace Garvovex.Burn.Common.Enums
         SuccessSummaryUi,
         ErrorSummaryUi,
         Download,
-        CommandLine
+        CommandLine,
+        Ok = None,
+        Unknown = Undefined,
+        UserCanceled = UserExit,
+        UserAction = UserExit,
+        DownloadFailed = Download,
+        ConfigurationEvent = ConfigurationUi,
+        Success,
+        Child,
+        Version,
+        OperationsCritical,
+        FileError
     }
 }

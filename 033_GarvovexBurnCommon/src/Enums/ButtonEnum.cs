@@ -17,6 +17,18 @@ namespace Garvovex.Burn.Common.Enums
         Apply,
         Repair,
         Summary,
+        // Second spellings the pages and flows use for the same buttons
+        BackButton = Back,
+        Previous = Back,
+        CancelButtonPressed = Cancel,
+        NextButtonPressed = Next,
+        Quick = Install,
+        Custom = CustomInstall,
+        Remove = Uninstall,
+        Proceed,
+        Exit,
+        LocalStorage,
+        SharedPersistence
     }
 
 }

@@ -9,6 +9,20 @@ namespace Garvovex.Burn.Common.Enums
         DATABASE_NOT_AVAILABLE,
         INVALID_CREDENTIALS,
         INVALID_PORT,
-        DATABASE_DOES_NOT_EXIST
+        DATABASE_DOES_NOT_EXIST,
+        OK = SUCCESSFUL_CONNECTION,
+        FailedHostUnreachable = DATABASE_NOT_AVAILABLE,
+        InvalidCredentials = INVALID_CREDENTIALS,
+        CredentialsError = INVALID_CREDENTIALS,
+        PortError = INVALID_PORT,
+        FailedInvalidDbPort = INVALID_PORT,
+        DatabaseDoesNotExist = DATABASE_DOES_NOT_EXIST,
+        DatabaseMissingError = DATABASE_DOES_NOT_EXIST,
+        Undefined,
+        Error,
+        FailedDBConnectionError = Error,
+        FailedFirewall,
+        HostAndCredentialsError,
+        InvalidConnectionString
     }
 }

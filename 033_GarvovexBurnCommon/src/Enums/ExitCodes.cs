@@ -47,5 +47,24 @@ namespace Garvovex.Burn.Common.Enums
         //MSU Package errors
         PatchIsSuperseeded = -22,
         CabIsCorrupt = -1335,
+        // Second spellings of the codes above
+        ExceptionGeneral = GeneralFatalError,
+        CommandLineArgumentNotFound = CommandLineParsingError,
+        NotImplemented = NotImplementedError,
+        ProductDowngrade = Downgrade,
+        ResumeRebootRequired = PendingRebootMustBeAppliedFirst,
+        PatchNeedsBaseline = PatchRunWithNoBaselineInstalled,
+        MinorUpgrade = UnsupportedMinorUpgradeError,
+        MixedBundleUpgradeTypes = InconsistentUpgrade,
+        InvalidBitness = OsBitnessNotSupported,
+        OsVersionNotSupported = OsTooOld,
+        BundleInvalidOs = OsTypeNotSupported,
+        InsufficientSpace = DiskSpace,
+        CabinetExtractionFailed = CabIsCorrupt,
+        PatchIsCascadingUpdate = -23,
+        ErrorSystemRequirementsNotMet = -24,
+        CertificateValidationInValidCert = -25,
+        InvalidCertificateFoundExceptionConfiguration = -26,
+        InvalidCertificateFoundExceptionNoCertificatesFound = -27
     }
 }

@@ -5,6 +5,7 @@ namespace Garvovex.Burn.Common.Enums
         /// <summary>
         /// Starts at 1, so the default value 0 is not a member.
         /// </summary>
-        BlockIfPropertyHasSpecifiedValueReader = 1
+        BlockIfPropertyHasSpecifiedValueReader = 1,
+        BlockIfPropertyHasSpecifiedValue = BlockIfPropertyHasSpecifiedValueReader
     }
 }

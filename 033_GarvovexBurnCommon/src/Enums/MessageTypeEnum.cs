@@ -9,6 +9,11 @@ namespace Garvovex.Burn.Common.Enums
         Information = 1,
         Warning = 2,
         Error = 3,
-        Failure = 4
+        Failure = 4,
+        Undefined = Unknown,
+        Info = Information,
+        SoftError = Warning,
+        Success = 5,
+        Valid = Success
     }
 }

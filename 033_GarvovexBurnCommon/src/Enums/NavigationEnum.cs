@@ -23,6 +23,37 @@ namespace Garvovex.Burn.Common.Enums
         SummaryView,
         PrerequisiteView,
         DesktopStorageLocationView,
-        ExtensionBundleLicenseView
+        ExtensionBundleLicenseView,
+        // The views under the names the navigation mappers use
+        Welcome = WelcomeView,
+        License = LicenseAgreementView,
+        AcceptEUAReference = LicenseAgreementView,
+        Install = InstallProgressView,
+        Progress = InstallProgressView,
+        Information = GeneralInformationView,
+        Failure = InstallFailureView,
+        Browse = InstallLocationView,
+        MaintenanceType = MaintenanceTypeView,
+        ReadyToBeInstalled = ReadyToBeInstalledView,
+        Success = SuccessView,
+        ReadyToUninstall = ReadyToUninstallView,
+        ReadyToRemovePatch = ReadyToRemovePatchView,
+        ServiceCredentials = ServiceAuthentiationView,
+        WebSite = WebsiteView,
+        Summary = SummaryView,
+        Prerequisite = PrerequisiteView,
+        HostnameDialog,
+        RepositoryRoleDialog,
+        // How a navigation flow moves to its next view
+        Next,
+        Back,
+        DisplayFromInit,
+        DisplayStorageDir,
+        InstallLocationError,
+        ReadyToInstall,
+        ProgressFromNavigation,
+        UninstallFromNavigation,
+        MaintenanceFromPrereq,
+        RepairFromNavigation
     }
 }

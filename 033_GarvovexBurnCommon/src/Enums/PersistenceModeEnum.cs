@@ -6,6 +6,8 @@ namespace Garvovex.Burn.Common.Enums
     public enum PersistenceModeEnum
     {
         LocalPersistence,
-        SharedPersistence
+        SharedPersistence,
+        DEFAULT = LocalPersistence,
+        SHARED = SharedPersistence
     }
 }

@@ -8,6 +8,10 @@ namespace Garvovex.Burn.Common.Enums
         Unknown,
         Server,
         Desktop,
-        QvServer
+        QvServer,
+        Default = Unknown,
+        Sense = Server,
+        SenseDesktop = Desktop,
+        QSPL
     }
 }

@@ -8,6 +8,9 @@ namespace Garvovex.Burn.Common.Enums
         Unknown=0,
         Error=1,
         Warning=2,
-        Success=3
+        Success=3,
+        SuccessWithWarning = Warning,
+        Complete = 4,
+        CompleteRestartRequired = 5
     }
 }

@@ -10,6 +10,11 @@ namespace Garvovex.Burn.Common.Enums
         SchedulerNode,
         EngineNode,
         ProxyNode,
-        ProxyAndEngineNode
+        ProxyAndEngineNode,
+        Complete = CompleteNode,
+        Scheduler = SchedulerNode,
+        Engine = EngineNode,
+        Proxy = ProxyNode,
+        ProxyAndEngine = ProxyAndEngineNode
     }
 }

@@ -9,6 +9,12 @@ namespace Garvovex.Burn.Common.Enums
         MinimumVersion = 1,
         DisableAllUpgrades = 2,
         SpecificVersion = 3,
-        DisableAllNonPatchMinorUpgrades = 4
+        DisableAllNonPatchMinorUpgrades = 4,
+        BlockingMinVersion = MinimumVersion,
+        NoUpgradesFlag = DisableAllUpgrades,
+        SpecificVersionNotAllowed = SpecificVersion,
+        AllowOnlyPatchUpgradesFlag = DisableAllNonPatchMinorUpgrades,
+        DetectCurrentBundleAndUpgradeOtherBundles = 5,
+        DetectOnlyThisBundleAndDowngradeOtherBundles = 6
     }
 }

@@ -20,6 +20,20 @@ namespace Garvovex.Burn.Common.Enums
         Prerequisite = 12,
         Summary = 13,
         DesktopStorageLocation = 14,
-        ExtensionBundleLicense = 15
+        ExtensionBundleLicense = 15,
+        // The names the navigation flows use for the same views
+        WelcomeView = Welcome,
+        LicenseView = License,
+        ReadyToInstallView = ReadyToInstall,
+        ProgressView = Progress,
+        MaintenanceDetailView = MaintenanceType,
+        ReadyToUninstallView = ReadyToUninstall,
+        ReadyToRepairView = ReadyToRepair,
+        InstallationLocationView = InstallLocation,
+        PrerequisiteView = Prerequisite,
+        StorageLocation = DesktopStorageLocation,
+        StorageLocationView = DesktopStorageLocation,
+        ExtensionLicense = ExtensionBundleLicense,
+        RestoreConfigurationFileView = 16
     }
 }

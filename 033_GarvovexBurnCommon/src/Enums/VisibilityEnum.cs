@@ -8,6 +8,17 @@ namespace Garvovex.Burn.Common.Enums
         Visible,
         Hidden,
         Disabled,
-        Collapsed
+        Collapsed,
+        Show = Visible,
+        VISIBLE = Visible,
+        Hide = Hidden,
+        DISABLED = Disabled,
+        AlwaysVisible,
+        Enabled,
+        EnabledButNotVisible,
+        Configurable,
+        Active,
+        Inactive,
+        Close
     }
 }

@@ -9,6 +9,10 @@ namespace Garvovex.Burn.Common.Enums
         Full,
         SingleButtonWelcome,
         Progress,
-        Minimum
+        Minimum,
+        Default = Full,
+        FullSize = Full,
+        FadeInFadeOut,
+        Init
     }
 }
