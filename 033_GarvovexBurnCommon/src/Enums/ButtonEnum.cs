@@ -21,7 +21,7 @@ namespace Garvovex.Burn.Common.Enums
         BackButton = Back,
         Previous = Back,
         CancelButtonPressed = Cancel,
-        NextButtonPressed = Next,
+        NextButtonPressed = Apply,
         Quick = Install,
         Custom = CustomInstall,
         Remove = Uninstall,

@@ -18,7 +18,7 @@ namespace Garvovex.Burn.Common.Interfaces.Flows
         /// <summary>
         /// Wires the view to callbacks that store plain and secure string properties by name.
         /// </summary>
-        void Connect(System.Action<string, string> setStringPropertyAction, System.Action<string, SecureString> setSecureStringPropertyAction);
+        void Connect(System.Action<string, string> setStringPropertyAction, System.Action<string, SecureString> setSecureStringPropertyAction = null);
         /// <summary>
         /// Runs the view and returns the button that closed it.
         /// </summary>
