@@ -4,6 +4,7 @@ using Garvovex.Burn.Common;
 using Garvovex.Burn.Common.Helpers;
 using Garvovex.Burn.Common.Interfaces;
 using Garvovex.Burn.Common.Managers;
+using Garvovex.Burn.Common.Prerequisite;
 using Garvovex.Burn.Common.Services;
 using Garvovex.Burn.Flow.Common;
 using Garvovex.Burn.UI.Common.Logic;

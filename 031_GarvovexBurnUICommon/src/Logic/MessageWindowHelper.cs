@@ -1,6 +1,5 @@
 using Garvovex.Burn.Common.Args;
 using Garvovex.Burn.Common.Interfaces;
-using Garvovex.Burn.Flow.Common.Interfaces;
 using System.ComponentModel.Composition;
 
 namespace Garvovex.Burn.UI.Common.Logic

@@ -5,7 +5,6 @@ using Garvovex.Burn.Common.Config;
 using Garvovex.Burn.Common.Enums;
 using Garvovex.Burn.Common.Interfaces;
 using Garvovex.Burn.Common.Interfaces.UI;
-using Garvovex.Burn.Flow.Common.Interfaces;
 using Garvovex.Burn.UI.Common.ViewModels;
 using System.ComponentModel.Composition;
 

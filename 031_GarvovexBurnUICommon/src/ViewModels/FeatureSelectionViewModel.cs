@@ -3,7 +3,6 @@ namespace Garvovex.Burn.UI.Common.ViewModels
     using System.Collections.ObjectModel;
     using System.ComponentModel;
     using System.ComponentModel.Composition;
-    using Garvovex.Burn.Common.Boostrapper;
     using Garvovex.Burn.Common.Config;
     using Garvovex.Burn.Common.Interfaces;
     using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
@@ -39,12 +38,12 @@ namespace Garvovex.Burn.UI.Common.ViewModels
         /// </summary>
         private string GetInstallLocationViewFeatureText()
         {
-            switch (Configuration.ProductConfiguration.PendingLaunchAction)
+            switch (Configuration.ProductConfig.PendingLaunchAction)
             {
                 case LaunchAction.Install:
-                    return Configuration.ResourceHandler.GetStringResource("FEATURE_CONTROL_DESCRIPTION_INSTALL_TEXT");
+                    return ResourceHandler.GetStringResource("FEATURE_CONTROL_DESCRIPTION_INSTALL_TEXT");
                 case LaunchAction.Modify:
-                    return Configuration.ResourceHandler.GetStringResource("FEATURE_CONTROL_DESCRIPTION_MODIFY_TEXT");
+                    return ResourceHandler.GetStringResource("FEATURE_CONTROL_DESCRIPTION_MODIFY_TEXT");
             }
             return "";
         }
@@ -66,7 +65,7 @@ namespace Garvovex.Burn.UI.Common.ViewModels
             set { Set(() => FeatureViewModel, value); }
         }
 
-        public override void InitializeViewModel(IViewConfiguration configuration)
+        public override void InitializeViewModel(IUiConfig configuration)
         {
             base.InitializeViewModel(configuration);
             FeatureControlDescription = GetInstallLocationViewFeatureText();

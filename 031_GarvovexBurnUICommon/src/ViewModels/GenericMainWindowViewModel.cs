@@ -19,7 +19,6 @@ using Garvovex.Burn.Common.Extensions;
 using Garvovex.Burn.Common.Interfaces;
 using Garvovex.Burn.Common.Interfaces.Flows;
 using Garvovex.Burn.Common.Messaging;
-using Garvovex.Burn.Common.Preconditions;
 using Garvovex.Burn.Common.Sense.ConfigDepricated;
 
 namespace Garvovex.Burn.UI.Common.ViewModels

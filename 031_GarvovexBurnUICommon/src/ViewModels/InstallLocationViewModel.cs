@@ -101,7 +101,7 @@ namespace Garvovex.Burn.UI.Common.ViewModels
             this._folderBrowse = folderBrowse;
         }
 
-        public override void InitializeViewModel(IViewConfiguration configuration)
+        public override void InitializeViewModel(IUiConfig configuration)
         {
             base.InitializeViewModel(configuration);
 

@@ -68,7 +68,7 @@ namespace Garvovex.Burn.UI.Common.ViewModels
         {
         }
 
-        public override void InitializeViewModel(IViewConfiguration configuration)
+        public override void InitializeViewModel(IUiConfig configuration)
         {
             base.InitializeViewModel(configuration);
 

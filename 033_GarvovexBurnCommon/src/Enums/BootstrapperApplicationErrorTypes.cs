@@ -18,14 +18,14 @@ namespace Garvovex.Burn.Common.Enums
         CommandLine,
         Ok = None,
         Unknown = Undefined,
-        UserCanceled = UserExit,
-        UserAction = UserExit,
+        UserCanceled = 16,
+        UserAction = UserCanceled,
         DownloadFailed = Download,
         ConfigurationEvent = ConfigurationUi,
-        Success,
-        Child,
-        Version,
-        OperationsCritical,
-        FileError
+        Success = 11,
+        Child = 12,
+        Version = 13,
+        OperationsCritical = 14,
+        FileError = 15
     }
 }

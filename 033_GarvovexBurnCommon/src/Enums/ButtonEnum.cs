@@ -25,10 +25,10 @@ namespace Garvovex.Burn.Common.Enums
         Quick = Install,
         Custom = CustomInstall,
         Remove = Uninstall,
-        Proceed,
-        Exit,
-        LocalStorage,
-        SharedPersistence
+        Proceed = 12,
+        Exit = 13,
+        LocalStorage = 14,
+        SharedPersistence = 15
     }
 
 }

@@ -18,11 +18,11 @@ namespace Garvovex.Burn.Common.Enums
         FailedInvalidDbPort = INVALID_PORT,
         DatabaseDoesNotExist = DATABASE_DOES_NOT_EXIST,
         DatabaseMissingError = DATABASE_DOES_NOT_EXIST,
-        Undefined,
-        Error,
+        Undefined = 5,
+        Error = 6,
         FailedDBConnectionError = Error,
-        FailedFirewall,
-        HostAndCredentialsError,
-        InvalidConnectionString
+        FailedFirewall = 7,
+        HostAndCredentialsError = 8,
+        InvalidConnectionString = 9
     }
 }

@@ -42,18 +42,18 @@ namespace Garvovex.Burn.Common.Enums
         WebSite = WebsiteView,
         Summary = SummaryView,
         Prerequisite = PrerequisiteView,
-        HostnameDialog,
-        RepositoryRoleDialog,
+        HostnameDialog = 18,
+        RepositoryRoleDialog = 19,
         // How a navigation flow moves to its next view
-        Next,
-        Back,
-        DisplayFromInit,
-        DisplayStorageDir,
-        InstallLocationError,
-        ReadyToInstall,
-        ProgressFromNavigation,
-        UninstallFromNavigation,
-        MaintenanceFromPrereq,
-        RepairFromNavigation
+        Next = 20,
+        Back = 21,
+        DisplayFromInit = 22,
+        DisplayStorageDir = 23,
+        InstallLocationError = 24,
+        ReadyToInstall = 25,
+        ProgressFromNavigation = 26,
+        UninstallFromNavigation = 27,
+        MaintenanceFromPrereq = 28,
+        RepairFromNavigation = 29
     }
 }

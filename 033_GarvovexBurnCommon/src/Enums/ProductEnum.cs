@@ -12,6 +12,6 @@ namespace Garvovex.Burn.Common.Enums
         Default = Unknown,
         Sense = Server,
         SenseDesktop = Desktop,
-        QSPL
+        QSPL = 4
     }
 }

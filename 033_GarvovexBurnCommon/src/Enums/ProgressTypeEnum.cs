@@ -44,15 +44,15 @@ namespace Garvovex.Burn.Common.Enums
         REMOVING_UPDATE_PATCH = RemovingPatch,
         ReapplyingPatches = ReapplyingPatch,
         REAPPLY_UPDATE_PATCH = ReapplyingPatch,
-        InstallPatch,
+        InstallPatch = 15,
         APPLY_PATCH = InstallPatch,
-        UninstallPatchBundle,
-        Registering,
+        UninstallPatchBundle = 16,
+        Registering = 17,
         RegisterBundle = Registering,
-        RegisterPatch,
-        DetectBundleDependent,
-        Finalize,
-        Cache,
-        CacheCompleted
+        RegisterPatch = 18,
+        DetectBundleDependent = 19,
+        Finalize = 20,
+        Cache = 21,
+        CacheCompleted = 22
     }
 }

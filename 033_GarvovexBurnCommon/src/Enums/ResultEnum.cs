@@ -11,6 +11,7 @@ namespace Garvovex.Burn.Common.Enums
         Success=3,
         SuccessWithWarning = Warning,
         Complete = 4,
-        CompleteRestartRequired = 5
+        CompleteRestartRequired = 5,
+        RestartRequired = CompleteRestartRequired
     }
 }

@@ -13,12 +13,12 @@ namespace Garvovex.Burn.Common.Enums
         VISIBLE = Visible,
         Hide = Hidden,
         DISABLED = Disabled,
-        AlwaysVisible,
-        Enabled,
-        EnabledButNotVisible,
-        Configurable,
-        Active,
-        Inactive,
-        Close
+        AlwaysVisible = 4,
+        Enabled = 5,
+        EnabledButNotVisible = 6,
+        Configurable = 7,
+        Active = 8,
+        Inactive = 9,
+        Close = 10
     }
 }

@@ -12,7 +12,7 @@ namespace Garvovex.Burn.Common.Enums
         Minimum,
         Default = Full,
         FullSize = Full,
-        FadeInFadeOut,
-        Init
+        FadeInFadeOut = 5,
+        Init = 6
     }
 }

@@ -15,5 +15,13 @@ namespace Garvovex.Burn.Common.Extensions
                 action(item);
             }
         }
+
+        public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            foreach (var item in items)
+            {
+                collection.Add(item);
+            }
+        }
     }
 }

@@ -38,6 +38,7 @@ namespace Garvovex.Burn.Common.Interfaces
         /// </summary>
         void RaiseNavigateTo(ButtonEnum buttonEnum);
         void RaiseButtonConfigChanged(ButtonConfig buttonConfig);
+        void RaiseButtonConfigurationChanged(ButtonConfiguration buttonConfiguration);
         /// <summary>
         /// Enables or disables the exit button.
         /// </summary>

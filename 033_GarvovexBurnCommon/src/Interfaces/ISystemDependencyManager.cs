@@ -21,6 +21,7 @@ namespace Garvovex.Burn.Common.Interfaces
         bool IsAdministrator();
         bool IsWindowsServerOS();
         void StartShellExecuteProcess(string fileName, ProcessWindowStyle windowStyle, bool ignoreErrors);
+        void LaunchWebBrowser(string url);
         string GetMachineName();
         /// <summary>
         /// Named mutex used to detect a second running copy of setup.

@@ -87,6 +87,14 @@ namespace Garvovex.Burn.Common.Messaging
             ButtonConfigChangedReceived.SafeRaise(null, new ButtonConfigChangedEventArgs(buttonConfig));
         }
 
+        /// <summary>
+        /// The older pages' name for RaiseButtonConfigChanged.
+        /// </summary>
+        public void RaiseButtonConfigurationChanged(ButtonConfiguration buttonConfiguration)
+        {
+            RaiseButtonConfigChanged(buttonConfiguration);
+        }
+
         public void RaiseProgressViewInitialized()
         {
             this.ProgressViewInitializedEvent.SafeRaise(null);

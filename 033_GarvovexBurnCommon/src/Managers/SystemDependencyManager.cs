@@ -11,7 +11,7 @@ using Microsoft.Win32;
 using Garvovex.Burn.Common.Helpers;
 using Garvovex.Burn.Common.Interfaces;
 
-namespace Garvovex.Burn.Flow.Common
+namespace Garvovex.Burn.Common.Managers
 {
     /// <summary>
     /// The machine as setup sees it: environment, registry, operating system, users, services and
@@ -63,6 +63,11 @@ namespace Garvovex.Burn.Flow.Common
             catch (Exception) when (ignoreErrors)
             {
             }
+        }
+
+        public void LaunchWebBrowser(string url)
+        {
+            StartShellExecuteProcess(url, ProcessWindowStyle.Normal, true);
         }
 
         public string GetMachineName()
