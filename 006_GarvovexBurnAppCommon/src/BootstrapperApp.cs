@@ -31,6 +31,7 @@ using MessageBox = System.Windows.Forms.MessageBox;
 using OpenFileDialog = Microsoft.Win32.OpenFileDialog;
 using ErrorEventArgs = Microsoft.Tools.WindowsInstallerXml.Bootstrapper.ErrorEventArgs;
 using StartupEventArgs = Microsoft.Tools.WindowsInstallerXml.Bootstrapper.StartupEventArgs;
+using InstallMessage = Microsoft.Tools.WindowsInstallerXml.Bootstrapper.InstallMessage;
 
 namespace Garvovex.Burn.App.Common
 {
@@ -1939,7 +1940,7 @@ namespace Garvovex.Burn.App.Common
             };
             switch (args.ErrorType)
             {
-                case ErrorType.Elevation:
+                case ErrorType.Elevate:
                     CreateElevationError(args.ErrorCode, args.ErrorMessage);
                     break;
                 case ErrorType.WindowsInstaller:
