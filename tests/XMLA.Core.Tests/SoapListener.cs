@@ -42,6 +42,7 @@ namespace XMLATests
                             "<SOAP-ENV:Envelope xmlns:SOAP-ENV=\"http://schemas.xmlsoap.org/soap/envelope/\"><SOAP-ENV:Body>" +
                             answer(request) + "</SOAP-ENV:Body></SOAP-ENV:Envelope>");
                         context.Response.ContentType = "text/xml; charset=utf-8";
+                        context.Response.ContentLength64 = bytes.Length;
                         context.Response.OutputStream.Write(bytes, 0, bytes.Length);
                         context.Response.Close();
                     }

@@ -1,4 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
+using XMLA.Core.ResponseModel;
 using XMLA.Core.XMLAService;
 using Xunit;
 
@@ -56,6 +60,22 @@ namespace XMLATests
                 Assert.Equal(new[] { "2023", "5" }, rows[0].Cells);
                 Assert.Equal(new[] { "", "7" }, rows[1].Cells);
                 Assert.Contains("<Statement>SELECT {[Measures].[Sales]} ON COLUMNS FROM Sample.Basic</Statement>", server.Requests[1]);
+            }
+        }
+
+        [Fact]
+        public void Execute_ReadToItsEnd_ReleasesTheConnection_SoLaterExecutesAnswer()
+        {
+            using (var server = new SoapListener(request => SoapListener.Rowset("Execute", "<row><C0>2023</C0><C1>5</C1></row>")))
+            {
+                var service = new XMLAService("127.0.0.1", server.Port, null, null);
+                var columns = new List<Column> { new Column { Name = "C0" }, new Column { Name = "C1" } };
+
+                // Two connections to one host are allowed: a response left open blocks the third request.
+                var reads = Task.Run(() => Enumerable.Range(0, 4).Select(i => service.Execute("Sample", "SELECT", columns, false).ToList()).ToList());
+
+                Assert.True(reads.Wait(TimeSpan.FromSeconds(20)), "a later execute never answered");
+                Assert.All(reads.Result, rows => Assert.Equal(new[] { "2023", "5" }, Assert.Single(rows).Cells));
             }
         }
 

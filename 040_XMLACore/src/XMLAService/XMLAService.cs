@@ -386,12 +386,12 @@ namespace XMLA.Core.XMLAService
 
 		/// <summary>
 		/// Iterator method: the connection stays open while the caller enumerates, and is closed
-		/// early once the preview limit is hit.
+		/// early once the preview limit is hit; the response is released however the enumeration ends.
 		/// </summary>
 		public IEnumerable<Row> SendExecuteRequest(ExecuteRequest request, List<Column> columns, bool isPreview, int? maxRowCount = null)
 		{
 			var connect = CreateRequest(request, true);
-			HttpWebResponse httpWebResponse = connect.GetResponse() as HttpWebResponse;
+			using (HttpWebResponse httpWebResponse = connect.GetResponse() as HttpWebResponse)
 			using (XmlReader reader = XmlReader.Create(httpWebResponse.GetResponseStream()))
 			{
 				bool isFault = false;
