@@ -56,6 +56,7 @@ namespace SelneTro.Logging
         SystemManagement,
         SystemServicesPrinting,
         Utility,
-        WebSocket
+        WebSocket,
+        qsys_security
     }
 }
