@@ -30,14 +30,14 @@ namespace SelneTro.IO
             return new FileInfo(path);
         }
 
-        public Stream OpenWrite(string path, FileMode mode)
+        public FileWriter OpenWrite(string path, FileMode mode)
         {
             return OpenWrite(path, DefaultBufferSize, mode);
         }
 
-        public Stream OpenWrite(string path, int bufferSize, FileMode mode)
+        public FileWriter OpenWrite(string path, int bufferSize, FileMode mode)
         {
-            return new FileStream(path, mode, FileAccess.Write, FileShare.Read, bufferSize);
+            return new FileWriter(new FileStream(path, mode, FileAccess.Write, FileShare.Read, bufferSize));
         }
     }
 }

@@ -16,8 +16,8 @@ namespace SelneTro.IO
 
         FileInfo GetFileInfo(string path);
 
-        Stream OpenWrite(string path, FileMode mode);
+        FileWriter OpenWrite(string path, FileMode mode);
 
-        Stream OpenWrite(string path, int bufferSize, FileMode mode);
+        FileWriter OpenWrite(string path, int bufferSize, FileMode mode);
     }
 }
