@@ -20,6 +20,14 @@ namespace SelneTro.ExtendedFramework.Extensions
     }
 
     /// <summary>
+    /// Invariant ToString of an interpolated string, called as a plain method.
+    /// </summary>
+    public static string AsInvariant(FormattableString str)
+    {
+      return str.ToString(System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
     /// Formats with the specified culture.
     /// </summary>
     /// <param name="str">String to be formatted.</param>
@@ -28,6 +36,19 @@ namespace SelneTro.ExtendedFramework.Extensions
     public static string WithCulture(this IFormattable str, IFormatProvider formatProvider)
     {
       return str.ToString(null, formatProvider);
+    }
+  }
+
+  /// <summary>
+  /// An interpolated string used as a receiver (<c>$"...".AsInvariant()</c>) is already formatted
+  /// when the call is made: it is returned as it is. Kept apart from Format so that
+  /// Format.AsInvariant($"...") still formats invariantly.
+  /// </summary>
+  public static class StringFormat
+  {
+    public static string AsInvariant(this string str)
+    {
+      return str;
     }
   }
 }

@@ -73,7 +73,9 @@ namespace SelneTro.Communication.Communication
             IP,
             Context,
             ClientOsVersion,
-            LicenseContext
+            LicenseContext,
+            UserAgentRawString,
+            SsoOS
         }
 
         public const String CONTEXT_MANAGEMENT_ACCESS = "ManagementAccess";

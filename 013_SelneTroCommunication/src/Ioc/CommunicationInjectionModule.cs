@@ -21,7 +21,7 @@ namespace SelneTro.Communication.Ioc
   /// Finds assemblies marked with IoCAutoRegisterAttribute next to this one, so their Autofac
   /// modules register without a direct reference.
   /// </summary>
-  internal static class InjectionModuleDiscovery
+  public static class InjectionModuleDiscovery
   {
     public static void AutoRegisterModules(ContainerBuilder builder)
     {

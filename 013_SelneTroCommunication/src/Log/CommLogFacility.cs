@@ -7,6 +7,9 @@ namespace SelneTro.Communication.Log
     {
         Audit,
         Security,
-        System
+        System,
+        ServerCommunication,
+        SseEventStream,
+        Subscription
     }
 }
