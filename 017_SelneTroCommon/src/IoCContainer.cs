@@ -2,6 +2,7 @@ using System;
 using Autofac;
 using Autofac.Builder;
 using SelneTro.Common.Ioc;
+using SelneTro.Communication.Ioc;
 using SelneTro.IO.Ioc;
 using SelneTro.Logging.Ioc;
 

@@ -42,14 +42,4 @@ namespace SelneTro.Common.Configuration
         /// <param name="exception">The exception.</param>
         bool TryParse<T>(string key, out T value, out Exception exception);        
     }
-
-    /// <summary>
-    /// IsSet tells an explicit value from a default; Source says where the value came from.
-    /// </summary>
-    public interface INodeConfigValueBase
-    {
-        bool IsSet { get; }
-        object Value { get; }
-        string Source { get; }
-    }
 }

@@ -7,7 +7,7 @@ using SelneTro.Common.Communication.REST.Client;
 using SelneTro.Common.Communication.REST.Server;
 using SelneTro.Common.InfoCollection;
 using SelneTro.Common.InfoCollection.Data;
-using SelneTro.Communication.Communication.HttpConstants;
+using SelneTro.Communication.Communication;
 using SelneTro.Logging;
 
 namespace SelneTro.Common.InfoCollection

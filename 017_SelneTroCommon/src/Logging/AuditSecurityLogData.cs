@@ -1,5 +1,5 @@
 using SelneTro.Common.Communication.REST.Server;
-using SelneTro.Common.Logging.Internal;
+using static SelneTro.Common.Logging.Internal.LogColumns;
 
 namespace SelneTro.Common.Logging
 {

@@ -6,7 +6,7 @@ namespace SelneTro.Common.Logging
     using System.Linq;
     using System.Reflection;
     using System.Text;
-    using SelneTro.Common.Communication.REST.Server.CallContext;
+    using static SelneTro.Common.Communication.REST.Server.CallContext;
 
     /// <summary>
     /// Fills the common columns of all production log types; empty inputs become "Not available" or

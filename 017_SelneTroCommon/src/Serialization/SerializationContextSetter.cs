@@ -10,7 +10,7 @@ namespace SelneTro.Common.Serialization
         /// of ISerializableObject is enumerated in full, and an empty one still returns true.
         /// Anything else returns false.
         /// </summary>
-        public static bool SetSerializationContext(object item, SerializationContextFlags serializationContext)
+        public static bool SetSerializationContext(this object item, SerializationContextFlags serializationContext)
         {
             var serializableObject = item as ISerializableObject;
 

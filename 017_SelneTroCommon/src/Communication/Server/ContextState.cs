@@ -10,6 +10,7 @@ namespace SelneTro.Common.Communication.Server
         Running,
         InvalidConnection,
         Served,
-        FailedToServe
+        FailedToServe,
+        Error
     }
 }

@@ -1,4 +1,3 @@
-using SelneTro.Communication.Communication.Server;
 
 namespace SelneTro.Common.Communication.Server
 {

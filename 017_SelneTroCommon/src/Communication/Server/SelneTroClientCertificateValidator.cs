@@ -37,7 +37,7 @@ namespace SelneTro.Common.Communication.Server
 					// if this certificate cannot be resolved to a leaf cert, it's not from garvovex
 					var dotNetCert = new DotNetCert(clientCert);
 					var certType = dotNetCert.GetGarvovexExtensionValue();
-					if (certType != CertType.Leaf)
+					if (certType != CertType.Client)
 					{
 						errorText = "Client certificate invalid";
 					}

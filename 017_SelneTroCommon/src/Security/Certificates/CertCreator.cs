@@ -169,7 +169,7 @@ namespace SelneTro.Common.Security.Certificates
                     // Service certificates are imported through certutil with AT_KEYEXCHANGE
                     // instead of through the store API. The password is passed on the command
                     // line.
-                    _newCmdExec(Command.CertUtil, "-importpfx -p " + pwd + " \"" + tempPfxFile.FullName + "\" AT_KEYEXCHANGE");
+                    _newCmdExec(Command.CERT_UTIL, "-importpfx -p " + pwd + " \"" + tempPfxFile.FullName + "\" AT_KEYEXCHANGE");
                 }
                 finally
                 {
@@ -196,7 +196,7 @@ namespace SelneTro.Common.Security.Certificates
             switch (certType)
             {
                 case CertType.Service: return Localhost;
-                case CertType.Cluster: return "GarvovexServiceCluster";
+                case CertType.ServiceCluster: return "GarvovexServiceCluster";
                 case CertType.Client: return "GarvovexClient";
                 case CertType.Root: return Localhost + ROOT_DN_SUFFIX;
                 default: throw new ArgumentOutOfRangeException("certType");

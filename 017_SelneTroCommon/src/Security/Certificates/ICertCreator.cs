@@ -19,7 +19,7 @@ namespace SelneTro.Common.Security.Certificates
         /// The secrets key may be null, as its parameter name states. A null hostName is also
         /// allowed.
         /// </summary>
-        IOwnedDotNetCert CreateCertificate(ISecretsKey newSecretsKeyMayBeNull, string hostName = null);
+        IOwnedDotNetCert CreateCertificate(ISecretsKey newSecretsKeyMayBeNull = null, string hostName = null);
 
         IOwnedDotNetCert CreateRootCertificateWithCaExtension(IDotNetCert existingRootCert);
 

@@ -5,7 +5,7 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Paddings;
-using SelneTro.Common.Certificates;
+using SelneTro.Common.Security.Certificates;
 using SelneTro.Common.Logging;
 using SelneTro.Communication.Security;
 using SelneTro.Communication.Security.Certificates;

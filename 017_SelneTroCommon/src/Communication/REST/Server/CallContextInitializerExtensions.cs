@@ -38,7 +38,7 @@ namespace SelneTro.Common.Communication.REST.Server
             // Extended user info is used only when the user header parses, the user is not a
             // service account, and the extended header parses. The identity it carries then
             // replaces the one in the user header.
-            if (!string.IsNullOrEmpty(extendedUserInfo) && userHeaderParsed && !CallContextExtensions.IsServiceAccount(userDirectory, userId) && HttpConstants.ParseExtendedUserInfoHeaderValue(extendedUserInfo, ref userDirectoryFromHeader, ref userIdFromHeader, ref userNameFromHeader, ref userAttributesFromHeader))
+            if (!string.IsNullOrEmpty(extendedUserInfo) && userHeaderParsed && !CallContextExtensions.IsServiceAccount(userDirectory, userId) && HttpConstants.ParseExtendedUserInfoHeaderValue(extendedUserInfo, out userDirectoryFromHeader, out userIdFromHeader, out userNameFromHeader, out userAttributesFromHeader))
             {
                 initializer.Initialize(security, new TraceValue(trace), proxyHeader, (userDirectoryFromHeader, userIdFromHeader, userNameFromHeader, userAttributesFromHeader), httpRequest, capabilities, requestSeqId,commandSignature, originatorContextId);
             }

@@ -9,5 +9,7 @@ namespace SelneTro.Common.Communication.REST.Server
 		SelneTroApp = 1,
 		MultipartFormData = 2,
 		Any = 3,
+		Unknown = Undefined,
+		FormPart = MultipartFormData,
 	}
 }

@@ -23,6 +23,7 @@ using SelneTro.Common.Communication.REST.Server.Monitoring;
 using SelneTro.Common.Communication.Server;
 using SelneTro.Common.Exceptions;
 using SelneTro.Common.Logging;
+using SelneTro.Common.Localization;
 using SelneTro.Common.Serialization;
 using SelneTro.Common.Serialization.ContractResolver;
 using SelneTro.ExtendedFramework;
@@ -409,7 +410,7 @@ namespace SelneTro.Common.Communication.REST.Server
         /// </summary>
         private static readonly IDictionary<Type, HttpStatusCode> _exceptionStatusCodeMap = new Dictionary<Type, HttpStatusCode>
         {
-            { typeof(SecurityException), HttpStatusCode.Forbidden },
+            { typeof(System.Security.SecurityException), HttpStatusCode.Forbidden },
             { typeof(ArgumentException), HttpStatusCode.BadRequest },
             { typeof(JsonReaderException), HttpStatusCode.BadRequest },
             { typeof(ServerException), HttpStatusCode.InternalServerError }
@@ -634,6 +635,29 @@ namespace SelneTro.Common.Communication.REST.Server
             ex = ex ?? origEx;
 
             HandleException<Exception>(ref ex, restMethodCalled, httpRequest, httpResponse, httpRecording, HandleUnknownException);
+        }
+
+        /// <summary>
+        /// Runs the handler when ex is a T. True once the handler wrote a response; a handler that
+        /// writes none (and may replace ex) leaves the exception to the next one.
+        /// </summary>
+        private bool HandleException<T>(ref Exception ex, bool restMethodCalled, IHttpListenerRequestWrapper httpRequest, IHttpListenerResponseWrapper httpResponse, IHttpRecording httpRecording, ExceptionHandler<T> exceptionHandler) where T : Exception
+        {
+            if (!(ex is T exception))
+            {
+                return false;
+            }
+
+            var handled = false;
+            exceptionHandler(exception, () => httpRequest.GetCultureInfo(), restMethodCalled, ref ex, (response, statusCode, contentType) =>
+            {
+                handled = true;
+                this._systemLog.Debug(GetExceptionLogMessage(exception, restMethodCalled), exception);
+                httpResponse.StatusCode = (int)statusCode;
+                httpResponse.ContentType = contentType;
+                HttpConnectionHandler.WriteResponse(httpRequest, httpResponse, httpRecording, response);
+            });
+            return handled;
         }
 
         private static void HandleContentTypeNotSupportedException(ContentTypeNotSupportedException exception, Func<CultureInfo> cultureInfoProvider, bool restMethodCalled, ref Exception ex, ResponseHandler responseHandler)

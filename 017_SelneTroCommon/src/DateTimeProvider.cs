@@ -1,0 +1,9 @@
+using System;
+
+namespace SelneTro.Common
+{
+    public class DateTimeProvider : IDateTimeProvider
+    {
+        public DateTime UtcNow() => DateTime.UtcNow;
+    }
+}
