@@ -29,6 +29,16 @@ namespace SelneTro.Common.Logging
 				case CommLogFacility.Subscription:
 					logFacility = Facility.Misc;
 					break;
+				// The communication layer's own facilities go to the log facilities of the same name.
+				case CommLogFacility.Audit:
+					logFacility = Facility.Audit;
+					break;
+				case CommLogFacility.Security:
+					logFacility = Facility.Security;
+					break;
+				case CommLogFacility.System:
+					logFacility = Facility.System;
+					break;
 				default:
 					throw new InvalidEnumArgumentException("commFacility", (int)commFacility, typeof(CommLogFacility));
 			}
