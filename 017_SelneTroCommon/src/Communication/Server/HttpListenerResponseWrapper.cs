@@ -49,6 +49,7 @@ namespace SelneTro.Common.Communication.Server
 
         public void Close() => _response.Close();
 
-        public void Dispose() => ((IDisposable)_response).Dispose();
+        /// <summary>Ends the response as Close does, so a kept-alive connection stays open.</summary>
+        public void Dispose() => _response.Close();
     }
 }
