@@ -138,6 +138,14 @@ namespace Garvovex.Engine
             return new T { Data = (JObject)token.DeepClone(), Serializer = Serializer };
         }
 
+        /// <summary>
+        /// The same JSON read as another structure type; changes through either show in both.
+        /// </summary>
+        public T As<T>() where T : AbstractStructure, new()
+        {
+            return new T { Data = _data, Serializer = Serializer };
+        }
+
         public T CloneAs<T>() where T : AbstractStructure, new()
         {
             return new T { Data = (JObject)_data.DeepClone(), Serializer = Serializer };

@@ -102,6 +102,32 @@ namespace Garvovex.Engine
 
 		public CreateChildResult<GenericObject> CreateGenericObject([QixName("qProp")] GenericObjectProperties prop) => Await(CreateGenericObjectAsync(null, prop), nameof(CreateGenericObject));
 
+		public NxAppLayout GetAppLayout() => Await(GetAppLayoutAsync(), nameof(GetAppLayout));
+
+		public Task<NxAppLayout> GetAppLayoutAsync()
+		{
+			return Session.SendAsync(new Request(null, Handle, nameof(GetAppLayout), null), response => response.Result<NxAppLayout>("qLayout"));
+		}
+
+		/// <summary>
+		/// Creates an object that lives as long as the session; it is built as the class registered
+		/// for its type (qInfo.qType).
+		/// </summary>
+		public Task<GenericObject> CreateGenericSessionObjectAsync([QixName("qProp")] GenericObjectProperties prop)
+		{
+			return Session.SendAsync(new Request(null, Handle, "CreateSessionObject", null, prop), response => response.Result<GenericObject>("qReturn"));
+		}
+
+		public IGenericDimension GetDimension([QixName("qId")] string id)
+		{
+			return Await(Session.SendAsync(new Request(null, Handle, nameof(GetDimension), null, id), response => response.Result<GenericDimension>("qReturn")), nameof(GetDimension));
+		}
+
+		public IGenericMeasure GetMeasure([QixName("qId")] string id)
+		{
+			return Await(Session.SendAsync(new Request(null, Handle, nameof(GetMeasure), null, id), response => response.Result<GenericMeasure>("qReturn")), nameof(GetMeasure));
+		}
+
 		public Task<bool> DestroyGenericSessionObjectAsync([QixName("qId")] string id)
 		{
 			return Session.SendAsync(new Request(null, Handle, "DestroySessionObject", null, id), response => response.Result<bool>("qSuccess"));

@@ -762,6 +762,8 @@ namespace Garvovex.Engine
 		/// </summary>
 		new public GenericBookmarkLayout Layout { get { return (GenericBookmarkLayout) base.Layout; } }
 
+		public NxInfo Info => Layout.Info;
+
         #endregion
      
 	}

@@ -13,6 +13,8 @@ namespace Garvovex.Engine
 		/// <returns>Measure layout.</returns>
 		GenericMeasureLayout GetLayout();
 
+		NxLibraryMeasure Measure { get; }
+
 		/// <summary>Gets measure information asynchronously.</summary>
 		Task<GenericMeasureLayout> GetLayoutAsync();
 

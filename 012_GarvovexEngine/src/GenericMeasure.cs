@@ -421,5 +421,10 @@ namespace Garvovex.Engine
 				return (GenericMeasureLayout)base.Layout;
 			}
 		}
+
+		/// <summary>
+		/// The measure's definition as the layout gives it.
+		/// </summary>
+		public NxLibraryMeasure Measure => Layout.Measure;
 	}
 }

@@ -1801,6 +1801,8 @@ namespace Garvovex.Engine
       return OnGetLayoutAsync;
     }
 
+    public NxInfo Info => Layout.Info;
+
     public new GenericObjectLayout Layout
     {
       // Same cast rule as Properties: a cached layout of another type throws, and null passes

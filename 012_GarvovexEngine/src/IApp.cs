@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Garvovex.Engine.Communication;
 
 namespace Garvovex.Engine
 {
@@ -9,6 +10,13 @@ namespace Garvovex.Engine
     public interface IApp : IQixClassBase
     {
         IHub Hub { get; }
+        GarvovexConnection Session { get; }
+        NxAppLayout GetAppLayout();
+        Task<NxAppLayout> GetAppLayoutAsync();
+        Task<GenericObject> CreateGenericSessionObjectAsync([QixName("qProp")] GenericObjectProperties prop);
+        Task<bool> DestroyGenericSessionObjectAsync([QixName("qId")] string id);
+        IGenericDimension GetDimension([QixName("qId")] string id);
+        IGenericMeasure GetMeasure([QixName("qId")] string id);
         GenericObject GetGenericObject([QixName("qId")] string id);
         IEnumerable<Connection> GetConnections();
         Task<IEnumerable<Connection>> GetConnectionsAsync();

@@ -104,6 +104,11 @@ namespace Garvovex.Engine
         /// </summary>
         /// <see cref="GetInfoAsync"/>
         NxInfo GetInfo();
+
+        /// <summary>
+        /// The bookmark's id and type, as its layout gives them.
+        /// </summary>
+        NxInfo Info { get; }
         /// <summary>
         /// Async version of <see cref="GetInfo"/>
         /// </summary> 

@@ -912,6 +912,11 @@ namespace Garvovex.Engine
         NxInfo GetInfo();
 
         /// <summary>
+        /// The object's id and type, as its layout gives them.
+        /// </summary>
+        NxInfo Info { get; }
+
+        /// <summary>
         /// Gets the <see cref="Engine.NxInfo"/> for this generic object.
         /// </summary>
         /// <returns>The generic object info.</returns>

@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+
 namespace Garvovex.Engine
 {
 	/// <summary>
@@ -5,5 +7,10 @@ namespace Garvovex.Engine
 	/// </summary>
 	public interface INxContainerEntry : IAbstractStructure
 	{
+		[JsonProperty("qInfo")]
+		NxInfo Info { get; set; }
+
+		[JsonProperty("qMeta")]
+		NxMeta Meta { get; set; }
 	}
 }

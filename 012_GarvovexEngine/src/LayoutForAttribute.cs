@@ -7,13 +7,17 @@ namespace Garvovex.Engine
     /// target.
     /// </summary>
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
-    internal class LayoutForAttribute : Attribute
+    public class LayoutForAttribute : Attribute
     {
         public readonly string PropertiesDual;
 
         public LayoutForAttribute(string propertiesDual)
         {
             PropertiesDual = propertiesDual;
+        }
+
+        public LayoutForAttribute(Type propertiesDual) : this(propertiesDual.FullName)
+        {
         }
     }
 }

@@ -4,7 +4,7 @@ namespace Garvovex.Engine
 	/// Engine structure; its members are read and written by their engine names.
 	/// </summary>
 	[ValueClass]
-	public class NxAttrDimDef : AbstractStructure
+	public class NxAttrDimDef : AbstractStructure, INxAttrDimDef
 	{
 	}
 }

@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+
 namespace Garvovex.Engine
 {
 	/// <summary>
@@ -6,5 +8,10 @@ namespace Garvovex.Engine
 	[ValueClass]
 	public class NxContainerEntry : AbstractStructure, INxContainerEntry
 	{
+		[JsonProperty("qInfo")]
+		public NxInfo Info { get => Get<NxInfo>("qInfo"); set => Set("qInfo", value); }
+
+		[JsonProperty("qMeta")]
+		public NxMeta Meta { get => Get<NxMeta>("qMeta"); set => Set("qMeta", value); }
 	}
 }

@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+
 namespace Garvovex.Engine
 {
 	/// <summary>
@@ -6,5 +8,13 @@ namespace Garvovex.Engine
 	[ValueClass]
 	public class NxCurrentSelectionItem : AbstractStructure
 	{
+		[JsonProperty("qField")]
+		public string Field { get => Get<string>("qField"); set => Set("qField", value); }
+
+		[JsonProperty("qSelectedCount")]
+		public int SelectedCount { get => Get<int>("qSelectedCount"); set => Set("qSelectedCount", value); }
+
+		[JsonProperty("qSelected")]
+		public string Selected { get => Get<string>("qSelected"); set => Set("qSelected", value); }
 	}
 }

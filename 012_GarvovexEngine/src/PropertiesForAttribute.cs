@@ -6,7 +6,7 @@ namespace Garvovex.Engine
   /// Allowed on any target, once per target; it only stores the given LayoutDual.
   /// </summary>
   [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
-  class PropertiesForAttribute : Attribute
+  public class PropertiesForAttribute : Attribute
   {
     public readonly string LayoutDual;
 

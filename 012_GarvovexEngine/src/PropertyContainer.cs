@@ -37,6 +37,27 @@ namespace Garvovex.Engine
         public AbstractStructure Properties { get; set; }
 
         /// <summary>
+        /// False while the layout is suspended; the layout's members are then not to be read.
+        /// </summary>
+        public bool LayoutMode => _suspended == 0;
+
+        /// <summary>
+        /// Reads a GetLayout reply as the given layout type.
+        /// </summary>
+        protected T OnGetLayoutAsync<T>(Response response) where T : AbstractStructure
+        {
+            return response.Result<T>("qLayout");
+        }
+
+        /// <summary>
+        /// Reads a GetProperties reply as the given properties type.
+        /// </summary>
+        protected T OnGetPropertiesAsync<T>(Response response) where T : AbstractStructure
+        {
+            return response.Result<T>("qProp");
+        }
+
+        /// <summary>
         /// The layout, fetched from the engine when none is held.
         /// </summary>
         public AbstractStructure Layout

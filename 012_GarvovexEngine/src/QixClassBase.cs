@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
+using System.Reflection;
 using Newtonsoft.Json;
 using Garvovex.Engine.Communication;
 
@@ -13,6 +15,8 @@ namespace Garvovex.Engine
     {
         private static readonly ConcurrentDictionary<string, Func<int, QixClassBase>> Factories = new ConcurrentDictionary<string, Func<int, QixClassBase>>();
         private static readonly ConcurrentDictionary<string, Type> Types = new ConcurrentDictionary<string, Type>();
+        private static readonly ConcurrentDictionary<string, Type> SubTypes = new ConcurrentDictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
+        private static readonly ConcurrentDictionary<Assembly, bool> Registered = new ConcurrentDictionary<Assembly, bool>();
 
         /// <summary>
         /// Ties an engine type name to a class, so that objects of that type returned by the engine
@@ -30,15 +34,64 @@ namespace Garvovex.Engine
         }
 
         /// <summary>
-        /// Builds the proxy for an engine object: the registered class of its type when that fits
-        /// the requested type, else the requested type itself.
+        /// Ties a generic object's own type (its qInfo.qType, e.g. "barchart"; the engine gives it
+        /// as qGenericType) to a class, so that such objects are built as that class.
         /// </summary>
-        internal static QixClassBase Create(Type requested, string qixType, int handle)
+        public static void RegisterQixSubType<T>(string subType) where T : QixClassBase
+        {
+            RegisterQixSubTypeInternal<T>(subType);
+        }
+
+        protected internal static void RegisterQixSubTypeInternal<T>(string subType) where T : QixClassBase
+        {
+            SubTypes[subType] = typeof(T);
+        }
+
+        /// <summary>
+        /// The classes register themselves in their static constructors; those of every loaded
+        /// assembly that builds on this one are run once, so that an object's class is known before
+        /// any code has touched it.
+        /// </summary>
+        private static void RegisterLoadedTypes()
+        {
+            var engine = typeof(QixClassBase).Assembly;
+            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                if (!Registered.TryAdd(assembly, true) || assembly != engine && assembly.GetReferencedAssemblies().All(a => a.Name != engine.GetName().Name)) continue;
+                Type[] types;
+                try
+                {
+                    types = assembly.GetTypes();
+                }
+                catch (ReflectionTypeLoadException e)
+                {
+                    types = e.Types.Where(t => t != null).ToArray();
+                }
+                foreach (var type in types.Where(t => typeof(QixClassBase).IsAssignableFrom(t) && !t.ContainsGenericParameters))
+                {
+                    System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Builds the proxy for an engine object: the registered class of its generic type, else of
+        /// its type, when that fits the requested type, else the requested type itself.
+        /// </summary>
+        internal static QixClassBase Create(Type requested, string qixType, int handle, string genericType = null)
         {
             // Runs the static constructor, which registers the requested type.
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(requested.TypeHandle);
             Type registered;
             Func<int, QixClassBase> factory;
+            if (genericType != null)
+            {
+                RegisterLoadedTypes();
+                if (SubTypes.TryGetValue(genericType, out registered) && requested.IsAssignableFrom(registered))
+                {
+                    return (QixClassBase)Activator.CreateInstance(registered, handle);
+                }
+            }
             if (qixType != null && Types.TryGetValue(qixType, out registered) && requested.IsAssignableFrom(registered) && Factories.TryGetValue(qixType, out factory))
             {
                 return factory(handle);

@@ -1,4 +1,4 @@
-namespace Garvovex.Engine.Internal
+namespace Garvovex.Engine
 {
 	/// <summary>
 	/// Engine enumeration; holds the members this code names.

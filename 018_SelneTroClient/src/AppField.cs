@@ -7,6 +7,7 @@ using Garvovex.Engine;
 using Garvovex.Engine.Communication.IO;
 using Garvovex.Engine.Extensions;
 using SelneTro.JsonRpc;
+using Response = Garvovex.Engine.Communication.IO.Response;
 
 namespace SelneTro.Client
 {

@@ -6,7 +6,7 @@ using Garvovex.Engine;
 namespace SelneTro.Client
 {
     [LayoutFor("SelneTro.Client.BookmarkObjectViewListDef")]
-    public class BookmarkObjectViewList : BookmarkList, IBookmarkObjectViewList
+    public class BookmarkObjectViewList : Garvovex.Engine.BookmarkList, IBookmarkObjectViewList
     {
         [JsonProperty("qItems")]
         public IEnumerable<BookmarkObjectViewListContainer> Items

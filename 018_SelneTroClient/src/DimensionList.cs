@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Threading.Tasks;
 
 using Garvovex.Engine;
@@ -28,6 +29,11 @@ namespace SelneTro.Client
         {
             get => (DimensionListLayout) base.Layout;
         }
+
+        /// <summary>
+        /// The dimensions of the app, as the layout gives them.
+        /// </summary>
+        public IEnumerable<DimensionObjectViewListContainer> Items => Layout.DimensionList.Items;
 
         public new Task<DimensionListProperties> GetPropertiesAsync()
         {

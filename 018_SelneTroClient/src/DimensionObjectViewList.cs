@@ -6,7 +6,7 @@ using Garvovex.Engine;
 namespace SelneTro.Client
 {
     [LayoutFor("SelneTro.Client.DimensionObjectViewListDef")]
-    public class DimensionObjectViewList : DimensionList, IDimensionObjectViewList
+    public class DimensionObjectViewList : Garvovex.Engine.DimensionList, IDimensionObjectViewList
     {
         [JsonProperty("qItems")]
         public IEnumerable<DimensionObjectViewListContainer> Items

@@ -1,8 +1,8 @@
 namespace SelneTro.Client {
   using System;
   using System.Collections.Generic;
-  using Engine;
-  using Engine.Communication.IO;
+  using Garvovex.Engine;
+  using Garvovex.Engine.Communication.IO;
   using Newtonsoft.Json;
 
   /// <summary>

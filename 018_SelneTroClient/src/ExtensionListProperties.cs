@@ -1,6 +1,6 @@
 namespace SelneTro.Client {
   using System;
-  using Engine;
+  using Garvovex.Engine;
   using Newtonsoft.Json;
   using Newtonsoft.Json.Schema;
 

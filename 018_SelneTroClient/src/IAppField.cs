@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 
 namespace SelneTro.Client
 {
-    using Engine;
+    using Garvovex.Engine;
 
     /// <summary>
     /// Reads one app field's values, grouped by selection state. Each state has a paged call, an

@@ -1,6 +1,4 @@
 using Newtonsoft.Json;
-using JsonRpc.Standard.Contracts;
-using JsonRpc.Standard.Client;
 using System.Threading.Tasks;
 using Garvovex.Engine;
 

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using JsonRpc.Standard.Contracts;
 using Garvovex.Engine;
 
 namespace SelneTro.Client

@@ -1,7 +1,5 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using JsonRpc.Standard.Contracts;
-using JsonRpc.Standard.Client;
 using Garvovex.Engine;
 
 namespace SelneTro.Client

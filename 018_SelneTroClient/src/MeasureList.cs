@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using Garvovex.Engine;
 using Garvovex.Engine.Communication.IO;
@@ -37,6 +38,11 @@ namespace SelneTro.Client
 				return (MeasureListLayout)base.Layout;
 			}
 		}
+
+		/// <summary>
+		/// The measures of the app, as the layout gives them.
+		/// </summary>
+		public IEnumerable<MeasureObjectViewListContainer> Items => Layout.MeasureList.Items;
 
 		public new Task<MeasureListProperties> GetPropertiesAsync()
 		{

@@ -6,7 +6,7 @@ using Garvovex.Engine;
 namespace SelneTro.Client
 {
     [LayoutFor("SelneTro.Client.MeasureObjectViewListDef")]
-    public class MeasureObjectViewList : MeasureList, IMeasureObjectViewList
+    public class MeasureObjectViewList : Garvovex.Engine.MeasureList, IMeasureObjectViewList
     {
         [JsonProperty("qItems")]
         public IEnumerable<MeasureObjectViewListContainer> Items

@@ -6,7 +6,7 @@ using Garvovex.Engine;
 namespace SelneTro.Client
 {
     [LayoutFor("SelneTro.Client.VariableObjectViewListDef")]
-    public class VariableObjectViewList : VariableList, IVariableObjectViewList
+    public class VariableObjectViewList : Garvovex.Engine.VariableList, IVariableObjectViewList
     {
         [JsonProperty("qItems")]
         public IEnumerable<VariableObjectViewListContainer> Items

@@ -75,6 +75,19 @@ namespace Garvovex.Engine.Communication
             throw new TimeoutException($"Method \"{methodName}\" timed out");
         }
 
+        /// <summary>
+        /// A new structure bound to this connection.
+        /// </summary>
+        public T New<T>() where T : AbstractStructure, new()
+        {
+            return new T { Serializer = InboundSerializer };
+        }
+
+        public void Log(string source, string message)
+        {
+            Log($"{source}: {message}");
+        }
+
         public void Ping()
         {
             AwaitResponse(PingAsync(), nameof(Ping), CancellationToken);
@@ -168,7 +181,7 @@ namespace Garvovex.Engine.Communication
         }
 
         /// <summary>
-        /// Reads an engine object reference ({"qType", "qHandle", "qGenericId"}) into a proxy bound
+        /// Reads an engine object reference ({"qType", "qHandle", "qGenericType", "qGenericId"}) into a proxy bound
         /// to the connection, and writes a proxy as that reference.
         /// </summary>
         private class QixObjectConverter : JsonConverter
@@ -193,7 +206,7 @@ namespace Garvovex.Engine.Communication
                 if (handle == null) return null;
                 if (objectType == typeof(IApp)) objectType = typeof(App);
                 if (objectType == typeof(IHub)) objectType = typeof(Hub);
-                var qixObject = QixClassBase.Create(objectType, json.Value<string>("qType"), handle.Value);
+                var qixObject = QixClassBase.Create(objectType, json.Value<string>("qType"), handle.Value, json.Value<string>("qGenericType"));
                 qixObject.Id = json.Value<string>("qGenericId");
                 return _connection.Bind(qixObject);
             }

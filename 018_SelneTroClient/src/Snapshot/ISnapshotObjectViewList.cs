@@ -10,7 +10,7 @@ namespace SelneTro.Client.Snapshot
 	/// IBookmarkList.
 	/// </summary>
 	[Obsolete("Storytelling related classes will be removed from this SDK in future releases. Use GenericObject and AbstractStructure to interact with this client functionality.")][LayoutForAttribute("SelneTro.Client.Snapshot.SnapshotObjectViewListDef")]
-	public interface ISnapshotObjectViewList : IBookmarkList, IAbstractStructure {
+	public interface ISnapshotObjectViewList : Garvovex.Engine.IBookmarkList, IAbstractStructure {
 		/// <summary>
 		/// Available list items
 		/// </summary>

@@ -4,24 +4,6 @@ using System;
 
 namespace SelneTro.Client.Snapshot
 {
-    /// <summary>
-    /// Definition of SnapshotChartDataDef
-    /// </summary>
-    [Obsolete("Snapshot related classes will be removed from this SDK in future releases. Use GenericBookmark and AbstractStructure to interact with this client functionality.")]
-    interface ISnapshotChartData
-    {
-        float LegendScrollOffset { get; set; }
-        float ScrollOffset { get; set; }
-        float DiscreteSpacing { get; set; }
-        float AxisInnerOffset { get; set; }
-        bool HasMiniChart { get; set; }
-        float XAxisMin { get; set; }
-        float XAxisMax { get; set; }
-        float YAxisMin { get; set; }
-        float YAxisMax { get; set; }
-        SnapshotMapRect MapRect { get; set; }
-        float Rotation { get; set; }
-    }
 
     /// <summary>
     /// Chart view state saved with a snapshot: scroll positions, spacing, axis ranges, map

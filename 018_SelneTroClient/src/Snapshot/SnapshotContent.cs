@@ -4,15 +4,6 @@ using System;
 
 namespace SelneTro.Client.Snapshot
 {
-    /// <summary>
-    /// Definition of SnapshotContentDef
-    /// </summary>
-    [Obsolete("Snapshot related classes will be removed from this SDK in future releases. Use GenericBookmark and AbstractStructure to interact with this client functionality.")]
-    interface ISnapshotContent
-    {
-        SnapshotChartData ChartData { get; set; }
-        SnapshotObjectSize Size { get; set; }
-    }
 
     [Obsolete("Snapshot related classes will be removed from this SDK in future releases. Use GenericBookmark and AbstractStructure to interact with this client functionality.")]
     [LayoutFor("SelneTro.Client.Snapshot.SnapshotContentDef")]

@@ -4,17 +4,6 @@ using System;
 
 namespace SelneTro.Client.Snapshot
 {
-    [Obsolete("Snapshot related classes will be removed from this SDK in future releases. Use GenericBookmark and AbstractStructure to interact with this client functionality.")]
-    interface ISnapshotData
-    {
-        SnapshotObject Object { get; set; }
-        SnapshotContent Content { get; set; }
-        SnapshotObjectSize Parent { get; set; }
-        bool IsZoomed { get; set; }
-        float ElementRatio { get; set; }
-        float ScrollTopPercent { get; set; }
-        float VerticalScrollWidth { get; set; } 
-    }
 
     /// <summary>
     /// Definition of SnapshotDataDef

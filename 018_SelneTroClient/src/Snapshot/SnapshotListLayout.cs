@@ -4,14 +4,6 @@ using System;
 
 namespace SelneTro.Client.Snapshot
 {
-    /// <summary>
-    /// Definition of a Object properties list
-    /// </summary>
-    [Obsolete("Storytelling related classes will be removed from this SDK in future releases. Use GenericObject and AbstractStructure to interact with this client functionality.")]
-    interface ISnapshotListLayout
-    {
-        SnapshotObjectViewList BookmarkList { get; set; }
-    }
 
     [Obsolete("Storytelling related classes will be removed from this SDK in future releases. Use GenericObject and AbstractStructure to interact with this client functionality.")]
     [LayoutFor("SelneTro.Client.Snapshot.SnapshotListProperties")]

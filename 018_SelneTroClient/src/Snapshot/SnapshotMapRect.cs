@@ -4,17 +4,6 @@ using System;
 
 namespace SelneTro.Client.Snapshot
 {
-    /// <summary>
-    /// Definition of a map rectangle
-    /// </summary>
-    [Obsolete("Snapshot related classes will be removed from this SDK in future releases. Use GenericBookmark and AbstractStructure to interact with this client functionality.")]
-    interface ISnapshotMapRect
-    {
-        float X { get; set; }
-        float Width { get; set; }
-        float Y { get; set; }
-        float Height { get; set; }
-    }
 
     /// <summary>
     /// Map area rectangle stored inside the chart snapshot data. Each property stores its value

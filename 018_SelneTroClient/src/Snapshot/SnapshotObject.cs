@@ -4,16 +4,6 @@ using System;
 
 namespace SelneTro.Client.Snapshot
 {
-    /// <summary>
-    /// Definition of SnapshotObjectDef
-    /// </summary>
-    [Obsolete("Snapshot related classes will be removed from this SDK in future releases. Use GenericBookmark and AbstractStructure to interact with this client functionality.")]
-    interface ISnapshotObject
-    {
-        SnapshotObjectSize Size { get; set; }
-        int DataTableRowCount { get; set; }
-        int DataTableHeight { get; set; }
-    }
 
     [Obsolete("Snapshot related classes will be removed from this SDK in future releases. Use GenericBookmark and AbstractStructure to interact with this client functionality.")]
     [LayoutFor("SelneTro.Client.Snapshot.SnapshotObjectDef")]

@@ -6,18 +6,10 @@ using System.Linq;
 
 namespace SelneTro.Client.Snapshot
 {
-    /// <summary>
-    /// Describes a Bookmark list
-    /// </summary>
-    [Obsolete("Storytelling related classes will be removed from this SDK in future releases. Use GenericObject and AbstractStructure to interact with this client functionality.")]
-    interface ISnapshotObjectViewList : IBookmarkList
-    {
-        IEnumerable<SnapshotObjectViewListContainer> Items { get; set; }
-    }
 
     [Obsolete("Storytelling related classes will be removed from this SDK in future releases. Use GenericObject and AbstractStructure to interact with this client functionality.")]
     [LayoutFor("SelneTro.Client.Snapshot.SnapshotObjectViewListDef")]
-    public class SnapshotObjectViewList : BookmarkList, ISnapshotObjectViewList
+    public class SnapshotObjectViewList : Garvovex.Engine.BookmarkList, ISnapshotObjectViewList
     {
         /// <summary>
         /// Items starts as an empty sequence, so an unfilled list enumerates zero containers.

@@ -8,8 +8,8 @@ namespace SelneTro.Client.Storytelling
 	/// SelneTro.Client.Storytelling.IStoryObjectViewListDef
 	/// </summary>
 	[System.Obsolete("Storytelling related classes will be removed from this SDK in future releases. Use GenericObject and AbstractStructure to interact with this client functionality.")]
-	[Engine.PropertiesFor("SelneTro.Client.Storytelling.StoryObjectViewList")]
-	public interface IStoryObjectViewListDef : Engine.IAppObjectListDef, Engine.IAbstractStructure 
+	[Garvovex.Engine.PropertiesFor("SelneTro.Client.Storytelling.StoryObjectViewList")]
+	public interface IStoryObjectViewListDef : Garvovex.Engine.IAppObjectListDef, Garvovex.Engine.IAbstractStructure 
 	{
 		/// <summary>
 		/// (StoryObjectViewDef)

@@ -8,8 +8,8 @@ namespace SelneTro.Client.Storytelling
 	/// SelneTro.Client.Storytelling.IStoryProperties
 	/// </summary>
 	[System.Obsolete("Storytelling related classes will be removed from this SDK in future releases. Use GenericObject and AbstractStructure to interact with this client functionality.")]
-	[Engine.PropertiesFor("SelneTro.Client.Storytelling.StoryLayout")]
-	public interface IStoryProperties : Engine.IGenericObjectProperties, Engine.IAbstractStructure 
+	[Garvovex.Engine.PropertiesFor("SelneTro.Client.Storytelling.StoryLayout")]
+	public interface IStoryProperties : Garvovex.Engine.IGenericObjectProperties, Garvovex.Engine.IAbstractStructure 
 	{
 		/// <summary>
 		/// (MetaAttributesDef)

@@ -118,7 +118,7 @@ namespace SelneTro.Client.Storytelling
         }
   
         [Obsolete("Use layout reference: Layout.Session")]
-        public Engine.Communication.GarvovexConnection GarvovexConnection 
+        public Garvovex.Engine.Communication.GarvovexConnection GarvovexConnection 
         { 
             get 
             { 
@@ -143,12 +143,12 @@ namespace SelneTro.Client.Storytelling
         /// <summary>
         /// Deserializing as StoryLayout is what lets the Layout property cast succeed.
         /// </summary>
-        protected override GenericObjectLayout OnGetLayoutAsync(Engine.Communication.IO.Response response)
+        protected override GenericObjectLayout OnGetLayoutAsync(Garvovex.Engine.Communication.IO.Response response)
         {
             return OnGetLayoutAsync<StoryLayout>(response);
         }
 
-        protected override GenericObjectProperties OnGetPropertiesAsync(Engine.Communication.IO.Response response)
+        protected override GenericObjectProperties OnGetPropertiesAsync(Garvovex.Engine.Communication.IO.Response response)
         {
             return OnGetPropertiesAsync<StoryProperties>(response);
         }
@@ -164,7 +164,7 @@ namespace SelneTro.Client.Storytelling
             base.Dispose(disposing);
         }
 
-        protected override GenericObject OnGetMasterObjectAsync(Engine.Communication.IO.Response response)
+        protected override GenericObject OnGetMasterObjectAsync(Garvovex.Engine.Communication.IO.Response response)
         {
             return response.Result<Story>("qReturn");
         }
@@ -174,7 +174,7 @@ namespace SelneTro.Client.Storytelling
         [VisualizationExtension("slide", MethodType.Sync)]
         public ISlide GetSlide(string id)
         {
-            return Engine.Communication.GarvovexConnection.AwaitResponse(GetSlideAsync(id), "GetSlide", Session.CancellationToken);
+            return Garvovex.Engine.Communication.GarvovexConnection.AwaitResponse(GetSlideAsync(id), "GetSlide", Session.CancellationToken);
         }
         [Obsolete("Deprecating client specific functionality. Use GenericObject methods.")]
         [VisualizationExtension("slide", MethodType.Async)]
@@ -189,7 +189,7 @@ namespace SelneTro.Client.Storytelling
             return GetChildAsync<ISlide>(asyncHandle, OnGetSlideAsync, id);
         }
         [Obsolete("Deprecating client specific functionality. Use GenericObject methods.")]
-        protected virtual ISlide OnGetSlideAsync(Engine.Communication.IO.Response response)
+        protected virtual ISlide OnGetSlideAsync(Garvovex.Engine.Communication.IO.Response response)
         {
             return response.Result<Slide>("qReturn");
         }
@@ -197,7 +197,7 @@ namespace SelneTro.Client.Storytelling
         [VisualizationExtension("slide", MethodType.Async)]
         public ISlide CreateSlide(string id = null, SlideProperties properties = null)
         {
-            return Engine.Communication.GarvovexConnection.AwaitResponse(CreateSlideAsync(id, properties), "CreateSlide", Session.CancellationToken);
+            return Garvovex.Engine.Communication.GarvovexConnection.AwaitResponse(CreateSlideAsync(id, properties), "CreateSlide", Session.CancellationToken);
         }
         [Obsolete("Deprecating client specific functionality. Use GenericObject methods.")]
         [VisualizationExtension("slide", MethodType.Async)]
@@ -244,7 +244,7 @@ namespace SelneTro.Client.Storytelling
                     .ContinueWith(task => (ISlide)task.Result);
         }
         [Obsolete("Deprecating client specific functionality. Use GenericObject methods.")]
-        protected virtual Slide OnCreateSlideAsync(Engine.Communication.IO.Response response)
+        protected virtual Slide OnCreateSlideAsync(Garvovex.Engine.Communication.IO.Response response)
         {
             return OnCreateChildAsync<Slide>(response);
         }
@@ -303,7 +303,7 @@ namespace SelneTro.Client.Storytelling
             }
         }
 
-        protected override GenericObject OnGetChildAsync(Engine.Communication.IO.Response response)
+        protected override GenericObject OnGetChildAsync(Garvovex.Engine.Communication.IO.Response response)
         {
             return response.Result<Slide>("qReturn");
         }

@@ -17,11 +17,11 @@ namespace SelneTro.Client.Visualizations
 		/// Boxplot definition
 		/// </summary>
 		[JsonProperty("boxplotDef")]
-		public Boxplot BoxplotDef
+		public BoxplotComponents.Boxplot BoxplotDef
 		{
 			// Reads the value stored under the JSON key; the key string must stay identical to the
 			// JsonProperty name above.
-			get { return Get<Boxplot>("boxplotDef"); } 
+			get { return Get<BoxplotComponents.Boxplot>("boxplotDef"); } 
 			set { Set("boxplotDef", value); }
 		}
 
@@ -88,7 +88,7 @@ namespace SelneTro.Client.Visualizations
 		/// </summary>
 		public BoxplotLayout()
 		{
-			Set("boxplotDef", new Boxplot());
+			Set("boxplotDef", new BoxplotComponents.Boxplot());
 			Set("dimensionAxis", new SelneTro.Client.Visualizations.Picasso.DimensionAxis());
 			Set("measureAxis", new SelneTro.Client.Visualizations.Picasso.MeasureAxis());
 			Set("gridlines", new SelneTro.Client.Visualizations.Picasso.GridLines());

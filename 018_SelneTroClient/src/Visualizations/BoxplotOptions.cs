@@ -5,6 +5,7 @@ namespace SelneTro.Client.Visualizations
 using SelneTro.Client.Visualizations.BoxplotComponents;
 using SelneTro.Client.Visualizations.Components;
     using SelneTro.Client.Visualizations.Picasso;
+    using GridLines = SelneTro.Client.Visualizations.Picasso.GridLines;
 
     /// <summary>
     /// Saved settings for a box plot; the attribute names the layout type computed from these
@@ -47,7 +48,7 @@ using SelneTro.Client.Visualizations.Components;
     public interface IBoxplotLayout : IVisualizationBaseLayout
     {
         [JsonProperty("boxplotDef")]
-        Boxplot BoxplotDef { get; set; }
+        BoxplotComponents.Boxplot BoxplotDef { get; set; }
 
         [JsonProperty("dimensionAxis")]
         Picasso.DimensionAxis DimensionAxis { get; set; }

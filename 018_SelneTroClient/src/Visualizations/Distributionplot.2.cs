@@ -9,6 +9,7 @@ namespace SelneTro.Client.Visualizations
     using SelneTro.Client.Visualizations.Picasso;
     using SelneTro.Client.Visualizations.DistributionplotComponents;
     using SelneTro.Client.Visualizations.BoxplotComponents;
+    using GridLines = SelneTro.Client.Visualizations.Picasso.GridLines;
 
     /// <summary>
     /// Saved distribution plot settings, paired with the layout type named in the attribute.

@@ -9,17 +9,6 @@ namespace SelneTro.Client.Visualizations
 
 {
 	using System.Collections.Generic;
-	/// <summary>
-	/// Child list whose entries map to the engine's qItems key.
-	/// </summary>
-	public interface IFilterpaneListboxObjectViewList: IChildList
-	{
-		/// <summary>
-		/// Gets or sets Items
-		/// </summary>
-		[JsonProperty("qItems")]
-		IEnumerable<FilterpaneListboxObjectViewListContainer> Items { get; set; }
-	}
 
 	/// <summary>
 	/// Used for layout for FilterpaneListboxObjectViewListDef

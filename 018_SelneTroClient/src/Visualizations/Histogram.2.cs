@@ -9,6 +9,7 @@ namespace SelneTro.Client.Visualizations
     using SelneTro.Client.Visualizations.HistogramComponents;
     using SelneTro.Client.Visualizations.Components;
     using SelneTro.Client.Visualizations.DistributionplotComponents;
+    using GridLines = SelneTro.Client.Visualizations.Picasso.GridLines;
 
     /// <summary>
     /// Saved histogram settings; the measure axis comes from HistogramComponents, not Picasso, so

@@ -5,55 +5,6 @@ using SelneTro.JsonRpc;
 
 namespace SelneTro.Client.Visualizations
 {
-
-    [PropertiesFor("SelneTro.Client.Visualizations.ScatterplotLayout")]
-    public interface IScatterplotProperties : IVisualizationBaseProperties
-    {
-        /// <summary>
-        /// The scatter plot uses the generic hypercube definition; the points come from its
-        /// dimensions and measures.
-        /// </summary>
-        [JsonProperty("qHyperCubeDef")]
-        new VisualizationHyperCubeDef HyperCubeDef { get; set; }
-        
-        [JsonProperty("refLine")]
-        ScatterplotReferenceLines RefLine { get; set; }
-        
-        [JsonProperty("dataPoint")]
-        ScatterplotDataPoint DataPoint { get; set; }
-
-        [JsonProperty("labels")]
-        ScatterplotLabels Labels { get; set; }
-
-        [JsonProperty("gridLine")]
-        GridLines GridLine { get; set; }
-        
-        /// <summary>
-        /// Compression resolution is an integer passed to the engine as is; this contract neither
-        /// checks nor limits its range.
-        /// </summary>
-        [JsonProperty("compressionResolution")]
-        int CompressionResolution { get; set; }
-
-        [JsonProperty("color")]
-        ColorMode Color { get; set; }
-
-        [JsonProperty("legend")]
-        Legend Legend { get; set; }
-
-        [JsonProperty("xAxis")]
-        ScatterplotXAxis XAxis { get; set; }
-
-        [JsonProperty("yAxis")]
-        ScatterplotYAxis YAxis { get; set; }
-
-        /// <summary>
-        /// Navigation is a single on/off switch for moving within the plot.
-        /// </summary>
-        [JsonProperty("navigation")]
-        bool Navigation { get; set; }
-
-    }
     
     /// <summary>
     /// Every setting in the layout mirrors one in properties under the same JSON key; adding one

@@ -5,6 +5,7 @@ using SelneTro.Client.Visualizations.Components;
 using SelneTro.JsonRpc;
 using SelneTro.Client.Visualizations.DistributionplotComponents;
 using SelneTro.Client.Visualizations.WaterfallChartComponents;
+using MeasureAxis = SelneTro.Client.Visualizations.Picasso.MeasureAxis;
 
 namespace SelneTro.Client.Visualizations;
 

@@ -6,14 +6,6 @@ using Newtonsoft.Json;
 namespace SelneTro.Client.Visualizations
 
 {
-	public interface IListboxListObject: IListObject
-	{
-		/// <summary>
-		/// Gets or sets DimensionInfo
-		/// </summary>
-		[JsonProperty("qDimensionInfo")]
-		ListboxListObjectDimension DimensionInfo { get; set; }
-	}
 
 	/// <summary>
 	/// Layout for ListboxListObjectDef. DimensionInfo is virtual, so derived layouts can change how

@@ -6,7 +6,7 @@ namespace SelneTro.Client.Visualizations
     /// Settings are kept under their JSON keys; the constructor fills every key so a getter never
     /// meets an absent value.
     /// </summary>
-    public class RepresentationDimension : Engine.AbstractStructure, IRepresentationDimension
+    public class RepresentationDimension : Garvovex.Engine.AbstractStructure, IRepresentationDimension
     {
 
         [JsonProperty("type")]

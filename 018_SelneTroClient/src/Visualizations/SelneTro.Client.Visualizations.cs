@@ -255,27 +255,6 @@ namespace SelneTro.Client.Visualizations {
 	}
 
 	/// <summary>
-	/// The properties side of the KPI measure adds the same two fields as the layout side, under
-	/// the same JSON names.
-	/// </summary>
-	[PropertiesFor("SelneTro.Client.Visualizations.KpiHyperCubeMeasureq")]
-	public interface IKpiHyperCubeMeasureqDef: IHyperCubeMeasureqDef {
-
-		/// <summary>
-		/// see <seealso cref="KpiHyperCubeMeasureqDef">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("conditionalColoring")]
-		KpiConditionalColoring ConditionalColoring { get; set; }
-
-		/// <summary>
-		/// see <seealso cref="KpiHyperCubeMeasureqDef">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("measureAxis")]
-		KpiRangeLimits MeasureAxis { get; set; }
-
-	}
-
-	/// <summary>
 	/// The KPI layout repeats every KPI property except qHyperCubeDef. In its place it exposes the
 	/// evaluated qHyperCube, typed for KPI measures.
 	/// </summary>
@@ -538,113 +517,6 @@ namespace SelneTro.Client.Visualizations {
 		/// </summary>
 		[Newtonsoft.Json.JsonProperty("qHyperCube")]
 		VisualizationHyperCube HyperCube { get; set; }
-
-	}
-
-	/// <summary>
-	/// Extends the shared measure axis with a logarithmic flag. Only the line chart uses this type
-	/// in the code shown.
-	/// </summary>
-	public interface ILinechartMeasureAxis: IMeasureAxis {
-
-		/// <summary>
-		/// see <seealso cref="LinechartMeasureAxis">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("logarithmic")]
-		bool Logarithmic { get; set; }
-
-	}
-
-	/// <summary>
-	/// The line-chart properties. Every field apart from qHyperCubeDef is repeated on
-	/// ILinechartLayout under the same JSON name.
-	/// </summary>
-	[PropertiesFor("SelneTro.Client.Visualizations.LinechartLayout")]
-	public interface ILinechartProperties: IVisualizationBaseProperties {
-
-		/// <summary>
-		/// see <seealso cref="LinechartProperties">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("qHyperCubeDef")]
-		VisualizationHyperCubeDef HyperCubeDef { get; set; }
-
-		/// <summary>
-		/// see <seealso cref="LinechartProperties">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("refLine")]
-		ReferenceLinesContainer RefLine { get; set; }
-
-		/// <summary>
-		/// see <seealso cref="LinechartProperties">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("lineType")]
-		LinechartPropertiesLineType LineType { get; set; }
-
-		/// <summary>
-		/// see <seealso cref="LinechartProperties">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("stackedArea")]
-		bool StackedArea { get; set; }
-
-		/// <summary>
-		/// see <seealso cref="LinechartProperties">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("separateStacking")]
-		bool SeparateStacking { get; set; }
-
-		/// <summary>
-		/// see <seealso cref="LinechartProperties">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("preferContinuousAxis")]
-		bool PreferContinuousAxis { get; set; }
-
-		/// <summary>
-		/// see <seealso cref="LinechartProperties">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("scrollStartPos")]
-		float ScrollStartPos { get; set; }
-
-		/// <summary>
-		/// see <seealso cref="LinechartProperties">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("nullMode")]
-		NullMode NullMode { get; set; }
-
-		/// <summary>
-		/// see <seealso cref="LinechartProperties">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("dataPoint")]
-		LinechartDataPoint DataPoint { get; set; }
-
-		/// <summary>
-		/// see <seealso cref="LinechartProperties">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("gridLine")]
-		GridLines GridLine { get; set; }
-
-		/// <summary>
-		/// see <seealso cref="LinechartProperties">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("color")]
-		ColorMode Color { get; set; }
-
-		/// <summary>
-		/// see <seealso cref="LinechartProperties">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("legend")]
-		Legend Legend { get; set; }
-
-		/// <summary>
-		/// see <seealso cref="LinechartProperties">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("dimensionAxis")]
-		DimensionAxis DimensionAxis { get; set; }
-
-		/// <summary>
-		/// see <seealso cref="LinechartProperties">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("measureAxis")]
-		LinechartMeasureAxis MeasureAxis { get; set; }
 
 	}
 
@@ -988,51 +860,6 @@ namespace SelneTro.Client.Visualizations {
 		/// </summary>
 		[Newtonsoft.Json.JsonProperty("qHyperCube")]
 		VisualizationHyperCube HyperCube { get; set; }
-
-	}
-
-	/// <summary>
-	/// The pie-chart properties. Donut, dimensionTitle, dataPoint, colour and legend must stay
-	/// aligned with IPiechartLayout.
-	/// </summary>
-	[PropertiesFor("SelneTro.Client.Visualizations.PiechartLayout")]
-	public interface IPiechartProperties: IVisualizationBaseProperties {
-
-		/// <summary>
-		/// see <seealso cref="PiechartProperties">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("qHyperCubeDef")]
-		VisualizationHyperCubeDef HyperCubeDef { get; set; }
-
-		/// <summary>
-		/// see <seealso cref="PiechartProperties">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("donut")]
-		PiechartDonut Donut { get; set; }
-
-		/// <summary>
-		/// see <seealso cref="PiechartProperties">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("dimensionTitle")]
-		bool DimensionTitle { get; set; }
-
-		/// <summary>
-		/// see <seealso cref="PiechartProperties">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("dataPoint")]
-		PiechartDataPoint DataPoint { get; set; }
-
-		/// <summary>
-		/// see <seealso cref="PiechartProperties">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("color")]
-		ColorMode Color { get; set; }
-
-		/// <summary>
-		/// see <seealso cref="PiechartProperties">JSON-RPC API Spec</seealso>
-		/// </summary>
-		[Newtonsoft.Json.JsonProperty("legend")]
-		Legend Legend { get; set; }
 
 	}
 

@@ -6,7 +6,7 @@ namespace SelneTro.Client.Visualizations
     /// <summary>
     /// Per-measure subtotal settings; off by default.
     /// </summary>
-    public class SubtotalMeasure : Engine.AbstractStructure, ISubtotalMeasure
+    public class SubtotalMeasure : Garvovex.Engine.AbstractStructure, ISubtotalMeasure
     {
 
         [JsonProperty("enable")]

@@ -9,38 +9,6 @@ namespace SelneTro.Client.Visualizations
 
 {
 	using System.Collections.Generic;
-	/// <summary>
-	/// Contract for text-and-image layouts. Each member's JsonProperty name is the engine JSON key
-	/// it maps to.
-	/// </summary>
-	public interface ITextImageLayout: IVisualizationBaseLayout
-	{
-		/// <summary>
-		/// Gets or sets Markdown
-		/// </summary>
-		[JsonProperty("markdown")]
-		string Markdown { get; set; }
-		/// <summary>
-		/// Gets or sets Background
-		/// </summary>
-		[JsonProperty("background")]
-		TextImageBackground Background { get; set; }
-		/// <summary>
-		/// Gets or sets Responsive
-		/// </summary>
-		[JsonProperty("responsive")]
-		TextImagePropertiesResponsive Responsive { get; set; }
-		/// <summary>
-		/// Gets or sets Images
-		/// </summary>
-		[JsonProperty("images")]
-		IEnumerable<TextImageContent> Images { get; set; }
-		/// <summary>
-		/// Gets or sets HyperCube
-		/// </summary>
-		[JsonProperty("qHyperCube")]
-		VisualizationHyperCube HyperCube { get; set; }
-	}
 
 	/// <summary>
 	/// Used for layout for TextImageProperties

@@ -6,33 +6,6 @@ using Newtonsoft.Json;
 namespace SelneTro.Client.Visualizations
 
 {
-	/// <summary>
-	/// Contract for treemap layouts. Keys follow the engine's JSON names, including the q-prefixed
-	/// qHyperCube.
-	/// </summary>
-	public interface ITreemapLayout: IVisualizationBaseLayout
-	{
-		/// <summary>
-		/// Gets or sets Labels
-		/// </summary>
-		[JsonProperty("labels")]
-		TreemapLabels Labels { get; set; }
-		/// <summary>
-		/// Gets or sets Color
-		/// </summary>
-		[JsonProperty("color")]
-		ColorMode Color { get; set; }
-		/// <summary>
-		/// Gets or sets Legend
-		/// </summary>
-		[JsonProperty("legend")]
-		Legend Legend { get; set; }
-		/// <summary>
-		/// Gets or sets HyperCube
-		/// </summary>
-		[JsonProperty("qHyperCube")]
-		VisualizationHyperCube HyperCube { get; set; }
-	}
 
 	/// <summary>
 	/// Used for layout for TreemapProperties

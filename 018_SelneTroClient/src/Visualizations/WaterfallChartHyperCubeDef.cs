@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace SelneTro.Client.Visualizations
 {
-    [Engine.PropertiesFor("SelneTro.Client.Visualizations.WaterfallChartHyperCube")]
+    [Garvovex.Engine.PropertiesFor("SelneTro.Client.Visualizations.WaterfallChartHyperCube")]
     public class WaterfallChartHyperCubeDef : Visualizations.VisualizationHyperCubeDef, IWaterfallChartHyperCubeDef
     {
 

@@ -7,7 +7,7 @@ namespace SelneTro.Client.Visualizations
     /// A measure's "qDef" holds the waterfall-specific definition type, so subtotal and value type
     /// are reached through Def.
     /// </summary>
-    [Engine.PropertiesFor("SelneTro.Client.Visualizations.WaterfallChartHyperCubeMeasure")]
+    [Garvovex.Engine.PropertiesFor("SelneTro.Client.Visualizations.WaterfallChartHyperCubeMeasure")]
     public class WaterfallChartHyperCubeMeasureDef : HyperCubeMeasureDef, IWaterfallChartHyperCubeMeasureDef
     {
 

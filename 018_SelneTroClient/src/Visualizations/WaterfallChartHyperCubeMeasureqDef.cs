@@ -7,7 +7,7 @@ namespace SelneTro.Client.Visualizations
     /// <summary>
     /// Adds the waterfall settings on top of the standard measure definition fields.
     /// </summary>
-    [Engine.PropertiesFor("SelneTro.Client.Visualizations.WaterfallChartHyperCubeMeasureq")]
+    [Garvovex.Engine.PropertiesFor("SelneTro.Client.Visualizations.WaterfallChartHyperCubeMeasureq")]
     public class WaterfallChartHyperCubeMeasureqDef : HyperCubeMeasureqDef, IWaterfallChartHyperCubeMeasureqDef
     {
 

@@ -3,7 +3,7 @@ namespace SelneTro.Client.Visualizations.Components
     using Newtonsoft.Json;
     using System.Collections.Generic;
     using Garvovex.Engine;
-    using Extensions;
+    using Garvovex.Engine.Extensions;
     using System.Linq;
 
     /// <summary>

@@ -2,7 +2,7 @@ namespace SelneTro.Client.Visualizations.Components
 {
     using Newtonsoft.Json;
     using Garvovex.Engine;
-    using Extensions;
+    using Garvovex.Engine.Extensions;
 
     /// <summary>
     /// A class representing kpi settings for range limits.

@@ -1,6 +1,6 @@
 namespace SelneTro.Client.Visualizations.Components
 {
-    using Extensions;
+    using Garvovex.Engine.Extensions;
     using Newtonsoft.Json;
     using Garvovex.Engine;
     using System.Collections.Generic;

@@ -4,7 +4,7 @@ namespace SelneTro.Client.Visualizations.Components
     using Garvovex.Engine;
     using System.Collections.Generic;
     using System.Linq;
-    using Extensions;
+    using Garvovex.Engine.Extensions;
 
     /// <summary>
     /// A class representing map background layer settings.

@@ -1,0 +1,35 @@
+namespace SelneTro.Client.Storytelling
+{
+	using System;
+	using System.Collections.Generic;
+	using Garvovex.Engine;
+	using Newtonsoft.Json;
+	using SelneTro.Client.Snapshot;
+
+	/// <summary>
+	/// The structure of <see cref="IStoryObjectViewDef"/>, read and written by its JSON names.
+	/// </summary>
+	public class StoryObjectViewDef : JsonObject, IStoryObjectViewDef
+	{
+		[JsonProperty("rank")]
+		public string Rank
+		{
+			get { return Get<string>("rank"); }
+			set { Set("rank", value); }
+		}
+
+		[JsonProperty("description")]
+		public string Description
+		{
+			get { return Get<string>("description"); }
+			set { Set("description", value); }
+		}
+
+		[JsonProperty("title")]
+		public string Title
+		{
+			get { return Get<string>("title"); }
+			set { Set("title", value); }
+		}
+	}
+}

@@ -1,0 +1,19 @@
+namespace SelneTro.Client.Visualizations
+{
+	using Newtonsoft.Json;
+	using Garvovex.Engine;
+	using Garvovex.Engine.Extensions;
+
+	/// <summary>
+	/// The structure of <see cref="IHyperCubeAttrExprDef"/>, read and written by its JSON names.
+	/// </summary>
+	public class HyperCubeAttrExprDef : NxAttrExprDef, IHyperCubeAttrExprDef
+	{
+		[JsonProperty("id")]
+		public AttrId Id
+		{
+			get { return Get<AttrId>("id"); }
+			set { Set("id", value); }
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using Newtonsoft.Json;
+using Garvovex.Engine;
+
+namespace SelneTro.Client.Visualizations.Picasso
+{
+    /// <summary>
+    /// The members of <see cref="DimensionAxis"/>.
+    /// </summary>
+    public interface IDimensionAxis : IAbstractStructure
+    {
+        [JsonProperty("show")]
+        DimensionAxisShow Show { get; set; }
+
+        [JsonProperty("label")]
+        DimensionAxisLabel Label { get; set; }
+
+        [JsonProperty("dock")]
+        DimensionAxisDock Dock { get; set; }
+    }
+}
