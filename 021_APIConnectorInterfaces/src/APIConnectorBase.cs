@@ -208,7 +208,7 @@ namespace APIConnectorInterfaces
         {
             // A request for the placeholder table always fails with the contact message, because
             // no loader exists for it.
-            if (requestPackage.TableName.EXT_AreSameLetters("OtherData".ToLower(), ignoreCase: true))
+            if (requestPackage.TableName.EXT_AreSameLetters("OtherData".ToLower()))
             {
                 // there is a table in this connector tagged with OtherData
                 if (tableSet.TablesAndLinkedTables.FirstOrDefault(t => (object)t.TaggedObject == OTHERDATA_TABLE_TAG) != null)
@@ -411,7 +411,7 @@ namespace APIConnectorInterfaces
                     var parsedException = WebExceptionDetails.FindAndParseWebException(e);
                     if (parsedException != null)
                     {
-                        message += ", " + parsedException.GetAsSummaryString(", ", withParams: false);
+                        message += ", " + parsedException.GetAsSummaryString(", ");
                     }
 
                     table.Rows.Add(new object[] {"false", message});

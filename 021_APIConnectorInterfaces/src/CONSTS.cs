@@ -1,6 +1,5 @@
-using APIConnectorInterfaces.AAA;
 using APIConnectorInterfaces.Exceptions;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 using APIConnectorInterfaces.Tables_and_Data;
 using APIConnectorInterfaces.Tables_and_Data.Sels;
@@ -105,6 +104,7 @@ namespace APIConnectorInterfaces
         public static readonly string MULTIPLE_INSTANCES_NOT_PERMITTED = "MULTIPLE_INSTANCES_NOT_PERMITTED";
         public static readonly string ProductName = "Garvovex Web Connectors";
         public static readonly string ProductNameNoSpaces = "GarvovexWebConnectors";
+        public static readonly string ConnectorsSubDirectory = "Connectors";
         public static readonly string StartupLogFile = "Startup_Log.txt";
         public static readonly string ServiceStartupLogFile = "Service_Startup_Log.txt";
         public static readonly string AppData = "App_Data";
@@ -324,7 +324,7 @@ namespace APIConnectorInterfaces
         public Func<ICache> GetUserSpecificCache { get; set; }
 
         //logging
-        public Func<IDalnebexLogger> GetLogger { get; set; }
+        public Func<IQwcLogger> GetLogger { get; set; }
 
         public Func<IInMemoryStore> GetConnectorAndUserScopedInMemoryStore { get; set; }
         public Func<IInMemoryStore> GetConnectorScopedInMemoryStore { get; set; }
@@ -357,9 +357,9 @@ namespace APIConnectorInterfaces
         /// </summary>
         private static readonly System.Xml.Linq.XElement serverMode = new System.Xml.Linq.XElement("ServerMode", !Environment.UserInteractive);
 
-        public static XElement GetXmlVersionOfLog(eLogLevel type, object sender, string msg, Exception excp, string id = null, Tables_and_Data.AdditionalInfo additionalInfo = null)
+        public static XElement GetXmlVersionOfLog(eLogLevel type, object sender, string msg, Exception excp, string id = null, AdditionalInfo additionalInfo = null)
         {
-            Tables_and_Data.AdditionalInfo finalAdditionalInfo = null;
+            AdditionalInfo finalAdditionalInfo = null;
 
             if (additionalInfo != null)
             {
@@ -369,7 +369,7 @@ namespace APIConnectorInterfaces
             }
             else
             {
-                finalAdditionalInfo = new Tables_and_Data.AdditionalInfo();
+                finalAdditionalInfo = new AdditionalInfo();
             }
             try
             {
@@ -390,12 +390,12 @@ namespace APIConnectorInterfaces
                     APIConnectorInterfaces.HTTP_and_Authorisation.WebExceptionDetails ourWebEx = APIConnectorInterfaces.HTTP_and_Authorisation.WebExceptionDetails.FindAndParseWebException(possibleWebEx);
                     if (ourWebEx != null)
                     {
-                        xWebExceptionStatusCode = new XElement(Tables_and_Data.AdditionalInfo.KEY_WEB_EX_STATUS_CODE, ourWebEx.StatusCode);
-                        xWebExceptionStatusDescription = new XElement(Tables_and_Data.AdditionalInfo.KEY_WEB_EX_STATUS_DESC, ourWebEx.StatusDescription);
-                        xWebException = new XElement(Tables_and_Data.AdditionalInfo.KEY_WEB_EX_EXCP, Helpers.Xml.CleanInvalidXmlChars(ourWebEx.WebException.ToString()));
+                        xWebExceptionStatusCode = new XElement(AdditionalInfo.KEY_WEB_EX_STATUS_CODE, ourWebEx.StatusCode);
+                        xWebExceptionStatusDescription = new XElement(AdditionalInfo.KEY_WEB_EX_STATUS_DESC, ourWebEx.StatusDescription);
+                        xWebException = new XElement(AdditionalInfo.KEY_WEB_EX_EXCP, Helpers.Xml.CleanInvalidXmlChars(ourWebEx.WebException.ToString()));
                         if (!string.IsNullOrEmpty(ourWebEx.ResponseBody))
                         {
-                            xWebExceptionReponse = new XElement(Tables_and_Data.AdditionalInfo.KEY_WEB_EX_RESPONSE, Helpers.Xml.CleanInvalidXmlChars(ourWebEx.ResponseBody));
+                            xWebExceptionReponse = new XElement(AdditionalInfo.KEY_WEB_EX_RESPONSE, Helpers.Xml.CleanInvalidXmlChars(ourWebEx.ResponseBody));
                         }
                         var allowedHeaders = ourWebEx.Headers.Where(a =>
                         {
@@ -446,7 +446,7 @@ namespace APIConnectorInterfaces
                         APIConnectorException apiEx = excp as APIConnectorException;
                         if (apiEx.Sender != null)
                         {
-                            xSender = new XElement(Tables_and_Data.AdditionalInfo.KEY_SENDER, Helpers.Xml.CleanInvalidXmlChars(apiEx.Sender.ToString()));
+                            xSender = new XElement(AdditionalInfo.KEY_SENDER, Helpers.Xml.CleanInvalidXmlChars(apiEx.Sender.ToString()));
                         }
                         if (apiEx.AdditionalInfo != null)
                         {

@@ -23,11 +23,32 @@ namespace APIConnectorInterfaces
         QCS,
         QSEoK,
         QSEoW,
+        Desktop = Standalone,
+        Seashells = QSEoK,
+        SeashellsStandalone = QSEoW,
+        Qseow = QSEoW,
+        K8S = QSEoK,
+        K8s = QSEoK,
+        GarvovexCloud = QCS,
+        WINDOWS,
+        BROWSER,
+        COMBINED,
+        DataPrep,
     }
     public enum eConnectorVariant
     {
         Standalone,
         Metadata,
         WSP,
+        Garvovex = Standalone,
+        Default = Standalone,
+        Sense = Metadata,
+        STANDARD = Metadata,
+        Source = Metadata,
+        Partner = WSP,
+        Web = WSP,
+        FILE = WSP,
+        Integration,
+        StagingDatabaseOnly,
 	}
 }

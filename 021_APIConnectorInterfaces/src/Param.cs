@@ -1,6 +1,6 @@
 using System.Text;
 using APIConnectorInterfaces.Interfaces.Connector_Interfaces;
-using Helpers;
+using static APIConnectorInterfaces.Helpers;
 
 namespace APIConnectorInterfaces
 {

@@ -1,5 +1,6 @@
 using APIConnectorInterfaces.Exceptions;
 using APIConnectorInterfaces.Tables_and_Data.Parameters;
+using APIConnectorInterfaces.Interfaces.Connector_Services;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;

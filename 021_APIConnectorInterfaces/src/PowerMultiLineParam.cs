@@ -1,5 +1,5 @@
 using System;
-using Helpers;
+using static APIConnectorInterfaces.Helpers;
 
 namespace APIConnectorInterfaces
 {

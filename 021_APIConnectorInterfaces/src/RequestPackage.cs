@@ -11,7 +11,7 @@ using APIConnectorInterfaces.Interfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 using APIConnectorInterfaces.RawResponse;
 using APIConnectorInterfaces.Tables_and_Data;
-using Helpers;
+using static APIConnectorInterfaces.Helpers;
 
 namespace APIConnectorInterfaces
 {

@@ -32,5 +32,13 @@ namespace APIConnectorInterfaces
         {
             return thisString.Split(new[] { s }, stringSplitOptions);
         }
+
+        /// <summary>
+        /// Drops a leading byte order mark (U+FEFF), which decoded text may keep.
+        /// </summary>
+        public static string RemoveBom(this string thisString)
+        {
+            return thisString?.TrimStart('\uFEFF');
+        }
     }
 }

@@ -10,7 +10,7 @@ using System.Collections.Specialized;
 using System.Text;
 using APIConnectorInterfaces.Interfaces.Connector_Interfaces;
 using APIConnectorInterfaces.Exceptions;
-using Helpers;
+using static APIConnectorInterfaces.Helpers;
 
 namespace APIConnectorInterfaces {
 	/// <summary>

@@ -1,6 +1,6 @@
 using APIConnectorInterfaces.Exceptions;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
-using Helpers;
+using static APIConnectorInterfaces.Helpers;
 using System.Xml;
 
 namespace APIConnectorInterfaces

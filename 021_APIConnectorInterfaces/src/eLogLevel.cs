@@ -9,5 +9,10 @@ namespace APIConnectorInterfaces
         Warn = 3,
         Error = 4,
         Off = 5,
+        TRACE = Trace,
+        trace = Trace,
+        INFO = Info,
+        WARN = Warn,
+        ERROR = Error,
     }
 }

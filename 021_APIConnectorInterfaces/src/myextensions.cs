@@ -3,6 +3,7 @@ using APIConnectorInterfaces.HTTP_and_Authorisation.OAuth1;
 using APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2;
 using APIConnectorInterfaces.Interfaces.Connector_Interfaces;
 using APIConnectorInterfaces.Tables_and_Data.Parameters;
+using APIConnectorInterfaces.Tables_and_Data;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -24,6 +25,14 @@ namespace APIConnectorInterfaces
     /// </summary>
     public static class MyExtensions
     {
+        /// <summary>
+        /// The exception and the messages of the types that failed to load.
+        /// </summary>
+        public static string ReflectionTypeLoadExceptionToString(this System.Reflection.ReflectionTypeLoadException ex)
+        {
+            return ex + Environment.NewLine + string.Join(Environment.NewLine, ex.LoaderExceptions.Where(e => e != null).Select(e => e.Message));
+        }
+
         public static bool EXT_AreFst3DigitsSame(this Version v1, Version v2)
         {
             return v1.Build == v2.Build && v1.Major == v2.Major && v1.Minor == v2.Minor;

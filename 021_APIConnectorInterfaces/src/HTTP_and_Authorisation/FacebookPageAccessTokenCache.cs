@@ -1,5 +1,5 @@
 using System;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2;
 using APIConnectorInterfaces.Interfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
@@ -16,7 +16,7 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation
         readonly string _rootUrl;
         readonly IOAuth2APIHelper _oauth2APIHelper;
         readonly IOAuth2AccessTokenCachingService _tokenCachingService;
-        readonly IDalnebexLogger _logger;
+        readonly IQwcLogger _logger;
 
         private readonly object _lock = new object();
 
@@ -24,7 +24,7 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation
             string rootUrl,
             IOAuth2APIHelper oauth2ApiHelper,
             IOAuth2AccessTokenCachingService tokenCachingService,
-            IDalnebexLogger logger)
+            IQwcLogger logger)
         {
             _rootUrl = rootUrl;
             _oauth2APIHelper = oauth2ApiHelper;

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 
 
 namespace APIConnectorInterfaces.HTTP_and_Authorisation

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.Implementations;
 
 namespace APIConnectorInterfaces.HTTP_and_Authorisation

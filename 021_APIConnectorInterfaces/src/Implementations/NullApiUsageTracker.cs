@@ -7,7 +7,7 @@ namespace APIConnectorInterfaces.Implementations
     /// <summary>
     /// Tracks nothing and reports no stored logs.
     /// </summary>
-    class NullApiUsageTracker : IAPIUsageTracker, ILogReader
+    public class NullApiUsageTracker : IAPIUsageTracker, ILogReader
     {
         public IEnumerable<LogFile> GetIDs()
         {

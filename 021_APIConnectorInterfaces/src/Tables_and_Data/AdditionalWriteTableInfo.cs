@@ -1,5 +1,3 @@
-using APIConnectorInterfaces.AAA;
-using APIConnectorInterfaces.HTTP_and_Authorisation.HTTPSuccessSpec;
 using APIConnectorInterfaces.Interfaces.Connector_Interfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 

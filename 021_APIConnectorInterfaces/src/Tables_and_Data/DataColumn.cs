@@ -45,19 +45,4 @@ namespace APIConnectorInterfaces.Tables_and_Data
             d.ExtendedProperties[KEY_DATA_COLUMN_RENDERER] = renderer;
         }
     }
-
-    public class DataColumnTag
-    {
-        public eDataType DataType { get; set; }
-        public string DateFormat { get; set; }
-        public string GetSummary()
-        {
-            return string.Format("DataType={0}, DateFormat={1}", DataType, DateFormat);
-        }
-
-        /// <summary>
-        /// By default no string is treated as null. Replace this to mark sentinel values as nulls.
-        /// </summary>
-        public Func<string, bool> IsValueNull = str => false;
-    }
 }

@@ -103,7 +103,7 @@ namespace APIConnectorInterfaces.Tables_and_Data
         public void ValidateConnectionCheckTable(DataTable dt)
         {
             if (_ValidateConnectionCheckTable == null)
-            { throw new DalnebexException("No _ValidateConnectionCheckTable set."); }
+            { throw new QwcException("No _ValidateConnectionCheckTable set."); }
             _ValidateConnectionCheckTable(dt);
         }
 
@@ -196,7 +196,7 @@ namespace APIConnectorInterfaces.Tables_and_Data
         {
             if (this.IsRaw)
             {
-                throw new DalnebexException("A schema is being set for a table which is configured as Raw (" + Name + ") which is not expected.");
+                throw new QwcException("A schema is being set for a table which is configured as Raw (" + Name + ") which is not expected.");
             }
             Schema = schema;
             return this;
@@ -249,7 +249,7 @@ namespace APIConnectorInterfaces.Tables_and_Data
                 case eParameterGroupMode.Required:
                     return this.AddParameterSets(ParameterSetCreator.Required(requiredParams));
                 default:
-                    throw new DalnebexException($"TableDefinition.As requested with unsupported {nameof(eParameterGroupMode)} '{groupMode}");
+                    throw new QwcException($"TableDefinition.As requested with unsupported {nameof(eParameterGroupMode)} '{groupMode}");
             }
         }
 
@@ -330,7 +330,9 @@ namespace APIConnectorInterfaces.Tables_and_Data
             Csv = 1,
             Tsv = 2,
             BinaryFile = 3,
-            Text = 4
+            Text = 4,
+            Binary = BinaryFile,
+            XML = Xml
         };
 
         /// <summary>
@@ -341,7 +343,7 @@ namespace APIConnectorInterfaces.Tables_and_Data
         {
             if (this.Schema != null)
             {
-                throw new DalnebexException("A schema is set for a table which is being configured as Raw (" + Name + ") which is not expected.");
+                throw new QwcException("A schema is set for a table which is being configured as Raw (" + Name + ") which is not expected.");
             }
             IsRaw = true;
             RawDataTypes = possibleDataTypes.ToList();

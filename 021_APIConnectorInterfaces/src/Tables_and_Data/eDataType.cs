@@ -17,6 +17,12 @@ namespace APIConnectorInterfaces.Tables_and_Data
         /// <summary>
         /// Geopoint holds a geographic location value.
         /// </summary>
-        Geopoint
+        Geopoint,
+        Text = String,
+        Number = Decimal,
+        DateTime = Datetime,
+        DATE_TIME = Datetime,
+        DATE = Date,
+        TIME = Time
     }
 }

@@ -12,6 +12,15 @@ namespace APIConnectorInterfaces.Tables_and_Data
         /// <summary>
         /// A user editing parameters or viewing logs in the web pages.
         /// </summary>
-        WebUserInterface
+        WebUserInterface,
+        LIVE = DataRequest,
+        Desktop = DataRequest,
+        Load = DataRequest,
+        eRuntime = DataRequest,
+        Production = DataRequest,
+        Preview = WebUserInterface,
+        ForUIPreview = WebUserInterface,
+        eLoadContextPreview = WebUserInterface,
+        SelneTro
     }
 }

@@ -14,6 +14,8 @@ namespace APIConnectorInterfaces.Tables_and_Data
         Sync,
         Parallel,
         Batch,
-        Auto
+        Auto,
+        Unset = Single,
+        Default = Single
     }
 }

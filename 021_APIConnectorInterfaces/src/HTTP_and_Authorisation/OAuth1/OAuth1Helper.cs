@@ -9,7 +9,7 @@ using System.Text;
 
 using APIConnectorInterfaces.Exceptions;
 
-using Helpers;
+using static APIConnectorInterfaces.Helpers;
 
 using Newtonsoft.Json;
 

@@ -1,6 +1,6 @@
 namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2
 {
-    using Helpers;
+    using static Helpers;
 
     /// <summary>
     /// This is the data we need from QMC for the connector we are to upgrade

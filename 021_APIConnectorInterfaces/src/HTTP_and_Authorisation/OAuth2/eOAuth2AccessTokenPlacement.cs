@@ -11,6 +11,9 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2
         /// </summary>
         InUrlAs_access_token,
         BearerHeader,
-        tokenHeader
+        tokenHeader,
+        QueryString = InUrlAs_access_token,
+        AuthorizationHeaderBearer = BearerHeader,
+        AuthorizationHeaderToken = tokenHeader
     }
 }

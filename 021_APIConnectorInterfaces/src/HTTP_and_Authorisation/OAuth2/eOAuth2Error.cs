@@ -13,6 +13,12 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2
         ExpiredState,
         ExpiryParseError,
         PkceVerifierNotFound,
-        Unexpected = 10
+        eCouldNotParseRedirect,
+        Unexpected = 10,
+        eOAuth2CodeIsEmptyAndConnectionHasFlagRequired = MissingCodeParameter,
+        eCouldNotLoadGetTokenStoredState = NoStoredState,
+        eReceivedMismatchedRedirect = MismatchedState,
+        eReceivedExpiredRedirect = ExpiredState,
+        eCouldNotLoadChallenge = PkceVerifierNotFound
     }
 }

@@ -15,6 +15,8 @@ namespace APIConnectorInterfaces.Interfaces.Connector_Interfaces
         Alpha,
         Beta,
         Standard,
-        Premium
+        Premium,
+        Medium = Standard,
+        Advanced = Premium
     }
 }

@@ -13,6 +13,20 @@ namespace APIConnectorInterfaces.Interfaces.Connector_Interfaces
         QvxFile,
         Xml,
         Json,
-        Raw
+        Raw,
+        Tab = TabSeparatedFile,
+        TSV = TabSeparatedFile,
+        CSV = CommaSeparatedFile,
+        Csv = CommaSeparatedFile,
+        Html = HtmlTable,
+        HTML = HtmlTable,
+        QVX = QvxFile,
+        XML = Xml,
+        JSON = Json,
+        raw = Raw,
+        NativeTable,
+        TableWriter,
+        Helix,
+        Streamed
     }
 }

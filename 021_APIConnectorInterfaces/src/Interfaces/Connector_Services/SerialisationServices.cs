@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 
 
 namespace APIConnectorInterfaces.Interfaces.Connector_Services
@@ -16,7 +16,7 @@ namespace APIConnectorInterfaces.Interfaces.Connector_Services
     {
         private readonly string _dirName;
         private readonly string _fileName;
-        private readonly IDalnebexLogger _logger;
+        private readonly IQwcLogger _logger;
         private readonly bool _superVerbose;
         /// <summary>
         /// Two seconds to get the machine-wide lock; past that the call fails, which GetObject logs
@@ -24,7 +24,7 @@ namespace APIConnectorInterfaces.Interfaces.Connector_Services
         /// </summary>
         private static readonly TimeSpan maxWaitTime = TimeSpan.FromSeconds(2);
 
-        public FileBasedSerialisationService(string fileName, IDalnebexLogger logger, bool superVerbose = false)
+        public FileBasedSerialisationService(string fileName, IQwcLogger logger, bool superVerbose = false)
         {
             _fileName = fileName;
             _dirName = new FileInfo(_fileName).DirectoryName;

@@ -61,7 +61,7 @@ namespace APIConnectorInterfaces.Tables_and_Data.Parameters
                 }
                 catch (Exception ex)
                 {
-                    throw new DalnebexException($"Error decrypting value (length {valFromUrlOrSettings.Length}) of key {key}. Please ensure this has been correctly generated.", ex);
+                    throw new QwcException($"Error decrypting value (length {valFromUrlOrSettings.Length}) of key {key}. Please ensure this has been correctly generated.", ex);
                 }
             }
             else

@@ -1,6 +1,5 @@
 using APIConnectorInterfaces.Exceptions;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
-using APIConnectorInterfaces.Tables_and_Data.ValueSourcesInParameters;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -159,7 +158,7 @@ namespace APIConnectorInterfaces.Tables_and_Data.Parameters {
 					if (parameterBase is ParameterSimple) {
 						ParameterSimple param = parameterBase as ParameterSimple;
 						var mode = param.ParameterMode;
-						string value = param.GetValueFromContext(eEnvironment.WebUserInterface, false);
+						string value = param.GetValueFromContext(eEnvironment.WebUserInterface, false, null);
 						// Settings-only parameters never appear in the query string.
 						if (mode != eInputParameterMode.TrySettingsOnly) {
 							if (!String.IsNullOrEmpty(value)) {

@@ -7,6 +7,7 @@ namespace APIConnectorInterfaces.Tables_and_Data.Parameters
     {
         None,
         DontInclude,
-        OnlyIncludeIfNotDefault
+        OnlyIncludeIfNotDefault,
+        Always
     }
 }

@@ -13,8 +13,20 @@ namespace APIConnectorInterfaces.Tables_and_Data.Parameters
 
         TryUrlFallBackOnSettings,
 
-        TrySettingsOnly
+        TrySettingsOnly,
 
-       
+        onlyTryUrlInWebServerOnlyTrySettingsInUI = OnlyTryUrlInWebServerOnlyTrySettingsInUI,
+        tryUrlFallBackOnSettings = TryUrlFallBackOnSettings,
+        trySettingsOnly = TrySettingsOnly,
+
+        /// <summary>
+        /// Required and Optional look values up as the default mode does; whether a value must be
+        /// given is decided by the table (AsRequired, AsOptional).
+        /// </summary>
+        Required = OnlyTryUrlInWebServerOnlyTrySettingsInUI,
+        Optional = OnlyTryUrlInWebServerOnlyTrySettingsInUI,
+        NotUsed,
+        SingleUse,
+        Mashup
     }
 }

@@ -19,6 +19,15 @@ namespace APIConnectorInterfaces.Tables_and_Data.Parameters
         PasswordInput,
         MultiLineTextBox,
         CheckedList,
-        FileUpload
+        FileUpload,
+        RadioButton,
+        SimpleDropdown = DropDown,
+        ListControl = DropDown,
+        TextDDItemsSelectable = DropDownWhichAllowsText,
+        CheckBox = CheckedList,
+        CheckedListControl = CheckedList,
+        TextBox = PasswordInput,
+        TextArea = MultiLineTextBox,
+        FileUploadControl = FileUpload
     }
 }

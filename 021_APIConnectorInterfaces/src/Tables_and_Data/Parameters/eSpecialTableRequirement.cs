@@ -21,5 +21,13 @@ namespace APIConnectorInterfaces.Tables_and_Data.Parameters
         /// This table reads state saved earlier by a related table.
         /// </summary>
         RequiresStoredDataFromRelatedTable,
+        AllSelectorsRequired,
+        MustStartWithLoadStatement,
+        ResourceTable,
+        ObjectTypeTable,
+        SaveObjectTable,
+        AnalyticTable,
+        TableWritesToDisk = WritesDataToDisk,
+        TableIsReadFromDisk = ReadsDataFromDisk,
     }
 }

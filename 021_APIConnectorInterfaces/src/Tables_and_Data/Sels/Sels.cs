@@ -17,7 +17,7 @@ namespace APIConnectorInterfaces.Tables_and_Data.Sels
         /// Falls back to XPath2 only when XPath gives null or empty, so an empty string result
         /// still triggers the second lookup.
         /// </summary>
-        public override string GetValue(IDalnebexLogger logger, XmlNode n, XmlNamespaceManager xmlNamespaceManager)
+        public override string GetValue(IQwcLogger logger, XmlNode n, XmlNamespaceManager xmlNamespaceManager)
         {
             var value = this.GetValueInternal(logger, n, xmlNamespaceManager, XPath);
             if (string.IsNullOrEmpty(value))

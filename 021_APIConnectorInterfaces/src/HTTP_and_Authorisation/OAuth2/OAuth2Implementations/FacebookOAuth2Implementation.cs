@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text;
-using APIConnectorInterfaces.Entities.API_Usage_Tracker;
 using APIConnectorInterfaces.Exceptions;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 

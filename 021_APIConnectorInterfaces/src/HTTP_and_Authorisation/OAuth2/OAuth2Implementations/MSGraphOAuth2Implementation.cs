@@ -1,5 +1,3 @@
-using APIConnectorInterfaces.Attributes;
-using APIConnectorInterfaces.Entities.API_Usage_Tracker;
 using APIConnectorInterfaces.Exceptions;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 using System;
@@ -24,10 +22,10 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2.OAuth2Implementat
         private readonly string _clientSecret;
         private readonly Func<ClientDetails> _getClientDetails;
         private readonly IAPIUsageTracker _apiTracker;
-        private readonly IDalnebexLogger _logger;
+        private readonly IQwcLogger _logger;
         private readonly string _scopes;
 
-        public MSGraphOAuth2Implementation(string clientId, string clientSecret, string scopes, Func<ClientDetails> getClientDetailsFunc, IAPIUsageTracker apiTracker, IDalnebexLogger logger)
+        public MSGraphOAuth2Implementation(string clientId, string clientSecret, string scopes, Func<ClientDetails> getClientDetailsFunc, IAPIUsageTracker apiTracker, IQwcLogger logger)
         {
             _clientId = clientId;
             _clientSecret = clientSecret;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using APIConnectorInterfaces.Attributes;
-using APIConnectorInterfaces.Entities.API_Usage_Tracker;
 using APIConnectorInterfaces.Exceptions;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 
@@ -27,7 +25,7 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2.OAuth2Implementat
         private readonly string _redirectUrl;
         private readonly Func<MsOAuth2ClientDetails> _getClientDetails;
         private readonly IAPIUsageTracker _tracker;
-        private readonly IDalnebexLogger _logger;
+        private readonly IQwcLogger _logger;
 
         private static readonly string UserReadScope = "User.Read";
         /// <summary>
@@ -46,12 +44,12 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2.OAuth2Implementat
             "client_secret"
         };
 
-        public MsOAuth2Helper(string clientId, string clientSecret, Func<MsOAuth2ClientDetails> getClientDetails, IAPIUsageTracker tracker, IDalnebexLogger logger) : 
+        public MsOAuth2Helper(string clientId, string clientSecret, Func<MsOAuth2ClientDetails> getClientDetails, IAPIUsageTracker tracker, IQwcLogger logger) : 
             this(DefaultAuthenticationEndpoint, clientId, clientSecret, CONSTS.GARVOVEX_REDIRECT_URL_v3, getClientDetails, tracker, logger)
         {
         }
         
-        public MsOAuth2Helper(string authenticationEndpoint , string clientId, string clientSecret, string redirectUrl, Func<MsOAuth2ClientDetails> getClientDetails, IAPIUsageTracker tracker, IDalnebexLogger logger)
+        public MsOAuth2Helper(string authenticationEndpoint , string clientId, string clientSecret, string redirectUrl, Func<MsOAuth2ClientDetails> getClientDetails, IAPIUsageTracker tracker, IQwcLogger logger)
         {
             _oAuthUrl =  authenticationEndpoint + AuthUrl;
             _oAuthTokenUrl = authenticationEndpoint +  TokenUrl;

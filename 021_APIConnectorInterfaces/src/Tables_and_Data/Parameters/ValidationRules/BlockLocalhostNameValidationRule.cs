@@ -1,5 +1,5 @@
 using APIConnectorInterfaces.Exceptions;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using System;
 
 namespace APIConnectorInterfaces.Tables_and_Data.Parameters.ValidationRules {

@@ -1,6 +1,6 @@
 using System;
 using APIConnectorInterfaces.Exceptions;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using Validation = APIConnectorInterfaces.Helpers.Validation;
 
 namespace APIConnectorInterfaces.Tables_and_Data.Parameters.ValidationRules {

@@ -1,5 +1,5 @@
 using APIConnectorInterfaces.Exceptions;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using System;
 using Validation = APIConnectorInterfaces.Helpers.Validation;
 

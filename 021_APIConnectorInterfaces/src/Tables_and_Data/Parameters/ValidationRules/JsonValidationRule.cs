@@ -1,5 +1,5 @@
 using System;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 
 namespace APIConnectorInterfaces.Tables_and_Data.Parameters.ValidationRules {
 	/// <summary>

@@ -1,4 +1,4 @@
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using System;
 
 namespace APIConnectorInterfaces.Tables_and_Data.Parameters.ValidationRules {
