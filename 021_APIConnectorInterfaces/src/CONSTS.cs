@@ -165,6 +165,7 @@ namespace APIConnectorInterfaces
         public static class CustomSensePropertyTypes
         {
             public static readonly string dalnebexSearchControl = "dalnebexSearchControl";
+            public static readonly string qwcSearchControl = dalnebexSearchControl;
         }
 
         public static class FormatStrings

@@ -29,6 +29,14 @@ namespace APIConnectorInterfaces
                 return JsonConvert.DeserializeObject<T>(json, JsonDefaultSettings);
             }
 
+            /// <summary>
+            /// For reading a few members of a reply without a class for it.
+            /// </summary>
+            public static dynamic FromJson(string json)
+            {
+                return JsonConvert.DeserializeObject(json, JsonDefaultSettings);
+            }
+
             public static string ToJson(object o, bool indented)
             {
                 var settings = JsonDefaultSettings;

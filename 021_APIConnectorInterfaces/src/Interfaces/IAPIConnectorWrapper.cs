@@ -11,5 +11,10 @@ namespace APIConnectorInterfaces.Interfaces
         IAPIConnector Connector { get; }
         IAPIConnectorServices ConnectorServices { get; }
 
+        /// <summary>
+        /// The DLL the connector was loaded from, or null when it was created in process.
+        /// </summary>
+        string DLLContainingConnector { get; }
+
     }
 }

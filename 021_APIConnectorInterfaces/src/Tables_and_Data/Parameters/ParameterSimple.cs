@@ -159,7 +159,8 @@ namespace APIConnectorInterfaces.Tables_and_Data.Parameters
         public enum ePossibleValueSource
         {
             Static,
-            RunCommand
+            RunCommand,
+            ListFromFile
         }
 
         public ePossibleValueSource PossibleValueSource { get; set; }
