@@ -5,7 +5,7 @@ using System.Net;
 using System.Text;
 using APIConnectorInterfaces;
 using APIConnectorInterfaces.Exceptions;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.HTTP_and_Authorisation;
 using APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2;
 using APIConnectorInterfaces.Interfaces.Connector_Services;

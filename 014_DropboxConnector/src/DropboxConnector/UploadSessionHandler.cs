@@ -2,7 +2,7 @@ using APIConnector.Interfaces;
 using APIConnectorInterfaces.Exceptions;
 using APIConnectorInterfaces.HTTP_and_Authorisation;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 
 namespace DropboxConnector
 {
