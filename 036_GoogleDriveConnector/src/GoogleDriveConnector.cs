@@ -8,7 +8,7 @@ using GoogleDriveConnector.GoogleDriveUpload;
 using APIConnectorInterfaces;
 using APIConnectorInterfaces.Exceptions;
 using APIConnectorInterfaces.GrpcSupport;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.HTTP_and_Authorisation;
 using APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2;
 using APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2.OAuth2Implementations;
@@ -206,7 +206,7 @@ namespace GoogleDriveConnector
 				Notes =
 					"This can be obtained from the downloadUrl column of the ListFiles table for the file you wish to access.",
 				ParameterMode = eInputParameterMode.Required
-			}.AddValidationRule(new BlockLocalhostUrlValidationRule(allowEmbeddedIp6: true));
+			}.AddValidationRule(new BlockLocalhostUrlValidationRule(shouldBlock: true));
 
 			pGID = new ParameterSimple("gidOverride")
 			{

@@ -65,8 +65,9 @@ namespace GoogleDriveConnector
                         eHTTPMethod.GET,
                         GoogleDriveConnector.API_ROOT_DRIVE_V2 + "/files/" + _fileId + "?alt=media",
                         _refreshToken,
+                        enclosedEntity: null,
                         state:state,
-                        requestLoggingConfig: requestLoggingConfig,
+                        callConfig: requestLoggingConfig,
                         trackingInfo: TrackingInfo.Table(_tableName));
                 }
                 finally

@@ -11,7 +11,7 @@ using APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2;
 using APIConnectorInterfaces.HTTP_and_Authorisation.Retry;
 using APIConnectorInterfaces.Interfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 
 namespace GoogleDriveConnector.GoogleDriveUpload
 {
