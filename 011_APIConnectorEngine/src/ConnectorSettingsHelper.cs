@@ -5,7 +5,7 @@ using System.Reflection;
 using System.Xml;
 using APIConnectorInterfaces;
 using APIConnectorInterfaces.Exceptions;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 
 namespace APIConnectorEngine

@@ -21,6 +21,16 @@ namespace APIConnectorEngine
             }
         }
 
+        public string GetOverride(string connectorId, string key, string defaultValue)
+        {
+            return Get(connectorId, key);
+        }
+
+        public bool AllowLocalHostAccess(string connectorId)
+        {
+            return false;
+        }
+
         public string GetClientId(string connectorId)
         {
             return Get(connectorId, "dummy");

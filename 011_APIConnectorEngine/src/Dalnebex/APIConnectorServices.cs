@@ -9,7 +9,7 @@ using APIConnectorInterfaces.HTTP_and_Authorisation;
 using APIConnectorInterfaces.Interfaces.Connector_Interfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 using APIConnectorInterfaces.Exceptions;
-using APIConnectorInterfaces.Dalnebex;
+using APIConnectorInterfaces.Qwc;
 
 
 namespace APIConnectorEngine.Dalnebex
@@ -24,7 +24,7 @@ namespace APIConnectorEngine.Dalnebex
         private readonly IAPIUsageTracker _apiTracker;
         private readonly ICache _cache;
         private readonly IDataHelper _dataHelper;
-        private readonly IDalnebexLogger _logger;
+        private readonly IQwcLogger _logger;
         private readonly IInMemoryStore _connectorAndUserInMemoryStore;
         private readonly Func<string, ISerialisationService> _connectorAndUserScopedSerialisationService;
         private readonly Func<string, ISerialisationService> _connectorScopedSerialisationService;
@@ -34,7 +34,7 @@ namespace APIConnectorEngine.Dalnebex
         private readonly IEncryptor _paramEncryptor;
 
         /// <summary>
-        /// Throws DalnebexException when the logger, settings storer or API call logger factory is
+        /// Throws QwcException when the logger, settings storer or API call logger factory is
         /// null or returns null; the cache factory is checked the same way only when a cache is
         /// needed.
         /// </summary>
@@ -57,7 +57,7 @@ namespace APIConnectorEngine.Dalnebex
             // it as a constructor argument.
             if (cfg.GetLogger == null)
             {
-                throw new DalnebexException("cfg.GetLogger is null.");
+                throw new QwcException("cfg.GetLogger is null.");
             }
             else
             {
@@ -65,7 +65,7 @@ namespace APIConnectorEngine.Dalnebex
             }
             if (_logger == null)
             {
-                throw new DalnebexException("cfg.GetLogger() returned null.");
+                throw new QwcException("cfg.GetLogger() returned null.");
             }
 
             _dataHelper = new Connector_Services.DataHelper(_logger);
@@ -75,19 +75,19 @@ namespace APIConnectorEngine.Dalnebex
                 _settingsStorer = cfg.GetUserSpecificSettingsStorer();
                 if (_settingsStorer == null)
                 {
-                    throw new DalnebexException("cfg.GetUserSpecificSettingsStorer() returned null.");
+                    throw new QwcException("cfg.GetUserSpecificSettingsStorer() returned null.");
                 }
             }
             else
             {
-                throw new DalnebexException("cfg.GetUserSpecificSettingsStorer is null.");
+                throw new QwcException("cfg.GetUserSpecificSettingsStorer is null.");
             }
 
 
 
             if (cfg.GetUserSpecificAPICallLogger == null)
             {
-                throw new DalnebexException("cfg.GetUserSpecificAPICallLogger is null.");
+                throw new QwcException("cfg.GetUserSpecificAPICallLogger is null.");
             }
             else
             {
@@ -95,7 +95,7 @@ namespace APIConnectorEngine.Dalnebex
             }
             if (_apiTracker == null)
             {
-                throw new DalnebexException("cfg.GetUserSpecificAPICallLogger() returned null.");
+                throw new QwcException("cfg.GetUserSpecificAPICallLogger() returned null.");
             }
 
 
@@ -121,12 +121,12 @@ namespace APIConnectorEngine.Dalnebex
                     _cache = cfg.GetUserSpecificCache();
                     if (_cache == null)
                     {
-                        throw new DalnebexException("cfg.GetUserSpecificCache() returned null.");
+                        throw new QwcException("cfg.GetUserSpecificCache() returned null.");
                     }
                 }
                 else
                 {
-                    throw new DalnebexException("cfg.GetUserSpecificCache is null.");
+                    throw new QwcException("cfg.GetUserSpecificCache is null.");
                 }
             }
             else
@@ -162,7 +162,7 @@ namespace APIConnectorEngine.Dalnebex
 
         ISettingsStorer IAPIConnectorServices.Settings => _settingsStorer;
 
-        IDalnebexLogger IAPIConnectorServices.Logger => _logger;
+        IQwcLogger IAPIConnectorServices.Logger => _logger;
 
         void IAPIConnectorServices.AttemptToShowUserBalloon(string message)
         {

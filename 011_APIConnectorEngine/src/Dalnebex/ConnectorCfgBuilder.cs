@@ -50,5 +50,13 @@ namespace APIConnectorEngine.Dalnebex
             var listingInstalledConnectorsUserId = "NA_UserIndependentInMemoryList_UserID";
             return BuildCfg(listingInstalledConnectorsUserId, connectorContext, connectorSettings);
         }
+
+        /// <summary>
+        /// Configurations for listing connectors outside a host: dummy settings, standalone or
+        /// integrated in Sense.
+        /// </summary>
+        public static ConnectorCfg StandaloneTestServices => BuildCfg("TestUser", ConnectorContext.Standalone, new NullConnectorSettings());
+
+        public static ConnectorCfg SenseIntegratedTestServices => BuildCfg("TestUser", ConnectorContext.QSEoW_Metadata, new NullConnectorSettings());
     }
 } // APIConnectorEngine.Qwc

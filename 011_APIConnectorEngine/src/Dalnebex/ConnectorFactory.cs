@@ -21,18 +21,23 @@ namespace APIConnectorEngine.Dalnebex
         private readonly IConnectorFilter _connectorFilter;
 
         /// <summary>
+        /// The other connectors live in assemblies outside this tree; their registrations are
+        /// built only with CONNECTORS_OUTSIDE_THIS_TREE.
         /// Add throws on a duplicate key, so a repeated id here would make the type initialiser
         /// fail on first use.
         /// </summary>
         static ConnectorFactory()
         {
             _connectorCreators = new SortedDictionary<string, Func<IAPIConnector>>();
+#if CONNECTORS_OUTSIDE_THIS_TREE
             _connectorCreators.Add("AmazonS3Connector", () => new AmazonS3Connector.AmazonS3Connector());
             _connectorCreators.Add("AYLIEN_NewsConnectorV2", () => new AYLIEN_NewsConnectorV2.AYLIEN_NewsConnectorV2());
             _connectorCreators.Add("AYLIEN_SentimentConnector", () => new AYLIEN_SentimentConnector.AYLIEN_SentimentConnector());
             _connectorCreators.Add("AzureStorageConnector", () => new AzureStorageConnector.AzureStorageConnector());
             _connectorCreators.Add("BitlyConnectorV2", () => new BitlyConnectorV2.BitlyConnectorV2());
+#endif
             _connectorCreators.Add("DropboxConnector", () => new DropboxConnector.DropboxConnector());
+#if CONNECTORS_OUTSIDE_THIS_TREE
             _connectorCreators.Add("FacebookInsightsConnector", () => new FacebookInsightsConnector.FacebookInsightsConnector());
             _connectorCreators.Add("GitHubConnector", () => new GitHubConnector.GitHubConnector());
             _connectorCreators.Add("GoogleAdManagerConnector", () => new GoogleAdManager.GoogleAdManagerConnector());
@@ -40,7 +45,9 @@ namespace APIConnectorEngine.Dalnebex
             _connectorCreators.Add("GoogleAnalyticsConnector", () => new GoogleAnalyticsConnector.GoogleAnalyticsConnector());
             _connectorCreators.Add("GoogleCalendarConnector", () => new GoogleCalendarConnector.GoogleCalendarConnector());
             _connectorCreators.Add("GoogleCloudStorageConnector", () => new GoogleCloudStorageConnector.GoogleCloudStorageConnector());
+#endif
             _connectorCreators.Add("GoogleDriveConnector", () => new GoogleDriveConnector.GoogleDriveConnector());
+#if CONNECTORS_OUTSIDE_THIS_TREE
             _connectorCreators.Add("GoogleSearchConsoleConnector", () => new GoogleSearchConsoleConnector.GoogleSearchConsoleConnector());
             _connectorCreators.Add("JIRAConnector", () => new JIRAConnector.JIRAConnector());
             _connectorCreators.Add("MailboxIMAPConnector", () => new MailboxIMAPConnector.MailboxIMAPConnector());
@@ -69,6 +76,7 @@ namespace APIConnectorEngine.Dalnebex
             _connectorCreators.Add("HelperConnector", () => new HelperConnector.HelperConnector());
             _connectorCreators.Add("TextAnalyser_RegExConnector", () => new TextAnalyser_RegExConnector.TextAnalyser_RegExConnector());
             _connectorCreators.Add("WebConnector", () => new WebConnector.WebConnector());
+#endif
         }
 
         /// <summary>

@@ -10,12 +10,12 @@ using System.Data;
 using System.IO.Compression;
 using APIConnectorInterfaces.Interfaces.Connector_Interfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
-using APIConnectorInterfaces.Dalnebex;
-using APIConnectorInterfaces.Helpers;
+using APIConnectorInterfaces.Qwc;
+using static APIConnectorInterfaces.Helpers;
 
 namespace APIConnectorEngine.Dalnebex
 {
-    public class DalnebexHelpers
+    public class QwcHelpers
     {
         private static readonly string UserSettingsKey =
             "<USER_SETTINGS_KEY>";
@@ -23,17 +23,30 @@ namespace APIConnectorEngine.Dalnebex
         private static readonly string ConnectorSettingsKey =
             "<CONNECTOR_SETTINGS_KEY>";
 
-        private static readonly IEncryptor UserSettingsEncryptor = new AesEncryption(UserSettingsKey);
-        private static readonly IEncryptor ConnectorSettingsEncryptor = new AesEncryption(ConnectorSettingsKey);
+        private static readonly Lazy<IEncryptor> UserSettingsEncryptor = new Lazy<IEncryptor>(() => new AesEncryption(UserSettingsKey));
+        private static readonly Lazy<IEncryptor> ConnectorSettingsEncryptor = new Lazy<IEncryptor>(() => new AesEncryption(ConnectorSettingsKey));
 
         public static IEncryptor GetUserSettingsEncryptor()
         {
-            return UserSettingsEncryptor;
+            return UserSettingsEncryptor.Value;
         }
 
         public static IEncryptor GetConnectorSettingsEncryptor()
         {
-            return ConnectorSettingsEncryptor;
+            return ConnectorSettingsEncryptor.Value;
+        }
+
+        /// <summary>
+        /// Encrypts a value of the encrypted user settings file with the user settings key.
+        /// </summary>
+        public static string MasterEncrypt(string value)
+        {
+            return GetUserSettingsEncryptor().Encrypt(value);
+        }
+
+        public static string MasterDecrypt(string value)
+        {
+            return GetUserSettingsEncryptor().Decrypt(value);
         }
 
         /// <summary>

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Reflection;
 using APIConnectorInterfaces;
 using APIConnectorInterfaces.Exceptions;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.Interfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Interfaces;
 using APIConnectorInterfaces.Licensing;
@@ -42,7 +42,7 @@ namespace APIConnectorEngine.Dalnebex
             ThrowExceptionIfConnectorNotListed(connectorId);
 
             IAPIConnectorWrapper wrapper = GetInstalledConnectors().FirstOrDefault(a => a.Connector.ConnectorId == connectorId);
-            if (wrapper == null) throw new DalnebexException("Could not find connector with name " + connectorId);
+            if (wrapper == null) throw new QwcException("Could not find connector with name " + connectorId);
             // A fresh wrapper is created from the same DLL and type as the installed one, so
             // installed instances are never handed out or shared.
             return APIConnectorWrapper.Create(wrapper.DLLContainingConnector, wrapper.Connector.GetType(), cfg, false);
@@ -62,12 +62,12 @@ namespace APIConnectorEngine.Dalnebex
         /// Internal check that we should actually allow the connector to be loaded
         /// </summary>
         /// <param name="connectorId">A connector ID</param>
-        /// <exception cref="DalnebexException">Thrown on rejection</exception>
+        /// <exception cref="QwcException">Thrown on rejection</exception>
         private static void ThrowExceptionIfConnectorNotListed(string connectorId)
         {
             if (!_connectorFilter.Allow(connectorId))
             {
-                throw new DalnebexException(connectorId + " is not listed as being allowed to be loaded.");
+                throw new QwcException(connectorId + " is not listed as being allowed to be loaded.");
             }
         }
 
@@ -149,7 +149,7 @@ namespace APIConnectorEngine.Dalnebex
         public static IEnumerable<IConnectorLicenceInfo> GetInstalledConnectorLicenceInfo()
         {
             return from c in InstalledConnectors
-                   select new ConnectorLicenceInfo(c.Connector.ConnectorId, c.Connector.GetPriceBand(), c.Connector.LefAttributeName);
+                   select new ConnectorLicenceInfo(c.Connector.ConnectorId, c.Connector.GetPriceBand(), (c.Connector as ILefMetadata)?.LefAttributeName);
         }
 
         public static void SetInstalledConnectors(IConnectorSettings connectorSettings, Action<string> startupLogger)
@@ -242,7 +242,7 @@ namespace APIConnectorEngine.Dalnebex
             }
 
             // One configuration object is shared by every installed connector.
-            var configuration = ConnectorCfgBuilder.BuildInstalledConnectorsCfg(connectorSettings);
+            var configuration = ConnectorCfgBuilder.BuildInstalledConnectorsCfg(ConnectorContext.Standalone, connectorSettings);
 
             // Each file and each type is isolated so that one bad connector is logged and skipped
             // without stopping the rest.

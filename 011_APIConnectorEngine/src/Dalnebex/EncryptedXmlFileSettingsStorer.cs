@@ -19,7 +19,7 @@ namespace APIConnectorEngine.Dalnebex
         private readonly ISettingsStorer _wrappedSettingsStorer;
 
         /// <summary>Logger</summary>
-        private readonly IDalnebexLogger _logger;
+        private readonly IQwcLogger _logger;
 
         /// <summary>
         /// Creates a settings storer for the given file. Only a single instance
@@ -27,7 +27,7 @@ namespace APIConnectorEngine.Dalnebex
         /// </summary>
         /// <param name="filePath">Full path with filename.</param>
         /// <param name="logger">Logger.</param>
-        public static IEncryptedSettingsStorer Create(string filePath, IDalnebexLogger logger)
+        public static IEncryptedSettingsStorer Create(string filePath, IQwcLogger logger)
         {
             return Create(filePath, logger, false);
         }
@@ -40,7 +40,7 @@ namespace APIConnectorEngine.Dalnebex
         /// <param name="filePath">Full path with filename.</param>
         /// <param name="logger">Logger.</param>
         /// <returns></returns>
-        public static IEncryptedSettingsStorer CreateForTest(string filePath, IDalnebexLogger logger)
+        public static IEncryptedSettingsStorer CreateForTest(string filePath, IQwcLogger logger)
         {
             return Create(filePath, logger, true);
         }
@@ -50,7 +50,7 @@ namespace APIConnectorEngine.Dalnebex
         /// The in-use list only grows, so a path can never be created a second time outside tests,
         /// even after the first storer is gone.
         /// </summary>
-        private static IEncryptedSettingsStorer Create(string filePath, IDalnebexLogger logger, bool forTest)
+        private static IEncryptedSettingsStorer Create(string filePath, IQwcLogger logger, bool forTest)
         {
             // Paths are compared as exact strings, so different spellings of the same file are not
             // detected as duplicates.
@@ -80,7 +80,7 @@ namespace APIConnectorEngine.Dalnebex
         /// <summary> Lock guarding access to the wrapped storer </summary>
         private readonly object _lock = new object();
 
-        private EncryptedXmlFileSettingsStorer(ISettingsStorer wrappedSettingsStorer, IDalnebexLogger logger)
+        private EncryptedXmlFileSettingsStorer(ISettingsStorer wrappedSettingsStorer, IQwcLogger logger)
         {
             _wrappedSettingsStorer = wrappedSettingsStorer;
             _logger = logger;
@@ -147,7 +147,7 @@ namespace APIConnectorEngine.Dalnebex
             lock (_lock)
             {
                 object o = _wrappedSettingsStorer.GetSetting(key);
-                return o == null ? null : DalnebexHelpers.MasterDecrypt(o.ToString());
+                return o == null ? null : QwcHelpers.MasterDecrypt(o.ToString());
             }
         }
 
@@ -159,7 +159,7 @@ namespace APIConnectorEngine.Dalnebex
                 // The default value is passed through MasterDecrypt as well, so callers must
                 // supply it in encrypted form or get a decryption of plain text.
                 object o = _wrappedSettingsStorer.GetSetting(key, defaultValue);
-                return o == null ? null : DalnebexHelpers.MasterDecrypt(o.ToString());
+                return o == null ? null : QwcHelpers.MasterDecrypt(o.ToString());
             }
         }
 
@@ -173,7 +173,7 @@ namespace APIConnectorEngine.Dalnebex
                 string encValue = null;
                 if (value != null)
                 {
-                    encValue = DalnebexHelpers.MasterEncrypt(value.ToString());
+                    encValue = QwcHelpers.MasterEncrypt(value.ToString());
                 }
 
                 _wrappedSettingsStorer.SaveSetting(key, encValue);

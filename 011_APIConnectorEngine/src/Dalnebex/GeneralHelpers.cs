@@ -1,4 +1,3 @@
-using APIConnectorEngine.QvConnectorWrapper;
 using System;
 
 

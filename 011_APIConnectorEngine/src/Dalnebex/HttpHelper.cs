@@ -1,6 +1,6 @@
 using APIConnectorInterfaces;
 using APIConnectorInterfaces.Exceptions;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.HTTP_and_Authorisation;
 using APIConnectorInterfaces.HTTP_and_Authorisation.Retry;
 using APIConnectorInterfaces.Interfaces.Connector_Services;

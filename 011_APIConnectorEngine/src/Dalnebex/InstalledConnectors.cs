@@ -7,7 +7,7 @@ using APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2;
 using APIConnectorInterfaces.Interfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Interfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
-using APIConnectorInterfaces.Dalnebex;
+using APIConnectorInterfaces.Qwc;
 using APIConnectorEngine.OAuth.OAuth1;
 
 namespace APIConnectorEngine.Dalnebex
@@ -60,7 +60,7 @@ namespace APIConnectorEngine.Dalnebex
             if (installedConnector == null)
             {
                 // An unknown id throws instead of returning null, so callers need no null check.
-                throw new APIConnectorInterfaces.Exceptions.DalnebexException("Could not find connectorId " + connectorId + " in list of installed connectors.");
+                throw new APIConnectorInterfaces.Exceptions.QwcException("Could not find connectorId " + connectorId + " in list of installed connectors.");
             }
             return installedConnector;
         }

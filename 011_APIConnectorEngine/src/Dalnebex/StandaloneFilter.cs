@@ -17,7 +17,7 @@ namespace APIConnectorEngine.Dalnebex
         /// the same comparison as the disabled list, so entries and the disabled list must agree on
         /// how IDs are spelled.
         /// </summary>
-        private static readonly List<string> WHITELISTED_CONNECTOR_IDs = new List<string>
+        internal static readonly List<string> WHITELISTED_CONNECTOR_IDs = new List<string>
             {
                 "AmazonS3Connector",
                 "AYLIEN_NewsConnectorV2",

@@ -7,7 +7,7 @@ namespace APIConnectorEngine.Dalnebex
     {
         private readonly object _lock = new object();
 
-        public XmlFileSettingsStorer(string settingsFilePath, IDalnebexLogger logger) : base(settingsFilePath, logger)
+        public XmlFileSettingsStorer(string settingsFilePath, IQwcLogger logger) : base(settingsFilePath, logger)
         {
         }
 

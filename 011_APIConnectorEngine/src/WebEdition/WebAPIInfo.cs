@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using APIConnectorEngine.Dalnebex;
 using APIConnectorInterfaces.Exceptions;
+using APIConnectorInterfaces;
 using APIConnectorInterfaces.Interfaces;
 
 namespace APIConnectorEngine.WebEdition
@@ -51,7 +52,7 @@ namespace APIConnectorEngine.WebEdition
 
                 if (wrapper == null)
                 {
-                    throw new DalnebexException("Could not find connectorId " + connectorId + " in list of installed connectors.");
+                    throw new QwcException("Could not find connectorId " + connectorId + " in list of installed connectors.");
                 }
 
                 // cache it

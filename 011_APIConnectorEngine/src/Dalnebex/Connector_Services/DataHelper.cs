@@ -7,7 +7,7 @@ using System.Text;
 using System.Xml;
 using APIConnectorInterfaces;
 using APIConnectorInterfaces.Exceptions;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 using APIConnectorInterfaces.Tables_and_Data;
 using APIConnectorInterfaces.Tables_and_Data.Sels;
@@ -19,7 +19,7 @@ namespace APIConnectorEngine.Dalnebex.Connector_Services
     {
         #region Private variables
 
-        private readonly IDalnebexLogger _logger;
+        private readonly IQwcLogger _logger;
         #endregion
 
         #region Public methods
@@ -31,6 +31,15 @@ namespace APIConnectorEngine.Dalnebex.Connector_Services
         public static void DebugJson(string json)
         {
             DebugJToken(JToken.Parse(json), 0);
+        }
+
+        private static void DebugJToken(JToken jToken, int indent)
+        {
+            System.Diagnostics.Debug.WriteLine(GenerateIndent(indent) + (jToken is JProperty p ? p.Name : jToken.Type.ToString()) + (jToken is JValue v ? " = " + v.Value : ""));
+            foreach (var child in jToken.Children())
+            {
+                DebugJToken(child, indent + 2);
+            }
         }
 
         /// <summary>
@@ -49,7 +58,7 @@ namespace APIConnectorEngine.Dalnebex.Connector_Services
         {
             return new DataHelper(new APIConnectorInterfaces.Implementations.TestLogger());
         }
-        public DataHelper(IDalnebexLogger logger)
+        public DataHelper(IQwcLogger logger)
         {
             _logger = logger;
         }
@@ -299,7 +308,7 @@ namespace APIConnectorEngine.Dalnebex.Connector_Services
         /// Applies a set of selectors to a set of XmlNode, each time creating a new DataRow from the row creator function
         ///</summary>
         private static void ApplySelectors(DataTable dt,
-                                           IDalnebexLogger logger,
+                                           IQwcLogger logger,
                                            Func<XmlNode, DataRow> rowCreator,
                                            IEnumerable<XmlNode> nodes,
                                            IEnumerable<Selector> selectors,
@@ -486,6 +495,69 @@ namespace APIConnectorEngine.Dalnebex.Connector_Services
             foreach (var jToken in jTokens)
             {
                 GetData(jToken, columns, columnPrefix, dt, null);
+            }
+        }
+
+        /// <summary>
+        /// The properties of each row object become columns; a nested object's properties are
+        /// named after it with a "." between ("address.city").
+        /// </summary>
+        private static void GetColumns(JToken jToken, IList<ColumnInfo> columns, string columnPrefix)
+        {
+            if (jToken is JArray rows)
+            {
+                foreach (var row in rows)
+                {
+                    GetColumns(row, columns, columnPrefix);
+                }
+            }
+            else if (jToken is JObject obj)
+            {
+                foreach (var property in obj.Properties())
+                {
+                    if (property.Value is JObject)
+                    {
+                        GetColumns(property.Value, columns, columnPrefix + property.Name + ".");
+                    }
+                    else if (columns.All(c => c.ColName != columnPrefix + property.Name))
+                    {
+                        columns.Add(new ColumnInfo(columnPrefix + property.Name));
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Each object of an array becomes a row; an array inside a row is kept as its JSON text.
+        /// </summary>
+        private static void GetData(JToken jToken, IList<ColumnInfo> columns, string columnPrefix, DataTable dt, DataRow dr)
+        {
+            if (jToken is JArray rows && dr == null)
+            {
+                foreach (var row in rows)
+                {
+                    var newRow = dt.NewRow();
+                    GetData(row, columns, columnPrefix, dt, newRow);
+                    dt.Rows.Add(newRow);
+                }
+            }
+            else if (jToken is JObject obj && dr != null)
+            {
+                foreach (var property in obj.Properties())
+                {
+                    if (property.Value is JObject)
+                    {
+                        GetData(property.Value, columns, columnPrefix + property.Name + ".", dt, dr);
+                    }
+                    else if (property.Value is JValue value)
+                    {
+                        dr[columnPrefix + property.Name] = value.Value == null ? null : Convert.ToString(value.Value, System.Globalization.CultureInfo.InvariantCulture);
+                    }
+                    else
+                    {
+                        dr[columnPrefix + property.Name] = property.Value.ToString(Newtonsoft.Json.Formatting.None);
+                    }
+                }
             }
         }
 

@@ -23,7 +23,7 @@ namespace APIConnectorEngine.Dalnebex.Connector_Services
         #region Private variables
 
         private readonly ICache _wrappedCache;
-        private readonly IDalnebexLogger _logger;
+        private readonly IQwcLogger _logger;
         /// <summary>
         /// One lock per wrapper serialises every call into the wrapped cache from this instance.
         /// </summary>
@@ -32,7 +32,7 @@ namespace APIConnectorEngine.Dalnebex.Connector_Services
 
         #region Constructor
 
-        public EncryptedCacheWrapper(ICache wrappedCache, IDalnebexLogger logger)
+        public EncryptedCacheWrapper(ICache wrappedCache, IQwcLogger logger)
         {
             _wrappedCache = wrappedCache;
             _logger = logger;

@@ -7,14 +7,14 @@ namespace APIConnectorEngine.Dalnebex.Connector_Services
     {
         private readonly object _lock = new object();
 
-        public FileBasedAPIUsageTracker(string folder, string providerName, IDalnebexLogger logger) : base(folder, providerName, logger)
+        public FileBasedAPIUsageTracker(string folder, string providerName, IQwcLogger logger) : base(folder, providerName, logger)
         {
         }
 
         /// <summary>
         /// The extra strings are handed to the base unchanged for every log entry.
         /// </summary>
-        public FileBasedAPIUsageTracker(string folder, string providerName, IDalnebexLogger logger, string[] additionalInfoForAllLogEntries) : base(folder, providerName, logger, additionalInfoForAllLogEntries)
+        public FileBasedAPIUsageTracker(string folder, string providerName, IQwcLogger logger, string[] additionalInfoForAllLogEntries) : base(folder, providerName, logger, additionalInfoForAllLogEntries)
         {
         }
 

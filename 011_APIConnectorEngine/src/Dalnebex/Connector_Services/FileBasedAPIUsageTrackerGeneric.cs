@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using APIConnectorInterfaces;
 using APIConnectorInterfaces.Exceptions;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 
 namespace APIConnectorEngine.Dalnebex.Connector_Services
@@ -21,7 +21,7 @@ namespace APIConnectorEngine.Dalnebex.Connector_Services
 
         protected readonly string LogDir;
 
-        protected readonly IDalnebexLogger Logger;
+        protected readonly IQwcLogger Logger;
         #endregion
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace APIConnectorEngine.Dalnebex.Connector_Services
 
         public FileBasedAPIUsageTrackerGeneric(string folder,
                                                string providerName,
-                                               IDalnebexLogger logger,
+                                               IQwcLogger logger,
                                                string[] additionalInfoForAllLogEntries)
         {
             ProviderName = providerName;
@@ -51,7 +51,7 @@ namespace APIConnectorEngine.Dalnebex.Connector_Services
 
         public FileBasedAPIUsageTrackerGeneric(string folder,
                                                string providerName,
-                                               IDalnebexLogger logger) : this(folder, providerName, logger, null)
+                                               IQwcLogger logger) : this(folder, providerName, logger, null)
         {
         }
         /// <summary>
@@ -95,7 +95,7 @@ namespace APIConnectorEngine.Dalnebex.Connector_Services
             // Instances built without a provider name can only read logs, so tracking throws.
             if (String.IsNullOrEmpty(ProviderName))
             {
-                throw new DalnebexException("Connector ID not set, this instance can only " +
+                throw new QwcException("Connector ID not set, this instance can only " +
                                        "be used via the ILoggerReadable interface.");
             }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 using APIConnectorInterfaces;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 
 namespace APIConnectorEngine.Dalnebex.Connector_Services
@@ -12,13 +12,13 @@ namespace APIConnectorEngine.Dalnebex.Connector_Services
 	/// </summary>
 	public class FileBasedAPIUsageTrackerWithMutex : FileBasedAPIUsageTrackerGeneric
 	{
-		public FileBasedAPIUsageTrackerWithMutex(string folder, string providerName, IDalnebexLogger logger, string[] additionalInfoForAllLogEntries)
+		public FileBasedAPIUsageTrackerWithMutex(string folder, string providerName, IQwcLogger logger, string[] additionalInfoForAllLogEntries)
 			: base(folder, providerName, logger, additionalInfoForAllLogEntries)
 		{
 			_mutex = Util.GetGloballyAccessibleMutex("FileBasedAPIUsageTrackerWithMutex_" + Security.Hash(folder));
 		}
 
-		public FileBasedAPIUsageTrackerWithMutex(string folder, string providerName, IDalnebexLogger logger)
+		public FileBasedAPIUsageTrackerWithMutex(string folder, string providerName, IQwcLogger logger)
 			: this(folder, providerName, logger, null)
 		{
 		}

@@ -7,14 +7,14 @@ namespace APIConnectorEngine.Dalnebex.Connector_Services
     {
         private readonly object _lock = new object();
 
-        public FileBasedCache(string cacheFolder, IDalnebexLogger logger) : base(cacheFolder, logger)
+        public FileBasedCache(string cacheFolder, IQwcLogger logger) : base(cacheFolder, logger)
         {
         }
 
         /// <summary>
         /// The extension goes straight to the base, which decides how cache files are named.
         /// </summary>
-        public FileBasedCache(string cacheFolder, string fileExtension, IDalnebexLogger logger) : base(cacheFolder, fileExtension, logger)
+        public FileBasedCache(string cacheFolder, string fileExtension, IQwcLogger logger) : base(cacheFolder, fileExtension, logger)
         {
         }
 

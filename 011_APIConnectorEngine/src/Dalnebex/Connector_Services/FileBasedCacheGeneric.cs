@@ -29,7 +29,7 @@ namespace APIConnectorEngine.Dalnebex.Connector_Services
 		/// </summary>
 		private readonly string _fileExtension;
 
-		protected readonly IDalnebexLogger Logger;
+		protected readonly IQwcLogger Logger;
 
 		/// <summary>
 		/// Runs the action under whatever exclusive access the subclass provides; the cache calls
@@ -43,7 +43,7 @@ namespace APIConnectorEngine.Dalnebex.Connector_Services
 		/// <param name="cacheFolder">The cache folder.</param>
 		/// <param name="logger">The logger.</param>
 		/// <exception cref="ArgumentException">logger is null</exception>
-		protected FileBasedCacheGeneric(string cacheFolder, IDalnebexLogger logger)
+		protected FileBasedCacheGeneric(string cacheFolder, IQwcLogger logger)
 			: this(cacheFolder, EncryptedFileExtension, logger)
 		{
 		}
@@ -57,7 +57,7 @@ namespace APIConnectorEngine.Dalnebex.Connector_Services
 		/// <exception cref="ArgumentException">logger is null</exception>
 		protected FileBasedCacheGeneric(string cacheFolder,
 			string fileExtension,
-			IDalnebexLogger logger)
+			IQwcLogger logger)
 		{
 			CacheFolder = cacheFolder;
 			_fileExtension = fileExtension;

@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 
 namespace APIConnectorEngine.Dalnebex.Connector_Services
 {
@@ -11,11 +11,11 @@ namespace APIConnectorEngine.Dalnebex.Connector_Services
 	/// </summary>
 	public class FileBasedCacheWithMutex : FileBasedCacheGeneric
 	{
-		public FileBasedCacheWithMutex(string cacheFolder, IDalnebexLogger logger)
+		public FileBasedCacheWithMutex(string cacheFolder, IQwcLogger logger)
 			: this(cacheFolder, FileBasedCacheGeneric.EncryptedFileExtension, logger)
 		{
 		}
-		public FileBasedCacheWithMutex(string cacheFolder, string fileExtension, IDalnebexLogger logger)
+		public FileBasedCacheWithMutex(string cacheFolder, string fileExtension, IQwcLogger logger)
 			: base(cacheFolder, fileExtension, logger)
 		{
 			// The mutex name is derived from the folder hash, so caches on the same folder share

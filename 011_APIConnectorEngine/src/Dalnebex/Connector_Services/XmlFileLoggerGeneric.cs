@@ -6,7 +6,7 @@ using System.Linq;
 using System.Xml.Linq;
 using System.IO.Compression;
 using APIConnectorInterfaces;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.Interfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 
@@ -16,7 +16,7 @@ namespace APIConnectorEngine.Dalnebex.Connector_Services
 	/// Writes log entries as XML elements, one per line, to a daily text file. Subclasses supply
 	/// RunLocked to serialise writes and event-id updates.
 	/// </summary>
-	public abstract class XmlFileLoggerGeneric : IDalnebexLogger, ILogReader, ISupportSimpleLogListener
+	public abstract class XmlFileLoggerGeneric : IQwcLogger, ILogReader, ISupportSimpleLogListener
 	{
 		/// <summary>
 		/// Giving each log entry and ID allows us to group entries together when QVD generation is split over multiple logfiles

@@ -1,5 +1,5 @@
 using APIConnectorInterfaces;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using System;
 using System.Threading;
 using System.Xml.Linq;

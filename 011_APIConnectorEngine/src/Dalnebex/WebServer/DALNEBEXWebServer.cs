@@ -8,7 +8,7 @@ using System.Xml.Xsl;
 using System.Security.Cryptography;
 using APIConnectorInterfaces.Exceptions;
 using APIConnectorInterfaces.Interfaces;
-using APIConnectorInterfaces.Dalnebex;
+using APIConnectorInterfaces.Qwc;
 
 namespace APIConnectorEngine.Dalnebex.WebServer
 {

@@ -1,8 +1,6 @@
-using APIConnectorEngine.Qq.Tables_and_Data;
-using APIConnectorEngine.Dalnebex.Tables_and_Data;
 using APIConnectorInterfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
-using APIConnectorInterfaces.Dalnebex;
+using APIConnectorInterfaces.Qwc;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -16,15 +14,14 @@ using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Xsl;
 using APIConnectorInterfaces.Exceptions;
-using APIConnectorEngine.Util;
 
 namespace APIConnectorEngine.Dalnebex.WebServer
 {
-    internal class DalnebexStatusProvider
+    internal class QwcStatusProvider
     {
-        private readonly APIConnectorInterfaces.Interfaces.Connector_Services.IDalnebexLogger _logger;
+        private readonly APIConnectorInterfaces.Interfaces.Connector_Services.IQwcLogger _logger;
 
-        internal DalnebexStatusProvider(APIConnectorInterfaces.Interfaces.Connector_Services.IDalnebexLogger logger) 
+        internal QwcStatusProvider(APIConnectorInterfaces.Interfaces.Connector_Services.IQwcLogger logger) 
         {
             _logger = logger;
         }
@@ -52,7 +49,7 @@ namespace APIConnectorEngine.Dalnebex.WebServer
             string response = "";
             if (queryString.EXT_CaseInsensitiveMatch("getlog", "true"))
             {
-                throw new DalnebexException("getlog is not supported.");
+                throw new QwcException("getlog is not supported.");
             }
             
             if (!string.IsNullOrEmpty(queryString["log"])) 

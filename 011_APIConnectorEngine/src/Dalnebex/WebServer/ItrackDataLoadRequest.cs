@@ -1,6 +1,5 @@
 using APIConnectorInterfaces.Interfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
-using APIConnectorInterfaces.Interfaces.Connector_Services.Enums;
 
 namespace APIConnectorEngine.Dalnebex.WebServer
 {

@@ -63,7 +63,7 @@ namespace APIConnectorEngine.Dalnebex.WebServer
             AdditionalRequestInfo additionalRequestInfo,
             AdditionalInfo info,
             NameValueCollection requestParams,
-            APIConnectorInterfaces.Interfaces.Connector_Services.IDalnebexLogger logger,
+            APIConnectorInterfaces.Interfaces.Connector_Services.IQwcLogger logger,
             int maxThreads = 30)
         {
             // The scheduler caps how many requests run at once at maxThreads; further tasks queue

@@ -1,6 +1,6 @@
 using APIConnectorInterfaces;
 using APIConnectorInterfaces.Exceptions;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.Implementations;
 using APIConnectorInterfaces.Interfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
@@ -44,10 +44,10 @@ namespace APIConnectorEngine.Dalnebex.WebServer
 
             //log query string
             var add = new AdditionalInfo()
-                .Add(AdditionalInfo.KEY_REQUEST_START, DateTime.Now.EXT_ToStringInvariant(CONSTS.FormatStrings.DATE_TIME_FORMAT_STRING), doEncrypt: false);
+                .Add(AdditionalInfo.KEY_REQUEST_START, DateTime.Now.EXT_ToStringInvariant(CONSTS.FormatStrings.DATE_TIME_FORMAT_STRING));
             string requestUrlDecoded = reqAndResp.Url;
             requestUrlDecoded = StringHelpers.CensorCommonSensitiveUrlParams(requestUrlDecoded);
-            add.Add(AdditionalInfo.KEY_REQUEST_URL_DECODED, requestUrlDecoded, doEncrypt: false);
+            add.Add(AdditionalInfo.KEY_REQUEST_URL_DECODED, requestUrlDecoded);
 
             if (wrapper == null)
             {
@@ -72,7 +72,7 @@ namespace APIConnectorEngine.Dalnebex.WebServer
             var loadAccessToken = q[CONSTS.ReservedParameterNames.loadAccessToken];
             if (!string.IsNullOrEmpty(loadAccessToken))
             {
-                add.Add(AdditionalInfo.KEY_LOAD_ACCESS_TOKEN, loadAccessToken, doEncrypt: true);
+                add.Add(AdditionalInfo.KEY_LOAD_ACCESS_TOKEN, loadAccessToken);
             }
 
             var conn = wrapper.Connector;
@@ -80,10 +80,10 @@ namespace APIConnectorEngine.Dalnebex.WebServer
                 throw new QwcException("Connector for IAPIConnector is null.");
             var connId = conn.ConnectorId;
 
-            add.Add(AdditionalInfo.KEY_CONNECTOR_ID, connId, doEncrypt: false);
+            add.Add(AdditionalInfo.KEY_CONNECTOR_ID, connId);
 
             var appidOrQVappid = q.EXT_FirstMatch(CONSTS.ReservedParameterNames.appID, "qvAppId");
-            add.Add(AdditionalInfo.KEY_APPID, appidOrQVappid, doEncrypt: false);
+            add.Add(AdditionalInfo.KEY_APPID, appidOrQVappid);
             try
             {
                 var tableName = q[CONSTS.ReservedParameterNames.table];
@@ -93,12 +93,12 @@ namespace APIConnectorEngine.Dalnebex.WebServer
                     _logger.Error(this, null, "No " + CONSTS.ReservedParameterNames.table + " or " + CONSTS.ReservedParameterNames.clearcache +
                                               " parameter found.", add);
 
-                    var xml = XmlLogEntry.GetXmlVersionOfLog(eLogLevel.ERROR, this, "No table or command requested.", add: add);
+                    var xml = XmlLogEntry.GetXmlVersionOfLog(eLogLevel.ERROR, this, "No table or command requested.", null, additionalInfo: add);
                     WriteLatestErrorToResponseAndStorage(xml, reqAndResp);
                     return;
                 }
 
-                add.Add(AdditionalInfo.KEY_TABLE, tableName, doEncrypt: false);
+                add.Add(AdditionalInfo.KEY_TABLE, tableName);
 
                 if (clearCache != null)
                 {
@@ -166,7 +166,7 @@ namespace APIConnectorEngine.Dalnebex.WebServer
 
                     var isRaw = (tableDefinition != null ? tableDefinition.IsRaw : false);
 
-                    add.Add(AdditionalInfo.KEY_REQUEST_ISRAW, isRaw, doEncrypt: false);
+                    add.Add(AdditionalInfo.KEY_REQUEST_ISRAW, isRaw);
                     AdditionalRequestInfo arInfo = null;
                     RequestPackage rp;
 
@@ -187,27 +187,27 @@ namespace APIConnectorEngine.Dalnebex.WebServer
                         var formatString = q[CONSTS.ReservedParameterNames.format];
                         if (!string.IsNullOrEmpty(formatString))
                         {
-                            if (formatString.EXT_AreSameLetters("qvx", ignoreCase: true))
+                            if (formatString.EXT_AreSameLetters("qvx"))
                             {
                                 format = eResponseFormat.QVX;
                             }
-                            else if (formatString.EXT_AreSameLetters("html", ignoreCase: true))
+                            else if (formatString.EXT_AreSameLetters("html"))
                             {
                                 format = eResponseFormat.HTML;
                             }
-                            else if (formatString.EXT_AreSameLetters("tsv", ignoreCase: true))
+                            else if (formatString.EXT_AreSameLetters("tsv"))
                             {
                                 format = eResponseFormat.TSV;
                             }
-                            else if (formatString.EXT_AreSameLetters("csv", ignoreCase: true))
+                            else if (formatString.EXT_AreSameLetters("csv"))
                             {
                                 format = eResponseFormat.CSV;
                             }
-                            else if (formatString.EXT_AreSameLetters("xml", ignoreCase: true))
+                            else if (formatString.EXT_AreSameLetters("xml"))
                             {
                                 format = eResponseFormat.Xml;
                             }
-                            else if (formatString.EXT_AreSameLetters("json", ignoreCase: true))
+                            else if (formatString.EXT_AreSameLetters("json"))
                             {
                                 format = eResponseFormat.JSON;
                             }
@@ -216,7 +216,7 @@ namespace APIConnectorEngine.Dalnebex.WebServer
                                 throw new QwcException("Unsupported format (" + formatString + ").");
                             }
                         }
-                        add.Add(AdditionalInfo.KEY_REQUEST_FORMAT, format.ToString(), doEncrypt: false);
+                        add.Add(AdditionalInfo.KEY_REQUEST_FORMAT, format.ToString());
 
 
 
@@ -260,7 +260,7 @@ namespace APIConnectorEngine.Dalnebex.WebServer
 
                         if (!string.IsNullOrEmpty(paramsPath))
                         {
-                            add.Add(AdditionalInfo.KEY_REQUEST_PARAMSPATH, paramsPath, doEncrypt: false);
+                            add.Add(AdditionalInfo.KEY_REQUEST_PARAMSPATH, paramsPath);
                             var pathLower = paramsPath.ToLower();
                             if (!pathLower.StartsWith("http://") && !pathLower.StartsWith("https://"))
                             {
@@ -326,9 +326,9 @@ namespace APIConnectorEngine.Dalnebex.WebServer
                             //request has a parameters set, check if connector supports batch                        
                         }
 
-                        add.Add(AdditionalInfo.KEY_REQUEST_MODE, requestType, doEncrypt: false)
-                            .Add(AdditionalInfo.KEY_USER_AGENT, reqAndResp.UserAgent, doEncrypt: false)
-                            .Add(AdditionalInfo.KEY_USERIP, reqAndResp.UserHostAddress != null ? reqAndResp.UserHostAddress.ToString() : "[null]", doEncrypt: false);
+                        add.Add(AdditionalInfo.KEY_REQUEST_MODE, requestType)
+                            .Add(AdditionalInfo.KEY_USER_AGENT, reqAndResp.UserAgent)
+                            .Add(AdditionalInfo.KEY_USERIP, reqAndResp.UserHostAddress != null ? reqAndResp.UserHostAddress.ToString() : "[null]");
 
                         tableWriter = new WebTableWriter(connId, tableName, reqAndResp, format, _logger, additionalProcessHttpRequestCfg);
                         tableWriter.Start();
@@ -411,14 +411,14 @@ namespace APIConnectorEngine.Dalnebex.WebServer
                     else
                         _logger.Warn(this, httpListenerException, msg, add);
 
-                    var xml = XmlLogEntry.GetXmlVersionOfLog(level, this, msg, httpListenerException, add: add);
+                    var xml = XmlLogEntry.GetXmlVersionOfLog(level, this, msg, httpListenerException, additionalInfo: add);
                     WriteLatestErrorToResponseAndStorage(xml, reqAndResp);
                 }
                 catch (Exception e)
                 {
                     _logger.Error(this, e, "Error requesting table " + tableName + " for " + connId, add);
 
-                    var xml = XmlLogEntry.GetXmlVersionOfLog(eLogLevel.ERROR, this, "Error requesting table " + tableName + " for " + connId, e, add: add);
+                    var xml = XmlLogEntry.GetXmlVersionOfLog(eLogLevel.ERROR, this, "Error requesting table " + tableName + " for " + connId, e, additionalInfo: add);
                     WriteLatestErrorToResponseAndStorage(xml, reqAndResp);
                 }
             }
@@ -426,7 +426,7 @@ namespace APIConnectorEngine.Dalnebex.WebServer
             {
                 _logger.Error(this, e, "APIConnectorException occurred in outer try of " + GetType() + ".", add);
 
-                var xml = XmlLogEntry.GetXmlVersionOfLog(eLogLevel.ERROR, this, "APIConnectorException occurred in outer try of " + GetType() + ".", e, add: add);
+                var xml = XmlLogEntry.GetXmlVersionOfLog(eLogLevel.ERROR, this, "APIConnectorException occurred in outer try of " + GetType() + ".", e, additionalInfo: add);
                 WriteLatestErrorToResponseAndStorage(xml, reqAndResp);
             }
             catch (System.Net.HttpListenerException)
@@ -437,7 +437,7 @@ namespace APIConnectorEngine.Dalnebex.WebServer
             {
                 _logger.Error(this, e, "Exception occurred in outer try of " + GetType() + ".", add);
 
-                var xml = XmlLogEntry.GetXmlVersionOfLog(eLogLevel.ERROR, this, "Exception occurred in outer try of " + GetType() + ".", e, add: add);
+                var xml = XmlLogEntry.GetXmlVersionOfLog(eLogLevel.ERROR, this, "Exception occurred in outer try of " + GetType() + ".", e, additionalInfo: add);
                 WriteLatestErrorToResponseAndStorage(xml, reqAndResp);
             }
             finally

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Text;
 using APIConnectorInterfaces;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.Interfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Interfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
@@ -15,17 +15,12 @@ namespace APIConnectorEngine.Dalnebex.WebServer
     public class WebTableWriter : ITableWriter
     {
         /// <summary>
-        /// Only Start, Finish and CallOnBeforeFirstWrite are shown; the per-format writers below
-        /// each take an isFirstTime flag and write the header only when it is true, so every format
-        /// after the first chunk must be called with false.
+        /// The per-format writers below each take an isFirstTime flag and write the header only
+        /// when it is true; WriteTable passes true for the first chunk only.
         /// </summary>
         private readonly IWebRequestAndResponse _reqAndResponse;
         private readonly IQwcLogger _logger;
         private readonly eResponseFormat _mode;
-        /// <summary>
-        /// Nothing shown ever clears this, so CallOnBeforeFirstWrite fires its callback on every
-        /// call while it stays true.
-        /// </summary>
         private bool _isFirstTime = true;
         private readonly string _connectorId;
         private readonly string _tableName;
@@ -112,6 +107,41 @@ namespace APIConnectorEngine.Dalnebex.WebServer
                     _reqAndResponse.WriteString("</table></body></html>");
                     break;
             }
+        }
+
+        public bool WriteTable(DataTable dt, AdditionalWriteTableInfo x = null)
+        {
+            CallOnBeforeFirstWrite();
+            switch (_mode)
+            {
+                case eResponseFormat.QVX:
+                    WriteQvx(dt, _isFirstTime, _reqAndResponse);
+                    break;
+
+                case eResponseFormat.XML:
+                    WriteXml(dt, _isFirstTime, _reqAndResponse);
+                    break;
+
+                case eResponseFormat.JSON:
+                    WriteJson(dt, _isFirstTime, _reqAndResponse);
+                    break;
+
+                case eResponseFormat.Html:
+                    WriteHtmlData(dt, _isFirstTime, _reqAndResponse);
+                    break;
+
+                case eResponseFormat.Tab:
+                    WriteDelimitedTextFile(dt, _isFirstTime, _reqAndResponse, "\t");
+                    break;
+
+                case eResponseFormat.CSV:
+                    WriteDelimitedTextFile(dt, _isFirstTime, _reqAndResponse, ",");
+                    break;
+            }
+
+            _isFirstTime = false;
+            _numberOfWrites++;
+            return true;
         }
 
         private void CallOnBeforeFirstWrite()

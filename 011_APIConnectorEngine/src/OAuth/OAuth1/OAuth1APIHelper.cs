@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using APIConnectorInterfaces;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.HTTP_and_Authorisation;
 using APIConnectorInterfaces.HTTP_and_Authorisation.OAuth1;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
