@@ -1,4 +1,5 @@
 #pragma warning disable 1591
+using Salesforce.Partner;
 
 /// <remarks/>
 [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

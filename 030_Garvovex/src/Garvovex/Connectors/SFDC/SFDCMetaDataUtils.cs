@@ -6,7 +6,6 @@ namespace Garvovex.Connectors.SFDC
 
     using Garvovex.Connectors.SDK.Common.DataContracts;
     using Garvovex.Connectors.SFDC.Core;
-    using Garvovex.Connectors.SFDC.Soap;
 
     /// <summary>
     /// Metadata listing for the connector. The service has no databases or owners, so only tables

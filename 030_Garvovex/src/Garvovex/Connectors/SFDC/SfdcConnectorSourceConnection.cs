@@ -186,7 +186,7 @@ namespace Garvovex.Connectors.SFDC
             {
                 // Credentials are checked only for login authentication; OAuth connections skip
                 // this.
-                if (((DataContracts.SFDCConnectionProperties)this.ConnectionProperties).Authenticator == DataContracts.AuthenticationMethod.Login)
+                if (((DataContracts.SFDCConnectionProperties)this.ConnectionProperties).Authenticator == DataContracts.AuthenticationMode.UserPass)
                 {
                     loginParams.Validate(testConnectOnly);
                 }

@@ -1,7 +1,5 @@
 using System.ServiceModel;
 using System.Xml.Serialization;
-using Garvovex.Connectors.Salesforce.SalesforceAsyncApi.BulkService;
-using Garvovex.Connectors.Salesforce.SalesforceAsyncApi.PartnerAsyncService;
 
 namespace Garvovex.Connectors.Salesforce
 {

@@ -13,8 +13,6 @@ using System.Linq;
 using System.Security;
 using System.Text;
 using System.Threading;
-using com.salesforce.soap.Enterprise;
-using Enterprise = com.salesforce.soap.Enterprise;
 using Garvovex.Connectors.SFDC.Logging;
 using Garvovex.Connectors.SDK.Common.OAuth;
 using Garvovex.Connectors.SFDC.JSON.OAuth;
@@ -87,7 +85,7 @@ namespace Garvovex.Connectors.SFDC.Core
             }
         }
 
-        public SfdcHelper(SFDCConnectionProperties connectionProperties, IOAuthHelper oauthService, GarvovexView.Qvx.QvxLibrary.EngineCallContext engineCallContext)
+        public SfdcHelper(SFDCConnectionProperties connectionProperties, IOAuthHelper oauthService, GarvovexView.Qvx.QvxLibrary.EngineCallContext engineCallContext = null)
         {
             _connectionProperties = connectionProperties;
             _oauthService = oauthService;

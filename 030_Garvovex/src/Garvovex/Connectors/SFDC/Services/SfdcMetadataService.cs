@@ -62,7 +62,7 @@ namespace Garvovex.Connectors.SFDC.Services
         public void LoginIfNecessary(SFDCConnectionProperties connectionProperties, SfdcHelper _helper)
         {
             var loginParams = new LoginParameters(connectionProperties);
-            if (connectionProperties.Authenticator == AuthenticatorEnum.Password)
+            if (connectionProperties.Authenticator == AuthenticationMode.UserPass)
                 loginParams.Validate(false);
 
             _helper.ProxySettings = new ProxySettings(connectionProperties);

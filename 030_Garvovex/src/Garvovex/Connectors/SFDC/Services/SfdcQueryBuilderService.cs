@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Garvovex.Connectors.SDK.Common.DataContracts;
 using Garvovex.Connectors.SDK.Common.Exceptions;
-using Garvovex.Connectors.SDK.Common.Log;
 using Garvovex.Connectors.SDK.Common.Metadata;
 using Garvovex.Connectors.SDK.Common.OAuth;
 using Garvovex.Connectors.SDK.Common.Services;

@@ -20,7 +20,7 @@ namespace Garvovex.Connectors.SFDC.Windows
     /// </summary>
     public class CustomConnectionEditorController : DefaultEditorController
     {
-        protected override IEnumerable<PropertyUpdateInfo> EvaluatePropertyChangeCustom(PropertyModel propertyModel, PropertyModel changedPropertyModel = null)
+        protected override PropertyUpdateInfo EvaluatePropertyChangeCustom(PropertyModel propertyModel, PropertyModel changedPropertyModel = null)
         {
             var oldPropertyInitialTokenModel = this.propertyModels.FirstOrDefault(p => p.Name.Equals("token"));
             var oldPropertyConvertedTokenModel = this.propertyModels.FirstOrDefault(p => p.Name.Equals("sftoken"));
