@@ -4,8 +4,13 @@ using Garvovex.Connectors.SDK.Common.Windows.Models;
 
 namespace Garvovex.Connectors.SDK.Common.Windows.Connection
 {
+    /// <summary>What a connector registers as its connection dialog's view model.</summary>
+    public interface IConnectionDialogViewModel
+    {
+    }
+
     /// <summary>The connection dialog's state: one model per connection property.</summary>
-    public class ConnectionDialogViewModel
+    public class ConnectionDialogViewModel : IConnectionDialogViewModel
     {
         private readonly ConnectionProperties properties;
         private readonly IPropertiesEditingAdapter adapter;
