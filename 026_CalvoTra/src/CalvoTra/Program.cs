@@ -163,10 +163,15 @@ namespace CalvoTra
                 .Keyed<IEditorController>("SelectEditorController")
                 .InstancePerLifetimeScope();
 
-            // A new dialog instance is created for each resolve because a closed WPF Window cannot
-            // be shown again.
-            containerBuilder.RegisterType<SelectBuilderDialog>().As<Window>().Keyed<Window>("SelectBuilderDialog")
-                .InstancePerDependency();
+            try
+            {
+                RegisterDialogs(containerBuilder);
+            }
+            catch (System.IO.FileNotFoundException e)
+            {
+                // WPF is missing where the connector runs under Mono; the dialogs are then not offered.
+                SdkLogger.Warn("WPF is not available; the dialogs are not registered. " + e.Message);
+            }
 
             containerBuilder.RegisterType<SfdcConnectionPropertiesFactory>().As<IConnectionPropertiesFactory>()
                 .InstancePerLifetimeScope();
@@ -200,10 +205,6 @@ namespace CalvoTra
                 .InstancePerLifetimeScope();
 
             containerBuilder.RegisterType<ConnectionDialogViewModel>().As<IConnectionDialogViewModel>()
-                .InstancePerLifetimeScope();
-
-            containerBuilder.RegisterType<EditConnectionDialog>().As<Window>()
-                .Keyed<Window>("ConnectionDialog")
                 .InstancePerLifetimeScope();
 
             // Replaces the default connection editor controller for this key because it is
@@ -245,6 +246,20 @@ namespace CalvoTra
                 .InstancePerLifetimeScope();
         }
 
+        /// <summary>Apart from Configure, so that only this method needs the WPF assemblies.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void RegisterDialogs(ContainerBuilder containerBuilder)
+        {
+            // A new dialog instance is created for each resolve because a closed WPF Window cannot
+            // be shown again.
+            containerBuilder.RegisterType<SelectBuilderDialog>().As<Window>().Keyed<Window>("SelectBuilderDialog")
+                .InstancePerDependency();
+
+            containerBuilder.RegisterType<EditConnectionDialog>().As<Window>()
+                .Keyed<Window>("ConnectionDialog")
+                .InstancePerLifetimeScope();
+        }
+
         /// <summary>
         /// Creates a named log4net repository, then attaches memory and console appenders to the
         /// SFDC, QVX and SDK loggers.
@@ -276,7 +291,7 @@ namespace CalvoTra
             LoggingService.RepositoryName = repositoryName;
             QvxLogger.Configure(qvxLogger, pipeName);
             SdkLogger.Configure(sdkLogger, pipeName);
-            SFDCLogger.Configure(logger, pipeName, debugMessages: true);
+            SFDCLogger.Configure(logger, pipeName);
 
             // Both default appenders are attached to all three loggers, so each logger writes to
             // the same memory and console outputs.
