@@ -136,7 +136,8 @@ namespace Garvovex.Connectors.SDK.Common.OAuth
         T BuildOAuthClientResponse<T>(IOAuthTokenServerResponse response) where T : OAuthTokenClientResponse, new();
         /// <summary>
         /// A fresh access token from the connection's refresh token, written into the connection;
-        /// unless forced, one fetched before for the same refresh token is reused while it lives.
+        /// unless forced, one fetched before for the same refresh token is reused while it lives; null when the
+        /// connection holds no refresh token.
         /// </summary>
         string UpdateOAuthToken(ConnectionProperties properties, OAuthServer server, bool forceRefresh = false);
         string EncryptToken(string token);
@@ -211,7 +212,8 @@ namespace Garvovex.Connectors.SDK.Common.OAuth
         public virtual string UpdateOAuthToken(ConnectionProperties properties, OAuthServer server, bool forceRefresh = false)
         {
             var encryptedRefreshToken = properties.GetConnectionPropertyByMetadataTag("OAuthEncryptedRefreshToken")?.Value;
-            if (string.IsNullOrEmpty(encryptedRefreshToken)) throw new UserNotificationException("The connection holds no refresh token: sign in again.") { Title = "OAuth error" };
+            // A connection that signs in otherwise (user name and password) holds none: there is nothing to update.
+            if (string.IsNullOrEmpty(encryptedRefreshToken)) return null;
             var refreshToken = DecryptToken(encryptedRefreshToken);
             var cacheKey = "oauth-access-token:" + server.TokenUrl + ":" + Hash(refreshToken);
 
