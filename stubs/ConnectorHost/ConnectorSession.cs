@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Pipes;
+using System.Linq;
 using GarvovexView.Qvx.QvxLibrary;
 
 namespace ConnectorHost
@@ -15,13 +16,14 @@ namespace ConnectorHost
         private readonly NamedPipeServerStream pipe;
         private readonly Process process;
 
-        public ConnectorSession(string connectorExe, string userId = "host-user")
+        /// <summary>arguments: name=value arguments the program gets after its pipe name (e.g. emptyconfiguration=true).</summary>
+        public ConnectorSession(string connectorExe, string userId = "host-user", params string[] arguments)
         {
             UserId = userId;
             PipeName = "qvx_" + Guid.NewGuid().ToString("N");
             pipe = new NamedPipeServerStream(PipeName, PipeDirection.InOut, 1);
             bool mono = Type.GetType("Mono.Runtime") != null;
-            var info = new ProcessStartInfo(mono ? "mono" : connectorExe, (mono ? "\"" + connectorExe + "\" " : string.Empty) + PipeName + " " + PipeName)
+            var info = new ProcessStartInfo(mono ? "mono" : connectorExe, (mono ? "\"" + connectorExe + "\" " : string.Empty) + PipeName + " " + PipeName + string.Concat(arguments.Select(a => " \"" + a + "\"")))
             {
                 UseShellExecute = false,
             };

@@ -3,7 +3,7 @@
 // of each load. Script lines:
 //   connect <connection string>        QvxConnect; the string is also used by the json lines
 //   json <method> [p1|p2|...]          a JSON request (QvxGenericCommand)
-//   sql <query>                        a load of the whole line (as the load script says it):
+//   sql <query> | select <rest>        a load of the whole line (as the load script says it):
 //                                      QvxExecute, the QVX rows, QvxGetExecuteError
 //   disconnect | terminate
 //   # comment
@@ -17,7 +17,10 @@ namespace ConnectorHost
 {
     public static class Program
     {
-        /// <summary>Arguments: the connector program and the script file; "name=value" arguments replace ${name} in the script.</summary>
+        /// <summary>
+        /// Arguments: the connector program and the script file; "name=value" arguments replace ${name} in the script
+        /// and go to the program too.
+        /// </summary>
         public static int Main(string[] args)
         {
             if (args.Length < 2)
@@ -25,8 +28,9 @@ namespace ConnectorHost
                 Console.Error.WriteLine("Usage: ConnectorHost <connector.exe> <script file> [name=value ...]");
                 return 2;
             }
-            var script = File.ReadAllLines(args[1]).Select(line => args.Skip(2).Where(a => a.Contains("=")).Aggregate(line, (l, a) => l.Replace("${" + a.Substring(0, a.IndexOf('=')) + "}", a.Substring(a.IndexOf('=') + 1))));
-            using (var session = new ConnectorSession(Path.GetFullPath(args[0])))
+            var values = args.Skip(2).Where(a => a.Contains("=")).ToArray();
+            var script = File.ReadAllLines(args[1]).Select(line => values.Aggregate(line, (l, a) => l.Replace("${" + a.Substring(0, a.IndexOf('=')) + "}", a.Substring(a.IndexOf('=') + 1))));
+            using (var session = new ConnectorSession(Path.GetFullPath(args[0]), "host-user", values))
             {
                 return Run(session, script, Console.Out);
             }
@@ -57,6 +61,7 @@ namespace ConnectorHost
                         Print(output, session.Send(QvxCommand.QvxGenericCommand, request));
                         break;
                     case "sql":
+                    case "select":
                         var reply = session.Load(line, out var header, out var rows, out var executeError);
                         Print(output, reply);
                         if (header != null)
