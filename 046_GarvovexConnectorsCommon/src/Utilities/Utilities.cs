@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using System.Reflection;
+using GarvovexView.Qvx.QvxLibrary;
+
+namespace Garvovex.Connectors.Common.Utilities
+{
+    public static class VersionUtils
+    {
+        /// <summary>The version of the running program.</summary>
+        public static string GetApplicationVersion()
+        {
+            return Assembly.GetEntryAssembly().GetName().Version.ToString();
+        }
+    }
+
+    public static class ConnectionStringParser
+    {
+        /// <summary>"name=value;" pairs by name, case ignored (see QvxConnection.ParseConnectionString).</summary>
+        public static Dictionary<string, string> Parse(string connectionString)
+        {
+            return QvxConnection.ParseConnectionString(connectionString);
+        }
+    }
+}
