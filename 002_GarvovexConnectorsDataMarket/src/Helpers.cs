@@ -159,6 +159,8 @@ namespace Garvovex.Connectors.DataMarket
             string apiUrlOverride = null;
             try { apiUrlOverride = Environment.GetEnvironmentVariable(ApiUrlEnvironmentVariable, EnvironmentVariableTarget.Machine); }
             catch (System.Security.SecurityException) { }
+            // Mono keeps no machine-level variables; there the process's own (inherited) one is read.
+            apiUrlOverride = apiUrlOverride ?? Environment.GetEnvironmentVariable(ApiUrlEnvironmentVariable);
 
             // The machine-level environment variable replaces the default base URL when it is set
             // and not blank; it has to end with "/" because the endpoint names are appended

@@ -1,5 +1,4 @@
 using log4net;
-using Microsoft.Practices.ObjectBuilder2;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Garvovex.Connectors.Common;
@@ -7,7 +6,7 @@ using Garvovex.Connectors.DataMarket.JSON.Commands;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IdentityModel.Tokens;
+using Microsoft.IdentityModel.Tokens;
 using System.IdentityModel.Tokens.Jwt;
 using System.Linq;
 using System.Security.Cryptography;
@@ -40,7 +39,7 @@ namespace Garvovex.Connectors.DataMarket
         }
 
         private static readonly log4net.ILog Log = LoggingService.GetLog();
-        private static readonly ECDsaSecurityKey EcdsaKey;
+        private static readonly SecurityKey EcdsaKey;
 
         /// <summary>
         /// Builds a CNG ECC public blob: an 8-byte header of magic plus key size, then X and Y.
@@ -71,7 +70,21 @@ namespace Garvovex.Connectors.DataMarket
                         "Bad keyBytesHex of length {0}: {1}", pubKeyBytesHex.Length, pubKeyBytesHex));
             }
             byte[] pubKey = HexToByteArray(pubKeyASNHeaderHex + pubKeyBytesHex);
-            EcdsaKey = new ECDsaSecurityKey(pubKey, CngKeyBlobFormat.EccPublicBlob);
+            EcdsaKey = EccPublicBlobToJsonWebKey(pubKey);
+        }
+
+        /// <summary>
+        /// The served token library reads an EC public key as a JSON web key (curve, X, Y); the blob
+        /// holds its key size at byte 4 (little-endian), then X and Y of that size.
+        /// </summary>
+        private static JsonWebKey EccPublicBlobToJsonWebKey(byte[] blob) {
+            int size = BitConverter.ToInt32(blob, 4);
+            return new JsonWebKey {
+                Kty = "EC",
+                Crv = size == 32 ? "P-256" : size == 48 ? "P-384" : "P-521",
+                X = Base64UrlEncoder.Encode(blob.Skip(8).Take(size).ToArray()),
+                Y = Base64UrlEncoder.Encode(blob.Skip(8 + size).ToArray())
+            };
         }
 
         private static byte[] HexToByteArray(string hex) {
@@ -147,7 +160,7 @@ namespace Garvovex.Connectors.DataMarket
             if (missingSubscriptionCodes.Any())
             {
                 Log.WarnFormat("Unrecognized subscription codes in Jwt: {0}",
-                    EnumerableExtensions.JoinStrings(missingSubscriptionCodes, ", "));
+                    string.Join(", ", missingSubscriptionCodes));
             }
 
             return new DataMarketLicenseDetails

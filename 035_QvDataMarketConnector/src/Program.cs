@@ -1,6 +1,7 @@
 using System;
 using System.Net;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using Garvovex.Connectors.Common;
 using Garvovex.Connectors.Common.Factories;
 using Garvovex.Connectors.Common.Metadata;
@@ -121,14 +122,29 @@ namespace QvDataMarketConnector
             container.RegisterType<IEditorController, DefaultEditorController>("SelectEditorController",
                 new ContainerControlledLifetimeManager());
             // Dialogs
-            container.RegisterType<System.Windows.Window, SelectBuilderDialog>("SelectBuilderDialog",
-                new TransientLifetimeManager());
+            try
+            {
+                RegisterSelectBuilderDialog(container);
+            }
+            catch (System.IO.FileNotFoundException e)
+            {
+                // WPF is missing where the connector runs under Mono; the select dialog is then not offered.
+                log.Warn("WPF is not available; the select dialog is not registered.", e);
+            }
             container.RegisterType<ISelectPropertiesOverrider, DefaultSelectPropertiesOverrider>(
                 new ContainerControlledLifetimeManager());
 
             // Registered as a singleton so cached table information is shared across all services
             // that resolve it.
             container.RegisterType<TableInfoCacheService>(new ContainerControlledLifetimeManager());
+        }
+
+        /// <summary>Apart from Configure, so that only this method needs the WPF assemblies.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void RegisterSelectBuilderDialog(IUnityContainer container)
+        {
+            container.RegisterType<System.Windows.Window, SelectBuilderDialog>("SelectBuilderDialog",
+                new TransientLifetimeManager());
         }
     }
 }

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Garvovex.Connectors.Common.JSON;
 using Garvovex.Connectors.Common.JSON.Commands;
 using Garvovex.Connectors.DataMarket.DataContracts;

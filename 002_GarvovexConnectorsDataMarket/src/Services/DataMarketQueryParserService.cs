@@ -11,6 +11,7 @@ using Garvovex.Connectors.Parse.Data;
 using Garvovex.Connectors.Parse.Streaming;
 using GarvovexView.Qvx.QvxLibrary;
 using Property = Garvovex.Connectors.Common.DataContracts.Property;
+using FieldInfo = Garvovex.Connectors.Common.DataContracts.FieldInfo;
 
 namespace Garvovex.Connectors.DataMarket.Services
 {
