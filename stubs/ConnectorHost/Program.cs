@@ -5,6 +5,7 @@
 //   json <method> [p1|p2|...]          a JSON request (QvxGenericCommand)
 //   sql <query>                        a load of the whole line (as the load script says it):
 //                                      QvxExecute, the QVX rows, QvxGetExecuteError
+//   select ...                         the same, for a plain SELECT statement of the load script
 //   disconnect | terminate
 //   # comment
 using System;
@@ -57,6 +58,7 @@ namespace ConnectorHost
                         Print(output, session.Send(QvxCommand.QvxGenericCommand, request));
                         break;
                     case "sql":
+                    case "select":
                         var reply = session.Load(line, out var header, out var rows, out var executeError);
                         Print(output, reply);
                         if (header != null)
