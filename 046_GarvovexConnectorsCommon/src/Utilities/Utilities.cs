@@ -6,10 +6,11 @@ namespace Garvovex.Connectors.Common.Utilities
 {
     public static class VersionUtils
     {
-        /// <summary>The version of the running program.</summary>
+        /// <summary>The version of the running program; the SDK's where a host that has none (a test runner) loaded the connector.</summary>
         public static string GetApplicationVersion()
         {
-            return Assembly.GetEntryAssembly().GetName().Version.ToString();
+            var program = Assembly.GetEntryAssembly();
+            return program == null ? SDK.Common.VersionUtils.GetProductVersion() : program.GetName().Version.ToString();
         }
     }
 
