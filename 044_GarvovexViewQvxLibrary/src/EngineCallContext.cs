@@ -15,5 +15,11 @@ namespace GarvovexView.Qvx.QvxLibrary
         public string AppId { get; private set; }
         public string UserId { get; private set; }
         public string EngineSessionId { get; private set; }
+
+        /// <summary>"AppId=.. UserId=.. EngineSessionId=.." for log lines.</summary>
+        public string GetLogInfoSummary()
+        {
+            return "AppId=" + AppId + " UserId=" + UserId + " EngineSessionId=" + EngineSessionId;
+        }
     }
 }

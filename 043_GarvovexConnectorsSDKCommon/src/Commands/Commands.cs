@@ -274,22 +274,42 @@ namespace Garvovex.Connectors.SDK.Common.Commands
         public UserNotificationInfo Notification { get; set; }
     }
 
+    /// <summary>A command served by an editor controller, resolved by its registered name from whichever container was handed in.</summary>
+    public abstract class EditorCommandBase : MetadataCommandBase
+    {
+        private readonly System.Func<string, IEditorController> resolveController;
+
+        [InjectionConstructor]
+        protected EditorCommandBase(IConnectionPropertiesFactory f, ISourceMetadataService m, IUnityContainer container) : base(f, m)
+        {
+            resolveController = name => container.Resolve<IEditorController>(name);
+        }
+
+        protected EditorCommandBase(IConnectionPropertiesFactory f, ISourceMetadataService m, Autofac.IContainer container) : base(f, m)
+        {
+            resolveController = name => Autofac.ResolutionExtensions.ResolveKeyed<IEditorController>(container, name);
+        }
+
+        protected IEditorController ResolveController(string name)
+        {
+            return resolveController(name ?? "ConnectionEditorController");
+        }
+    }
+
     /// <summary>
     /// Runs an editor controller command: user parameters 0 the command id, 1 the controller's
     /// registered name, 2 the select script (for the select editor).
     /// </summary>
-    public class ExecuteCommandCommand : MetadataCommandBase
+    public class ExecuteCommandCommand : EditorCommandBase
     {
-        private readonly IUnityContainer container;
+        [InjectionConstructor]
+        public ExecuteCommandCommand(IConnectionPropertiesFactory f, ISourceMetadataService m, IUnityContainer container) : base(f, m, container) { }
 
-        public ExecuteCommandCommand(IConnectionPropertiesFactory f, ISourceMetadataService m, IUnityContainer container) : base(f, m)
-        {
-            this.container = container;
-        }
+        public ExecuteCommandCommand(IConnectionPropertiesFactory f, ISourceMetadataService m, Autofac.IContainer container) : base(f, m, container) { }
 
         protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
         {
-            var controller = container.Resolve<IEditorController>(p.GetUserParameter(1) ?? "ConnectionEditorController");
+            var controller = ResolveController(p.GetUserParameter(1));
             IExecuteCommandParameters commandParameters = p.GetUserParameter(2) == null
                 ? new ExecuteCommandParameters(properties)
                 : new Windows.Select.SelectDialogCommandParameters(properties, p.GetUserParameter(2));
@@ -300,6 +320,64 @@ namespace Garvovex.Connectors.SDK.Common.Commands
                 Updates = updates,
                 Notification = notification == null ? null : new UserNotificationInfo(notification.Title, notification.Message),
             };
+        }
+    }
+
+    /// <summary>
+    /// Evaluates a change in the connection dialog: user parameter 0 the name of the property to
+    /// evaluate, 1 the name of the property that changed. The controller sees the models of all the
+    /// connection's properties; the reply holds its update and the connection string after it.
+    /// </summary>
+    public class EvaluatePropertyChangeCommand : EditorCommandBase
+    {
+        private readonly IPropertiesEditingAdapter editingAdapter;
+
+        [InjectionConstructor]
+        public EvaluatePropertyChangeCommand(IConnectionPropertiesFactory f, ISourceMetadataService m, IUnityContainer container, IPropertiesEditingAdapter editingAdapter) : base(f, m, container)
+        {
+            this.editingAdapter = editingAdapter;
+        }
+
+        public EvaluatePropertyChangeCommand(IConnectionPropertiesFactory f, ISourceMetadataService m, Autofac.IContainer container, IPropertiesEditingAdapter editingAdapter) : base(f, m, container)
+        {
+            this.editingAdapter = editingAdapter;
+        }
+
+        protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
+        {
+            var models = editingAdapter.CreateModels(properties);
+            var controller = ResolveController(null);
+            (controller as DefaultEditorController)?.SetPropertyModels(models);
+            var update = controller.EvaluatePropertyChange(models.FirstOrDefault(m => m.Name == p.GetUserParameter(0)), models.FirstOrDefault(m => m.Name == p.GetUserParameter(1)));
+            editingAdapter.ApplyModels(models, properties);
+            return new EvaluatePropertyChangeResponse { Success = true, Update = update, ConnectionString = properties.ToSourceConnectionString() };
+        }
+    }
+
+    [DataContract]
+    public class EvaluatePropertyChangeResponse : DataContractResponse
+    {
+        [DataMember(Name = "update", EmitDefaultValue = false)]
+        public PropertyUpdateInfo Update { get; set; }
+
+        [DataMember(Name = "connectionString")]
+        public string ConnectionString { get; set; }
+    }
+
+    /// <summary>The script that loads the query in user parameter 0, with the LOAD statement the connector writes for it.</summary>
+    public class GetRawScriptCommand : MetadataCommandBase
+    {
+        private readonly IQueryBuilderService queryBuilder;
+
+        public GetRawScriptCommand(IConnectionPropertiesFactory f, ISourceMetadataService m, IQueryBuilderService queryBuilder) : base(f, m)
+        {
+            this.queryBuilder = queryBuilder;
+        }
+
+        protected override DataContractResponse Execute(ICommandContext c, CommandParametersBase p, ConnectionProperties properties)
+        {
+            var sourceInfo = metadataService.GetSourceInfoMetadata(properties, c.EngineCallContext);
+            return new ValueResponse(queryBuilder.BuildWithGeneratedLoad(properties, sourceInfo, new GenerateScriptSelectionInfo[0], p.GetUserParameter(0) ?? string.Empty, null, false));
         }
     }
 
@@ -366,6 +444,8 @@ namespace Garvovex.Connectors.SDK.Common.Commands
     public class GetSelectInfoCommandParametersFactory : CommandParametersFactoryBase { }
     public class GetGeneratedScriptCommandParametersFactory : CommandParametersFactoryBase { }
     public class ExecuteCommandCommandParametersFactory : CommandParametersFactoryBase { }
+    public class EvaluatePropertyChangeCommandParametersFactory : CommandParametersFactoryBase { }
+    public class GetRawScriptCommandParametersFactory : CommandParametersFactoryBase { }
     public class ExecuteSqlCommandParametersFactory : CommandParametersFactoryBase { }
     public class GetConnectorCapabilitiesCommandParametersFactory : CommandParametersFactoryBase { }
 }

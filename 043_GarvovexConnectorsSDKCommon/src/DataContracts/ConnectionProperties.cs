@@ -43,6 +43,29 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
             return property?.Value ?? defaultValue;
         }
 
+        /// <summary>The value, or null when the property is missing.</summary>
+        public string GetConnectionValue(string name)
+        {
+            return GetStringValue(name);
+        }
+
+        public void SetConnectionValue(string name, string value)
+        {
+            SetValue(name, value);
+        }
+
+        /// <summary>"true" (any case) or "1" is true; a missing or empty value gives the default.</summary>
+        public bool GetBoolValue(string name, bool defaultValue = false)
+        {
+            var value = GetStringValue(name);
+            return string.IsNullOrEmpty(value) ? defaultValue : value == "1" || string.Equals(value, "true", StringComparison.OrdinalIgnoreCase);
+        }
+
+        public void SetValue(string name, bool value)
+        {
+            SetValue(name, value ? "true" : "false");
+        }
+
         /// <summary>The first property carrying the metadata tag, or null.</summary>
         public Property GetConnectionPropertyByMetadataTag(string tag)
         {

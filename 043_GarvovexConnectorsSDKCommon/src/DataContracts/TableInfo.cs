@@ -15,6 +15,10 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         {
         }
 
+        public FieldInfo(string name, string tableName, string type) : this(name, tableName, type, null)
+        {
+        }
+
         public FieldInfo(string name, string tableName, string type, string nativeName)
         {
             Name = name;
@@ -35,6 +39,9 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
 
         [DataMember(Name = "nativeName", EmitDefaultValue = false)]
         public string NativeName { get; set; }
+
+        /// <summary>The source's own type name, as Type holds it.</summary>
+        public string NativeType => Type;
     }
 
     [DataContract]
@@ -136,9 +143,9 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
     [DataContract]
     public class PreviewDataRow
     {
-        public PreviewDataRow(string[] values)
+        public PreviewDataRow(IEnumerable<string> values)
         {
-            Values = values;
+            Values = values.ToArray();
         }
 
         [DataMember(Name = "qValues")]
@@ -153,7 +160,16 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
             Rows = rows.ToArray();
         }
 
+        /// <summary>totalRowCount: the rows the source holds, negative when it does not count them.</summary>
+        public PreviewDataResult(IEnumerable<PreviewDataRow> rows, int totalRowCount) : this(rows)
+        {
+            TotalRowCount = totalRowCount;
+        }
+
         [DataMember(Name = "qPreview")]
         public PreviewDataRow[] Rows { get; set; }
+
+        [DataMember(Name = "qTotalRowCount", EmitDefaultValue = false)]
+        public int TotalRowCount { get; set; }
     }
 }

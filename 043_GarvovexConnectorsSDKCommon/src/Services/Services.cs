@@ -195,6 +195,11 @@ namespace Garvovex.Connectors.SDK.Common.Services
 
         /// <summary>Whether the script names the table by its name as an alias of its native name.</summary>
         bool UseTableNameAlias(IConnectionProperties connectionProperties);
+
+        string BuildWithGeneratedLoad(IConnectionProperties connectionProperties, SourceInfoMetadata sourceInfoMetadata,
+                                      IEnumerable<GenerateScriptSelectionInfo> generateScriptSelectionInfoList,
+                                      string queryString, IList<QueryBuilderInfo> queryBuilderInfoList,
+                                      bool forQDL);
     }
 
     /// <summary>Plain SQL SELECTs; the dialog offers a LOAD statement, included by default, that it writes itself.</summary>

@@ -95,7 +95,7 @@ namespace Garvovex.Connectors.SDK.Common.Source
         }
 
         /// <summary>A query with select properties: selectAllFields for "SELECT *", metadataLoadedWithData when the reader reports the fields.</summary>
-        public static SourceQueryDescriptor CreateSingleTableDescriptor(string query, string tableName, FieldInfo[] fields, IEnumerable<string> tableQualifiers, IEnumerable<Property> tableProperties, bool selectAllFields, bool metadataLoadedWithData)
+        public static SourceQueryDescriptor CreateSingleTableDescriptor(string query, string tableName, FieldInfo[] fields, IEnumerable<string> tableQualifiers, IEnumerable<Property> tableProperties, bool selectAllFields = false, bool metadataLoadedWithData = false)
         {
             var descriptor = CreateSingleTableDescriptor(query, tableName, fields, tableQualifiers?.ToArray());
             descriptor.TableProperties = new List<Property>(tableProperties ?? new Property[0]);

@@ -31,6 +31,14 @@ namespace Garvovex.Connectors.SDK.Common.Windows
     /// <summary>Knows no commands and changes nothing; connectors override what they need.</summary>
     public class DefaultEditorController : IEditorController
     {
+        /// <summary>The models of all the dialog's properties, which a change may read and set.</summary>
+        protected List<PropertyModel> propertyModels = new List<PropertyModel>();
+
+        public void SetPropertyModels(IEnumerable<PropertyModel> models)
+        {
+            propertyModels = models.ToList();
+        }
+
         public virtual List<PropertyUpdateInfo> ExecuteCommand(string commandId, IExecuteCommandParameters parameters, out IUserNotificationInfo userNotificationInfo)
         {
             userNotificationInfo = null;
