@@ -13,7 +13,7 @@ namespace Garvovex.Printing.Rendering.CefSharp.Browser
     /// Exposes a painted frame buffer as pixels and as a Bitmap without copying; it is only valid
     /// while the underlying native buffer stays alive.
     /// </summary>
-    class BitmapInfoEx : IRenderBrowserPageFrame
+    class BitmapInfoEx : IRenderBrowserPageFrame, IDisposable
     {
         private class BitmapInfoBuffer : SafeBuffer
         {
@@ -47,7 +47,7 @@ namespace Garvovex.Printing.Rendering.CefSharp.Browser
             // The buffer size is width x height x bytes per pixel; 100x50 at 4 bytes gives 20,000
             // bytes.
             _handle = new BitmapInfoBuffer(bitmapInfo.Buffer, bitmapInfo.Width * bitmapInfo.Height * bitmapInfo.BytesPerPixel);
-            _view = new UnmanagedMemoryAccessor(_handle, 0, _handle.ByteLength);
+            _view = new UnmanagedMemoryAccessor(_handle, 0, (long)_handle.ByteLength);
             var pixelBytes = bitmapInfo.BytesPerPixel;
             var rowBytes = bitmapInfo.Width * pixelBytes;
             // Pixel offsets are row-major; at width 100 and 4 bytes per pixel, (3, 2) maps to 3*4

@@ -418,14 +418,14 @@ namespace Garvovex.Printing.Rendering.CefSharp.Browser
                                     frameCounter = 0;
 
                                     // Stop the CefTab, this will terminate all the loaded resources so the page is re-initialized.
-                                    cefTab.Stop(resetToAboutBlank: true);
+                                    cefTab.Stop(true);
                                     Log.Debug($"queue {_id}, initializing tab for worker context id {ctx.Id}");
                                     _initializeRendering(cefTab);
                                     Log.Debug($"queue {_id}, initialized tab for worker context id {ctx.Id}");
                                 }
 
                                 // This will pause all renderings on this page
-                                cefTab.Stop(resetToAboutBlank: true);
+                                cefTab.Stop(true);
                             }
                             catch (Exception e)
                             {

@@ -33,4 +33,17 @@ namespace Garvovex.Printing.Rendering.CefSharp.Util
             return interfaceMap.TargetMethods[index];
         }
     }
+
+    internal static class Reflection
+    {
+        /// <summary>
+        /// Converts a script or protocol value to TAs: convertible values through Convert, others by cast.
+        /// </summary>
+        public static TAs As<TAs>(this object @this)
+        {
+            return @this is IConvertible && typeof(IConvertible).IsAssignableFrom(typeof(TAs))
+                ? (TAs)Convert.ChangeType(@this, typeof(TAs))
+                : (TAs)@this;
+        }
+    }
 }

@@ -5,7 +5,7 @@ namespace Garvovex.Printing.Rendering.CefSharp.Utils
     internal static class DoubleHelper
     {
 
-        public static bool AlmostEquals(this double @this, double obj, int differentBits)
+        public static bool AlmostEquals(this double @this, double obj, int differentBits = 2)
         {
             var iThis = BitConverter.DoubleToInt64Bits(@this);
             var iOther = BitConverter.DoubleToInt64Bits(obj);
