@@ -179,10 +179,10 @@ namespace ReportingWebRenderer {
     /// <summary>Field number for the "browser_reload_type" field.</summary>
     public const int BrowserReloadTypeFieldNumber = 12;
     /// <summary>
-    /// BrowserReloadType.None is the proto3 default: it is never written to the wire, and a reader
+    /// BrowserReloadType.NoReload is the proto3 default: it is never written to the wire, and a reader
     /// that sees no field 12 gets None back.
     /// </summary>
-    private global::ReportingWebRenderer.BrowserReloadType browserReloadType_ = global::ReportingWebRenderer.BrowserReloadType.None;
+    private global::ReportingWebRenderer.BrowserReloadType browserReloadType_ = global::ReportingWebRenderer.BrowserReloadType.NoReload;
     [global::System.Diagnostics.DebuggerNonUserCode]
     public global::ReportingWebRenderer.BrowserReloadType BrowserReloadType {
       get { return browserReloadType_; }
@@ -247,7 +247,7 @@ namespace ReportingWebRenderer {
       if (TimeoutMsec != 0) hash ^= TimeoutMsec.GetHashCode();
       if (TimeoutJsMsec != 0) hash ^= TimeoutJsMsec.GetHashCode();
       if (strategyParam_ != null) hash ^= StrategyParam.GetHashCode();
-      if (BrowserReloadType != global::ReportingWebRenderer.BrowserReloadType.None) hash ^= BrowserReloadType.GetHashCode();
+      if (BrowserReloadType != global::ReportingWebRenderer.BrowserReloadType.NoReload) hash ^= BrowserReloadType.GetHashCode();
       if (BrowserStickyId.Length != 0) hash ^= BrowserStickyId.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
@@ -306,7 +306,7 @@ namespace ReportingWebRenderer {
         output.WriteRawTag(82);
         output.WriteMessage(StrategyParam);
       }
-      if (BrowserReloadType != global::ReportingWebRenderer.BrowserReloadType.None) {
+      if (BrowserReloadType != global::ReportingWebRenderer.BrowserReloadType.NoReload) {
         // Tag 96 is field 12 as a varint (12 << 3 | 0); field 11 has no handler here, so a field
         // 11 from a newer sender lands in the unknown fields.
         output.WriteRawTag(96);
@@ -357,7 +357,7 @@ namespace ReportingWebRenderer {
       if (strategyParam_ != null) {
         size += 1 + pb::CodedOutputStream.ComputeMessageSize(StrategyParam);
       }
-      if (BrowserReloadType != global::ReportingWebRenderer.BrowserReloadType.None) {
+      if (BrowserReloadType != global::ReportingWebRenderer.BrowserReloadType.NoReload) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) BrowserReloadType);
       }
       if (BrowserStickyId.Length != 0) {
@@ -412,7 +412,7 @@ namespace ReportingWebRenderer {
         }
         StrategyParam.MergeFrom(other.StrategyParam);
       }
-      if (other.BrowserReloadType != global::ReportingWebRenderer.BrowserReloadType.None) {
+      if (other.BrowserReloadType != global::ReportingWebRenderer.BrowserReloadType.NoReload) {
         BrowserReloadType = other.BrowserReloadType;
       }
       if (other.BrowserStickyId.Length != 0) {
@@ -590,10 +590,10 @@ namespace ReportingWebRenderer {
     /// <summary>Field number for the "operation_result" field.</summary>
     public const int OperationResultFieldNumber = 5;
     /// <summary>
-    /// OperationResult.Failure is the zero value of the enum, so a reply that never sets the
+    /// OperationResult.UnknownResult is the zero value of the enum, so a reply that never sets the
     /// result, or a sender that omits field 5, reads back as Failure rather than success.
     /// </summary>
-    private global::ReportingWebRenderer.OperationResult operationResult_ = global::ReportingWebRenderer.OperationResult.Failure;
+    private global::ReportingWebRenderer.OperationResult operationResult_ = global::ReportingWebRenderer.OperationResult.UnknownResult;
     [global::System.Diagnostics.DebuggerNonUserCode]
     public global::ReportingWebRenderer.OperationResult OperationResult {
       get { return operationResult_; }
@@ -656,7 +656,7 @@ namespace ReportingWebRenderer {
       // Null nested messages are skipped in the hash, matching Equals, where two null Content
       // fields compare equal.
       if (content_ != null) hash ^= Content.GetHashCode();
-      if (OperationResult != global::ReportingWebRenderer.OperationResult.Failure) hash ^= OperationResult.GetHashCode();
+      if (OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) hash ^= OperationResult.GetHashCode();
       if (snapshotMetrics_ != null) hash ^= SnapshotMetrics.GetHashCode();
       if (ErrorMessage.Length != 0) hash ^= ErrorMessage.GetHashCode();
       if (_unknownFields != null) {
@@ -692,7 +692,7 @@ namespace ReportingWebRenderer {
       }
       // Failure is the default and is not written, so a reply carrying only an error message has
       // no field 5 on the wire at all; readers must treat its absence as Failure.
-      if (OperationResult != global::ReportingWebRenderer.OperationResult.Failure) {
+      if (OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) {
         output.WriteRawTag(40);
         output.WriteEnum((int) OperationResult);
       }
@@ -724,7 +724,7 @@ namespace ReportingWebRenderer {
       if (content_ != null) {
         size += 1 + pb::CodedOutputStream.ComputeMessageSize(Content);
       }
-      if (OperationResult != global::ReportingWebRenderer.OperationResult.Failure) {
+      if (OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) OperationResult);
       }
       if (snapshotMetrics_ != null) {
@@ -761,7 +761,7 @@ namespace ReportingWebRenderer {
         }
         Content.MergeFrom(other.Content);
       }
-      if (other.OperationResult != global::ReportingWebRenderer.OperationResult.Failure) {
+      if (other.OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) {
         OperationResult = other.OperationResult;
       }
       if (other.snapshotMetrics_ != null) {

@@ -69,7 +69,7 @@ namespace ReportingWebRenderer {
 
     /// <summary>Field number for the "OperationResult" field.</summary>
     public const int OperationResultFieldNumber = 2;
-    private global::ReportingWebRenderer.OperationResult operationResult_ = global::ReportingWebRenderer.OperationResult.OperationSuccess;
+    private global::ReportingWebRenderer.OperationResult operationResult_ = global::ReportingWebRenderer.OperationResult.UnknownResult;
     /// <summary>
     /// 操作结果
     /// </summary>
@@ -107,7 +107,7 @@ namespace ReportingWebRenderer {
       // under Equals therefore always hash the same.
       int hash = 1;
       if (WorkerPoolGuid.Length != 0) hash ^= WorkerPoolGuid.GetHashCode();
-      if (OperationResult != global::ReportingWebRenderer.OperationResult.OperationSuccess) hash ^= OperationResult.GetHashCode();
+      if (OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) hash ^= OperationResult.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -131,7 +131,7 @@ namespace ReportingWebRenderer {
       }
       // OperationSuccess is the initial value, so a success reply serialises with no
       // OperationResult bytes. Only failure results appear on the wire.
-      if (OperationResult != global::ReportingWebRenderer.OperationResult.OperationSuccess) {
+      if (OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) {
         output.WriteRawTag(16);
         output.WriteEnum((int) OperationResult);
       }
@@ -153,7 +153,7 @@ namespace ReportingWebRenderer {
       if (WorkerPoolGuid.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(WorkerPoolGuid);
       }
-      if (OperationResult != global::ReportingWebRenderer.OperationResult.OperationSuccess) {
+      if (OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) OperationResult);
       }
       if (_unknownFields != null) {
@@ -173,7 +173,7 @@ namespace ReportingWebRenderer {
       if (other.WorkerPoolGuid.Length != 0) {
         WorkerPoolGuid = other.WorkerPoolGuid;
       }
-      if (other.OperationResult != global::ReportingWebRenderer.OperationResult.OperationSuccess) {
+      if (other.OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) {
         OperationResult = other.OperationResult;
       }
       // Unknown fields from both messages are combined, not replaced.
@@ -470,7 +470,7 @@ namespace ReportingWebRenderer {
 
     /// <summary>Field number for the "OperationResult" field.</summary>
     public const int OperationResultFieldNumber = 2;
-    private global::ReportingWebRenderer.OperationResult operationResult_ = global::ReportingWebRenderer.OperationResult.OperationSuccess;
+    private global::ReportingWebRenderer.OperationResult operationResult_ = global::ReportingWebRenderer.OperationResult.UnknownResult;
     /// <summary>
     /// 操作结果
     /// </summary>
@@ -504,7 +504,7 @@ namespace ReportingWebRenderer {
     public override int GetHashCode() {
       int hash = 1;
       if (WorkerPoolGuid.Length != 0) hash ^= WorkerPoolGuid.GetHashCode();
-      if (OperationResult != global::ReportingWebRenderer.OperationResult.OperationSuccess) hash ^= OperationResult.GetHashCode();
+      if (OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) hash ^= OperationResult.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -524,7 +524,7 @@ namespace ReportingWebRenderer {
       }
       // As in CreateWorkerPoolReply, a successful result writes nothing and only other results
       // reach the wire.
-      if (OperationResult != global::ReportingWebRenderer.OperationResult.OperationSuccess) {
+      if (OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) {
         output.WriteRawTag(16);
         output.WriteEnum((int) OperationResult);
       }
@@ -539,7 +539,7 @@ namespace ReportingWebRenderer {
       if (WorkerPoolGuid.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(WorkerPoolGuid);
       }
-      if (OperationResult != global::ReportingWebRenderer.OperationResult.OperationSuccess) {
+      if (OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) OperationResult);
       }
       if (_unknownFields != null) {
@@ -558,7 +558,7 @@ namespace ReportingWebRenderer {
       }
       // A source holding OperationSuccess never overwrites an existing failure result during a
       // merge.
-      if (other.OperationResult != global::ReportingWebRenderer.OperationResult.OperationSuccess) {
+      if (other.OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) {
         OperationResult = other.OperationResult;
       }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
@@ -795,7 +795,7 @@ namespace ReportingWebRenderer {
 
     /// <summary>Field number for the "OperationResult" field.</summary>
     public const int OperationResultFieldNumber = 1;
-    private global::ReportingWebRenderer.OperationResult operationResult_ = global::ReportingWebRenderer.OperationResult.OperationSuccess;
+    private global::ReportingWebRenderer.OperationResult operationResult_ = global::ReportingWebRenderer.OperationResult.UnknownResult;
     /// <summary>
     /// 操作结果
     /// </summary>
@@ -827,7 +827,7 @@ namespace ReportingWebRenderer {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override int GetHashCode() {
       int hash = 1;
-      if (OperationResult != global::ReportingWebRenderer.OperationResult.OperationSuccess) hash ^= OperationResult.GetHashCode();
+      if (OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) hash ^= OperationResult.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -842,7 +842,7 @@ namespace ReportingWebRenderer {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public void WriteTo(pb::CodedOutputStream output) {
       // A successful shutdown serialises to an empty message when there are no unknown fields.
-      if (OperationResult != global::ReportingWebRenderer.OperationResult.OperationSuccess) {
+      if (OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) {
         // Tag 8 is field 1 as a varint, because OperationResult is field 1 in this message rather
         // than field 2.
         output.WriteRawTag(8);
@@ -856,7 +856,7 @@ namespace ReportingWebRenderer {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public int CalculateSize() {
       int size = 0;
-      if (OperationResult != global::ReportingWebRenderer.OperationResult.OperationSuccess) {
+      if (OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) OperationResult);
       }
       if (_unknownFields != null) {
@@ -871,7 +871,7 @@ namespace ReportingWebRenderer {
         return;
       }
       // A merge never overwrites an earlier result with OperationSuccess.
-      if (other.OperationResult != global::ReportingWebRenderer.OperationResult.OperationSuccess) {
+      if (other.OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) {
         OperationResult = other.OperationResult;
       }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
