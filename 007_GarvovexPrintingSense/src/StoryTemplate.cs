@@ -1,5 +1,5 @@
 using Garvovex.Printing.Sense.Core;
-using Garvovex.Printing.Sense.Core.Trees.Template;
+using Garvovex.Printing.Trees.Template;
 using Garvovex.Printing.Sense.Core.StoryTelling;
 
 namespace Garvovex.Printing.Sense

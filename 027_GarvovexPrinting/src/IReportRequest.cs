@@ -18,5 +18,6 @@ namespace Garvovex.Printing
 		List<RootCycleProperties> RootCycleproperties { get; set; }
 		List<VariableBag> VariableValues { get; set; }
 		string DefaultEmptyContentText { get; set; }
+		Dictionary<string, string> Params { get; set; }
 	}
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Garvovex.Printing
 {
     /// <summary>
@@ -10,5 +12,9 @@ namespace Garvovex.Printing
         public int DPI { get; set; }
         public ImageType Type { get; set; }
         public int CompressionLevel { get; set; }
+        public float Zoom { get; set; }
+        public bool TransparentBackGround { get; set; }
+        /// <summary>Named extras of an image, such as the "color" a shape is recoloured with.</summary>
+        public Dictionary<string, string> Properties { get; } = new Dictionary<string, string>();
     }
 }

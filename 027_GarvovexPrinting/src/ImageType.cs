@@ -6,6 +6,7 @@ namespace Garvovex.Printing
     public enum ImageType
     {
         Png,
-        Jpeg
+        Jpeg,
+        Svg
     }
 }

@@ -90,6 +90,7 @@ namespace Garvovex.Printing
 				DocumentReloadTimestamps = reportRequest.DocumentReloadTimestamps,
 				Filter = reportRequest.Filter,
 				OutputSettings = reportRequest.OutputSettings,
+				VariableMap = reportRequest.Params,
 				MaxRequestDuration = reportRequest.MaxRequestDuration
 			};
 

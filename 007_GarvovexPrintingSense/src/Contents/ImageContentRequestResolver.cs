@@ -50,7 +50,7 @@ namespace Garvovex.Printing.Sense.Contents
                 Filename = tempFilename,
                 Width = this.NodeRequest.ImageSettings.Width,
                 Height = this.NodeRequest.ImageSettings.Height,
-                DPI = this.NodeRequest.ImageSettings.Dpi,
+                DPI = this.NodeRequest.ImageSettings.DPI,
                 Type = this.NodeRequest.ImageSettings.Type,
                 Quality = (byte)(this.NodeRequest.ImageSettings.CompressionLevel < 0 ? 0 :
                     this.NodeRequest.ImageSettings.CompressionLevel > 100 ? 100 : this.NodeRequest.ImageSettings.CompressionLevel),
@@ -62,7 +62,7 @@ namespace Garvovex.Printing.Sense.Contents
             try
             {
                 using (var ms = new MemoryStream(contentNavigator.Render.Render(this.NodeRequest.CallContext,
-                    imageUrlObject, this.NodeRequest.ImageSettings.Dpi, this.NodeRequest.ImageSettings.Width, 
+                    imageUrlObject, this.NodeRequest.ImageSettings.DPI, this.NodeRequest.ImageSettings.Width, 
                     this.NodeRequest.ImageSettings.Height, this.NodeRequest.ImageSettings.Type, RenderTimeoutMsec, out queueTime)))
                 {
                     // The Printing temp folder may not exist yet. CreateDirectory does nothing if

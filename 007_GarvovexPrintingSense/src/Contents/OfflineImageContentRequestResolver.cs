@@ -45,7 +45,7 @@ namespace Garvovex.Printing.Sense.Contents
                 {
                     CallContext = NodeRequest.CallContext,
                     SnapshotData = NodeRequest.SnapshotData,
-                    Dpi = NodeRequest.ImageSettings.Dpi,
+                    Dpi = NodeRequest.ImageSettings.DPI,
                     Width = NodeRequest.ImageSettings.Width,
                     Height = NodeRequest.ImageSettings.Height,
                     ImageType = NodeRequest.ImageSettings.Type,

@@ -51,7 +51,7 @@ namespace Garvovex.Printing.Sense.Contents
                         Id = NodeRequest.Id,
                         Type = NodeRequest.Type,
                         JsOpts = NodeRequest.JsOpts,
-                        Dpi = NodeRequest.ImageSettings.Dpi,
+                        Dpi = NodeRequest.ImageSettings.DPI,
                         Width = NodeRequest.ImageSettings.Width,
                         Height = NodeRequest.ImageSettings.Height,
                         Zoom = NodeRequest.ImageSettings.Zoom,

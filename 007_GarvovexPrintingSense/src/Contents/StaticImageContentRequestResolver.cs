@@ -29,7 +29,7 @@ namespace Garvovex.Printing.Sense.Contents
 
             try
             {
-                var bytes = contentNavigator.Render.RenderOfflineSnapshot(this.NodeRequest.CallContext, this.NodeRequest.SnapshotData, this.NodeRequest.ImageSettings.Dpi,
+                var bytes = contentNavigator.Render.RenderOfflineSnapshot(this.NodeRequest.CallContext, this.NodeRequest.SnapshotData, this.NodeRequest.ImageSettings.DPI,
                     this.NodeRequest.ImageSettings.Width, this.NodeRequest.ImageSettings.Height, this.NodeRequest.ImageSettings.Type, this.NodeRequest.LanguageCode,
                     this.NodeRequest.ImageSettings.TransparentBackGround, this.NodeRequest.ThemeName, RenderTimeoutMsec, out queueTime);
                 return new ContentResponse(this.NodeRequest, new ImageContentNodeResponse(this.NodeRequest.RequestId, bytes));

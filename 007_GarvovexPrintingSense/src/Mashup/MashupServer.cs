@@ -222,7 +222,7 @@ namespace Garvovex.Printing.Sense.Mashup
             return result;
         }
 
-        public byte[] RenderOfflineSnapshot(ICallContext callContext, string snapshotData, int dpi, int width, int height, Core.ImageType imageType, string languageCode, bool transparentBackground, string themeName, int timeoutMsec, out int queueTime)
+        public byte[] RenderOfflineSnapshot(ICallContext callContext, string snapshotData, int dpi, int width, int height, ImageType imageType, string languageCode, bool transparentBackground, string themeName, int timeoutMsec, out int queueTime)
         {
             // Out parameters cannot be assigned inside the lambda, so the values go through locals
             // and are copied out afterwards.
@@ -237,7 +237,7 @@ namespace Garvovex.Printing.Sense.Mashup
             return bytes;
         }
 
-        public byte[] Render(ICallContext callContext, string appId, string identity, string typeId, string objId, int width, int height, int dpi, Core.ImageType imageType, int timeout, out int queueTime, out int renderTime)
+        public byte[] Render(ICallContext callContext, string appId, string identity, string typeId, string objId, int width, int height, int dpi, ImageType imageType, int timeout, out int queueTime, out int renderTime)
         {
             var callContextProxy = new CallContextProxy(callContext);
             var dummyQueueTime = 0;
@@ -268,7 +268,7 @@ namespace Garvovex.Printing.Sense.Mashup
         /// Turns the URL object's type into the typeId the driver expects. Snapshot is checked
         /// before Sheet, and any other type is treated as "object".
         /// </summary>
-        internal byte[] Render(ICallContext callContext, Connection.IImageUrlObject imageUrlObject, int dpi, int width, int height, Core.ImageType imageType, int timeout, out int queueTime)
+        internal byte[] Render(ICallContext callContext, Connection.IImageUrlObject imageUrlObject, int dpi, int width, int height, ImageType imageType, int timeout, out int queueTime)
         {
             var dummyRenderTime = 0;
             Type type;
@@ -288,10 +288,10 @@ namespace Garvovex.Printing.Sense.Mashup
         }
 
         /// <summary>
-        /// Maps the enum by member name, ignoring case. A Core.ImageType name with no match in
+        /// Maps the enum by member name, ignoring case. A ImageType name with no match in
         /// ImageType throws.
         /// </summary>
-        private ImageType CastImageType(Core.ImageType imgType)
+        private ImageType CastImageType(ImageType imgType)
         {
             ImageType type;
             if (!Enum.TryParse(imgType.ToString(), true, out type))

@@ -1,15 +1,18 @@
 using Aspose.Imaging;
 using Garvovex.Printing.Sense.Core;
 using Garvovex.Printing.Sense.Core.Trees;
+using Garvovex.Printing.Trees;
 using Garvovex.Printing.Sense.Core.Trees.Content;
-using Garvovex.Printing.Sense.Core.Trees.Template;
+using Garvovex.Printing.Trees.Content;
+using Garvovex.Printing.Trees.Template;
 using Garvovex.Printing.Sense.Requests;
 using SelneTro.Common.Communication.REST.Server;
 using System;
+using System.Collections.Generic;
 
 namespace Garvovex.Printing.Sense.Trees
 {
-    public class OnlineChartAsImageTemplateNode : TemplateNode, IHasFloatingPosition, IHasZIndex
+    public class OnlineChartAsImageTemplateNode : OnlineTemplateNode, IHasFloatingPosition, IHasZIndex
     {
         public ImageSettings CaptureImageSettings { get; set; }
         public ImageSettings OutputImageSettings { get; set; }
@@ -28,14 +31,14 @@ namespace Garvovex.Printing.Sense.Trees
         public string JsOpts { get; set; }
         public string EngineUrl { get; set; }
 
-        public override IContentNodeRequest CreateContentNodeRequest(TcTransformationConfig config)
+        public override IContentNodeRequest CreateContentNodeRequest(TcTransformationContext config)
         {
             return new OnlineChartAsImageContentNodeRequest(CallContext,
-                $"Navigator=OnlineSense;Proxy={config.VariableMap["proxyUrl"]};Desktop={config.VariableMap["isDesktopMode"]};Debug={System.Diagnostics.Debugger.IsAttached}",
+                $"Navigator=OnlineSense;Proxy={config.Configuration.VariableMap["proxyUrl"]};Desktop={config.Configuration.VariableMap["isDesktopMode"]};Debug={System.Diagnostics.Debugger.IsAttached}",
                 AppId, Id, Type, JsOpts, CaptureImageSettings, EngineUrl);
         }
 
-        public override ContentNode ApplyResponse(IContentNodeResponse response, TreeNode parent, TcTransformationConfig config)
+        public override IEnumerable<ContentNode> ApplyResponse(IContentNodeResponse response, TcTransformationContext config)
         {
             var r = response as ImageContentNodeResponse;
             if (r == null)
@@ -56,7 +59,7 @@ namespace Garvovex.Printing.Sense.Trees
                 OutputImageSettings != null &&
                 (OutputImageSettings.Width != CaptureImageSettings.Width ||
                 OutputImageSettings.Height != CaptureImageSettings.Height ||
-                OutputImageSettings.Dpi != CaptureImageSettings.Dpi))
+                OutputImageSettings.DPI != CaptureImageSettings.DPI))
             {
                 using (var dstBmpData = new System.IO.MemoryStream())
                 using (var srcBmpData = new System.IO.MemoryStream(r.RawData))
@@ -68,13 +71,13 @@ namespace Garvovex.Printing.Sense.Trees
                 }
             }
 
-            return node;
+            return new[] { node };
         }
 
-        public override ContentNode ApplyFailure(FailureContentNodeResponse response, TreeNode parent, TcTransformationConfig config)
+        public override IEnumerable<ContentNode> ApplyFailure(FailureContentNodeResponse response, TcTransformationContext config)
         {
             var n = (OnlineChartAsImageTemplateNode)this;
-            return new FloatingImageContentNode
+            return new[] { new FloatingImageContentNode
             {
                 RawBytes = new byte[0],
                 Left = n.Left,
@@ -82,7 +85,7 @@ namespace Garvovex.Printing.Sense.Trees
                 Width = n.Width,
                 Height = n.Height,
                 ZIndex = n.ZIndex
-            };
+            } };
         }
     }
 }

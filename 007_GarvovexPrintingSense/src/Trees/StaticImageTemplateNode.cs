@@ -1,14 +1,17 @@
 using Garvovex.Printing.Sense.Core;
 using Garvovex.Printing.Sense.Core.Trees;
+using Garvovex.Printing.Trees;
 using Garvovex.Printing.Sense.Core.Trees.Content;
-using Garvovex.Printing.Sense.Core.Trees.Template;
+using Garvovex.Printing.Trees.Content;
+using Garvovex.Printing.Trees.Template;
 using Garvovex.Printing.Sense.Requests;
 using SelneTro.Common.Communication.REST.Server;
 using System;
+using System.Collections.Generic;
 
 namespace Garvovex.Printing.Sense.Trees
 {
-    public class StaticImageTemplateNode : TemplateNode, IHasFloatingPosition, IHasZIndex
+    public class StaticImageTemplateNode : OnlineTemplateNode, IHasFloatingPosition, IHasZIndex
     {
         public ImageSettings CaptureImageSettings { get; set; }
         public ImageSettings OutputImageSettings { get; set; }
@@ -28,15 +31,15 @@ namespace Garvovex.Printing.Sense.Trees
         public string ThemeName { get; set; }
         public ICallContext CallContext { get; set; }
 
-        public override IContentNodeRequest CreateContentNodeRequest(TcTransformationConfig config)
+        public override IContentNodeRequest CreateContentNodeRequest(TcTransformationContext config)
         {
-            if (!config.VariableMap.ContainsKey("proxyUrl"))
+            if (!config.Configuration.VariableMap.ContainsKey("proxyUrl"))
                 throw new Exception(string.Format("{0} variable is required", "proxyUrl"));
 
             return new StaticImageContentNodeRequest(OutputImageSettings, CallContext, Url, Origin, QUrl, DataPath, GarvovexVizualizationType);
         }
 
-        public override ContentNode ApplyResponse(IContentNodeResponse response, TreeNode parent, TcTransformationConfig config)
+        public override IEnumerable<ContentNode> ApplyResponse(IContentNodeResponse response, TcTransformationContext config)
         {
             var r = response as ImageContentNodeResponse;
             if (r == null)
@@ -54,13 +57,13 @@ namespace Garvovex.Printing.Sense.Trees
                 IsStaticImage = true
             };
 
-            return node;
+            return new[] { node };
         }
 
-        public override ContentNode ApplyFailure(FailureContentNodeResponse response, TreeNode parent, TcTransformationConfig config)
+        public override IEnumerable<ContentNode> ApplyFailure(FailureContentNodeResponse response, TcTransformationContext config)
         {
             var n = (StaticImageTemplateNode)this;
-            return new FloatingImageContentNode
+            return new[] { new FloatingImageContentNode
             {
                 RawBytes = new byte[0],
                 Left = n.Left,
@@ -69,7 +72,7 @@ namespace Garvovex.Printing.Sense.Trees
                 Height = n.Height,
                 ZIndex = n.ZIndex,
                 IsStaticImage = true
-            };
+            } };
         }
     }
 }

@@ -50,6 +50,8 @@ namespace Garvovex.Printing.Trees
         }
 
         public Dictionary<Guid, string> ConnectionStrings { get; set; }
+        /// <summary>The report's parameters, such as proxyUrl and isDesktopMode, that online template nodes put into their connection strings.</summary>
+        public Dictionary<string, string> VariableMap { get; set; }
         public Dictionary<Guid, DateTime?> DocumentReloadTimestamps { get; set; }
         public FilterSequence Filter { get; set; }
         public OutputSettings OutputSettings { get; set; }

@@ -1,5 +1,7 @@
 using Garvovex.Printing.Sense.Core.Trees.Content;
-using Garvovex.Printing.Sense.Core.Trees.Template;
+using Garvovex.Printing.Trees;
+using Garvovex.Printing.Trees.Template;
+using Garvovex.Printing.Producer;
 using System;
 using System.IO;
 
@@ -11,9 +13,9 @@ namespace Garvovex.Printing.Sense.Core.Producer
     /// </summary>
     public class ImageComposer : IComposer
     {
-        public CompositionMeta Compose(Stream outputStream, Template template, OutputSettings settings)
+        public CompositionMeta Compose(Stream outputStream, Template template, ContentTree contentTree, OutputSettings settings)
         {
-            ImageDocumentNode imageDocumentNode = template.Tree.Root as ImageDocumentNode;
+            ImageDocumentNode imageDocumentNode = contentTree.Root as ImageDocumentNode;
             ImageContentNode imageContentNode = imageDocumentNode.Find<ImageContentNode>();
 
             // Only PNG and JPEG are passed through; any other type throws before anything is

@@ -2,7 +2,9 @@ using Garvovex.Printing.Sense.Core.Trees;
 using Garvovex.Printing.Sense.Core.Trees.Content;
 using Garvovex.Printing.Sense.Core.Trees.Content.Powerpoint;
 using Garvovex.Printing.Sense.Core.Trees.Content.Pdf;
-using Garvovex.Printing.Sense.Core.Trees.Template;
+using Garvovex.Printing.Trees;
+using Garvovex.Printing.Trees.Template;
+using Garvovex.Printing.Producer;
 using Garvovex.Printing.Sense.Core.Util;
 using Aspose.Pdf;
 using Aspose.Pdf.Text;
@@ -91,9 +93,9 @@ namespace Garvovex.Printing.Sense.Core.Producer
             return string.Format(CultureInfo.InvariantCulture, "{0:N" + Math.Abs(decimalPlaces) + "}", d);
         }
 
-        public CompositionMeta Compose(Stream outputStream, Template template, OutputSettings settings)
+        public CompositionMeta Compose(Stream outputStream, Template template, ContentTree contentTree, OutputSettings settings)
         {
-            PdfDocumentNode pdfDocumentNode = template.Tree.Root as PdfDocumentNode;
+            PdfDocumentNode pdfDocumentNode = contentTree.Root as PdfDocumentNode;
             if (pdfDocumentNode == null)
             {
                 throw new Exception("Empty root or not of expected type");

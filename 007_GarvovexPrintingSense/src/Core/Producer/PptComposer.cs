@@ -1,7 +1,9 @@
 using Garvovex.Printing.Sense.Core.Trees;
 using Garvovex.Printing.Sense.Core.Trees.Content;
 using Garvovex.Printing.Sense.Core.Trees.Content.Powerpoint;
-using Garvovex.Printing.Sense.Core.Trees.Template;
+using Garvovex.Printing.Trees;
+using Garvovex.Printing.Trees.Template;
+using Garvovex.Printing.Producer;
 using Garvovex.Printing.Sense.Core.Util;
 using System;
 using System.IO;
@@ -33,9 +35,9 @@ namespace Garvovex.Printing.Sense.Core.Producer
             _isDefaultFontInstalled = fontHelper.IsFontInstalled(DefaultFont);
         }
 
-        public CompositionMeta Compose(Stream outputStream, Template template, OutputSettings settings)
+        public CompositionMeta Compose(Stream outputStream, Template template, ContentTree contentTree, OutputSettings settings)
         {
-            var pptDocumentNode = template.Tree.Root as PowerpointDocumentNode;
+            var pptDocumentNode = contentTree.Root as PowerpointDocumentNode;
             if (pptDocumentNode == null)
             {
                 throw new Exception("Empty root or not of expected type");

@@ -11,6 +11,10 @@ namespace Garvovex.Printing.Trees.Content
     /// </summary>
     public abstract class ContentNode : TreeNode<ContentNode>
     {
+        protected ContentNode() : this(null)
+        {
+        }
+
         protected ContentNode(IEnumerable<ContentNode> children) : base(children)
         {
         }

@@ -9,6 +9,10 @@ namespace Garvovex.Printing.Trees.Template
     /// </summary>
     public abstract class OnlineTemplateNode : TemplateNode
     {
+        protected OnlineTemplateNode() : this(null)
+        {
+        }
+
         protected OnlineTemplateNode(IEnumerable<TemplateNode> children) : base(children)
         {
         }

@@ -1,4 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
+using Garvovex.Printing.Trees.Content;
 
 namespace Garvovex.Printing.Sense.Core.Trees.Content
 {

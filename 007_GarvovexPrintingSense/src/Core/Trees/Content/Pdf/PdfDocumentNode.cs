@@ -1,3 +1,5 @@
+using Garvovex.Printing.Trees.Content;
+
 namespace Garvovex.Printing.Sense.Core.Trees.Content.Pdf
 {
     public class PdfDocumentNode : DocumentContentNode

@@ -1,3 +1,6 @@
+using Garvovex.Printing.Trees.Content;
+using Garvovex.Printing.Trees;
+
 namespace Garvovex.Printing.Sense.Core.Trees.Content.Powerpoint
 {
     /// <summary>

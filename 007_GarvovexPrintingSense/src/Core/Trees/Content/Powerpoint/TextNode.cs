@@ -1,4 +1,6 @@
 using Garvovex.Printing.Sense.Core.Trees.Content;
+using Garvovex.Printing.Trees.Content;
+using Garvovex.Printing.Trees;
 
 namespace Garvovex.Printing.Sense.Core.Trees.Content.Powerpoint
 {
