@@ -5,7 +5,6 @@
 //   json <method> [p1|p2|...]          a JSON request (QvxGenericCommand)
 //   sql <query> | select <rest>        a load of the whole line (as the load script says it):
 //                                      QvxExecute, the QVX rows, QvxGetExecuteError
-//   select ...                         the same, for a plain SELECT statement of the load script
 //   disconnect | terminate
 //   # comment
 using System;
