@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Security.Cryptography;
 using Autofac;
+using SelneTro.Common.Security.Cryptography;
 using SelneTro.Common.Communication.REST.Server;
 using SelneTro.Common.Security.Certificates;
 using SelneTro.Communication.Security.Certificates;
@@ -38,6 +40,24 @@ namespace SelneTro.Common.Tests
     }
 
     /// <summary>
+    /// Mono has no ProtectedMemory (it throws PlatformNotSupportedException): keys stay as they are.
+    /// </summary>
+    public class PlainMemory : IProtectedMemory
+    {
+        public void Protect(byte[] userData, MemoryProtectionScope scope)
+        {
+        }
+
+        public void Unprotect(byte[] encryptedData, MemoryProtectionScope scope)
+        {
+        }
+
+        public void SafeUnprotect(byte[] encryptedData, MemoryProtectionScope scope, Action trustedAction) => trustedAction();
+
+        public void EraseMem(byte[] bytesInMem) => Array.Clear(bytesInMem, 0, bytesInMem.Length);
+    }
+
+    /// <summary>
     /// The common container with a test REST service, a root and a client certificate made by
     /// CertCreator, and a REST engine serving the service on a free loopback port.
     /// </summary>
@@ -55,6 +75,7 @@ namespace SelneTro.Common.Tests
             {
                 builder.RegisterType<GreetingService>().As<IGreetingService>();
                 builder.RegisterInstance(Certs).As<ICertValidator>();
+                builder.RegisterType<PlainMemory>().As<IProtectedMemory>();
             });
             var newCreator = Container.Resolve<Func<CertType, string, ICertCreator>>();
             Root = new DotNetCert(newCreator(CertType.Root, "Test").CreateRootCertificate(null).MicrosoftCertificate);

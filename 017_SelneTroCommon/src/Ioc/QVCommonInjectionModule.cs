@@ -88,7 +88,7 @@ namespace SelneTro.Common.Ioc
             builder.RegisterType<LoggingChecksumAlgortihm>().AsImplementedInterfaces();
             builder.RegisterType<SetupLogFileSecurityAlgorithms>().AsImplementedInterfaces();
             builder.RegisterType<LoggingDigester>().AsImplementedInterfaces();
-            builder.RegisterType<ILoggingSignatureAlgortihm>().AsImplementedInterfaces();
+            builder.RegisterType<LoggingSignatureAlgortihm>().AsImplementedInterfaces();
 
             builder.RegisterType<RestPerformanceSession>().AsImplementedInterfaces();
             builder.RegisterType<RestPerformanceCounterPool>().As<IRestPerformanceCounterPool>().SingleInstance();
