@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net;
 using SelneTro.Common.Communication.REST.Client;
 using SelneTro.Common.Exceptions;
@@ -50,6 +51,24 @@ namespace SelneTro.Common.Tests
             var response = client.Get("greeting/world");
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
             Assert.Equal("hello world", client.Deserialize(response.ResponseString, typeof(string)));
+        }
+
+        [Fact]
+        public void AuditActivityOfACallGoesToTheLog()
+        {
+            Func<string[]> rows = () =>
+            {
+                var files = System.IO.Directory.GetFiles(_host.LogPath, "*_AuditActivityService_*.txt");
+                if (files.Length == 0)
+                    return new string[0];
+                using (var reader = new System.IO.StreamReader(new System.IO.FileStream(files.Single(), System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite)))
+                    return reader.ReadToEnd().Split('\n').Where(line => line.Contains("RESTLogEngine")).ToArray();
+            };
+            var before = rows().Length;
+            _host.Container.Resolve<IBaseRESTClientFactory>().Create(_host.BaseUri).Get("greeting/logged");
+            var after = rows();
+            Assert.Equal(before + 1, after.Length);
+            Assert.Contains("Success (HTTP code: 200)", after.Last());
         }
 
         [Fact]

@@ -7,6 +7,8 @@ using System.Security.Cryptography;
 using Autofac;
 using SelneTro.Common.Security.Cryptography;
 using SelneTro.Common.Communication.REST.Server;
+using SelneTro.Common.Logging;
+using SelneTro.Logging;
 using SelneTro.Common.Security.Certificates;
 using SelneTro.Communication.Security.Certificates;
 using Xunit;
@@ -21,6 +23,7 @@ namespace SelneTro.Common.Tests
 
     public class GreetingService : IGreetingService
     {
+        [RESTMethodLogging(AuditActivityLog = true)]
         public string Greet(string name) => "hello " + name;
     }
 
@@ -68,6 +71,7 @@ namespace SelneTro.Common.Tests
         public readonly IRESTEngine Engine;
         public readonly int Port;
         public readonly IDotNetCert Root, Client;
+        public readonly string LogPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "selnetro-common-tests", Guid.NewGuid().ToString("N"));
 
         public TestHost()
         {
@@ -77,6 +81,7 @@ namespace SelneTro.Common.Tests
                 builder.RegisterInstance(Certs).As<ICertValidator>();
                 builder.RegisterType<PlainMemory>().As<IProtectedMemory>();
             });
+            Container.Resolve<IQSLogManager>().SetLogFilePath(LogPath);
             var newCreator = Container.Resolve<Func<CertType, string, ICertCreator>>();
             Root = new DotNetCert(newCreator(CertType.Root, "Test").CreateRootCertificate(null).MicrosoftCertificate);
             Certs.Certs[CertType.Root] = (DotNetCert)Root;
