@@ -3,8 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Security.Cryptography;
 using Autofac;
+using SelneTro.Common.Security.Cryptography;
 using SelneTro.Common.Communication.REST.Server;
+using SelneTro.Common.Logging;
+using SelneTro.Logging;
 using SelneTro.Common.Security.Certificates;
 using SelneTro.Communication.Security.Certificates;
 using Xunit;
@@ -19,6 +23,7 @@ namespace SelneTro.Common.Tests
 
     public class GreetingService : IGreetingService
     {
+        [RESTMethodLogging(AuditActivityLog = true)]
         public string Greet(string name) => "hello " + name;
     }
 
@@ -38,6 +43,24 @@ namespace SelneTro.Common.Tests
     }
 
     /// <summary>
+    /// Mono has no ProtectedMemory (it throws PlatformNotSupportedException): keys stay as they are.
+    /// </summary>
+    public class PlainMemory : IProtectedMemory
+    {
+        public void Protect(byte[] userData, MemoryProtectionScope scope)
+        {
+        }
+
+        public void Unprotect(byte[] encryptedData, MemoryProtectionScope scope)
+        {
+        }
+
+        public void SafeUnprotect(byte[] encryptedData, MemoryProtectionScope scope, Action trustedAction) => trustedAction();
+
+        public void EraseMem(byte[] bytesInMem) => Array.Clear(bytesInMem, 0, bytesInMem.Length);
+    }
+
+    /// <summary>
     /// The common container with a test REST service, a root and a client certificate made by
     /// CertCreator, and a REST engine serving the service on a free loopback port.
     /// </summary>
@@ -48,6 +71,7 @@ namespace SelneTro.Common.Tests
         public readonly IRESTEngine Engine;
         public readonly int Port;
         public readonly IDotNetCert Root, Client;
+        public readonly string LogPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "selnetro-common-tests", Guid.NewGuid().ToString("N"));
 
         public TestHost()
         {
@@ -55,7 +79,9 @@ namespace SelneTro.Common.Tests
             {
                 builder.RegisterType<GreetingService>().As<IGreetingService>();
                 builder.RegisterInstance(Certs).As<ICertValidator>();
+                builder.RegisterType<PlainMemory>().As<IProtectedMemory>();
             });
+            Container.Resolve<IQSLogManager>().SetLogFilePath(LogPath);
             var newCreator = Container.Resolve<Func<CertType, string, ICertCreator>>();
             Root = new DotNetCert(newCreator(CertType.Root, "Test").CreateRootCertificate(null).MicrosoftCertificate);
             Certs.Certs[CertType.Root] = (DotNetCert)Root;
