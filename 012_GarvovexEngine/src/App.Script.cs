@@ -111,11 +111,16 @@ namespace Garvovex.Engine
 
 		/// <summary>
 		/// Creates an object that lives as long as the session; it is built as the class registered
-		/// for its type (qInfo.qType).
+		/// for its type (qInfo.qType) and holds the given properties, bound to this connection.
 		/// </summary>
 		public Task<GenericObject> CreateGenericSessionObjectAsync([QixName("qProp")] GenericObjectProperties prop)
 		{
-			return Session.SendAsync(new Request(null, Handle, "CreateSessionObject", null, prop), response => response.Result<GenericObject>("qReturn"));
+			return Session.SendAsync(new Request(null, Handle, "CreateSessionObject", null, prop), response =>
+			{
+				var created = response.Result<GenericObject>("qReturn");
+				created.Properties = Session.BindStructure(prop);
+				return created;
+			});
 		}
 
 		public IGenericDimension GetDimension([QixName("qId")] string id)

@@ -65,12 +65,16 @@ namespace Garvovex.Engine
             get { return _layout ?? (_layout = GetLayout()); }
         }
 
+        /// <summary>
+        /// The cached layout is dropped at once; the Changed event is raised off the connection's
+        /// receiving thread, so that its handlers may call the engine.
+        /// </summary>
         protected internal override void OnChanged()
         {
             _layout = null;
             if (_suspended == 0)
             {
-                base.OnChanged();
+                Task.Run(() => base.OnChanged());
             }
         }
 
@@ -127,8 +131,9 @@ namespace Garvovex.Engine
         }
 
         /// <summary>
-        /// While the returned object lives, change notices are not passed on; disposing it passes
-        /// one on.
+        /// While the returned object lives, change notices are not passed on and the held
+        /// properties may be edited; disposing it sends the properties to the engine and passes a
+        /// change notice on.
         /// </summary>
         public IDisposable SuspendedLayout
         {
@@ -159,6 +164,10 @@ namespace Garvovex.Engine
         {
             if (_suspended > 0 && --_suspended == 0)
             {
+                if (Properties != null)
+                {
+                    GarvovexConnection.AwaitResponse(Session.SendAsync(new Request(null, Handle, "SetProperties", null, Properties)), "SetProperties", Session.CancellationToken);
+                }
                 OnChanged();
             }
         }

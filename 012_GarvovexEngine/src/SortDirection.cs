@@ -5,6 +5,7 @@ namespace Garvovex.Engine
 	/// </summary>
 	public enum SortDirection
 	{
-		Ascending = 0,
+		None = 0,
+		Ascending = 1,
 	}
 }

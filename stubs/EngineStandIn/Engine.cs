@@ -1,5 +1,6 @@
-// Stand-in for the engine: apps, their data connections, scripts and generic objects, kept in
-// memory and shared by all sessions. Reloads run no load script.
+// Stand-in for the engine: apps, their data connections, scripts, generic objects and data, kept
+// in memory and shared by all sessions. A reload loads the script's inline tables and runs nothing
+// else of it; layouts are computed from the objects' properties (see Layouts and AppData).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,6 +20,13 @@ namespace EngineStandIn
             public int Saves;
             public readonly List<JObject> Connections = new List<JObject>();
             public readonly Dictionary<string, JObject> Objects = new Dictionary<string, JObject>();
+
+            /// <summary>
+            /// The parent of each child object, by id.
+            /// </summary>
+            public readonly Dictionary<string, string> Parents = new Dictionary<string, string>();
+
+            public readonly AppData Data = new AppData();
         }
 
         private readonly object _lock = new object();
@@ -65,6 +73,13 @@ namespace EngineStandIn
         {
             private readonly Engine _engine;
             private readonly Dictionary<int, Func<string, Func<string, int, JToken>, JObject>> _handles = new Dictionary<int, Func<string, Func<string, int, JToken>, JObject>>();
+            private readonly Dictionary<string, JObject> _sessionObjects = new Dictionary<string, JObject>();
+
+            /// <summary>
+            /// For each object handle whose layout was read: how to compute it, and the last one
+            /// sent. A call that changes a layout names the handle in the answer's "change" list.
+            /// </summary>
+            private readonly Dictionary<int, Tuple<Func<JObject>, string>> _layouts = new Dictionary<int, Tuple<Func<JObject>, string>>();
             private int _lastHandle;
 
             public Session(Engine engine, string path)
@@ -122,6 +137,8 @@ namespace EngineStandIn
                     else
                     {
                         answer["result"] = result;
+                        var changed = method.StartsWith("Get") ? new List<int>() : _layouts.Where(l => l.Value.Item1().ToString(Formatting.None) != l.Value.Item2).Select(l => l.Key).ToList();
+                        if (changed.Count > 0) answer["change"] = new JArray(changed);
                     }
                 }
                 return answer.ToString(Formatting.None);
@@ -133,11 +150,11 @@ namespace EngineStandIn
                 return values.Select(v => v.Type == JTokenType.String ? (string)v : v.ToString(Formatting.None));
             }
 
-            private JObject Reference(string type, Func<string, Func<string, int, JToken>, JObject> target, string genericId)
+            private JObject Reference(string type, Func<int, Func<string, Func<string, int, JToken>, JObject>> target, string genericId, string genericType = null)
             {
                 var handle = ++_lastHandle;
-                _handles[handle] = target;
-                return new JObject { ["qType"] = type, ["qHandle"] = handle, ["qGenericId"] = genericId };
+                _handles[handle] = target(handle);
+                return new JObject { ["qType"] = type, ["qHandle"] = handle, ["qGenericType"] = genericType, ["qGenericId"] = genericId };
             }
 
             private JObject AppEntry(AppState app)
@@ -180,7 +197,7 @@ namespace EngineStandIn
                     {
                         var app = _engine.FindApp((string)param("qDocName", 0));
                         if (app == null) throw new EngineError("App not found");
-                        return new JObject { ["qReturn"] = Reference("Doc", (m, p) => Doc(app, m, p), app.Id) };
+                        return new JObject { ["qReturn"] = Reference("Doc", h => (m, p) => Doc(app, m, p), app.Id) };
                     }
                     case "GetActiveDoc":
                     {
@@ -189,7 +206,7 @@ namespace EngineStandIn
                         var appPath = Uri.UnescapeDataString(segments.Length > 1 ? segments[1] : string.Empty);
                         var app = _engine.FindApp(appPath) ?? _engine.FindApp(appPath + ".qvf");
                         if (app == null) throw new EngineError("No active app");
-                        return new JObject { ["qReturn"] = Reference("Doc", (m, p) => Doc(app, m, p), app.Id) };
+                        return new JObject { ["qReturn"] = Reference("Doc", h => (m, p) => Doc(app, m, p), app.Id) };
                     }
                 }
                 return null;
@@ -220,47 +237,104 @@ namespace EngineStandIn
                         app.Script = (string)param("qScript", 0) ?? string.Empty;
                         return new JObject();
                     case "DoReload":
+                        app.Data.Load(app.Script);
                         app.LastReloadTime = DateTime.UtcNow.ToString("o");
                         return new JObject { ["qReturn"] = true };
                     case "DoSave":
                         app.Saves++;
                         return new JObject();
+                    case "GetAppLayout":
+                        return new JObject { ["qLayout"] = new JObject { ["qTitle"] = app.Name, ["qFileName"] = app.Id, ["qLastReloadTime"] = app.LastReloadTime } };
                     case "CreateGenericObject":
+                    case "CreateSessionObject":
                     {
-                        var properties = (JObject)(param("qProp", 0) ?? new JObject()).DeepClone();
-                        var info = properties["qInfo"] as JObject ?? new JObject();
-                        if (string.IsNullOrEmpty((string)info["qId"])) info["qId"] = Guid.NewGuid().ToString("N");
-                        properties["qInfo"] = info;
-                        app.Objects[(string)info["qId"]] = properties;
-                        return new JObject { ["qInfo"] = info.DeepClone(), ["qReturn"] = ObjectReference(app, properties) };
+                        var store = method == "CreateGenericObject" ? app.Objects : _sessionObjects;
+                        var info = Store(store, param("qProp", 0));
+                        return new JObject { ["qInfo"] = info.DeepClone(), ["qReturn"] = ObjectReference(app, store, (string)info["qId"]) };
                     }
                     case "GetObject":
+                    case "GetDimension":
+                    case "GetMeasure":
                     {
-                        JObject properties;
                         var id = (string)param("qId", 0) ?? string.Empty;
-                        return new JObject { ["qReturn"] = app.Objects.TryGetValue(id, out properties) ? ObjectReference(app, properties) : null };
+                        var store = _sessionObjects.ContainsKey(id) ? _sessionObjects : app.Objects;
+                        return new JObject { ["qReturn"] = store.ContainsKey(id) ? ObjectReference(app, store, id) : null };
                     }
                     case "DestroySessionObject":
-                        return new JObject { ["qSuccess"] = app.Objects.Remove((string)param("qId", 0) ?? string.Empty) };
+                    {
+                        var id = (string)param("qId", 0) ?? string.Empty;
+                        return new JObject { ["qSuccess"] = _sessionObjects.Remove(id) || app.Objects.Remove(id) };
+                    }
                 }
                 return null;
             }
 
-            private JObject ObjectReference(AppState app, JObject properties)
+            /// <summary>
+            /// Keeps an object's properties under their qInfo.qId, a new id when they have none.
+            /// </summary>
+            private static JObject Store(Dictionary<string, JObject> store, JToken properties)
             {
-                return Reference("GenericObject", (method, param) =>
+                var stored = (JObject)(properties ?? new JObject()).DeepClone();
+                var info = stored["qInfo"] as JObject ?? new JObject();
+                if (string.IsNullOrEmpty((string)info["qId"])) info["qId"] = Guid.NewGuid().ToString("N");
+                stored["qInfo"] = info;
+                store[(string)info["qId"]] = stored;
+                return info;
+            }
+
+            /// <summary>
+            /// A generic object (or dimension, measure, bookmark, variable: by its qInfo.qType);
+            /// its properties are looked up on each call, as SetProperties replaces them.
+            /// </summary>
+            private JObject ObjectReference(AppState app, Dictionary<string, JObject> store, string id)
+            {
+                var type = (string)store[id]["qInfo"]["qType"];
+                var kinds = new Dictionary<string, string> { ["dimension"] = "GenericDimension", ["measure"] = "GenericMeasure", ["bookmark"] = "GenericBookmark", ["variable"] = "GenericVariable" };
+                return Reference(kinds.TryGetValue(type ?? string.Empty, out var kind) ? kind : "GenericObject", handle => (method, param) =>
                 {
+                    if (!store.TryGetValue(id, out var properties)) throw new EngineError($"Object {id} was deleted");
+                    Func<string, JObject> at = path => Layouts.At(properties, path) as JObject ?? throw new EngineError($"No definition at {path}");
                     switch (method)
                     {
                         case "GetInfo":
                             return new JObject { ["qInfo"] = properties["qInfo"].DeepClone() };
                         case "GetProperties":
                             return new JObject { ["qProp"] = properties.DeepClone() };
+                        case "SetProperties":
+                        {
+                            var changed = (JObject)(param("qProp", 0) ?? new JObject()).DeepClone();
+                            changed["qInfo"] = properties["qInfo"].DeepClone();
+                            store[id] = changed;
+                            return new JObject();
+                        }
                         case "GetLayout":
-                            return new JObject { ["qLayout"] = properties.DeepClone() };
+                        {
+                            Func<JObject> layout = () => store.TryGetValue(id, out var current) ? Layouts.Compute(app, current) : new JObject();
+                            var computed = layout();
+                            _layouts[handle] = Tuple.Create(layout, computed.ToString(Formatting.None));
+                            return new JObject { ["qLayout"] = computed };
+                        }
+                        case "GetHyperCubeData":
+                            return new JObject { ["qDataPages"] = app.Data.HyperCubeData(at((string)param("qPath", 0)), param("qPages", 1)) };
+                        case "GetListObjectData":
+                            return new JObject { ["qDataPages"] = app.Data.ListObjectData(at((string)param("qPath", 0)), param("qPages", 1)) };
+                        case "SelectListObjectValues":
+                        {
+                            var field = (string)at((string)param("qPath", 0))["qDef"]?["qFieldDefs"]?.FirstOrDefault() ?? string.Empty;
+                            var values = (param("qValues", 1) as JArray ?? new JArray()).Select(v => (int)v);
+                            return new JObject { ["qReturn"] = app.Data.Select(field, values, (bool?)param("qToggleMode", 2) ?? false) };
+                        }
+                        case "CreateChild":
+                        {
+                            var child = Store(app.Objects, param("qProp", 0));
+                            app.Parents[(string)child["qId"]] = id;
+                            return new JObject { ["qInfo"] = child.DeepClone(), ["qReturn"] = ObjectReference(app, app.Objects, (string)child["qId"]) };
+                        }
+                        case "GetChildInfos":
+                            return new JObject { ["qInfos"] = new JArray(app.Parents.Where(p => p.Value == id && app.Objects.ContainsKey(p.Key)).Select(p => app.Objects[p.Key]["qInfo"].DeepClone())) };
                     }
                     return null;
-                }, (string)properties["qInfo"]["qId"]);
+                }, id, type);
             }
         }
 

@@ -29,7 +29,18 @@ namespace Garvovex.Engine.Communication
             ResponseEvent += OnEngineResponse;
         }
 
-        public new ISession Session => (ISession)base.Session;
+        /// <summary>
+        /// The session of the connection; once the connection is disposed, reading it throws
+        /// ObjectDisposedException.
+        /// </summary>
+        public new ISession Session
+        {
+            get
+            {
+                if (CancellationToken.IsCancellationRequested) throw new ObjectDisposedException(GetType().FullName);
+                return (ISession)base.Session;
+            }
+        }
 
         public string SessionToken => Session?.SessionToken;
 
@@ -80,7 +91,13 @@ namespace Garvovex.Engine.Communication
         /// </summary>
         public T New<T>() where T : AbstractStructure, new()
         {
-            return new T { Serializer = InboundSerializer };
+            return BindStructure(new T());
+        }
+
+        internal T BindStructure<T>(T structure) where T : AbstractStructure
+        {
+            structure.Serializer = InboundSerializer;
+            return structure;
         }
 
         public void Log(string source, string message)

@@ -1,0 +1,94 @@
+using System.IO;
+using System.Linq;
+using Garvovex.Engine;
+using SelneTro.Client.Visualizations;
+using Xunit;
+
+namespace SelneTro.Client.Tests
+{
+    public class AppTests
+    {
+        private const string BarchartProperties = "{qInfo:{qId:'bars',qType:'barchart'},qHyperCubeDef:{qDimensions:[{qDef:{qFieldDefs:['Country']}}],qMeasures:[{qDef:{qDef:'Sum(Sales)',qLabel:'Revenue'}}],qInitialDataFetch:[{qHeight:10,qWidth:2}]}}";
+
+        [Fact]
+        public void An_opened_app_lists_its_sheets_bookmarks_fields_dimensions_measures_and_variables()
+        {
+            using (var fixture = new AppFixture())
+            {
+                fixture.Create("{qInfo:{qId:'overview',qType:'sheet'},qMetaDef:{title:'Overview'}}");
+                fixture.Create("{qInfo:{qId:'b1',qType:'bookmark'},qMetaDef:{title:'Nordics'}}");
+                fixture.Create("{qInfo:{qId:'d1',qType:'dimension'},qDim:{qFieldDefs:['Country']},qMetaDef:{title:'Country'}}");
+                fixture.Create("{qInfo:{qId:'m1',qType:'measure'},qMeasure:{qDef:'Sum(Sales)'},qMetaDef:{title:'Revenue'}}");
+                fixture.Create("{qInfo:{qId:'v1',qType:'variable'},qName:'vYear',qDefinition:'2024'}");
+                var app = fixture.App;
+
+                Assert.Equal(new[] { "Overview" }, app.GetSheetList().Layout.AppObjectList.Items.Select(i => i.Data.Title));
+                Assert.Equal("overview", Assert.Single(app.GetSheets()).Id);
+                Assert.Equal(new[] { "Nordics" }, app.GetBookmarkList().Layout.BookmarkList.Items.Select(i => i.Data.Title));
+                Assert.Equal(new[] { "Country", "Year", "Sales" }, app.GetFieldList().Layout.FieldList.Items.Select(f => f.Name));
+                Assert.Equal(new[] { "Country" }, app.GetDimensionList().Items.Select(i => i.Data.Title));
+                Assert.Equal(new[] { "Revenue" }, app.GetMeasureList().Items.Select(i => i.Data.Title));
+                Assert.Equal(new[] { "vYear" }, app.GetVariableList().Layout.VariableList.Items.Select(i => i.Name));
+            }
+        }
+
+        [Fact]
+        public void A_bar_chart_and_a_table_read_as_their_typed_properties_and_layouts()
+        {
+            using (var fixture = new AppFixture())
+            {
+                fixture.Create(BarchartProperties);
+                fixture.Create("{qInfo:{qId:'rows',qType:'table'},qHyperCubeDef:{qDimensions:[{qDef:{qFieldDefs:['Year']}}],qMeasures:[{qDef:{qDef:'Count(Country)'}}]},totals:{show:true}}");
+
+                var bars = Assert.IsType<Barchart>(fixture.App.GetGenericObject("bars"));
+                Assert.Equal("Sum(Sales)", bars.GetPropertiesAsync().Result.HyperCubeDef.Measures.Single().Def.Def);
+                var cube = bars.GetLayoutAsync().Result.HyperCube;
+                Assert.Equal("Revenue", cube.MeasureInfo.Single().FallbackTitle);
+                Assert.Equal(new[] { "Sweden:30", "Spain:5", "Italy:7" }, cube.DataPages.Single().Matrix.Select(r => r[0].Text + ":" + r[1].Num));
+
+                var table = Assert.IsType<Table>(fixture.App.GetGenericObject("rows"));
+                Assert.True(table.GetPropertiesAsync().Result.Totals.Show);
+                Assert.Equal(new[] { "Year" }, table.GetLayoutAsync().Result.HyperCube.DimensionInfo.Select(d => d.FallbackTitle));
+                Assert.Equal(2, table.GetLayoutAsync().Result.HyperCube.Size.cy);
+            }
+        }
+
+        [Fact]
+        public void A_selection_shows_in_the_extended_current_selection()
+        {
+            using (var fixture = new AppFixture())
+            {
+                var country = (GenericObject)fixture.App.GetAppField("Country");
+                country.SelectListObjectValues("/qListObjectDef", new[] { 1 }, false);
+
+                var selection = fixture.App.GetExtendedCurrentSelection();
+
+                Assert.Equal(new[] { "Country" }, selection.FieldNames);
+                Assert.Equal(new[] { "Spain" }, selection.GetSelectedData("Country", new[] { new NxPage { Height = 5, Width = 1 } }).Single().Matrix.Select(r => r[0].Text));
+                Assert.Equal("Spain", fixture.App.GetCurrentSelection().Layout.SelectionObject.Selections.Single().Selected);
+            }
+        }
+
+        [Fact]
+        public void Validating_an_app_walks_its_sheets_fields_dimensions_and_measures()
+        {
+            using (var fixture = new AppFixture())
+            {
+                var sheet = fixture.Create("{qInfo:{qId:'overview',qType:'sheet'},qMetaDef:{title:'Overview'}}");
+                sheet.CreateChild<GenericObject>(Newtonsoft.Json.JsonConvert.DeserializeObject<GenericObjectProperties>(BarchartProperties));
+                fixture.Create("{qInfo:{qId:'d1',qType:'dimension'},qDim:{qFieldDefs:['Country']}}");
+                fixture.Create("{qInfo:{qId:'m1',qType:'measure'},qMeasure:{qDef:'Sum(Sales)',qLabel:'Revenue'}}");
+                var log = new StringWriter();
+                SchemaValidation.LogWriter = log;
+
+                SchemaValidation.ValidateApp(fixture.App);
+
+                Assert.False(SchemaValidation.ValidationFailureEncountered);
+                Assert.Contains("Validating App: Sales.qvf", log.ToString());
+                Assert.Contains("Validating GenericObject barchart", log.ToString());
+                Assert.Contains("Validating GenericDimension", log.ToString());
+                Assert.Contains("Validating GenericMeasure Revenue", log.ToString());
+            }
+        }
+    }
+}
