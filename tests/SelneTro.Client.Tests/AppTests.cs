@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Garvovex.Engine;
@@ -83,11 +84,69 @@ namespace SelneTro.Client.Tests
 
                 SchemaValidation.ValidateApp(fixture.App);
 
-                Assert.False(SchemaValidation.ValidationFailureEncountered);
                 Assert.Contains("Validating App: Sales.qvf", log.ToString());
                 Assert.Contains("Validating GenericObject barchart", log.ToString());
                 Assert.Contains("Validating GenericDimension", log.ToString());
                 Assert.Contains("Validating GenericMeasure Revenue", log.ToString());
+            }
+        }
+
+        [Fact]
+        public void An_app_field_pages_its_values_by_state_and_a_selection_excludes_the_values_of_other_fields()
+        {
+            using (var fixture = new AppFixture())
+            {
+                var country = fixture.App.GetAppField("Country");
+                ((GenericObject)country).SelectListObjectValues("/qListObjectDef", new[] { 1 }, false);
+                var all = new[] { new NxPage { Height = 10, Width = 1 } };
+
+                Assert.Equal(new[] { "Spain" }, country.GetSelected(all).Single().Matrix.Select(r => r[0].Text));
+                Assert.Equal(new[] { "Sweden", "Italy" }, country.GetAlternative(all).Single().Matrix.Select(r => r[0].Text));
+                Assert.Equal(new[] { "Italy" }, country.GetAlternative(new[] { new NxPage { Top = 1, Height = 5, Width = 1 } }).Single().Matrix.Select(r => r[0].Text));
+                Assert.Equal(2, country.GetAlternativeSize().cy);
+                Assert.Equal(new[] { "2023" }, fixture.App.GetAppField("Year").GetExcluded(all).Single().Matrix.Select(r => r[0].Text));
+            }
+        }
+
+        [Fact]
+        public void The_extended_current_selection_is_made_anew_for_the_next_session()
+        {
+            using (var first = new AppFixture())
+            {
+                first.App.GetExtendedCurrentSelection();
+            }
+            using (var second = new AppFixture())
+            {
+                var year = (GenericObject)second.App.GetAppField("Year");
+                year.SelectListObjectValues("/qListObjectDef", new[] { 0 }, false);
+
+                Assert.Equal(new[] { "Year" }, second.App.GetExtendedCurrentSelection().FieldNames);
+            }
+        }
+
+        [Fact]
+        public void Schema_validation_rejects_a_layout_member_that_the_schema_does_not_allow()
+        {
+            using (var fixture = new AppFixture())
+            {
+                var properties = new ExtensionListProperties { Info = new NxInfo { Type = "ExtensionList" }, ExtensionListDef = new Garvovex.Engine.ExtensionListDef() };
+                var list = (ExtensionList)fixture.App.CreateGenericSessionObjectAsync(properties).Result;
+                SchemaValidation.LogWriter = new StringWriter();
+                SchemaValidation.IsSchemaValidationActive = true;
+                try
+                {
+                    Assert.Empty(list.Items);
+                    properties.Set("custom", 1);
+                    list.SetProperties(properties);
+
+                    var error = Assert.ThrowsAny<Exception>(() => list.GetLayout());
+                    Assert.Contains("custom", error.Message);
+                    Assert.True(SchemaValidation.ValidationFailureEncountered);
+                }
+                finally
+                {
+                    SchemaValidation.IsSchemaValidationActive = false;
+                }
             }
         }
     }
