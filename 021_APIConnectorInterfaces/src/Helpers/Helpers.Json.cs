@@ -37,10 +37,14 @@ namespace APIConnectorInterfaces
                 return JsonConvert.DeserializeObject(json, JsonDefaultSettings);
             }
 
-            public static string ToJson(object o, bool indented)
+            /// <summary>
+            /// One line of JSON; escapeNonAscii writes other characters as \uXXXX, as an HTTP
+            /// header value (Dropbox-API-Arg) needs.
+            /// </summary>
+            public static string ToJson(object o, bool escapeNonAscii)
             {
                 var settings = JsonDefaultSettings;
-                settings.Formatting = indented ? Formatting.Indented : Formatting.None;
+                settings.StringEscapeHandling = escapeNonAscii ? StringEscapeHandling.EscapeNonAscii : StringEscapeHandling.Default;
                 return JsonConvert.SerializeObject(o, settings);
             }
 
