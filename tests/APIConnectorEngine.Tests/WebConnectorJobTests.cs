@@ -158,5 +158,21 @@ namespace APIConnectorEngine.Tests
                 Assert.Equal("3200", rows.Rows[1]["Budget"]);
             }
         }
+    
+        [Fact]
+        public void MissingOrWrongParametersGiveTheConnectorsOwnErrors()
+        {
+            using (Roots(new DropboxStandIn(Path.Combine(Dir, "dropbox-files"), FreePort()), "https://api.dropbox.com", "https://api.dropboxapi.com", "https://content.dropboxapi.com"))
+            {
+                var wrapper = Create("DropboxConnector");
+                var noToken = Assert.Throws<APIConnectorException>(() => Request(wrapper, "List", new NameValueCollection()));
+                Assert.Equal("No refresh_token or access_token found for Garvovex Dropbox Connector", noToken.Message);
+                var missing = Assert.Throws<APIConnectorAggregateInvalidParameterException>(() => Request(wrapper, "GetRawFileAsText", WithToken("refresh-unknown")));
+                Assert.Contains("dropboxPath: You must enter a value for this parameter.", missing.Message);
+                var wrong = Assert.Throws<WebException>(() => Request(wrapper, "List", WithToken("refresh-unknown", "dropboxFolder", "/Reports")));
+                Assert.Equal(HttpStatusCode.BadRequest, ((HttpWebResponse)wrong.Response).StatusCode);
+                Assert.Throws<APIConnectorUnsupportedTableException>(() => Request(wrapper, "NoSuchTable", WithToken("refresh-unknown")));
+            }
+        }
     }
 }

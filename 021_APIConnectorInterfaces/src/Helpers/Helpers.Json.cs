@@ -89,12 +89,12 @@ namespace APIConnectorInterfaces
             }
 
             /// <summary>
-            /// Like JsonToXml, but names are encoded reversibly (XmlConvert), so
-            /// RemoveAnyXmlSpecificNaming gives the original names back.
+            /// Like JsonToXml, but names are left to the converter, which encodes them reversibly
+            /// (XmlConvert), so RemoveAnyXmlSpecificNaming gives the original names back.
             /// </summary>
             public static XmlDocument JsonToXmlV2(string json, string rootElement)
             {
-                return ToXml(json, rootElement, XmlConvert.EncodeLocalName);
+                return ToXml(json, rootElement, name => name);
             }
 
             public static string RemoveAnyXmlSpecificNaming(string name)
