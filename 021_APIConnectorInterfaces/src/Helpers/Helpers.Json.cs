@@ -37,10 +37,14 @@ namespace APIConnectorInterfaces
                 return JsonConvert.DeserializeObject(json, JsonDefaultSettings);
             }
 
-            public static string ToJson(object o, bool indented)
+            /// <summary>
+            /// One line of JSON; escapeNonAscii writes other characters as \uXXXX, as an HTTP
+            /// header value (Dropbox-API-Arg) needs.
+            /// </summary>
+            public static string ToJson(object o, bool escapeNonAscii)
             {
                 var settings = JsonDefaultSettings;
-                settings.Formatting = indented ? Formatting.Indented : Formatting.None;
+                settings.StringEscapeHandling = escapeNonAscii ? StringEscapeHandling.EscapeNonAscii : StringEscapeHandling.Default;
                 return JsonConvert.SerializeObject(o, settings);
             }
 
@@ -85,12 +89,12 @@ namespace APIConnectorInterfaces
             }
 
             /// <summary>
-            /// Like JsonToXml, but names are encoded reversibly (XmlConvert), so
-            /// RemoveAnyXmlSpecificNaming gives the original names back.
+            /// Like JsonToXml, but names are left to the converter, which encodes them reversibly
+            /// (XmlConvert), so RemoveAnyXmlSpecificNaming gives the original names back.
             /// </summary>
             public static XmlDocument JsonToXmlV2(string json, string rootElement)
             {
-                return ToXml(json, rootElement, XmlConvert.EncodeLocalName);
+                return ToXml(json, rootElement, name => name);
             }
 
             public static string RemoveAnyXmlSpecificNaming(string name)
