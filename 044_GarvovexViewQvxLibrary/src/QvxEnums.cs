@@ -13,7 +13,13 @@ namespace GarvovexView.Qvx.QvxLibrary
         QvxDisconnect,
         QvxTerminate,
         QvxGenericCommand,
-        QvxMultipleExecute
+        QvxMultipleExecute,
+        // The names the QvConnect helper's side of the bridge uses for the same commands.
+        Connect = QvxConnect,
+        Execute = QvxExecute,
+        GetExecError = QvxGetExecuteError,
+        Disconnect = QvxDisconnect,
+        Terminate = QvxTerminate
     }
 
     public enum QvxResult

@@ -3,7 +3,7 @@
 // of each load. Script lines:
 //   connect <connection string>        QvxConnect; the string is also used by the json lines
 //   json <method> [p1|p2|...]          a JSON request (QvxGenericCommand)
-//   sql <query>                        a load of the whole line (as the load script says it):
+//   sql <query>                        a load of the query after the SQL keyword, as the engine passes it:
 //                                      QvxExecute, the QVX rows, QvxGetExecuteError
 //   disconnect | terminate
 //   # comment
@@ -57,7 +57,7 @@ namespace ConnectorHost
                         Print(output, session.Send(QvxCommand.QvxGenericCommand, request));
                         break;
                     case "sql":
-                        var reply = session.Load(line, out var header, out var rows, out var executeError);
+                        var reply = session.Load(rest, out var header, out var rows, out var executeError);
                         Print(output, reply);
                         if (header != null)
                         {

@@ -113,6 +113,9 @@ namespace Garvovex.Connectors.SDK.Common.Commands
 
         [DataMember(Name = "detailErrorMessage", EmitDefaultValue = false)]
         public string DetailErrorMessage { get; set; }
+
+        /// <summary>The message for the user.</summary>
+        public string Message => ErrorMessage;
     }
 
     /// <summary>A successful reply carrying one named value.</summary>
@@ -127,5 +130,29 @@ namespace Garvovex.Connectors.SDK.Common.Commands
 
         [DataMember(Name = "qResult")]
         public object Value { get; set; }
+    }
+
+    /// <summary>Properties a request carries in a user parameter.</summary>
+    public static class CommandUtils
+    {
+        /// <summary>The user parameter at index as a JSON array of properties; null when absent or not an array.</summary>
+        public static List<Property> GetPropertiesFromUserParameters(string[] userParameters, int index)
+        {
+            var json = GetJson(userParameters, index, '[');
+            return json == null ? null : json.ParseJson<List<Property>>();
+        }
+
+        /// <summary>The user parameter at index as connection properties ({"connectionProperties": [...]}); null when absent or not an object.</summary>
+        public static List<Property> GetConnectionPropertiesFromUserParameters(string[] userParameters, int index)
+        {
+            var json = GetJson(userParameters, index, '{');
+            return json == null ? null : json.ParseJson<ConnectionProperties>()?.PropertiesList;
+        }
+
+        private static string GetJson(string[] userParameters, int index, char start)
+        {
+            var value = userParameters != null && index < userParameters.Length ? userParameters[index]?.Trim() : null;
+            return !string.IsNullOrEmpty(value) && value[0] == start ? value : null;
+        }
     }
 }

@@ -230,6 +230,12 @@ namespace Garvovex.Connectors.SDK.Common.Commands
         {
             return new ValueResponse("[" + p.GetUserParameter(2) + "]:\nSQL " + BuildSelect(c, p, properties) + ";");
         }
+
+        /// <summary>The command as it stands, for connectors that generate nothing of their own.</summary>
+        public class DummyGetGeneratedScriptCommand : GetGeneratedScriptCommand
+        {
+            public DummyGetGeneratedScriptCommand(IConnectionPropertiesFactory f, ISourceMetadataService m, IQueryBuilderService q) : base(f, m, q) { }
+        }
     }
 
     [DataContract]

@@ -29,6 +29,10 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         [DataMember(Name = "label", EmitDefaultValue = false)]
         public string Label { get; set; }
 
+        /// <summary>The name shown for the current value (e.g. the title of the chosen source).</summary>
+        [DataMember(Name = "displayName", EmitDefaultValue = false)]
+        public string DisplayName { get; set; }
+
         [DataMember(Name = "value")]
         public string Value { get; set; }
 
@@ -88,9 +92,20 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         [DataMember(Name = "useSharedValue", EmitDefaultValue = false)]
         public bool UseSharedValue { get; set; }
 
-        /// <summary>Tags that say what the property is for, comma separated (e.g. "database,OAuthClientSecret").</summary>
+        private string metadataTag;
+
+        /// <summary>Tags that say what the property is for, comma separated (e.g. "database,OAuthClientSecret"); empty when it has none.</summary>
         [DataMember(Name = "metadataTag", EmitDefaultValue = false)]
-        public string MetadataTag { get; set; }
+        public string MetadataTag
+        {
+            get { return metadataTag ?? string.Empty; }
+            set { metadataTag = value; }
+        }
+
+        public bool ShouldSerializeMetadataTag()
+        {
+            return !string.IsNullOrEmpty(metadataTag);
+        }
 
         public bool HasMetadataTag(string tag)
         {

@@ -30,6 +30,32 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         public List<NameValuePair> Items { get; set; }
     }
 
+    /// <summary>Sets a boolean attribute of a control, e.g. "isEnabled".</summary>
+    [DataContract]
+    public class BooleanAttributePropertyUpdateInfo : PropertyUpdateInfo
+    {
+        public BooleanAttributePropertyUpdateInfo(string propertyId, string attributeName, bool value)
+        {
+            PropertyId = propertyId;
+            UpdateType = "attribute";
+            AttributeName = attributeName;
+            Value = value ? "true" : "false";
+        }
+    }
+
+    /// <summary>Sets a text attribute of a control, e.g. its "value".</summary>
+    [DataContract]
+    public class StringAttributePropertyUpdateInfo : PropertyUpdateInfo
+    {
+        public StringAttributePropertyUpdateInfo(string propertyId, string attributeName, string value)
+        {
+            PropertyId = propertyId;
+            UpdateType = "attribute";
+            AttributeName = attributeName;
+            Value = value;
+        }
+    }
+
     public static class PropertyUpdateInfoFactory
     {
         public static PropertyUpdateInfo CreateValueUpdate(string propertyId, string value, string complexValue = null)

@@ -15,6 +15,10 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         {
         }
 
+        public FieldInfo(string name, string tableName) : this(name, tableName, null, null)
+        {
+        }
+
         public FieldInfo(string name, string tableName, string type) : this(name, tableName, type, null)
         {
         }
@@ -40,6 +44,9 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         [DataMember(Name = "nativeName", EmitDefaultValue = false)]
         public string NativeName { get; set; }
 
+        [DataMember(Name = "isPrimaryKey", EmitDefaultValue = false)]
+        public bool IsPrimaryKey { get; set; }
+
         /// <summary>The source's own type name, as Type holds it.</summary>
         public string NativeType => Type;
     }
@@ -63,6 +70,16 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
 
         public TableInfo(string tableName, string[] tableQualifiers) : this(tableName, null, new FieldInfo[0], tableQualifiers)
         {
+        }
+
+        public TableInfo(string tableName, IEnumerable<string> tableQualifiers) : this(tableName, tableQualifiers?.ToArray())
+        {
+        }
+
+        public TableInfo(string tableName, IEnumerable<string> tableQualifiers, IEnumerable<FieldInfo> fields, string nativeName, IEnumerable<Property> properties)
+            : this(tableName, nativeName, fields?.ToArray(), tableQualifiers?.ToArray())
+        {
+            PropertiesList = new List<Property>(properties ?? new Property[0]);
         }
 
         public TableInfo(string tableName, string nativeName, FieldInfo[] fields, string[] tableQualifiers)
@@ -106,6 +123,17 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         /// <summary>Connector-specific flags and values that travel with the table.</summary>
         [DataMember(Name = "customProperties", EmitDefaultValue = false)]
         public Dictionary<string, object> CustomProperties { get; set; }
+
+        /// <summary>A filter in the source's own syntax that a count or load of the table applies.</summary>
+        [DataMember(Name = "rawFilter", EmitDefaultValue = false)]
+        public string RawFilter { get; set; }
+
+        public bool HasRawFilter => !string.IsNullOrEmpty(RawFilter);
+
+        public void SetFields(IEnumerable<FieldInfo> fields)
+        {
+            Fields = fields.ToArray();
+        }
 
         /// <summary>The custom property's value; null when the table has none of that name.</summary>
         public object GetCustomProperty(string name)
@@ -161,7 +189,7 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         }
 
         /// <summary>totalRowCount: the rows the source holds, negative when it does not count them.</summary>
-        public PreviewDataResult(IEnumerable<PreviewDataRow> rows, int totalRowCount) : this(rows)
+        public PreviewDataResult(IEnumerable<PreviewDataRow> rows, long totalRowCount) : this(rows)
         {
             TotalRowCount = totalRowCount;
         }
@@ -170,6 +198,6 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         public PreviewDataRow[] Rows { get; set; }
 
         [DataMember(Name = "qTotalRowCount", EmitDefaultValue = false)]
-        public int TotalRowCount { get; set; }
+        public long TotalRowCount { get; set; }
     }
 }

@@ -15,6 +15,15 @@ namespace Garvovex.Connectors.SDK.Common.Exceptions
         }
     }
 
+    /// <summary>A connection property holds a value the source cannot take; the message says which.</summary>
+    [Serializable]
+    public class InvalidConnectionPropertiesException : DataSourceException
+    {
+        public InvalidConnectionPropertiesException(string message) : base(message)
+        {
+        }
+    }
+
     /// <summary>An error that carries secondary text, which a connection test returns apart from the message.</summary>
     public interface IDetailMessage
     {

@@ -9,6 +9,8 @@ namespace Garvovex.Connectors.SDK.Common.Exceptions
         InvalidQuery,
         QueryInvalid,
         BadQuery,
+        /// <summary>The query's filter (its WHERE clause) is wrong.</summary>
+        IncorrectFilter,
     }
 
     /// <summary>The connection or the query cannot be used as given; the reason says which part is wrong.</summary>

@@ -74,12 +74,15 @@ namespace Garvovex.Connectors.SDK.Common.Factories
         }
 
         /// <summary>
-        /// The declared properties, their values set from the map, then from the credentials; the
-        /// name/value pair properties get their pairs from nvpCredentialsString.
+        /// The declared properties (with those of the source configuration the map's selection
+        /// property names, which becomes the SetKey), their values set from the map, then from the
+        /// credentials; the name/value pair properties get their pairs from nvpCredentialsString.
         /// </summary>
         protected virtual void Initialize(ConnectionProperties connectionProperties, IDictionary<string, string> map, string userId, string credentialsConnectionString, string nvpCredentialsString)
         {
-            connectionProperties.PropertiesList = connectorMetadataService.GetConnectionProperties();
+            var setId = connectorMetadataService.GetSourceConfigurationSetId();
+            connectionProperties.SetKey = setId != null && map != null && map.TryGetValue(setId, out var setKey) ? setKey : null;
+            connectionProperties.PropertiesList = connectorMetadataService.GetConnectorProperties(connectionProperties.SetKey);
             connectionProperties.UserId = userId;
             if (map != null)
             {

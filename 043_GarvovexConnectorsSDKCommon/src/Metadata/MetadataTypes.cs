@@ -9,6 +9,9 @@ namespace Garvovex.Connectors.SDK.Common.Metadata
         string UserId { get; }
         List<Property> PropertiesList { get; }
         Property GetConnectionProperty(string name);
+        /// <summary>The source configuration the values belong to, or null.</summary>
+        string SetKey { get; }
+        Property GetConnectionPropertyByMetadataTag(string tag);
     }
 
     public interface IUserNotificationInfo
@@ -24,6 +27,7 @@ namespace Garvovex.Connectors.SDK.Common.Metadata
         public SourceInfoMetadata()
         {
             Keywords = new List<string>();
+            CustomData = new Dictionary<string, string>();
         }
 
         [DataMember(Name = "delimiterStart")]
@@ -37,6 +41,17 @@ namespace Garvovex.Connectors.SDK.Common.Metadata
 
         [DataMember(Name = "keywords")]
         public List<string> Keywords { get; private set; }
+
+        /// <summary>What a name must match to go unquoted.</summary>
+        [DataMember(Name = "regexPattern", EmitDefaultValue = false)]
+        public string RegexPattern { get; set; }
+
+        /// <summary>The source's other settings by name, e.g. "CombineQualifiers".</summary>
+        [DataMember(Name = "customData")]
+        public Dictionary<string, string> CustomData { get; private set; }
+
+        /// <summary>CustomData's CombineQualifiers: the qualifiers and the name are quoted as one ("[db.owner.table]").</summary>
+        public bool CombineQualifiers => CustomData.TryGetValue("CombineQualifiers", out var value) && bool.TryParse(value, out var combine) && combine;
 
         /// <summary>Quotes a name holding a special character, a space or a keyword.</summary>
         public string QuoteName(string name)

@@ -8,7 +8,7 @@ using GarvovexView.Qvx.QvxLibrary;
 
 namespace Garvovex.Connectors.SDK.Common.Source
 {
-    public interface ISourceConnection
+    public interface ISourceConnection : IDisposable
     {
         object NativeConnection { get; }
         IConnectionProperties ConnectionProperties { get; }
@@ -42,6 +42,13 @@ namespace Garvovex.Connectors.SDK.Common.Source
             TableInfo = tableInfo;
         }
 
+        public MetadataReadCompleteEventArgs(TableInfo tableInfo, EngineCallContext engineCallContext) : this(tableInfo)
+        {
+            EngineCallContext = engineCallContext;
+        }
+
+        public EngineCallContext EngineCallContext { get; private set; }
+
         public MetadataReadCompleteEventArgs(Exception exception)
         {
             Exception = exception;
@@ -61,6 +68,17 @@ namespace Garvovex.Connectors.SDK.Common.Source
     /// <summary>A parsed query: its text as the source runs it, and the table and fields it reads.</summary>
     public class SourceQueryDescriptor
     {
+        public SourceQueryDescriptor()
+        {
+        }
+
+        public SourceQueryDescriptor(string sourceQuery, string tableName = null, bool starSyntaxSpecified = false)
+        {
+            SourceQueryText = sourceQuery;
+            TableName = tableName;
+            SelectAllFields = starSyntaxSpecified;
+        }
+
         public string SourceQueryText { get; set; }
         public string TableName { get; set; }
         public FieldInfo[] Fields { get; set; }

@@ -80,6 +80,9 @@ namespace Garvovex.Connectors.SDK.Common.Windows
     public interface ISelectPropertiesOverrider
     {
         List<PropertyModel> Override(List<PropertyModel> selectProperties);
+
+        /// <summary>Changes the select properties a connection offers, in place (getSelectInfo).</summary>
+        void Override(List<Property> selectProperties, IConnectionProperties connectionProperties);
     }
 
     public class DefaultSelectPropertiesOverrider : ISelectPropertiesOverrider
@@ -87,6 +90,10 @@ namespace Garvovex.Connectors.SDK.Common.Windows
         public List<PropertyModel> Override(List<PropertyModel> selectProperties)
         {
             return selectProperties;
+        }
+
+        public void Override(List<Property> selectProperties, IConnectionProperties connectionProperties)
+        {
         }
     }
 }
