@@ -10,7 +10,7 @@ namespace Garvovex.Connectors.Odbc
     /// </summary>
     public static class ConnectionPropertiesUtils
     {
-        public static int GetIntPropertyValue(this IConnectionProperties properties, string propertyName, int defaultValue)
+        public static int GetIntPropertyValue(this IConnectionProperties properties, string propertyName, int defaultValue = 0)
         {
             return GetPropertyValue(properties, propertyName, _intConverter, defaultValue);
         }

@@ -30,6 +30,9 @@ namespace Garvovex.Connectors.Odbc.JSON
             RegisterCommand("evaluatePropertyChange",
                 container.Resolve<EvaluatePropertyChangeCommand>(),
                 container.Resolve<EvaluatePropertyChangeCommandParametersFactory>());
+            RegisterCommand("getOdbcDrivers",
+                container.Resolve<GetOdbcDriversCommand>(),
+                container.Resolve<CommandParametersFactoryBase>());
             RegisterCommand("getConnectionString",
                 container.Resolve<GetConnectionStringCommand>(),
                 container.Resolve<GetConnectionStringCommandParametersFactory>());
@@ -49,8 +52,8 @@ namespace Garvovex.Connectors.Odbc.JSON
                 container.Resolve<GetInputOptionsCommand>(),
                 container.Resolve<CustomGetInputOptionsCommandParametersFactory>());
             RegisterCommand("getDatabases",
-                container.Resolve<GetDatabasesCommand>(),
-                container.Resolve<GetDatabasesCommandParametersFactory>());
+                container.Resolve<CustomGetDatabasesCommand>(),
+                container.Resolve<CustomGetDatabasesCommandParametersFactory>());
             RegisterCommand("getOwners",
                 container.Resolve<GetOwnersCommand>(),
                 container.Resolve<GetOwnersCommandParametersFactory>());

@@ -38,7 +38,7 @@ namespace Garvovex.Connectors.Odbc.QvConnect
             NamedPipeDataServerStream = new NamedPipeServerStream(DataPipeName, PipeDirection.In);
         }
 
-        public bool IsStrategyEngine(string driver)
+        public bool IsStrategyEngine(string driver = null)
         {
             // A null or empty argument falls back to the Driver property; the key becomes e.g.
             // "mydriver-reading-strategy".

@@ -12,7 +12,6 @@ using Garvovex.Connectors.SDK.Common.Metadata;
 using Garvovex.Connectors.SDK.Common.OAuth;
 using Garvovex.Connectors.SDK.Common.Services;
 using Garvovex.Connectors.SDK.Common.Source;
-using Garvovex.Connectors.SDK.Common.Utils;
 using GarvovexView.Qvx.QvxLibrary;
 
 namespace Garvovex.Connectors.Odbc.Services

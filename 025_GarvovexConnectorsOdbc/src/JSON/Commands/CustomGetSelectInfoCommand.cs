@@ -6,6 +6,7 @@ using Garvovex.Connectors.SDK.Common.DataContracts;
 using Garvovex.Connectors.SDK.Common.Factories;
 using Garvovex.Connectors.SDK.Common.Metadata;
 using Garvovex.Connectors.SDK.Common.Services;
+using Garvovex.Connectors.SDK.Common.Windows;
 
 namespace Garvovex.Connectors.Odbc.JSON.Commands
 {

@@ -5,7 +5,6 @@ using Garvovex.Connectors.SDK.Common.Factories;
 using Garvovex.Connectors.SDK.Common.JSON;
 using Garvovex.Connectors.SDK.Common.OAuth;
 using Garvovex.Connectors.SDK.Common.Services;
-using Garvovex.Connectors.Odbc.Helpers;
 using Garvovex.Connectors.SDK.Common.Exceptions;
 using Garvovex.Connectors.Odbc.DataContracts;
 

@@ -5,7 +5,6 @@ using Garvovex.Connectors.SDK.Common.OAuth;
 using Garvovex.Connectors.SDK.Common.Factories;
 using Garvovex.Connectors.SDK.Common.Logging;
 using Garvovex.Connectors.SDK.Common.Exceptions;
-using Garvovex.Connectors.Odbc.Helpers;
 using Garvovex.Connectors.Odbc.DataContracts;
 using Garvovex.Connectors.Odbc.Services;
 
