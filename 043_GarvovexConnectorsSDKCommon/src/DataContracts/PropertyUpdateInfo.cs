@@ -30,19 +30,6 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         public List<NameValuePair> Items { get; set; }
     }
 
-    /// <summary>Sets a boolean attribute of a control, e.g. "isEnabled".</summary>
-    [DataContract]
-    public class BooleanAttributePropertyUpdateInfo : PropertyUpdateInfo
-    {
-        public BooleanAttributePropertyUpdateInfo(string propertyId, string attributeName, bool value)
-        {
-            PropertyId = propertyId;
-            UpdateType = "attribute";
-            AttributeName = attributeName;
-            Value = value ? "true" : "false";
-        }
-    }
-
     /// <summary>Sets a text attribute of a control, e.g. its "value".</summary>
     [DataContract]
     public class StringAttributePropertyUpdateInfo : PropertyUpdateInfo
@@ -53,6 +40,15 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
             UpdateType = "attribute";
             AttributeName = attributeName;
             Value = value;
+        }
+    }
+
+    /// <summary>Sets a boolean attribute of a control, e.g. "isEnabled".</summary>
+    [DataContract]
+    public class BooleanAttributePropertyUpdateInfo : StringAttributePropertyUpdateInfo
+    {
+        public BooleanAttributePropertyUpdateInfo(string propertyId, string attributeName, bool value) : base(propertyId, attributeName, value ? "true" : "false")
+        {
         }
     }
 
