@@ -50,6 +50,14 @@ _queue.Add(request);
 Interlocked.Increment(ref _processCount);
 }
 
+/// <summary>
+/// Hands a response that did not come from this queue's workers, such as a timeout, to the tree transformation.
+/// </summary>
+public void Respond(IContentNodeResponse response)
+{
+_treeTransformationService.Process(response);
+}
+
 public void Dispose()
 {
 Stop();
@@ -104,7 +112,7 @@ var contentRequest = new ContentRequest(request);
 // Each request is processed as a batch of one.
 var contentResponses = _processor(new[] {contentRequest});
 
-foreach (IContentResponse contentResponse in contentResponses)
+foreach (ContentResponse contentResponse in contentResponses)
 {
 Interlocked.Decrement(ref _processCount);
 

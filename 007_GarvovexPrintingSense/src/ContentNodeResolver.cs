@@ -32,7 +32,7 @@ public readonly int MaximumRepositoryRenderers = Math.Max(Environment.ProcessorC
 
 private readonly IContentNavigatorFactory _contentNavigatorFactory;
 
-private readonly ConcurrentDictionary<string, IContentNodeResolver> _cache = new ConcurrentDictionary<string, IContentNodeResolver>();
+private readonly ConcurrentDictionary<string, IContentResolver> _cache = new ConcurrentDictionary<string, IContentResolver>();
 
 private readonly object _lock = new object();
 
@@ -51,7 +51,7 @@ _storage = storage;
 /// Returns one resolver per connection string, creating it once; empty and null strings share a
 /// single repository-only resolver.
 /// </summary>
-public IContentNodeResolver Get(string connectionString)
+public IContentResolver Get(string connectionString)
 {
 var cacheKey = connectionString;
 
@@ -60,7 +60,7 @@ if (string.IsNullOrEmpty(connectionString))
 cacheKey = EmptyConnectionstringQueueKey;
 }
 
-IContentNodeResolver contentNodeResolver;
+IContentResolver contentNodeResolver;
 if (_cache.TryGetValue(cacheKey, out contentNodeResolver))
 {
 return contentNodeResolver;
@@ -83,9 +83,9 @@ var result = new List<IContentResponse>();
 
 foreach (var contentRequest in contentRequests)
 {
-var request = contentRequest.ContentNodeRequest;
+var request = ((ContentRequest)contentRequest).ContentNodeRequest;
 
-var staticImageContentNodeRequest = contentRequest.ContentNodeRequest as StaticImageContentNodeRequest;
+var staticImageContentNodeRequest = request as StaticImageContentNodeRequest;
 
 IContentNodeResponse response;
 ContentResponse contentResponse;
@@ -94,7 +94,7 @@ ContentResponse contentResponse;
 // failure response.
 if (staticImageContentNodeRequest == null)
 {
-response = new FailureContentNodeResponse(contentRequest.ContentNodeRequest.RequestId);
+response = new FailureContentNodeResponse(request);
 }
 else
 {
@@ -142,7 +142,7 @@ rawStream.Read(imageBytes, 0, imageBytes.Length);
 }
 }
 
-response = new ImageContentNodeResponse(staticImageContentNodeRequest.RequestId, imageBytes);
+response = new ImageContentNodeResponse(staticImageContentNodeRequest, imageBytes);
 }
 
 contentResponse = new ContentResponse(request, response);
@@ -214,7 +214,7 @@ return pngStream;
 /// <summary>
 /// Forwards requests to its queue; disposing or finalising stops the queue's workers.
 /// </summary>
-public class ContentNodeResolver : IContentNodeResolver
+public class ContentNodeResolver : IContentResolver
 {
 private readonly ContentNodeQueue _offlineContentNodeQueue;
 
@@ -223,17 +223,22 @@ public ContentNodeResolver(ContentNodeQueue offlineContentNodeQueue)
 _offlineContentNodeQueue = offlineContentNodeQueue;
 }
 
-public void Process(IContentNodeRequest request)
+public void Process(IContentRequest request)
 {
-_offlineContentNodeQueue.Enqueue(request);
+_offlineContentNodeQueue.Enqueue((IContentNodeRequest)request);
 }
 
-public void Process(IEnumerable<IContentNodeRequest> requests)
+public void Process(IEnumerable<IContentRequest> requests)
 {
 foreach (var request in requests)
 {
 Process(request);
 }
+}
+
+public void ProcessResponse(IContentResponse response)
+{
+_offlineContentNodeQueue.Respond((IContentNodeResponse)response);
 }
 
 public void Dispose()

@@ -590,14 +590,14 @@ namespace Garvovex.Printing.Sense
                 {
                     // A request without a node request is rejected before resolution, because its
                     // runtime type is needed for the second parameter.
-                    if (contentRequest.ContentNodeRequest == null)
+                    if (((ContentRequest)contentRequest).ContentNodeRequest == null)
                     {
                         throw new ArgumentException("contentRequest.ContentNodeRequest");
                     }
                     var parameters = new[]
                     {
                     TypedParameter.From(contentRequest),
-                    new TypedParameter(contentRequest.ContentNodeRequest.GetType(), contentRequest.ContentNodeRequest)
+                    new TypedParameter(((ContentRequest)contentRequest).ContentNodeRequest.GetType(), ((ContentRequest)contentRequest).ContentNodeRequest)
                 };
                     return context.Resolve<IContentRequestResolver<TContentNavigator>>(parameters);
                 };

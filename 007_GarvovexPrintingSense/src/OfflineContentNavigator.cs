@@ -57,6 +57,20 @@ namespace Garvovex.Printing.Sense
 
         protected Func<IContentRequest, IContentRequestResolver<TOfflineContentNavigator>> ContentResolverFactory { get; private set; }
 
+        /// <summary>
+        /// When the navigator started; offline content (snapshot data) is never reloaded, so it also stands for the
+        /// document and metadata reload times.
+        /// </summary>
+        public DateTime StartupTimestamp { get; } = DateTime.UtcNow;
+
+        public virtual DateTime OpenDocumentReloadTimestamp() => StartupTimestamp;
+
+        public virtual DateTime LastDocumentReloadTimestamp() => StartupTimestamp;
+
+        public virtual DateTime OpenMetadataReloadTimestamp() => StartupTimestamp;
+
+        public virtual DateTime LastMetadataReloadTimestamp() => StartupTimestamp;
+
         protected virtual IFilterResponse Filter(IFilterRequest request)
         {
             throw new NotSupportedException();

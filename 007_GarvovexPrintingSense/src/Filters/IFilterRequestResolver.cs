@@ -1,7 +1,6 @@
-using SelneTro.Printing.Logging;
+using Garvovex.Printing.Sense.Logging;
 using Garvovex.Printing.Sense.Core;
 using Garvovex.Printing.Sense.Repository;
-using Garvovex.Printing.Sense.Repository.Dtos;
 
 namespace Garvovex.Printing.Sense.Filters
 {

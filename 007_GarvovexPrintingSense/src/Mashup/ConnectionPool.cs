@@ -14,18 +14,18 @@ using Garvovex.Printing.Sense.Connection;
 /// </summary>
 internal class ConnectionPool
 {
-private readonly ConcurrentDictionary<string, ConcurrentQueue<Connection.Connection>>
+private readonly ConcurrentDictionary<string, ConcurrentQueue<Sense.Connection.Connection>>
         _connections =
             new ConcurrentDictionary<
                     string,
                     ConcurrentQueue
-                            <Connection.Connection>
+                            <Sense.Connection.Connection>
                 >();
 
-public Connection.Connection GetConnection(OnlineConnectionString connectionString)
+public Sense.Connection.Connection GetConnection(OnlineConnectionString connectionString)
 {
-ConcurrentQueue<Connection.Connection> connectionQueue;
-Connection.Connection connection;
+ConcurrentQueue<Sense.Connection.Connection> connectionQueue;
+Sense.Connection.Connection connection;
 
 if (_connections.TryGetValue(connectionString.ToString(), out connectionQueue)
     && connectionQueue.TryDequeue(out connection))
@@ -34,10 +34,10 @@ return connection;
 }
 
 // When no idle connection is queued, a new one is opened.
-return new Connection.Connection(connectionString);
+return new Sense.Connection.Connection(connectionString);
 }
 
-public void ReleaseConnection(ref Connection.Connection connection)
+public void ReleaseConnection(ref Sense.Connection.Connection connection)
 {
 // Nulls the caller's reference so the released connection cannot be used or released twice through
 // it.
@@ -52,7 +52,7 @@ return;
 // connection string, so reuse depends on both producing the same text.
 var connectionList = _connections.GetOrAdd(
     connectionToRelease.OfflineConnectionString.ToString(),
-    cs => new ConcurrentQueue<Connection.Connection>());
+    cs => new ConcurrentQueue<Sense.Connection.Connection>());
 
 // At most ten idle connections are kept per key; extras are dropped without being closed here.
 if (connectionList.Count >= 10)

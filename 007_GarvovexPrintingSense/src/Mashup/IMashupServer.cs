@@ -1,5 +1,5 @@
 using System;
-using SelneTro.Printing.Logging;
+using Garvovex.Printing.Sense.Logging;
 
 namespace Garvovex.Printing.Sense.Mashup
 {

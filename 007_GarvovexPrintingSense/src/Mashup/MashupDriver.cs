@@ -11,7 +11,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Threading;
 using System.Runtime.ExceptionServices;
-using SelneTro.Printing.Domain;
 using System.Collections.Specialized;
 using System.Web;
 using System.Linq;

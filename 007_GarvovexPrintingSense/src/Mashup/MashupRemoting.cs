@@ -15,8 +15,7 @@ using Garvovex.Printing.Sense.Routing;
 using SelneTro.Client;
 using SelneTro.Common;
 using SelneTro.Logging;
-using SelneTro.Printing.Domain;
-using SelneTro.Printing.Logging;
+using Garvovex.Printing.Sense.Logging;
 
 using ReportingWebRenderer;
 

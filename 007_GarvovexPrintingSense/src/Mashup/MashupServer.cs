@@ -6,8 +6,6 @@ using Garvovex.Printing.Sense.Repository;
 using SelneTro.Logging;
 using SelneTro.Common.Communication.REST.Server;
 
-using SelneTro.Printing.Domain;
-using Constants = Garvovex.Printing.Rendering.CefSharp.Communication.Constants;
 
 namespace Garvovex.Printing.Sense.Mashup
 {

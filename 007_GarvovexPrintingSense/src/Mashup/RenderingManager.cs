@@ -10,8 +10,7 @@ using Grpc.Core;
 
 using SelneTro.Client;
 using SelneTro.Logging;
-using SelneTro.Printing.Domain;
-using SelneTro.Printing.Logging;
+using Garvovex.Printing.Sense.Logging;
 using ReportingWebRenderer;
 using System.Collections.Specialized;
 using System.Web;

@@ -1,6 +1,5 @@
 using System.Collections.Concurrent;
 using System.Net;
-using Garvovex.Printing.Sense.Event;
 using SelneTro.Common.Communication.REST.Server;
 
 namespace Garvovex.Printing.Sense.Repository

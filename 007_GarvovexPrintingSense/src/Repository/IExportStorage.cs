@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using SelneTro.Common.Communication.REST.Server;
-using SelneTro.Printing.Logging;
+using Garvovex.Printing.Sense.Logging;
 
 namespace Garvovex.Printing.Sense.Repository
 {

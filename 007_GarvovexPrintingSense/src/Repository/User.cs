@@ -12,7 +12,7 @@ namespace Garvovex.Printing.Sense.Repository
     using SelneTro.Communication.Communication;
     using SelneTro.Communication.Security.Certificates;
     using SelneTro.Logging;
-    using SelneTro.Printing.Logging;
+    using Garvovex.Printing.Sense.Logging;
 
     public class LocalRepositoryClient : ILocalRepositoryClient
     {

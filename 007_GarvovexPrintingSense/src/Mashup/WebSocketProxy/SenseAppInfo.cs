@@ -3,7 +3,7 @@ using System;
 using Garvovex.Engine;
 using SelneTro.Client;
 using SelneTro.Logging;
-using SelneTro.Printing.Logging;
+using Garvovex.Printing.Sense.Logging;
 using System.Security.Cryptography.X509Certificates;
 
 namespace Garvovex.Printing.Sense.Mashup.WebSocketProxy
