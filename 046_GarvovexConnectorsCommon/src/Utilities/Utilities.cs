@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using System.Reflection;
+using GarvovexView.Qvx.QvxLibrary;
+
+namespace Garvovex.Connectors.Common.Utilities
+{
+    public static class VersionUtils
+    {
+        /// <summary>The version of the running program; the SDK's where a host that has none (a test runner) loaded the connector.</summary>
+        public static string GetApplicationVersion()
+        {
+            var program = Assembly.GetEntryAssembly();
+            return program == null ? SDK.Common.VersionUtils.GetProductVersion() : program.GetName().Version.ToString();
+        }
+    }
+
+    public static class ConnectionStringParser
+    {
+        /// <summary>"name=value;" pairs by name, case ignored (see QvxConnection.ParseConnectionString).</summary>
+        public static Dictionary<string, string> Parse(string connectionString)
+        {
+            return QvxConnection.ParseConnectionString(connectionString);
+        }
+    }
+}
