@@ -501,6 +501,9 @@ namespace SelneTro.Common.Logging
         ApproveAppObject,
 
         [Description("Unapprove app object")]
-        UnapproveAppObject
+        UnapproveAppObject,
+
+        [Description("Node to node communication")]
+        NodeToNodeCommunication
     }
 }
