@@ -8,7 +8,7 @@ using SelneTro.IO.Ioc;
 
 namespace Garvovex.Printing.Sense.Logging
 {
-	public class LogInjectionModule : Module
+	public class LogInjectionModule : Autofac.Module
 	{
 		protected override void Load(ContainerBuilder builder)
 		{

@@ -8,6 +8,7 @@ using SelneTro.Common.Communication.REST.Client;
 using SelneTro.Common.Logging;
 using SelneTro.Communication.Communication;
 using SelneTro.ExtendedFramework.Extensions;
+using SelneTro.ExtendedFramework.Tasks;
 using SelneTro.IO;
 
 namespace Garvovex.Printing.Sense.Logging
@@ -29,7 +30,7 @@ namespace Garvovex.Printing.Sense.Logging
         {
             // Always targets the repository service on the local host, port 4242, path "qrs".
             var baseUri = new Uri("https://localhost:" + 4242 + "/" + "qrs");
-            _restClient = restClientFactoty.Create(baseUri, SelneTroService.PrintingService);
+            _restClient = restClientFactoty.Create(baseUri, SelneTroService.Printing);
             _logFileRoot = systemFolderInformation.GetLogFolder();
         }
 
@@ -56,7 +57,7 @@ namespace Garvovex.Printing.Sense.Logging
         /// </summary>
         public void ArchiveSchedulerLogFilesAsync(params string[] filenames)
         {
-            var uri = "log/rolled/" + SelneTroService.PrintingService;
+            var uri = "log/rolled/" + SelneTroService.Printing;
 
             ArchiveFilesAsync(uri, filenames).Catch<Exception>(ex => string.Format(CultureInfo.InvariantCulture,
                 "Failed to archive log files ({0})", filenames.AsCommaSeparatedString()));

@@ -79,7 +79,7 @@ namespace Garvovex.Printing.Sense.Logging.Http
             // recorded for the request.
             if (restMethodAttribute == null)
             {
-                _serviceLog.Error(new ServiceLogData(UseCase.NodeToNodeCommunication, GarvovexService.PrintingService, -1, "Error"), "RESTEngine: Internal error: NullPointer: restMethodAttribute");
+                _serviceLog.Error(new ServiceLogData(UseCase.NodeToNodeCommunication, GarvovexService.Printing, -1, "Error"), "RESTEngine: Internal error: NullPointer: restMethodAttribute");
                 return;
             }
 
@@ -164,7 +164,7 @@ namespace Garvovex.Printing.Sense.Logging.Http
                 if (restMethodAttribute.AuditServiceLog || restMethodAttribute.AuditActivityLog || restMethodAttribute.AuditSecurityLog)
                 {
                     // Prefixes the HTTP verb, e.g. "POST:  Bad input (HTTP code: BadRequest)".
-                    if (restMethodAttribute.UseCase == UseCase.NotSpecified && httpRequest.Method != null)
+                    if (restMethodAttribute.UseCase == UseCase.Undefined && httpRequest.Method != null)
                         message = httpRequest.Method.Method + ": " + message;
 
                     IEnumerable<string> objectId;

@@ -18,7 +18,7 @@ namespace Garvovex.Printing.Sense.Logging.Http
             // new Guid() is the all-zero Guid, not a random one.
             ID = new Guid().ToString();
             StandardID = new Guid().ToString();
-            Method = HTTPMethod.GET;
+            Method = HTTPMethod.Get;
             URITemplate = null;
             BodyParameter = null;
 
@@ -34,11 +34,11 @@ namespace Garvovex.Printing.Sense.Logging.Http
 
             AuditServiceLog = false;
 
-            SecurityClassType = SecurityClass.NotSpecified;
+            SecurityClassType = SecurityClass.Undefined;
 
-            UseCase = UseCase.NotSpecified;
+            UseCase = UseCase.Undefined;
 
-            Service = GarvovexService.NotSpecified;
+            Service = GarvovexService.Undefined;
 
             ManualLogging = false;
         }
