@@ -63,6 +63,11 @@ namespace Garvovex.Connectors.Common
         {
             Connection.Close();
         }
+
+        public void Dispose()
+        {
+            Connection.Close();
+        }
     }
 
     internal class DataReaderAdapter : Sdk.Source.IConnectorSourceDataReader
