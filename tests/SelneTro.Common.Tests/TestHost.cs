@@ -103,6 +103,7 @@ namespace SelneTro.Common.Tests
         {
             Engine.Deactivate();
             Container.Dispose();
+            System.IO.Directory.Delete(LogPath, true);
         }
     }
 
