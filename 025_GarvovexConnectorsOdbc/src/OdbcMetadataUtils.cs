@@ -284,7 +284,7 @@ namespace Garvovex.Connectors.Odbc
                     }
                     else
                     {
-                        FieldInfo fieldInfo = new FieldInfo(tuple.Item1, tuple.Item2, (string)null, (string)null);
+                        FieldInfo fieldInfo = new FieldInfo(tuple.Item1, (string)null, tuple.Item2, (string)null);
                         fieldInfoList.Add(fieldInfo);
                     }
                 }

@@ -55,7 +55,7 @@ namespace QvOdbcConnectorPackage.Tests
             Assert.Contains("{\"qName\":\"" + db + "\",\"qIsDefault\":true}", text);
             Assert.Contains("\"sales\"]", text);
             Assert.Contains("{\"qName\":\"orders\",\"fields\":[],\"qualifiers\":[\"" + db + "\",\"sales\"]", text);
-            Assert.Contains("{\"name\":\"id\",\"tableName\":\"int4\",\"isPrimaryKey\":true},{\"name\":\"customer_id\"", text);
+            Assert.Contains("{\"name\":\"id\",\"type\":\"int4\",\"isPrimaryKey\":true},{\"name\":\"customer_id\",\"type\":\"int4\"}", text);
             Assert.Contains("{\"qValues\":[\"id\",\"customer_id\",\"amount\",\"ordered\",\"paid\"]},{\"qValues\":[\"10\",\"1\",\"12.5\"", text);
             Assert.Contains("table QueryResult: id (QVX_QV_DUAL) | amount (QVX_QV_DUAL) | ordered (QVX_QV_DUAL) | paid (QVX_QV_DUAL)" + Environment.NewLine
                 + "  10 | 12.5 | 45296 | 1" + Environment.NewLine + "  11 | 7.25 | 45323 | 0" + Environment.NewLine + "  12 | 100 | 45361 | 1", text);
