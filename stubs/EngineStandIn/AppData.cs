@@ -76,11 +76,6 @@ namespace EngineStandIn
             return true;
         }
 
-        public void ClearAll()
-        {
-            _selections.Clear();
-        }
-
         private bool Matches(Table table, string[] row, string ignoredField)
         {
             return _selections.All(s => string.Equals(s.Key, ignoredField, StringComparison.OrdinalIgnoreCase)

@@ -1,6 +1,6 @@
 // Stand-in for the engine (the host program that 012/022 talk to): a plain replacement that
-// listens on 127.0.0.1, speaks JSON-RPC over WebSocket, keeps apps, connections and scripts in
-// memory, runs no load script, and logs each call it gets.
+// listens on 127.0.0.1, speaks JSON-RPC over WebSocket, keeps apps, connections, scripts, objects
+// and inline tables in memory, runs nothing else of a load script, and logs each call it gets.
 using System;
 using System.Configuration;
 using System.Threading;
