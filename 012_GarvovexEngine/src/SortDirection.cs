@@ -1,10 +1,11 @@
-namespace Garvovex.Engine.Internal
+namespace Garvovex.Engine
 {
 	/// <summary>
 	/// Engine enumeration; holds the members this code names.
 	/// </summary>
 	public enum SortDirection
 	{
-		Ascending = 0,
+		None = 0,
+		Ascending = 1,
 	}
 }

@@ -29,7 +29,18 @@ namespace Garvovex.Engine.Communication
             ResponseEvent += OnEngineResponse;
         }
 
-        public new ISession Session => (ISession)base.Session;
+        /// <summary>
+        /// The session of the connection; once the connection is disposed, reading it throws
+        /// ObjectDisposedException.
+        /// </summary>
+        public new ISession Session
+        {
+            get
+            {
+                if (CancellationToken.IsCancellationRequested) throw new ObjectDisposedException(GetType().FullName);
+                return (ISession)base.Session;
+            }
+        }
 
         public string SessionToken => Session?.SessionToken;
 
@@ -73,6 +84,25 @@ namespace Garvovex.Engine.Communication
             }
             cancellationToken.ThrowIfCancellationRequested();
             throw new TimeoutException($"Method \"{methodName}\" timed out");
+        }
+
+        /// <summary>
+        /// A new structure bound to this connection.
+        /// </summary>
+        public T New<T>() where T : AbstractStructure, new()
+        {
+            return BindStructure(new T());
+        }
+
+        internal T BindStructure<T>(T structure) where T : AbstractStructure
+        {
+            structure.Serializer = InboundSerializer;
+            return structure;
+        }
+
+        public void Log(string source, string message)
+        {
+            Log($"{source}: {message}");
         }
 
         public void Ping()
@@ -168,7 +198,7 @@ namespace Garvovex.Engine.Communication
         }
 
         /// <summary>
-        /// Reads an engine object reference ({"qType", "qHandle", "qGenericId"}) into a proxy bound
+        /// Reads an engine object reference ({"qType", "qHandle", "qGenericType", "qGenericId"}) into a proxy bound
         /// to the connection, and writes a proxy as that reference.
         /// </summary>
         private class QixObjectConverter : JsonConverter
@@ -193,7 +223,7 @@ namespace Garvovex.Engine.Communication
                 if (handle == null) return null;
                 if (objectType == typeof(IApp)) objectType = typeof(App);
                 if (objectType == typeof(IHub)) objectType = typeof(Hub);
-                var qixObject = QixClassBase.Create(objectType, json.Value<string>("qType"), handle.Value);
+                var qixObject = QixClassBase.Create(objectType, json.Value<string>("qType"), handle.Value, json.Value<string>("qGenericType"));
                 qixObject.Id = json.Value<string>("qGenericId");
                 return _connection.Bind(qixObject);
             }

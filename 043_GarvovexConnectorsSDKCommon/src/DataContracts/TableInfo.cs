@@ -15,6 +15,14 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         {
         }
 
+        public FieldInfo(string name, string tableName) : this(name, tableName, null, null)
+        {
+        }
+
+        public FieldInfo(string name, string tableName, string type) : this(name, tableName, type, null)
+        {
+        }
+
         public FieldInfo(string name, string tableName, string type, string nativeName)
         {
             Name = name;
@@ -35,6 +43,12 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
 
         [DataMember(Name = "nativeName", EmitDefaultValue = false)]
         public string NativeName { get; set; }
+
+        [DataMember(Name = "isPrimaryKey", EmitDefaultValue = false)]
+        public bool IsPrimaryKey { get; set; }
+
+        /// <summary>The source's own type name, as Type holds it.</summary>
+        public string NativeType => Type;
     }
 
     [DataContract]
@@ -56,6 +70,16 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
 
         public TableInfo(string tableName, string[] tableQualifiers) : this(tableName, null, new FieldInfo[0], tableQualifiers)
         {
+        }
+
+        public TableInfo(string tableName, IEnumerable<string> tableQualifiers) : this(tableName, tableQualifiers?.ToArray())
+        {
+        }
+
+        public TableInfo(string tableName, IEnumerable<string> tableQualifiers, IEnumerable<FieldInfo> fields, string nativeName, IEnumerable<Property> properties)
+            : this(tableName, nativeName, fields?.ToArray(), tableQualifiers?.ToArray())
+        {
+            PropertiesList = new List<Property>(properties ?? new Property[0]);
         }
 
         public TableInfo(string tableName, string nativeName, FieldInfo[] fields, string[] tableQualifiers)
@@ -100,6 +124,17 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
         [DataMember(Name = "customProperties", EmitDefaultValue = false)]
         public Dictionary<string, object> CustomProperties { get; set; }
 
+        /// <summary>A filter in the source's own syntax that a count or load of the table applies.</summary>
+        [DataMember(Name = "rawFilter", EmitDefaultValue = false)]
+        public string RawFilter { get; set; }
+
+        public bool HasRawFilter => !string.IsNullOrEmpty(RawFilter);
+
+        public void SetFields(IEnumerable<FieldInfo> fields)
+        {
+            Fields = fields.ToArray();
+        }
+
         /// <summary>The custom property's value; null when the table has none of that name.</summary>
         public object GetCustomProperty(string name)
         {
@@ -136,9 +171,9 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
     [DataContract]
     public class PreviewDataRow
     {
-        public PreviewDataRow(string[] values)
+        public PreviewDataRow(IEnumerable<string> values)
         {
-            Values = values;
+            Values = values.ToArray();
         }
 
         [DataMember(Name = "qValues")]
@@ -153,7 +188,16 @@ namespace Garvovex.Connectors.SDK.Common.DataContracts
             Rows = rows.ToArray();
         }
 
+        /// <summary>totalRowCount: the rows the source holds, negative when it does not count them.</summary>
+        public PreviewDataResult(IEnumerable<PreviewDataRow> rows, long totalRowCount) : this(rows)
+        {
+            TotalRowCount = totalRowCount;
+        }
+
         [DataMember(Name = "qPreview")]
         public PreviewDataRow[] Rows { get; set; }
+
+        [DataMember(Name = "qTotalRowCount", EmitDefaultValue = false)]
+        public long TotalRowCount { get; set; }
     }
 }

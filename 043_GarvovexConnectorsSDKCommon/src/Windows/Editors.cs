@@ -31,6 +31,14 @@ namespace Garvovex.Connectors.SDK.Common.Windows
     /// <summary>Knows no commands and changes nothing; connectors override what they need.</summary>
     public class DefaultEditorController : IEditorController
     {
+        /// <summary>The models of all the dialog's properties, which a change may read and set.</summary>
+        protected List<PropertyModel> propertyModels = new List<PropertyModel>();
+
+        public void SetPropertyModels(IEnumerable<PropertyModel> models)
+        {
+            propertyModels = models.ToList();
+        }
+
         public virtual List<PropertyUpdateInfo> ExecuteCommand(string commandId, IExecuteCommandParameters parameters, out IUserNotificationInfo userNotificationInfo)
         {
             userNotificationInfo = null;
@@ -72,6 +80,9 @@ namespace Garvovex.Connectors.SDK.Common.Windows
     public interface ISelectPropertiesOverrider
     {
         List<PropertyModel> Override(List<PropertyModel> selectProperties);
+
+        /// <summary>Changes the select properties a connection offers, in place (getSelectInfo).</summary>
+        void Override(List<Property> selectProperties, IConnectionProperties connectionProperties);
     }
 
     public class DefaultSelectPropertiesOverrider : ISelectPropertiesOverrider
@@ -79,6 +90,10 @@ namespace Garvovex.Connectors.SDK.Common.Windows
         public List<PropertyModel> Override(List<PropertyModel> selectProperties)
         {
             return selectProperties;
+        }
+
+        public void Override(List<Property> selectProperties, IConnectionProperties connectionProperties)
+        {
         }
     }
 }
