@@ -131,6 +131,14 @@ namespace Garvovex.Burn.UI.Common
 		public ISecurityPermissionsEvaluator SecurityPermissionsEvaluator { get; set; }
 
 		public IUserManager UserManager { get; set; }
+
+		/// <summary>
+		///   Data collection and certificate checks of the server setup; not created here.
+		/// </summary>
+		public IAsyncFetchHelper AsyncFetchHelper { get; set; }
+		public IDataCollector DataCollector { get; set; }
+		public IDataClientFactory DataClientFactory { get; set; }
+		public ICertificateManager CertificateManager { get; set; }
 		#endregion
 	}
 }

@@ -1,5 +1,4 @@
 using Garvovex.Burn.Common.Config;
-using Garvovex.Burn.Common.Serialization;
 using Garvovex.Burn.Common.Sense.Config.Bundle;
 
 namespace Garvovex.Burn.Common.Sense.Config

@@ -4,7 +4,6 @@ using Garvovex.Burn.Common.Interfaces;
 using Garvovex.Burn.Common.Entities;
 using Garvovex.Burn.Common.Config.Bundle;
 using Garvovex.Burn.Common.Enums;
-using Garvovex.Burn.Common.Serialization;
 using Garvovex.Burn.Common.Sense.Config.Bundle;
 using Garvovex.Burn.Common.Sense.Entities;
 

@@ -3,7 +3,7 @@ using System;
 
 namespace Garvovex.Burn.Common.Sense.Interfaces
 {
-    using Config;
+    using Garvovex.Burn.Common.Config;
 
     public interface ISenseVersionBlocker
     {

@@ -11,7 +11,7 @@ namespace Garvovex.Burn.Common.Sense.Ioc
     /// Registers the common module plus the classes of this assembly and of the assembly that
     /// defines IFileSystemManager.
     /// </summary>
-    public class BootstrapperCommonInjectionModule : Module
+    public class BootstrapperCommonInjectionModule : Autofac.Module
     {
         protected override void Load(ContainerBuilder builder)
         {

@@ -28,6 +28,7 @@ namespace Garvovex.Burn.Common.Constants
         /// </summary>
         public static string POSTGRESQL_CONF_FILE_NAME = "postgresql.conf";
         public static string PG_HBA_CONF_FILE_NAME = "pg_hba.conf";
+        public static string REPOSITORY_EXE_SUBPATH = "Repository\\Repository.exe";
         public static string POSTGRE_DATABASE_SUBDIR = "\\Garvovex\\Sense\\repository\\postgresql\\9.3";
         /// <summary>
         /// This path is relative and ends with a separator, so an executable name can be appended

@@ -10,5 +10,6 @@ namespace Garvovex.Burn.Common.Entities
         public MessageTypeEnum MessageType { get; set; }
         public string Message { get; set; }
         public ValidationMessageLinkEntity LinkEntity { get; set; }
+        public ExitCodes ExitCode { get; set; }
     }
 }

@@ -12,6 +12,7 @@ namespace Garvovex.Burn.Common.Interfaces
         string GetPathRoot(string path);
         string GetFileName(string filePath);
         void SaveTextInFile(string path, string text);
+        void CreateFileAndSaveText(string path, string text);
         void CreateDirectory(string path);
         /// <summary>
         /// Deletes only when the file exists, so a missing file is not an error.

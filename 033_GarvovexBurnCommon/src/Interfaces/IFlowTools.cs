@@ -41,5 +41,9 @@ namespace Garvovex.Burn.Common.Interfaces
         IPrerequisiteValidator PrerequisiteValidator { get; set; }
         ISecurityPermissionsEvaluator SecurityPermissionsEvaluator { get; set; }
         IUserManager UserManager { get; set; }
+        IAsyncFetchHelper AsyncFetchHelper { get; set; }
+        IDataCollector DataCollector { get; set; }
+        IDataClientFactory DataClientFactory { get; set; }
+        ICertificateManager CertificateManager { get; set; }
     }
 }

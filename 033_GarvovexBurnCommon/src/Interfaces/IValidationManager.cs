@@ -10,6 +10,7 @@ namespace Garvovex.Burn.Common.Interfaces
     {
         string ValidateUser(string userNameWithDomain, SecureString password);
         string ValidatePath(string path);
+        string ValidatePort(string port);
         string ValidatePassword(SecureString password, SecureString passwordVerification);
         /// <summary>
         /// Checks the superuser password against the database at the given binaries and data

@@ -45,6 +45,15 @@ namespace Garvovex.Burn.Common.Managers
                 File.WriteAllText(path, text);
             }
         }
+        /// <summary>
+        /// Unlike SaveTextInFile, creates the directory when it is missing.
+        /// </summary>
+        public void CreateFileAndSaveText(string path, string text)
+        {
+            CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
+            File.WriteAllText(path, text);
+        }
+
         public void CreateDirectory(string path)
         {
             if (!Directory.Exists(path))

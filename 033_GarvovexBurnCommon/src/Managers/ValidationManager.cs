@@ -62,6 +62,14 @@ namespace Garvovex.Burn.Common.Managers
             return rules.Select(rule => rule(path)).FirstOrDefault(message => !string.IsNullOrEmpty(message)) ?? string.Empty;
         }
 
+        /// <summary>
+        /// A port is a whole number from 1 to 65535.
+        /// </summary>
+        public string ValidatePort(string port)
+        {
+            return int.TryParse(port, out var number) && number >= 1 && number <= 65535 ? string.Empty : string.Format("The port {0} is not a number from 1 to 65535.", port);
+        }
+
         public string ValidatePassword(SecureString password, SecureString passwordVerification)
         {
             return new PasswordValidator(_resourceHandler).ValidateAreEqual(password, passwordVerification);

@@ -1,5 +1,4 @@
 using Garvovex.Burn.Common.CommandLine;
-using Garvovex.Burn.Common.CommandLine.Commands;
 using Garvovex.Burn.Common.Config.Bundle;
 
 namespace Garvovex.Burn.Common.Sense.Config.Bundle

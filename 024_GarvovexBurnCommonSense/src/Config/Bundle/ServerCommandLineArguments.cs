@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Garvovex.Burn.Common.CommandLine;
-using Garvovex.Burn.Common.CommandLine.Commands;
 using Garvovex.Burn.Common.CommandLine.Mappers;
 using Garvovex.Burn.Common.Config.Bundle;
 using Garvovex.Burn.Common.Enums;

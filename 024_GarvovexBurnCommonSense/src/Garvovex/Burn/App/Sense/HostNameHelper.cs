@@ -7,6 +7,7 @@ using Garvovex.Burn.App.Sense.IoC;
 using Garvovex.Burn.Common.Entities;
 using Garvovex.Burn.Common.Extensions;
 using Garvovex.Burn.Common.Interfaces;
+using Garvovex.Burn.Common.Sense.Helpers;
 using Garvovex.Burn.Common.Sense.Ioc;
 using SelneTro.Logging;
 using SelneTro.Net.Dns;
@@ -51,7 +52,7 @@ namespace Garvovex.Burn.App.Sense
             // [BIG-9634] - Making the code more future prove
             foreach (var facility in Enum.GetValues(typeof(Facility)).Cast<Facility>())
             {
-                facilityLogLevelDictonaries.Add(facility, QSLogLevel.NoInstance);
+                facilityLogLevelDictonaries.Add(facility, QSLogLevel.Off);
             }
 
             logManger.SetLogLevel(facilityLogLevelDictonaries);
@@ -128,7 +129,7 @@ namespace Garvovex.Burn.App.Sense
                 {
                     // Contents that are not valid Base64 count as no host name rather than failing
                     // the caller.
-                    hostName = input.Base64Decode();
+                    hostName = Base64Helper.DecodeString(input);
                 }
                 catch (FormatException)
                 {

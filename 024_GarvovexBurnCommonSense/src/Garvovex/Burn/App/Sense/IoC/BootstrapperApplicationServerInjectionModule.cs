@@ -7,7 +7,7 @@ namespace Garvovex.Burn.App.Sense.IoC
     /// <summary>
     /// Registers every class in the executing assembly under all the interfaces it implements.
     /// </summary>
-    public class BootstrapperApplicationServerInjectionModule : Module
+    public class BootstrapperApplicationServerInjectionModule : Autofac.Module
     {
         protected override void Load(ContainerBuilder builder)
         {
