@@ -4,8 +4,6 @@ using Garvovex.Burn.Common.Interfaces.FlowHelpers;
 using Garvovex.Burn.Flow.Common.ViewFlows;
 using Garvovex.Burn.Common.Config.FlowConfig;
 using Garvovex.Burn.Common.Sense.Config.Navigation;
-using Garvovex.Burn.Common.Config.PayloadData;
-using Garvovex.Burn.Common.Messaging.Installer;
 using Garvovex.Burn.Common.Config;
 using System;
 using Garvovex.Burn.Common.Sense.Helpers;

@@ -1,10 +1,8 @@
 using Garvovex.Burn.Common.Config;
 using Garvovex.Burn.Common.Config.FlowConfig;
-using Garvovex.Burn.Common.Config.UserInput;
 using Garvovex.Burn.Common.Enums;
 using Garvovex.Burn.Common.Interfaces;
 using Garvovex.Burn.Common.Interfaces.FlowHelpers;
-using Garvovex.Burn.Common.Messaging.Installer;
 using Garvovex.Burn.Common.Sense.Config.Dialog;
 using Garvovex.Burn.Common.Sense.Config.Navigation;
 using Garvovex.Burn.Flow.Common.ViewFlows;
