@@ -157,7 +157,7 @@ namespace Garvovex.Burn.Flow.Common
 
         public static implicit operator Activity(NavigationFlow<TInitFlow, TInitFlowConfig, TApplyCompleteFlow, TApplyCompleteFlowConfig, TMsiProperties, TPrerequisiteFlowHelper> navigationFlow)
         {
-            return new FlowActivity(navigationFlow.Execute);
+            return new FlowActivity(navigationFlow);
         }
     }
 }

@@ -187,7 +187,7 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
         /// from the configuration, and only after that is the error banner computed, so the values
         /// written back do not wipe a message that is already pending.
         /// </summary>
-        public override void InitializeViewModel(IViewConfiguration configuration)
+        public override void InitializeViewModel(IUiConfig configuration)
         {
             base.InitializeViewModel(configuration);
             SetListenerSettingsCommand = new RelayCommand(PopulateListenerSettings);

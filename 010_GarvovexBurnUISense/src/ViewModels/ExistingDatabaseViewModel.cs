@@ -150,7 +150,7 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
 
         #region Overrides
 
-        public override void InitializeViewModel(IViewConfiguration configuration)
+        public override void InitializeViewModel(IUiConfig configuration)
         {
             base.InitializeViewModel(configuration);
             DatabaseViewTitleText = ResourceHandler.GetStringResource("DATABASE_VIEW_TITLE");

@@ -377,13 +377,13 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
         /// because their setters call TestPassword. The visibilities are collapsed before the final
         /// button and caps-lock evaluation.
         /// </summary>
-        public override void InitializeViewModel(IViewConfiguration configuration)
+        public override void InitializeViewModel(IUiConfig configuration)
         {
             base.InitializeViewModel(configuration);
             this._validationManager = base.FlowTools.ValidationManager;
             this._resourceHandler = base.FlowTools.ResourceHandler;
 
-            InitStrings(configuration.ProductConfiguration.ProductName);
+            InitStrings(Configuration.ProductConfiguration.ProductName);
 
             QLogsWriterPassword = new System.Security.SecureString();
             QLogsReaderPassword = new System.Security.SecureString();

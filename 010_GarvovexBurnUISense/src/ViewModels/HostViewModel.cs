@@ -130,7 +130,7 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
         }
 
 
-        public override void InitializeViewModel(IViewConfiguration configuration)
+        public override void InitializeViewModel(IUiConfig configuration)
         {
             base.InitializeViewModel(configuration);
 

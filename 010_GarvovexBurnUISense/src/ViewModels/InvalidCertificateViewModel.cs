@@ -120,7 +120,7 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
         /// This method initializes the view model with the view configuration and sets the text for text fields.
         /// </summary>
         /// <param name="configuration">view configuration</param>
-        public override void InitializeViewModel(IViewConfiguration configuration)
+        public override void InitializeViewModel(IUiConfig configuration)
         {
             base.InitializeViewModel(configuration);
             _certificateValidator = new CertificateValidator(_flowTools, Configuration.ExistingSetup.RepositoryRoleIsCentral);

@@ -147,10 +147,10 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
             /// Used for basic initialization of the ViewModel
             /// </summary>
             /// <param name="configuration">View configuration</param>
-            public override void InitializeViewModel(IViewConfiguration configuration)
+            public override void InitializeViewModel(IUiConfig configuration)
             {
                 base.InitializeViewModel(configuration);
-                InitStrings(configuration.ProductConfiguration.ProductName);
+                InitStrings(Configuration.ProductConfiguration.ProductName);
                 // Without a local database the new-local button is both collapsed and disabled.
                 NewLocalIsVisible = Configuration.CanUseLocalDb ? Visibility.Visible : Visibility.Collapsed;
                 NewLocalEnabled = Configuration.CanUseLocalDb;

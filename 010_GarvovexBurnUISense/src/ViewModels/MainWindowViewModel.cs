@@ -56,12 +56,12 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
         /// </summary>
         /// <param name="configuration">configuration for view</param>
         /// <param name="activity">Activity, can be null</param>
-        public override void StartWorkflow(IViewConfiguration configuration, Activity activity)
+        public override void StartWorkflow(Activity activity)
         {
             // With no workflow manager the call does nothing, and the activity may be null.
             if (FlowTools.WorkflowManager != null)
             {
-                FlowTools.WorkflowManager.StartWorkflow(activity, configuration);
+                FlowTools.WorkflowManager.StartWorkflow(activity);
             }
         }
 
@@ -71,7 +71,7 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
         /// </summary>
         /// <param name="buttonEnum">ID of clicked button</param>
         /// <param name="config">View configuration, if null current configuration will be used in the bookmark</param>
-        protected override void InvokeNavigateBookmark(ButtonEnum buttonEnum, IViewConfiguration config = null)
+        protected override void InvokeNavigateBookmark(ButtonEnum buttonEnum, IUiConfig config = null)
         {
             Logger.AppendToLog("Navigation to bookmark " + buttonEnum + " was initiated.");
             // Buttons are disabled before the bookmark runs, so repeated clicks cannot queue more
@@ -89,10 +89,10 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
         /// This view is ProgressUIConfiguration. It does no require a cast of the BaseViewConfiguration config
         /// </summary>
         /// <returns>GenericProgressUIConfiguration</returns>
-        protected override GenericProgressUIConfiguration GetProgressConfiguration()
+        protected override ProgressUiConfig GetProgressConfiguration()
         {
             // Gives null when the current page configuration is not a ProgressUIConfiguration.
-            return FlowTools.NavigationManager.GetCurrentPageConfiguration() as ProgressUIConfiguration;
+            return FlowTools.NavigationManager.GetCurrentPageConfiguration() as ProgressUiConfig;
         }
         #endregion
     }

@@ -248,14 +248,14 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
             return (SolidColorBrush)new BrushConverter().ConvertFrom(hexValue);
         }
 
-        public override void InitializeViewModel(IViewConfiguration configuration)
+        public override void InitializeViewModel(IUiConfig configuration)
         {
             base.InitializeViewModel(configuration);
 
             // _validationManager is created only here. Any password check before
             // InitializeViewModel would dereference null, but the setters reach it only after
             // Configuration is set.
-            _validationManager = new ValidationManager(ResourceHandler, null, SystemDependencyManager);
+            _validationManager = new ValidationManager(ResourceHandler, null, FlowTools.SystemDependencyManager);
             DatabaseViewTitleText = ResourceHandler.GetStringResource("DATABASE_VIEW_TITLE");
             DatabaseViewPasswordDescription = ResourceHandler.GetStringResource("DATABASE_VIEW_PASSWORD_DESCRIPTION");
             DatabaseViewValidatePasswordDescription = ResourceHandler.GetStringResource("DATABASE_VIEW_VALIDATE_PASSWORD_DESCRIPTION");

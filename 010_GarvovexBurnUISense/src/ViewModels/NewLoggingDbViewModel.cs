@@ -12,7 +12,6 @@ using Garvovex.Burn.Common;
 using Garvovex.Burn.Common.Config;
 using Garvovex.Burn.Common.Constants;
 using Garvovex.Burn.Common.Enums;
-using Garvovex.Burn.Common.Events;
 using Garvovex.Burn.Common.Interfaces;
 using Garvovex.Burn.Common.Interfaces.UI;
 using Garvovex.Burn.UI.Common;
@@ -444,14 +443,14 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
         /// Order matters: the managers must be taken from the flow tools before the strings are
         /// loaded and before the password setters run validation.
         /// </summary>
-        public override void InitializeViewModel(IViewConfiguration configuration)
+        public override void InitializeViewModel(IUiConfig configuration)
         {
             base.InitializeViewModel(configuration);
 
             _validationManager = FlowTools.ValidationManager;
             _resourceHandler = FlowTools.ResourceHandler;
 
-            InitStrings(configuration.ProductConfiguration.ProductName);
+            InitStrings(Configuration.ProductConfiguration.ProductName);
 
             // Assigning fresh empty secure strings through the setters also pushes them into the
             // configuration and runs the first validation pass.

@@ -73,7 +73,7 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
             _navigationManager = flowTools.NavigationManager;
         }
 
-        public override void InitializeViewModel(IViewConfiguration configuration)
+        public override void InitializeViewModel(IUiConfig configuration)
         {
             base.InitializeViewModel(configuration);
 

@@ -161,7 +161,7 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
         /// initialisation and are null before it. Every command can always execute; each one
         /// records its role and moves on.
         /// </summary>
-        public override void InitializeViewModel(IViewConfiguration configuration)
+        public override void InitializeViewModel(IUiConfig configuration)
         {
             base.InitializeViewModel(configuration);
             CompleteCommand = new RelayCommand(() => ButtonPressed(RimNodeTypeEnum.Complete), () => true);
@@ -176,9 +176,9 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
             CompleteButtonTitleText = ResourceHandler.GetStringResource("RIM_NODE_TYPE_VIEW_COMPLETE_BUTTON_TITLE");
             // The complete and proxy descriptions take the product name as a format argument; the
             // other role descriptions are used as loaded.
-            CompleteButtonContentText = string.Format(ResourceHandler.GetStringResource("RIM_NODE_TYPE_VIEW_COMPLETE_BUTTON_CONTENT"),configuration.ProductConfiguration.ProductName);
+            CompleteButtonContentText = string.Format(ResourceHandler.GetStringResource("RIM_NODE_TYPE_VIEW_COMPLETE_BUTTON_CONTENT"),Configuration.ProductConfiguration.ProductName);
             ProxyButtonTitleText = ResourceHandler.GetStringResource("RIM_NODE_TYPE_VIEW_PROXY_BUTTON_TITLE");
-            ProxyButtonContentText = string.Format(ResourceHandler.GetStringResource("RIM_NODE_TYPE_VIEW_PROXY_BUTTON_CONTENT"),configuration.ProductConfiguration.ProductName);
+            ProxyButtonContentText = string.Format(ResourceHandler.GetStringResource("RIM_NODE_TYPE_VIEW_PROXY_BUTTON_CONTENT"),Configuration.ProductConfiguration.ProductName);
             EngineButtonTitleText = ResourceHandler.GetStringResource("RIM_NODE_TYPE_VIEW_ENGINE_BUTTON_TITLE");
             EngineButtonContentText = ResourceHandler.GetStringResource("RIM_NODE_TYPE_VIEW_ENGINE_BUTTON_CONTENT");
             ProxyAndEngineButtonTitleText = ResourceHandler.GetStringResource("RIM_NODE_TYPE_VIEW_PROXY_AND_ENGINE_BUTTON_TITLE");

@@ -307,7 +307,7 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
             DatabaseInfoLinkText = ResourceHandler.GetStringResource("SHARED_PERSISTENCE_PROPERTIES_WHY_DB_TEXT");
         }
 
-        public override void InitializeViewModel(IViewConfiguration configuration)
+        public override void InitializeViewModel(IUiConfig configuration)
         {
             base.InitializeViewModel(configuration);
 

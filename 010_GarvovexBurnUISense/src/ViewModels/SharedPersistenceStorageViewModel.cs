@@ -344,7 +344,7 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
         {
             if (Configuration != null)
             {
-                var machineName = SystemDependencyManager.GetMachineName();
+                var machineName = FlowTools.SystemDependencyManager.GetMachineName();
                 var newPath = @"\\" + machineName + @"\root";
                 // Setting the root first fills the unchecked subfolders. The lines below then set
                 // all three, so checked ones also get the default. For example, on machine SRV01
@@ -356,7 +356,7 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
             }
         }
 
-        public override void InitializeViewModel(IViewConfiguration configuration)
+        public override void InitializeViewModel(IUiConfig configuration)
         {
 
             base.InitializeViewModel(configuration);

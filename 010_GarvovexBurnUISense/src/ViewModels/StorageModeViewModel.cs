@@ -165,7 +165,7 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
         /// <summary>
         /// The base must run first, because Init reads the configuration it stores.
         /// </summary>
-        public override void InitializeViewModel(IViewConfiguration configuration)
+        public override void InitializeViewModel(IUiConfig configuration)
         {
             base.InitializeViewModel(configuration);
             Init();

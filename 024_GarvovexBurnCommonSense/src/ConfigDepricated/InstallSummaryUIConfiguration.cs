@@ -17,6 +17,10 @@ namespace Garvovex.Burn.Common.Sense.ConfigDepricated
         public List<DeleteCertificateResult> DeleteCertificateResult { get; set; }
 
         public bool CollectData { get; set; }
+        public bool ServiceStartupInformationIsVisible { get; set; }
+        public List<ServiceEntity> ServiceInformation { get; set; }
+        public bool RemoveEverything { get; set; }
+        public DirectoryTreeDeletionSummaryEntity DirectoryTreeDeletionSummary { get; set; }
 
         public InstallSummaryUIConfiguration(IResourceHandler resourceHandler, ProductConfiguration productConfiguration, ExistingSetupEntity existingSetup) : base(resourceHandler, productConfiguration, existingSetup)
         {

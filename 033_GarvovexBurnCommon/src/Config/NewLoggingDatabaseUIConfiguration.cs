@@ -15,6 +15,7 @@ namespace Garvovex.Burn.Common.Config
         }
 
         public string LocalHostname { get; set; }
+        public bool DbIsOpen { get; set; }
         public SecureString QLogsWriterPassword { get; set; }
         public SecureString QLogsWriterPasswordVerification { get; set; }
         public SecureString QLogsReaderPassword { get; set; }

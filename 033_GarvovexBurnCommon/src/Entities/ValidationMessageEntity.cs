@@ -11,5 +11,10 @@ namespace Garvovex.Burn.Common.Entities
         public string Message { get; set; }
         public ValidationMessageLinkEntity LinkEntity { get; set; }
         public ExitCodes ExitCode { get; set; }
+
+        /// <summary>
+        /// Set on the message after which a page stops checking again.
+        /// </summary>
+        public bool LoopKiller { get; set; }
     }
 }

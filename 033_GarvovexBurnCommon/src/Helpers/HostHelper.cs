@@ -1,6 +1,9 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.NetworkInformation;
 using System.Globalization;
 using Garvovex.Burn.Common.Interfaces;
 
@@ -63,6 +66,14 @@ namespace Garvovex.Burn.Common.Helpers
         public Uri GetQmcAddress(string hostNameOrAddress)
         {
             return new Uri(string.Format(CultureInfo.InvariantCulture, "{0}{1}{2}", HTTPS, GetFullComputerName(hostNameOrAddress), QMCDESTINATION));
+        }
+
+        /// <summary>
+        /// The unicast addresses of this machine's network interfaces.
+        /// </summary>
+        public IEnumerable<IPAddress> GetLocalIpAddresses()
+        {
+            return NetworkInterface.GetAllNetworkInterfaces().SelectMany(networkInterface => networkInterface.GetIPProperties().UnicastAddresses).Select(unicast => unicast.Address);
         }
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Net;
 
 namespace Garvovex.Burn.Common.Interfaces
 {
@@ -8,5 +10,6 @@ namespace Garvovex.Burn.Common.Interfaces
     public interface IHostHelper
     {
         Uri GetQmcAddress(string hostNameOrAddress);
+        IEnumerable<IPAddress> GetLocalIpAddresses();
     }
 }

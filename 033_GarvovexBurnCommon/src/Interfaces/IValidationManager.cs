@@ -11,6 +11,7 @@ namespace Garvovex.Burn.Common.Interfaces
         string ValidateUser(string userNameWithDomain, SecureString password);
         string ValidatePath(string path);
         string ValidatePort(string port);
+        string ValidateSharedFoldersPath(string userWithDomain, string userPassword, string sharedRootFolder, string staticContentRoot, string archivedLogsRoot, string appsRoot);
         string ValidatePassword(SecureString password, SecureString passwordVerification);
         /// <summary>
         /// Checks the superuser password against the database at the given binaries and data

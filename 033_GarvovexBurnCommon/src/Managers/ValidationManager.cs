@@ -70,6 +70,14 @@ namespace Garvovex.Burn.Common.Managers
             return int.TryParse(port, out var number) && number >= 1 && number <= 65535 ? string.Empty : string.Format("The port {0} is not a number from 1 to 65535.", port);
         }
 
+        /// <summary>
+        /// The service user must reach the shared root folder and its folders.
+        /// </summary>
+        public string ValidateSharedFoldersPath(string userWithDomain, string userPassword, string sharedRootFolder, string staticContentRoot, string archivedLogsRoot, string appsRoot)
+        {
+            return new FolderValidator().ValidateSharedFolders(userWithDomain, userPassword, sharedRootFolder, staticContentRoot, archivedLogsRoot, appsRoot, _logger);
+        }
+
         public string ValidatePassword(SecureString password, SecureString passwordVerification)
         {
             return new PasswordValidator(_resourceHandler).ValidateAreEqual(password, passwordVerification);
