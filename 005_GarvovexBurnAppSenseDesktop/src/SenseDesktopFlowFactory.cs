@@ -16,8 +16,6 @@ using Garvovex.Burn.Common.Sense.Config.Flow;
 using Garvovex.Burn.Common.Sense.Config.Navigation;
 using Garvovex.Burn.Flow.Common;
 using Garvovex.Burn.Flow.Common.ActionFlows;
-using Garvovex.Burn.Flow.Common.Managers;
-using Garvovex.Burn.Flow.Common.Navigation;
 using Garvovex.Burn.Flow.Common.ViewFlows;
 using Garvovex.Burn.Flow.Sense.Desktop;
 using Garvovex.Burn.Flow.Sense.Desktop.ViewFlows;
