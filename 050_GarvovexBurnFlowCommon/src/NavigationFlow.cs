@@ -15,12 +15,24 @@ using Garvovex.Burn.Common.Interfaces.Flows;
 namespace Garvovex.Burn.Flow.Common
 {
     /// <summary>
+    /// What the bootstrapper holds a navigation flow as: an Activity, through this conversion. It
+    /// stands on a class that is not generic because Mono cannot set up a generic class with an
+    /// Activity in a signature, and the flows must load where Windows Workflow is missing.
+    /// </summary>
+    public abstract class NavigationFlow
+    {
+        public static implicit operator Activity(NavigationFlow navigationFlow)
+        {
+            return new FlowActivity((INavigationFlow)navigationFlow);
+        }
+    }
+
+    /// <summary>
     /// Base of the wizards. It runs the init flow, then the views of its root config through a
     /// flow machine; the derived flow tells, for each view, where each button leads. The apply flow
-    /// starts the engine and the apply-complete flow ends the run. The bootstrapper hands it to
-    /// Windows Workflow through its conversion to an Activity.
+    /// starts the engine and the apply-complete flow ends the run.
     /// </summary>
-    public abstract class NavigationFlow<TInitFlow, TInitFlowConfig, TApplyCompleteFlow, TApplyCompleteFlowConfig, TMsiProperties, TPrerequisiteFlowHelper> : INavigationFlow
+    public abstract class NavigationFlow<TInitFlow, TInitFlowConfig, TApplyCompleteFlow, TApplyCompleteFlowConfig, TMsiProperties, TPrerequisiteFlowHelper> : NavigationFlow, INavigationFlow
         where TInitFlow : IInitFlow<TInitFlowConfig, TPrerequisiteFlowHelper>
         where TInitFlowConfig : InitFlowConfig
         where TApplyCompleteFlow : IApplyCompleteFlow<TApplyCompleteFlowConfig, TMsiProperties, TInitFlowConfig>
@@ -153,11 +165,6 @@ namespace Garvovex.Burn.Flow.Common
         public FlowEvaluationResult EvaluateFailure(ButtonEnum buttonEnum)
         {
             return HandleNavigationClose();
-        }
-
-        public static implicit operator Activity(NavigationFlow<TInitFlow, TInitFlowConfig, TApplyCompleteFlow, TApplyCompleteFlowConfig, TMsiProperties, TPrerequisiteFlowHelper> navigationFlow)
-        {
-            return new FlowActivity(navigationFlow);
         }
     }
 }
