@@ -154,6 +154,22 @@ namespace Garvovex.Burn.App.Sense.Desktop.Tests
             Assert.Equal(ViewFlowEnum.ReadyToRepair, flow.NavigateFromMaintenanceTypeView(ButtonEnum.Repair).ViewFlow.FlowId);
         }
 
+        [Fact]
+        public void ApplyHandsTheEngineEachMarkedMsiPropertyUnderItsTypesDictionary()
+        {
+            var properties = new DesktopMsiProperties(@"C:\Apps", @"D:\Data", true, false, "0") { CustomPath = "1", BurnUiLevel = "full" };
+            var retriever = new MsiPropertyRetriever();
+
+            var strings = retriever.GetPropertyDictionary<string>(properties);
+            var bools = retriever.GetPropertyDictionary<bool>(properties);
+
+            Assert.Equal(new[] { "CUSTOMPATH", "FAIL", "INSTALLDIR", "STORAGEPATH" }, strings.Keys.OrderBy(x => x).ToArray());
+            Assert.Equal("1", strings["CUSTOMPATH"]);
+            Assert.Equal(new[] { "DASHBOARD", "DESKTOPSHORTCUT", "SKIPSTARTSERVICES", "VISUALIZATION" }, bools.Keys.OrderBy(x => x).ToArray());
+            Assert.True(bools["DASHBOARD"]);
+            Assert.False(bools["DESKTOPSHORTCUT"]);
+        }
+
         private class Displayer : Garvovex.Burn.Common.Interfaces.FlowHelpers.IViewDisplayer
         {
             private readonly Func<ButtonEnum> _press;
