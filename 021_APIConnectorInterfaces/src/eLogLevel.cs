@@ -14,5 +14,7 @@ namespace APIConnectorInterfaces
         INFO = Info,
         WARN = Warn,
         ERROR = Error,
+        DEBUG = Trace,
+        debug = Trace,
     }
 }

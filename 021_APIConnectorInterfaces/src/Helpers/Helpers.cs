@@ -195,5 +195,14 @@ namespace APIConnectorInterfaces
                 return emptyIfMissing ? Resources.GetEmbeddedResource(type.Assembly, nameWithExtension, "") : Resources.GetEmbeddedResource(type.Assembly, nameWithExtension);
             }
         }
+
+        public static partial class UnixTime
+        {
+            /// <summary>Milliseconds since 1970-01-01 UTC.</summary>
+            public static long ConvertToUnixTime(DateTime dateTime)
+            {
+                return new DateTimeOffset(dateTime.ToUniversalTime()).ToUnixTimeMilliseconds();
+            }
+        }
     }
 }

@@ -9,6 +9,8 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth1
 		MissingParameter,
 		NoStoredInfo,
 		MismatchedToken,
-		TokenUpgradeError
+		TokenUpgradeError,
+		eOAuth1CodeIsEmptyAndConnectionHasFlagRequired,
+		eCouldNotLoadGetTokenTokenAndTokenSecret
 	}
 }

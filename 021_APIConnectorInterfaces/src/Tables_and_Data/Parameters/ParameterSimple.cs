@@ -160,7 +160,8 @@ namespace APIConnectorInterfaces.Tables_and_Data.Parameters
         {
             Static,
             RunCommand,
-            ListFromFile
+            ListFromFile,
+            Other1 = ListFromFile
         }
 
         public ePossibleValueSource PossibleValueSource { get; set; }

@@ -16,6 +16,8 @@ namespace APIConnectorInterfaces.Tables_and_Data.Parameters
         Double,
         XML,
         Boolean,
-        JSON
+        JSON,
+        JustMutedDateTimeControl = Date,
+        CheckControl = Boolean
     }
 }
