@@ -19,6 +19,12 @@ namespace Garvovex.Connectors.SDK.Common
 
     public static class VersionUtils
     {
+        /// <summary>The version of the running program, the SDK's where a host without one (a test runner) loaded the connector.</summary>
+        public static string GetApplicationVersion()
+        {
+            return (System.Reflection.Assembly.GetEntryAssembly() ?? typeof(VersionUtils).Assembly).GetName().Version.ToString();
+        }
+
         public static string GetProductVersion()
         {
             return typeof(VersionUtils).Assembly.GetName().Version.ToString();

@@ -32,7 +32,7 @@ namespace Garvovex.Connectors.SDK.Common
             layout.ActivateOptions();
             var appender = new RollingFileAppender
             {
-                File = Path.Combine(Path.GetTempPath(), "GarvovexConnectorLogs", program + (string.IsNullOrEmpty(logName) ? string.Empty : "_" + logName.Replace('\\', '_').Replace('/', '_')) + ".log"),
+                File = Path.Combine(Logging.SdkLogHelper.GetLogDirectory(ExecutionMode.Child), program + (string.IsNullOrEmpty(logName) ? string.Empty : "_" + logName.Replace('\\', '_').Replace('/', '_')) + ".log"),
                 AppendToFile = true,
                 RollingStyle = RollingFileAppender.RollingMode.Size,
                 MaximumFileSize = maximumFileSize,

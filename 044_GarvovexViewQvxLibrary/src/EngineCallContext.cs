@@ -16,6 +16,15 @@ namespace GarvovexView.Qvx.QvxLibrary
         public string UserId { get; private set; }
         public string EngineSessionId { get; private set; }
 
+        /// <summary>Further details of the call, where the engine sends them (a cloud engine: tenant, reload, request).</summary>
+        public string TenantId { get; set; }
+        public string UserIdType { get; set; }
+        public string ReloadId { get; set; }
+        public string UserDirectory { get; set; }
+        public string RequestGuid { get; set; }
+        public string DataSourceId { get; set; }
+        public string ClientSessionId { get; set; }
+
         /// <summary>"AppId=.. UserId=.. EngineSessionId=.." for log lines.</summary>
         public string GetLogInfoSummary()
         {

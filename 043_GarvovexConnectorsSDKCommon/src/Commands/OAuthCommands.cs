@@ -102,11 +102,36 @@ namespace Garvovex.Connectors.SDK.Common.Commands
         [DataMember(Name = "id", EmitDefaultValue = false)]
         public string Id { get; set; }
 
+        /// <summary>Set when the source addresses folders by id: the client sends a folder's id back to list it.</summary>
+        [DataMember(Name = "usesId")]
+        public bool UsesId { get; set; }
+
         [DataMember(Name = "folders")]
         public List<FolderItemInfo> Folders { get; set; } = new List<FolderItemInfo>();
 
         [DataMember(Name = "files")]
         public List<NamedItem> Files { get; set; } = new List<NamedItem>();
+    }
+
+    /// <summary>One file of a file source: its id, name and size in bytes.</summary>
+    [DataContract]
+    public class FileInformation
+    {
+        public FileInformation(string id, string name, long size)
+        {
+            Id = id;
+            Name = name;
+            Size = size;
+        }
+
+        [DataMember(Name = "id")]
+        public string Id { get; set; }
+
+        [DataMember(Name = "name")]
+        public string Name { get; set; }
+
+        [DataMember(Name = "size")]
+        public long Size { get; set; }
     }
 
     /// <summary>A file: its id (the name where the source has no ids) and the name shown.</summary>

@@ -15,4 +15,21 @@ namespace Garvovex.Connectors.SDK.Common.Commands
 
         public string Title { get; set; }
     }
+
+    /// <summary>Values of table properties that failed their checks: the property name and the message.</summary>
+    public class TablePropertiesValidationException : UserNotificationException
+    {
+        public TablePropertiesValidationException(DataContracts.NameValuePair[] validationErrors, string message)
+            : base(string.IsNullOrEmpty(message) ? string.Join("\n", Array.ConvertAll(validationErrors, e => e.Name + ": " + e.Value)) : message)
+        {
+        }
+    }
+
+    /// <summary>A query the connector cannot parse; details tell where.</summary>
+    public class QueryParseException : Exception
+    {
+        public QueryParseException(string message, string details) : base(message + details)
+        {
+        }
+    }
 }

@@ -332,4 +332,13 @@ namespace Garvovex.Connectors.SDK.Common.Services
             values[key] = value;
         }
     }
+
+    public static class PathService
+    {
+        /// <summary>The folder the connectors keep their data in, under the user's application data.</summary>
+        public static string AppDataPath
+        {
+            get { return System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), LocalizableResourcesUI.Garvovex, "Connectors"); }
+        }
+    }
 }

@@ -47,6 +47,13 @@ namespace Garvovex.Connectors.SDK.Common.Source
             Exception = exception;
         }
 
+        /// <summary>The table read, or on a failure the table as the query names it with the exception.</summary>
+        public MetadataReadCompleteEventArgs(TableInfo tableInfo, EngineCallContext engineCallContext, Exception exception = null)
+        {
+            TableInfo = tableInfo;
+            Exception = exception;
+        }
+
         public TableInfo TableInfo { get; private set; }
         public Exception Exception { get; private set; }
     }
