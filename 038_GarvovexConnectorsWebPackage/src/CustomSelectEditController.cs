@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Garvovex.Connectors.SDK.Common.DataContracts;
-using Garvovex.Connectors.SDK.Common.DataValidation;
 using Garvovex.Connectors.SDK.Common.Metadata;
 using Garvovex.Connectors.SDK.Common.Windows;
 namespace Garvovex.Connectors.WebPackage

@@ -1,5 +1,5 @@
 using APIConnectorInterfaces;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.Interfaces.Connector_Interfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 using APIConnectorInterfaces.Tables_and_Data;
@@ -32,7 +32,7 @@ namespace Garvovex.Connectors.WebPackage
             return new TableHelper(connectionTable, null, connectionTable.Name, parameters, encryptor, environment);
         }
 
-        public static TableHelper Create(ISourceFilter sourceFilter, IAPIConnector connector, string sourceId, string tableName, NameValueCollection parameters, IEncryptor encryptor, eEnvironment environment)
+        public static TableHelper Create(ISourceFilter sourceFilter, IAPIConnector connector, string sourceId, string tableName, NameValueCollection parameters, IEncryptor encryptor, eEnvironment environment = eEnvironment.DataRequest)
         {
             if (!sourceFilter.Allow(sourceId))
             {
@@ -70,6 +70,18 @@ namespace Garvovex.Connectors.WebPackage
             _environment = environment;
         }
 
+        /// <summary>A table of the metadata files marked raw output (see QwcTableInfo).</summary>
+        public static bool IsRawTable(Garvovex.Connectors.SDK.Common.DataContracts.TableInfo table)
+        {
+            return table.GetCustomProperty("isRawOutput") is bool isRaw && isRaw;
+        }
+
+        /// <summary>A table of the metadata files marked as the connection check (see QwcTableInfo).</summary>
+        public static bool IsConnectionCheckTable(Garvovex.Connectors.SDK.Common.DataContracts.TableInfo table)
+        {
+            return table.GetCustomProperty("IsConnectionCheckTable") is bool isCheck && isCheck;
+        }
+
         private static void TableSanityChecks(TableDefinition table)
         {
             if (table != null && table.SpecialTableRequirements != null)
@@ -98,7 +110,7 @@ namespace Garvovex.Connectors.WebPackage
         public RequestPackage BuildRequestPackage(string appId, eResponseFormat responseFormat, ITableWriter tableWriter, QwcProgress progress)
         {
             var urlParams = GetActualUrlParams();
-            var additionalRequestInfo = new AdditionalRequestInfo(appId: appId, requestType: eRequestType.Default, responseFormat: responseFormat);
+            var additionalRequestInfo = new AdditionalRequestInfo(appId: appId, requestType: eRequestType.Default, userHostAddress: null, format: responseFormat);
             var requestPackage = new RequestPackage(_tableName, _environment, true, urlParams, tableWriter, progress, additionalRequestInfo);
             return requestPackage;
         }

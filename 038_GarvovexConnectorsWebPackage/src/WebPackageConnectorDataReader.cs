@@ -7,7 +7,6 @@ using APIConnectorInterfaces;
 using APIConnectorInterfaces.Exceptions;
 using APIConnectorInterfaces.HTTP_and_Authorisation;
 using APIConnectorInterfaces.Interfaces;
-using APIConnectorInterfaces.Interfaces.Connector_Persistance;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 using APIConnectorInterfaces.Tables_and_Data;
 using Garvovex.Connectors.SDK.Common.Commands;

@@ -3,10 +3,8 @@ using System.Collections.Specialized;
 using System.Linq;
 using APIConnectorInterfaces;
 using APIConnectorInterfaces.Interfaces;
-using APIConnectorInterfaces.Interfaces.Connector_Persistance;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 using APIConnectorInterfaces.Tables_and_Data;
-using Garvovex.Connectors.SDK.Common.Commands.Extensions;
 using Garvovex.Connectors.SDK.Common.DataContracts;
 using Garvovex.Connectors.SDK.Common.Metadata;
 using Garvovex.Connectors.WebPackage.QWC;
@@ -62,7 +60,7 @@ namespace Garvovex.Connectors.WebPackage
         /// appends, so a repeated name gathers comma-joined values.
         /// </summary>
         public static NameValueCollection GetAllParameters(
-            IConnectionProperties connectionProperties)
+            this IConnectionProperties connectionProperties)
         {
             NameValueCollection parameters = new NameValueCollection();
 

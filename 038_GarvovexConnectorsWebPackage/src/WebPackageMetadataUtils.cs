@@ -9,6 +9,7 @@ using Garvovex.Connectors.SDK.Common.DataContracts;
 using Garvovex.Connectors.SDK.Common.JSON;
 using Garvovex.Connectors.SDK.Common.Metadata;
 using Garvovex.Connectors.WebPackage.QWC;
+using FieldInfo = Garvovex.Connectors.SDK.Common.DataContracts.FieldInfo;
 
 namespace Garvovex.Connectors.WebPackage
 {

@@ -1,6 +1,6 @@
 using System;
 using APIConnectorInterfaces.Exceptions;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.HTTP_and_Authorisation.OAuth;
 using APIConnectorInterfaces.HTTP_and_Authorisation.OAuth1;
 using APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2;
@@ -46,7 +46,7 @@ namespace Garvovex.Connectors.WebPackage.Commands
             ConnectionProperties connectionProperties)
         {
             string connectorId = QwcIntegratedHelpers.GetConnectorId(sourceId);
-            if (_logger.Level <= ConnectorLogger.eLevel.TRACE)
+            if (_logger.Level <= APIConnectorInterfaces.eLogLevel.TRACE)
                 _logger.Trace(this, $@"GetUrl called for {connectorId}", commandContext.EngineCallContext.ToAdditionalInfo());
 
             // Stops before any connector is built when a required key has not been set.

@@ -1,8 +1,7 @@
 using System;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using Garvovex.Connectors.SDK.Common.Commands;
 using Garvovex.Connectors.SDK.Common.DataContracts;
-using Garvovex.Connectors.SDK.Common.Extensions;
 using Garvovex.Connectors.SDK.Common.JSON;
 using Garvovex.Connectors.SDK.Common.Logging;
 using Garvovex.Connectors.SDK.Common.Services;

@@ -43,7 +43,7 @@ namespace Garvovex.Connectors.WebPackage.Commands
             ConnectionProperties connectionProperties, string codeFromRedirect)
         {
             string connectorId = QwcIntegratedHelpers.GetConnectorId(sourceId);
-            if (_logger.Level <= ConnectorLogger.eLevel.TRACE)
+            if (_logger.Level <= APIConnectorInterfaces.eLogLevel.TRACE)
                 _logger.Trace(this, $@"GetToken called for {connectorId}", commandContext.EngineCallContext.ToAdditionalInfo());
 
             var conn = _qwc.CreateConnectorWrapper(connectorId, sourceId, commandContext.EngineCallContext);
@@ -149,7 +149,7 @@ namespace Garvovex.Connectors.WebPackage.Commands
                             "NONE",
                             msg => _logger.Warn(this, msg, commandContext.EngineCallContext.ToAdditionalInfo()));
 
-                        if (_logger.Level <= ConnectorLogger.eLevel.TRACE)
+                        if (_logger.Level <= APIConnectorInterfaces.eLogLevel.TRACE)
                             _logger.Trace(this,
                                 $@"code={OAuthFlowHelper.Obfuscate(codeStr)}, state={OAuthFlowHelper.Obfuscate(requestState)}, version={loginFlowVersion}",
                                 commandContext.EngineCallContext.ToAdditionalInfo());

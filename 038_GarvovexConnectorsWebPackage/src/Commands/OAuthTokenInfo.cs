@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using APIConnectorInterfaces;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.HTTP_and_Authorisation.OAuth1;
 using APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2;
 using APIConnectorInterfaces.Interfaces.Connector_Services;

@@ -1,6 +1,7 @@
 using APIConnectorInterfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Interfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
+using APIConnectorInterfaces.Tables_and_Data;
 using APIConnectorInterfaces.Tables_and_Data.Parameters;
 using APIConnectorEngine.Dalnebex;
 using Garvovex.Connectors.SDK.Common;
@@ -8,6 +9,7 @@ using Garvovex.Connectors.SDK.Common.DataContracts;
 using Garvovex.Connectors.SDK.Common.Metadata;
 using Garvovex.Connectors.SDK.Common.Utilities;
 using Garvovex.Connectors.WebPackage.QWC;
+using Garvovex.Connectors.WebPackage.QWC.Services;
 using Garvovex.Connectors.WebPackage.Services;
 using GarvovexView.Qvx.QvxLibrary;
 using System;
@@ -41,7 +43,7 @@ namespace Garvovex.Connectors.WebPackage.Metadata
 
                 GetUserSpecificCache = () => PlaceholderCache.Default,
                 GetUserSpecificSettingsStorer = () => new InMemorySettingsStorer(logger),
-                GetUserSpecificAPICallLogger = () => new APIConnectorEngine.Dalnebex.Connector_Services.NullApiUsageTracker(),
+                GetUserSpecificAPICallLogger = () => new APIConnectorInterfaces.Implementations.NullApiUsageTracker(),
                 GetLogger = () => new APIConnectorInterfaces.Implementations.NullLogger(),
                 GetConnectorAndUserScopedInMemoryStore = () => new APIConnectorInterfaces.Interfaces.Connector_Services.InMemoryStore(),
                 GetConnectorScopedInMemoryStore = () => new APIConnectorInterfaces.Interfaces.Connector_Services.InMemoryStore(),

@@ -4,6 +4,7 @@ using System.Linq;
 using APIConnectorEngine.Dalnebex.Integrated;
 using APIConnectorInterfaces.Exceptions;
 using APIConnectorInterfaces.Interfaces.Connector_Interfaces;
+using APIConnectorInterfaces.Tables_and_Data;
 using APIConnectorInterfaces.Tables_and_Data.Parameters;
 using Garvovex.Connectors.SDK.Common.DataContracts;
 using Garvovex.Connectors.WebPackage.QWC;

@@ -1,7 +1,7 @@
 using System.Collections.Concurrent;
 using APIConnectorInterfaces;
 using APIConnectorInterfaces.Exceptions;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using Garvovex.Connectors.SDK.Common.JSON;
 using Garvovex.Connectors.WebPackage.Services;
 

@@ -1,5 +1,5 @@
 using System.Collections.Concurrent;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 
 namespace Garvovex.Connectors.WebPackage.QWC
 {

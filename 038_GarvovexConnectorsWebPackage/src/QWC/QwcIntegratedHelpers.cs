@@ -10,7 +10,7 @@ namespace Garvovex.Connectors.WebPackage.QWC
     /// Source ids for file variants are the connector id prefixed with FileSourcePrefix, e.g.
     /// "GoogleDriveConnector" becomes "File_GoogleDriveConnector".
     /// </summary>
-    public class QwcIntegratedHelpers
+    public static class QwcIntegratedHelpers
     {
         public static readonly string FileSourcePrefix = "File_";
 
@@ -41,7 +41,7 @@ namespace Garvovex.Connectors.WebPackage.QWC
             }
         }
 
-        public static string GetSourceId(IConnectionProperties connectionProperties)
+        public static string GetSourceId(this IConnectionProperties connectionProperties)
         {
             if (connectionProperties == null)
                 throw new QwcException("connectionProperties is null!");
@@ -52,6 +52,12 @@ namespace Garvovex.Connectors.WebPackage.QWC
             if (string.IsNullOrEmpty(sourceId))
                 throw new QwcException("sourceId is null or empty!");
             return sourceId;
+        }
+
+        /// <summary>The connection's source id, or sourceId when the connection names none.</summary>
+        public static string GetSourceId(string sourceId, IConnectionProperties connectionProperties)
+        {
+            return connectionProperties?.GetConnectionProperty("sourceType")?.Value ?? sourceId;
         }
 
         public static bool IsFileSource(string sourceId)
@@ -69,7 +75,7 @@ namespace Garvovex.Connectors.WebPackage.QWC
             return $"{FileSourcePrefix}{connectorId}";
         }
 
-        public static string GetConnectorId(string sourceId)
+        public static string GetConnectorId(this string sourceId)
         {
             if (string.IsNullOrEmpty(sourceId))
                 throw new QwcException("sourceId is null or empty!");

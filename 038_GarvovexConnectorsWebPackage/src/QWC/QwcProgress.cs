@@ -2,6 +2,7 @@ using APIConnectorInterfaces;
 using APIConnectorInterfaces.Interfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 using System;
+using ConnectorLogLevel = APIConnectorInterfaces.eLogLevel;
 
 namespace Garvovex.Connectors.WebPackage.QWC
 {

@@ -1,4 +1,5 @@
 using APIConnectorInterfaces;
+using Garvovex.Connectors.SDK.Common;
 using Garvovex.Connectors.SDK.Common.Utilities;
 using GarvovexView.Qvx.QvxLibrary;
 using System;

@@ -1,5 +1,5 @@
 using APIConnectorInterfaces;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using Garvovex.Connectors.SDK.Common.JSON;
 
 namespace Garvovex.Connectors.WebPackage.Services

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using APIConnectorInterfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
+using Irony;
 using Irony.Parsing;
 using Garvovex.Connectors.SDK.Common.Commands;
 using Garvovex.Connectors.SDK.Common.DataContracts;

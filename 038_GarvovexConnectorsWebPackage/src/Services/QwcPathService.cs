@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using Garvovex.Connectors.SDK.Common.Properties;
 using Garvovex.Connectors.SDK.Common.Services;
 

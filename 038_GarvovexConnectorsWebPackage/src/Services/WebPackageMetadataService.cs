@@ -10,6 +10,7 @@ using Garvovex.Connectors.SDK.Common.Services;
 using Garvovex.Connectors.WebPackage.DataContracts;
 using Garvovex.Connectors.WebPackage.QWC;
 using GarvovexView.Qvx.QvxLibrary;
+using LogLevel = APIConnectorInterfaces.eLogLevel;
 
 namespace Garvovex.Connectors.WebPackage.Services
 {
@@ -71,7 +72,7 @@ namespace Garvovex.Connectors.WebPackage.Services
 			var sourceId = connectionProperties.GetConnectionProperty("sourceType");
 			// The result is null when the created connector does not support commands. In that
 			// case an empty item list is returned.
-			ICanRunCommand connector = _qwc.CreateConnectorWrapper(sourceId.Value, context.EngineCallContext).Connector as ICanRunCommand;
+			ICanRunCommand connector = _qwc.CreateConnectorWrapper(sourceId.Value.GetConnectorId(), sourceId.Value, context.EngineCallContext).Connector as ICanRunCommand;
 			if (connector != null)
 			{
 				var allParameters = WebPackageConnectorHelper.GetAllParameters(connectionProperties);

@@ -1,4 +1,4 @@
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 using Garvovex.Connectors.WebPackage.QWC;
 

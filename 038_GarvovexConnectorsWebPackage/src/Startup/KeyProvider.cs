@@ -1,4 +1,3 @@
-using APIConnectorEngine.Dalnebex.Utility;
 using APIConnectorInterfaces.Exceptions;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 using System;

@@ -2,7 +2,6 @@ using APIConnectorInterfaces;
 using GarvovexView.Qvx.QvxLibrary;
 using System.Collections.Specialized;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
-using APIConnectorInterfaces.Trace;
 using System;
 using System.Data;
 using System.IO;

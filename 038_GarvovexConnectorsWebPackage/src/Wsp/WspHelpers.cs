@@ -1,17 +1,17 @@
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 using System;
 using System.Globalization;
 
 namespace Garvovex.Connectors.WebPackage.Wsp
 {
-    public class WspHelpers
+    public static class WspHelpers
     {
         /// <summary>
         /// Turns backslashes into forward slashes, so "a\b.csv" becomes "a/b.csv". A null path
         /// throws.
         /// </summary>
-        public static string FormatFilePath(string path)
+        public static string FormatFilePath(this string path)
         {
             return path.Replace('\\', '/');
         }
@@ -73,7 +73,7 @@ namespace Garvovex.Connectors.WebPackage.Wsp
         /// Null or whitespace comes back unchanged. Otherwise slashes become backslashes and a
         /// leading backslash is ensured, so "a/b" becomes "\a\b".
         /// </summary>
-        public static string FormatClientPath(string path)
+        public static string FormatClientPath(this string path)
         {
             if (string.IsNullOrWhiteSpace(path))
         {

@@ -4,24 +4,19 @@ using GarvovexView.Qvx.QvxLibrary.Services;
 using Autofac;
 using Autofac.Features.AttributeFilters;
 using Garvovex.Connectors.WebPackage;
-using Garvovex.Connectors.WebPackage.Audit;
-using Garvovex.Connectors.WebPackage.Auth;
 using Garvovex.Connectors.WebPackage.QWC;
-using Garvovex.Connectors.WebPackage.QWC.Audit;
 using Garvovex.Connectors.WebPackage.QWC.Logging;
-using Garvovex.Connectors.WebPackage.QWC.QVSPlugin;
 using Garvovex.Connectors.WebPackage.Services;
 using Garvovex.Connectors.WebPackage.Startup;
-using Garvovex.Connectors.WebPackage.StartupErrorSchema;
-using Connectors.SDK.QWC.Auth;
 using APIConnectorInterfaces;
 using APIConnectorInterfaces.Exceptions;
-using APIConnectorInterfaces.Helpers;
+using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.Interfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 using APIConnectorEngine.Dalnebex;
 using CommonSDK = Garvovex.Connectors.SDK.Common;
 using LogSDKQLikViewQvxLibraryLogging = GarvovexView.Qvx.QvxLibrary.Logging;
+using Garvovex.Connectors.WebPackage.WindowsWSP;
 
 namespace CaldaRix.Startup
 {

@@ -37,6 +37,21 @@ namespace Garvovex.Connectors.WebPackage.QWC.Logging
 			_logger.Log(typeof(ApiCallLogger), LoggingLevel.Info, msg, null, GetAdditionalInfo(_pipeName, _source, _engineCallContext, _connectorId, timestampAsString, timespanInMs, trackingInfo));
 		}
 		
+		// The calls go to the log, so there are no stored log files to list, read or delete.
+		public IEnumerable<LogFile> GetIDs()
+		{
+			return new List<LogFile>();
+		}
+
+		public string GetContents(string id)
+		{
+			return null;
+		}
+
+		public void Delete(string id)
+		{
+		}
+
 		private static IDictionary<string, string> GetAdditionalInfo(
 			string pipeName, 
 			string source, 

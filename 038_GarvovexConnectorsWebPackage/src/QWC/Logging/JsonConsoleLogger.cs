@@ -4,6 +4,7 @@ using GarvovexView.Qvx.QvxLibrary;
 using GarvovexView.Qvx.QvxLibrary.Logging;
 using System;
 using System.Collections.Generic;
+using ILogger = GarvovexView.Qvx.QvxLibrary.Logging.ILogger;
 
 namespace Garvovex.Connectors.WebPackage.QWC.Logging
 {

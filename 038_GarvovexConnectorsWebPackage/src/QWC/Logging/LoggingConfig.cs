@@ -1,6 +1,5 @@
 using log4net.Core;
 using Garvovex.Connectors.SDK.Common;
-using Garvovex.Connectors.WebPackage.Logging;
 using GarvovexView.Qvx.QvxLibrary.Logging;
 
 namespace Garvovex.Connectors.WebPackage.QWC.Logging

@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using APIConnectorEngine.Dalnebex.Connector_Services;
 using APIConnectorInterfaces;
+using APIConnectorInterfaces.Implementations;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 using Garvovex.Connectors.SDK.Common.Logging;
 using GarvovexView.Qvx.QvxLibrary;

@@ -1,6 +1,7 @@
 using APIConnectorInterfaces;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
 using System.Collections.Generic;
+using ConnectorLogLevel = APIConnectorInterfaces.eLogLevel;
 
 namespace Garvovex.Connectors.WebPackage.QWC.Services
 {

@@ -3,10 +3,10 @@ using Autofac;
 using GarvovexView.Qvx.QvxLibrary;
 using Garvovex.Connectors.WebPackage.QWC;
 using Garvovex.Connectors.SDK.Common.Commands;
-using Garvovex.Connectors.SDK.Common.Extensions;
 using Garvovex.Connectors.SDK.Common.Factories;
 using Garvovex.Connectors.SDK.Common.Metadata;
 using Garvovex.Connectors.SDK.Common.Services;
+using LogLevel = APIConnectorInterfaces.eLogLevel;
 
 namespace Garvovex.Connectors.WebPackage.Wsp.Commands
 {

@@ -1,6 +1,4 @@
 using Garvovex.Connectors.WebPackage.QWC;
-using Garvovex.Connectors.SDK.Common.Enums;
-using Garvovex.Connectors.SDK.Common.Extensions;
 using Garvovex.Connectors.SDK.Common.Factories;
 using Garvovex.Connectors.SDK.Common.Metadata;
 using Garvovex.Connectors.SDK.Common.Services;

@@ -1,5 +1,3 @@
-using Garvovex.Connectors.SDK.Common.Enums;
-using Garvovex.Connectors.SDK.Common.Extensions;
 using Garvovex.Connectors.SDK.Common.Metadata;
 using Garvovex.Connectors.SDK.Common.Services;
 using Garvovex.Connectors.SDK.Common.Source;

@@ -30,7 +30,7 @@ namespace Garvovex.Connectors.WebPackage.Wsp.StorageProviders
         /// </summary>
         public override DirectoryInformation GetDirectoryInfoEx(EngineCallContext engineCallContext, IConnectionProperties connectionProperties, string location, string idNotUsed)
         {
-            if (_logger.Level <= APIConnectorInterfaces.Trace.eLogLevel.TRACE)
+            if (_logger.Level <= APIConnectorInterfaces.eLogLevel.TRACE)
             {
                 _logger.Trace(this, "GetDirectoryInfo: " + location);
             }
@@ -52,7 +52,7 @@ namespace Garvovex.Connectors.WebPackage.Wsp.StorageProviders
                 {
                     // Every backslash is removed, not converted, so "\data\x/" becomes "datax/".
                     location = location.Replace("\\", "");
-                    if (_logger.Level <= APIConnectorInterfaces.Trace.eLogLevel.TRACE)
+                    if (_logger.Level <= APIConnectorInterfaces.eLogLevel.TRACE)
                     {
                         _logger.Trace(this, "GetDirectoryInfo: Cleaned up location: " + location);
                     }
@@ -87,7 +87,7 @@ namespace Garvovex.Connectors.WebPackage.Wsp.StorageProviders
                                 if (fileFolderName.EndsWith("/"))
                                 {
                                     result.Folders.Add(new FolderItemInfo(fileFolderName, fileFolderName));
-                                    if (_logger.Level <= APIConnectorInterfaces.Trace.eLogLevel.TRACE)
+                                    if (_logger.Level <= APIConnectorInterfaces.eLogLevel.TRACE)
                                     {
                                         _logger.Trace(this, "GetDirectoryInfo: Processed folder: " + fileFolderName);
                                     }
@@ -95,7 +95,7 @@ namespace Garvovex.Connectors.WebPackage.Wsp.StorageProviders
                                 else
                                 {
                                     result.Files.Add(new NamedItem(fileFolderName));
-                                    if (_logger.Level <= APIConnectorInterfaces.Trace.eLogLevel.TRACE)
+                                    if (_logger.Level <= APIConnectorInterfaces.eLogLevel.TRACE)
                                     {
                                         _logger.Trace(this, "GetDirectoryInfo: Processed file: " + fileFolderName);
                                     }
@@ -127,7 +127,7 @@ namespace Garvovex.Connectors.WebPackage.Wsp.StorageProviders
         /// </summary>
         public override FileInformation GetFileInfoEx(EngineCallContext engineCallContext, IConnectionProperties connectionProperties, string filePath)
         {
-            if (_logger.Level <= APIConnectorInterfaces.Trace.eLogLevel.TRACE)
+            if (_logger.Level <= APIConnectorInterfaces.eLogLevel.TRACE)
             {
                 _logger.Trace(this, "GetFileInfo: " + filePath);
             }
@@ -148,7 +148,7 @@ namespace Garvovex.Connectors.WebPackage.Wsp.StorageProviders
                 filePath = filePath.TrimStart('/'); // Trim leading slashes
                 filePath = filePath.Replace("\\", "");
 
-                if (_logger.Level <= APIConnectorInterfaces.Trace.eLogLevel.TRACE)
+                if (_logger.Level <= APIConnectorInterfaces.eLogLevel.TRACE)
                 {
                     _logger.Trace(this, "GetFileInfo: Cleaned up filePath: " + filePath);
                 }
@@ -182,7 +182,7 @@ namespace Garvovex.Connectors.WebPackage.Wsp.StorageProviders
         /// </summary>
         public override void DownloadFileEx(EngineCallContext engineCallContext, IConnectionProperties connectionProperties, string filePath, Stream destinationStream)
         {
-            if (_logger.Level <= APIConnectorInterfaces.Trace.eLogLevel.TRACE)
+            if (_logger.Level <= APIConnectorInterfaces.eLogLevel.TRACE)
             {
                 _logger.Trace(this, "DownloadFile: " + filePath);
             }
@@ -202,7 +202,7 @@ namespace Garvovex.Connectors.WebPackage.Wsp.StorageProviders
                 filePath = filePath.TrimStart('/'); // Trim leading slashes
                 filePath = filePath.Replace("\\", "");
 
-                if (_logger.Level <= APIConnectorInterfaces.Trace.eLogLevel.TRACE)
+                if (_logger.Level <= APIConnectorInterfaces.eLogLevel.TRACE)
                 {
                     _logger.Trace(this, "GetFileInfo: Cleaned up filePath: " + filePath);
                 }

@@ -19,7 +19,7 @@ namespace Garvovex.Connectors.WebPackage.Wsp.StorageProviders
         /// Always throws. Not-found goes first to ThrowNotFoundException. Otherwise the order is a
         /// formatted tag/reason message, then the raw response body, then the original exception.
         /// </summary>
-        public static void ThrowDropboxSpecificException(Exception ex, string path, IQwcLogger logger, bool isSelectFileUi = false)
+        public static void ThrowDropboxSpecificException(this Exception ex, string path, IQwcLogger logger, bool isSelectFileUi = false)
         {
             string error = null;
             string statusMessage = null;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using APIConnectorInterfaces.Events;
 using APIConnectorInterfaces.Exceptions;
 using APIConnectorInterfaces.HTTP_and_Authorisation;
 using GarvovexView.Qvx.QvxLibrary;

@@ -11,6 +11,7 @@ using Garvovex.Connectors.SDK.Common.Metadata;
 using Garvovex.Connectors.SDK.Common.Services;
 using Garvovex.Connectors.SDK.Common.Source;
 using APIConnectorInterfaces.Interfaces.Connector_Services;
+using LogLevel = APIConnectorInterfaces.eLogLevel;
 
 namespace Garvovex.Connectors.WebPackage.Wsp.StorageProviders
 {
