@@ -3,7 +3,8 @@
 // of each load. Script lines:
 //   connect <connection string>        QvxConnect; the string is also used by the json lines
 //   json <method> [p1|p2|...]          a JSON request (QvxGenericCommand)
-//   sql <query> | select <rest>        a load of the whole line (as the load script says it):
+//   sql <query> | select <rest>        a load of the query after the SQL keyword (or of a whole SELECT line),
+//                                      as the engine passes it:
 //                                      QvxExecute, the QVX rows, QvxGetExecuteError
 //   disconnect | terminate
 //   # comment
@@ -62,7 +63,7 @@ namespace ConnectorHost
                         break;
                     case "sql":
                     case "select":
-                        var reply = session.Load(line, out var header, out var rows, out var executeError);
+                        var reply = session.Load(verb.ToLowerInvariant() == "sql" ? rest : line, out var header, out var rows, out var executeError);
                         Print(output, reply);
                         if (header != null)
                         {
