@@ -41,7 +41,7 @@ namespace APIConnectorInterfaces
         /// </summary>
         public bool IsGrpc => (ProductVariant == eProductVariant.QCS || ProductVariant == eProductVariant.QSEoK) && (ConnectorVariant == eConnectorVariant.WSP);
 
-        public static IConnectorContext Get(eProductVariant productVariant, eConnectorVariant connectorVariant)
+        public static IConnectorContext Get(eProductVariant productVariant, eConnectorVariant connectorVariant = eConnectorVariant.Metadata)
         {
             // SingleOrDefault would throw if two listed contexts shared a pair, so the list must
             // stay free of duplicates.

@@ -48,7 +48,7 @@ namespace APIConnectorInterfaces
         Partner = WSP,
         Web = WSP,
         FILE = WSP,
-        Integration,
-        StagingDatabaseOnly,
+        Integration = WSP,
+        StagingDatabaseOnly = WSP,
 	}
 }
