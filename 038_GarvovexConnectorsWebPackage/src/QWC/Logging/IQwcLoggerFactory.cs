@@ -17,5 +17,7 @@ namespace Garvovex.Connectors.WebPackage.QWC.Logging
         IQwcLogger CreateConnectorLogger(string connectorId, EngineCallContext engineCallContext);
 
         IAPIUsageTracker CreateApiCallLogger(string connectorId, EngineCallContext engineCallContext);
+
+        void ShutdownLoggers();
     }
 }
