@@ -21,6 +21,7 @@ using Garvovex.Connectors.WebPackage.Commands;
 using Garvovex.Connectors.WebPackage.JSON;
 using Garvovex.Connectors.WebPackage.Metadata;
 using Garvovex.Connectors.WebPackage.QWC;
+using Garvovex.Connectors.WebPackage.QWC.Factories;
 using Garvovex.Connectors.WebPackage.QWC.Logging;
 using Garvovex.Connectors.WebPackage.Services;
 using Garvovex.Connectors.WebPackage.Startup;
