@@ -10,7 +10,7 @@ namespace Garvovex.Connectors.SDK.Common.JSON
             return JsonConvert.DeserializeObject<T>(json, Serialization.JsonSettings.Default);
         }
 
-        public static string ToJson(object value)
+        public static string ToJson(this object value)
         {
             return JsonConvert.SerializeObject(value, Serialization.JsonSettings.Default);
         }
