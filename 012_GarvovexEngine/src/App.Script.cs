@@ -84,6 +84,45 @@ namespace Garvovex.Engine
 
 		public GenericObject GetGenericObject([QixName("qId")] string id) => GetObject<GenericObject>(id);
 
+		public void ClearAll([QixName("qLockedAlso")] bool lockedAlso = false, [QixName("qStateName")] string stateName = null)
+		{
+			Await(Session.SendAsync(new Request(null, Handle, nameof(ClearAll), null, lockedAlso, stateName)), nameof(ClearAll));
+		}
+
+		public void AbortModal([QixName("qAccept")] bool accept)
+		{
+			Await(Session.SendAsync(new Request(null, Handle, nameof(AbortModal), null, accept)), nameof(AbortModal));
+		}
+
+		public T GetBookmark<T>([QixName("qId")] string id) where T : GenericBookmark
+		{
+			return Await(Session.SendAsync(new Request(null, Handle, nameof(GetBookmark), null, id), response => response.Result<T>("qReturn")), nameof(GetBookmark));
+		}
+
+		/// <summary>
+		/// Creates a bookmark of the current selections under the given id.
+		/// </summary>
+		public void CreateBookmark(string id, [QixName("qProp")] GenericBookmarkProperties prop)
+		{
+			prop.Info = new NxInfo { Id = id, Type = "bookmark" };
+			Await(Session.SendAsync(new Request(null, Handle, nameof(CreateBookmark), null, prop)), nameof(CreateBookmark));
+		}
+
+		public void RemoveBookmark([QixName("qId")] string id)
+		{
+			Await(Session.SendAsync(new Request(null, Handle, "DestroyBookmark", null, id)), nameof(RemoveBookmark));
+		}
+
+		public void ApplyBookmark([QixName("qId")] string id)
+		{
+			Await(Session.SendAsync(new Request(null, Handle, nameof(ApplyBookmark), null, id)), nameof(ApplyBookmark));
+		}
+
+		public Field GetField([QixName("qFieldName")] string fieldName, [QixName("qStateName")] string stateName = null)
+		{
+			return Await(Session.SendAsync(new Request(null, Handle, nameof(GetField), null, fieldName, stateName), response => response.Result<Field>("qReturn")), nameof(GetField));
+		}
+
 		public T GetObject<T>([QixName("qId")] string id) where T : GenericObject => Await(GetObjectAsync<T>(id), nameof(GetObject));
 
 		/// <summary>

@@ -18,6 +18,14 @@ namespace Garvovex.Engine
         IGenericDimension GetDimension([QixName("qId")] string id);
         IGenericMeasure GetMeasure([QixName("qId")] string id);
         GenericObject GetGenericObject([QixName("qId")] string id);
+        T GetObject<T>([QixName("qId")] string id) where T : GenericObject;
+        void ClearAll([QixName("qLockedAlso")] bool lockedAlso = false, [QixName("qStateName")] string stateName = null);
+        void AbortModal([QixName("qAccept")] bool accept);
+        T GetBookmark<T>([QixName("qId")] string id) where T : GenericBookmark;
+        void CreateBookmark(string id, [QixName("qProp")] GenericBookmarkProperties prop);
+        void RemoveBookmark([QixName("qId")] string id);
+        void ApplyBookmark([QixName("qId")] string id);
+        Field GetField([QixName("qFieldName")] string fieldName, [QixName("qStateName")] string stateName = null);
         IEnumerable<Connection> GetConnections();
         Task<IEnumerable<Connection>> GetConnectionsAsync();
         string CreateConnection([QixName("qConnection")] Connection connection);
