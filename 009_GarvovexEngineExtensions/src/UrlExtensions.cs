@@ -9,7 +9,9 @@ namespace Garvovex.Engine.Extensions
         None = 0,
         CurrentSelection = 1,
         Debug = 2,
-        NoAnimate = 4
+        NoAnimate = 4,
+        Manipulation = 8,
+        Sheet = 16
     }
 
     public enum CallbackOptions
