@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Garvovex.Engine;
 using Garvovex.Engine.Communication;
+using SelneTro.Client.Snapshot;
+using SelneTro.Client.Storytelling;
 
 namespace SelneTro.Client
 {
@@ -11,6 +13,14 @@ namespace SelneTro.Client
     /// </summary>
     public static class AppExtensions
     {
+        public static IBookmark GetBookmark(this IApp source, string id) => source.GetBookmark<Bookmark>(id);
+
+        public static ISnapshot GetSnapshot(this IApp source, string id) => source.GetBookmark<Snapshot.Snapshot>(id);
+
+        public static ISheet GetSheet(this IApp source, string id) => source.GetObject<Sheet>(id);
+
+        public static IStory GetStory(this IApp source, string id) => source.GetObject<Storytelling.Story>(id);
+
         public static SheetList GetSheetList(this IApp source)
         {
             return source.CreateSessionObject<SheetList>(new SheetListProperties(), "SheetList");
