@@ -157,7 +157,7 @@ contentNodeResolver = new ContentNodeResolver(new ContentNodeQueue(_treeTransfor
 }
 else
 {
-var contentNavigator = _contentNavigatorFactory(connectionString);
+var contentNavigator = _contentNavigatorFactory.Get(connectionString);
 
 contentNodeResolver = new ContentNodeResolver(new ContentNodeQueue(_treeTransformationService.Value, contentNavigator.Process, MaximumRenderers, cacheKey));
 }
@@ -185,7 +185,7 @@ var pngStream = new MemoryStream();
 
 using (var image = new MagickImage())
 {
-image.BackgroundColor = Color.Transparent;
+image.BackgroundColor = MagickColors.Transparent;
 var settings = new MagickReadSettings
 {
 ColorSpace = ColorSpace.sRGB,
@@ -200,7 +200,7 @@ if (props != null && props.TryGetValue("color", out colorProp))
 var col = colorProp.StartsWith("#") ? ColorTranslator.FromHtml(colorProp) : Color.FromName(colorProp);
 // A 70% fuzz lets dark, anti-aliased pixels near black be recoloured as well, not only pure black.
 image.ColorFuzz = new Percentage(70);
-image.Opaque(new MagickColor(Color.Black), new MagickColor(col));
+image.Opaque(MagickColors.Black, MagickColor.FromRgba(col.R, col.G, col.B, col.A));
 }
 
 image.Format = MagickFormat.Png;

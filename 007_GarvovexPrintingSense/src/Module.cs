@@ -13,6 +13,8 @@ using Garvovex.Printing.Sense.Logging;
 using Garvovex.Printing.Sense.Mashup;
 using Garvovex.Printing.Sense.Repository;
 using Garvovex.Printing.Sense.Routing;
+using Garvovex.Printing.Sense.Trees;
+using Garvovex.Printing.Producer;
 using SelneTro.Logging;
 using System;
 using System.Configuration;
@@ -242,6 +244,8 @@ namespace Garvovex.Printing.Sense
             }
 
             webRendererSettings.Routing = routing;
+            webRendererSettings.SnapshotEqualityThreshold = SnapshotEqualityThreshold;
+            webRendererSettings.SnapshotMaxCount = SnapshotMaxCount;
 
             //webrednerer.exe path   
             var cfgWebRendererPath = ConfigurationManager.AppSettings["webrenderer-path"];
@@ -494,15 +498,15 @@ namespace Garvovex.Printing.Sense
             // node's Type.
             builder
                 .RegisterType<ImageComposer>()
-                .Keyed<IComposer>(typeof(ImageDocumentNode));
+                .Keyed<IComposer>(typeof(ContentTemplateNode<ImageDocumentNode>));
 
             builder
                 .RegisterType<PdfComposer>()
-                .Keyed<IComposer>(typeof(PdfDocumentNode));
+                .Keyed<IComposer>(typeof(ContentTemplateNode<PdfDocumentNode>));
 
             builder
                 .RegisterType<PptComposer>()
-                .Keyed<IComposer>(typeof(PowerpointDocumentNode));
+                .Keyed<IComposer>(typeof(ContentTemplateNode<PowerpointDocumentNode>));
 
             #endregion
 
@@ -528,7 +532,7 @@ namespace Garvovex.Printing.Sense
 
                 };
 
-                return new IContentNavigatorFactory(connectionString => connectionStringTocontentNavigator(connectionString));
+                return new ContentNavigatorFactory(connectionStringTocontentNavigator);
 
             }).InstancePerLifetimeScope();
 

@@ -8,6 +8,10 @@ namespace Garvovex.Printing
     /// </summary>
     public abstract class BaseContentNodeRequest : BaseContentRequest, IContentNodeRequest
     {
+        protected BaseContentNodeRequest(string connectionString) : this(Guid.Empty, connectionString, Guid.Empty)
+        {
+        }
+
         protected BaseContentNodeRequest(Guid connectionId, string connectionString, Guid executionId) : base(connectionId, connectionString, executionId)
         {
         }

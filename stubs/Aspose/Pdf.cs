@@ -15,6 +15,12 @@ namespace Aspose.Pdf
 {
     public enum SaveFormat { Pdf }
 
+    public class Font
+    {
+        internal Font(string fontName) { FontName = fontName; }
+        public string FontName { get; }
+    }
+
     public class Rectangle
     {
         public Rectangle(double llx, double lly, double urx, double ury)
@@ -216,12 +222,6 @@ namespace Aspose.Pdf.Text
 {
     [Flags]
     public enum FontStyles { Regular = 0, Bold = 1, Italic = 2 }
-
-    public class Font
-    {
-        internal Font(string fontName) { FontName = fontName; }
-        public string FontName { get; }
-    }
 
     public class TextState
     {

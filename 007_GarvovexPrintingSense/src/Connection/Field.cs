@@ -36,6 +36,11 @@ namespace Garvovex.Printing.Sense.Connection
             Connection.PerformSelection(() => _field.SelectValues(values.Select(v => new Engine.FieldValue{ Text = v.Text, IsNumeric = v.IsNumeric, Number = v.Number }), false, true));
         }
 
+        public void ClearSelections()
+        {
+            Connection.PerformSelection(() => _field.Clear());
+        }
+
         public void SelectValues(params FieldValue[] values)
         {
             SelectValues((IEnumerable<FieldValue>) values);

@@ -35,7 +35,7 @@ namespace Garvovex.Printing.Sense.Contents
             // A null navigator gives a failure response instead of throwing, so the caller still
             // gets one response per request.
             if (contentNavigator == null)
-                return new ContentResponse(NodeRequest, new FailureContentNodeResponse(NodeRequest.RequestId));
+                return new ContentResponse(NodeRequest, new FailureContentNodeResponse(NodeRequest));
 
             try
             {
@@ -55,13 +55,13 @@ namespace Garvovex.Printing.Sense.Contents
                     TimeoutMsec = RenderTimeoutMsec,
                 }, out queueTime);
 
-                return new ContentResponse(NodeRequest, new ImageContentNodeResponse(NodeRequest.RequestId, imagedata));
+                return new ContentResponse(NodeRequest, new ImageContentNodeResponse(NodeRequest, imagedata));
             }
             catch (Exception e)
             {
                 // Exceptions become failure responses that carry the exception, so one bad chart
                 // does not stop the whole batch.
-                return new ContentResponse(NodeRequest, new FailureContentNodeResponse(NodeRequest.RequestId, e));
+                return new ContentResponse(NodeRequest, new FailureContentNodeResponse(NodeRequest, e));
             }
 
         }

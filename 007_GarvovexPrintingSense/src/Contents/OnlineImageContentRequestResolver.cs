@@ -36,7 +36,7 @@ namespace Garvovex.Printing.Sense.Contents
             if (contentNavigator == null)
             {
                 return new ContentResponse(NodeRequest,
-                    new FailureContentNodeResponse(NodeRequest.RequestId));
+                    new FailureContentNodeResponse(NodeRequest));
             }
 
             try
@@ -61,12 +61,12 @@ namespace Garvovex.Printing.Sense.Contents
                     }, out queueTime);
 
                 return new ContentResponse(NodeRequest,
-                    new ImageContentNodeResponse(NodeRequest.RequestId, imageBytes));
+                    new ImageContentNodeResponse(NodeRequest, imageBytes));
             }
             catch (Exception ex)
             {
                 return new ContentResponse(NodeRequest,
-                    new FailureContentNodeResponse(NodeRequest.RequestId, ex));
+                    new FailureContentNodeResponse(NodeRequest, ex));
             }
         }
     }

@@ -557,7 +557,7 @@ namespace Garvovex.Printing.Sense.Mashup
                                         // in that log.
                                         if ((equalityCounter >= SnapshotEqualityThreshold) || (snapshotCounter >= SnapshotMaxCount))
                                         {
-                                            bytes = page.TakeFrame(imageType, ref fId, globalOrJsCancellationToken);
+                                            bytes = page.TakeFrame(imageType, out fId, globalOrJsCancellationToken);
                                             if (snapshotCounter >= SnapshotMaxCount)
                                             {
                                                 Log.Info($"DRIVER:{_id}, RENDERID:{renderId}, SEQ:{Interlocked.Increment(ref logSeq[0])}, maximum number of image comparison reached: {SnapshotMaxCount}");

@@ -5,6 +5,7 @@ using SelneTro.Common.Communication.REST.Server;
 using SelneTro.Logging;
 using Garvovex.Printing.Sense.Core;
 using Garvovex.Printing.Sense.Routing;
+using Garvovex.Printing.Sense.Routing.Configuration;
 using ReportingWebRenderer;
 using System;
 using System.Collections.Concurrent;
@@ -1013,7 +1014,7 @@ namespace Garvovex.Printing.Sense.Mashup
 
                 switch (target.Scheme)
                 {
-                    case TargetScheme.GRPC:
+                    case PrintingRoutingTargetScheme.Grpc:
                         routing.ResourceTargetsById[target.Name.ToLowerInvariant()] =
                             new ResourceTarget {GrpcTarget = new GrpcTarget {Address = uriBuilder.ToString()}};
                         break;
@@ -1041,7 +1042,7 @@ namespace Garvovex.Printing.Sense.Mashup
                     case PrintingRoutingResourceOrigin.GrpcTarget:
                         switch (route.Target.Scheme)
                         {
-                            case TargetScheme.GRPC:
+                            case PrintingRoutingTargetScheme.Grpc:
                             rrRoute.Provider = new ResourceProvider
                             {
                                 GrpcResource = new GrpcResource

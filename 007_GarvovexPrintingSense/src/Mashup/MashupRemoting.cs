@@ -91,6 +91,8 @@ namespace Garvovex.Printing.Sense.Mashup
         public int MaxCefImageHeightPx;
         public int MaxCefImageWidthPx;
         public int RemoteRequestJsTimeoutMsec;
+        public int SnapshotEqualityThreshold;
+        public int SnapshotMaxCount;
         public int RemoteRequestTimeoutMsec;
         public string MashupQueryString;
         public int MaxPendingRequest;

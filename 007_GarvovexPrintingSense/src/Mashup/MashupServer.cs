@@ -55,7 +55,7 @@ namespace Garvovex.Printing.Sense.Mashup
                     driver.SnapshotEqualityThreshold = webRendererSettings.SnapshotEqualityThreshold;
                     driver.SnapshotMaxCount = webRendererSettings.SnapshotMaxCount;
 
-                    driver.RenderJsTimeoutMsec = webRendererSettings.RenderRequestJsTimeoutMsec;
+                    driver.RenderJsTimeoutMsec = webRendererSettings.RemoteRequestJsTimeoutMsec;
                     driver.Start();
 
                     // The sponsor renews the remoting leases of the driver and its storage proxy,

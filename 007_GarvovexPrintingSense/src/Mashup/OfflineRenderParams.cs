@@ -13,7 +13,7 @@ namespace Garvovex.Printing.Sense.Mashup
         public int Dpi;
         public int Width;
         public int Height;
-        public Core.ImageType ImageType;
+        public ImageType ImageType;
         public string LanguageCode;
         public bool TransparentBackground;
         public string ThemeName;

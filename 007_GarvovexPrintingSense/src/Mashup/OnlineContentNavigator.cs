@@ -1,4 +1,4 @@
-namespace Garvovex.Printing.Sense.Mashup
+namespace Garvovex.Printing.Sense
 {
 #region using
 
@@ -9,6 +9,7 @@ using Garvovex.Printing.Sense.Connection;
 using Garvovex.Printing.Sense.Contents;
 using Garvovex.Printing.Sense.Core;
 using Garvovex.Printing.Sense.Filters;
+using Garvovex.Printing.Sense.Mashup;
 using Garvovex.Printing.Sense.Repository;
 
 #endregion

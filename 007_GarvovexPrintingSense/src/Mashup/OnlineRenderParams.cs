@@ -20,7 +20,7 @@ namespace Garvovex.Printing.Sense.Mashup
         public float Zoom;
         public int Width;
         public int Height;
-        public Core.ImageType ImageType;
+        public ImageType ImageType;
 
         /// <summary>
         /// Session lifetime in seconds, while TimeoutMsec limits the render in milliseconds.

@@ -18,6 +18,7 @@ using Garvovex.Printing.Sense.Mashup.WebSocketProxy;
 using Garvovex.Printing.Sense.Repository;
 using Garvovex.Printing.Sense.Mashup.ResourceProxy;
 using Garvovex.Printing.Sense.Routing;
+using Garvovex.Printing.Sense.Routing.Configuration;
 using System.Security.Cryptography.X509Certificates;
 
 namespace Garvovex.Printing.Sense.Mashup
@@ -109,7 +110,7 @@ namespace Garvovex.Printing.Sense.Mashup
 
                 foreach (var target in WebRendererSettings.Routing.Targets)
                 {
-                    if (target.Scheme == RepositoryScheme.Grpc)
+                    if (target.Scheme == PrintingRoutingTargetScheme.Grpc)
                     {
                         var builder = new UriBuilder(target.Address);
 

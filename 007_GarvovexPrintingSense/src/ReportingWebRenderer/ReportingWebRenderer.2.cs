@@ -25,7 +25,7 @@ namespace ReportingWebRenderer {
       // The index into the file descriptor's message list must match this message's position in
       // the schema; reordering messages in the schema without regenerating breaks reflection and
       // JSON for this type.
-      get { return global::ReportingWebRendererReflection.Descriptor.MessageTypes[29]; }
+      get { return global::ReportingWebRenderer.ReportingWebRendererReflection.Descriptor.MessageTypes[29]; }
     }
 
     [global::System.Diagnostics.DebuggerNonUserCode]
@@ -512,7 +512,7 @@ namespace ReportingWebRenderer {
     public static pbr::MessageDescriptor Descriptor {
       // Position 30 in the descriptor's message list, right after SnapshotRequest at 29; both
       // indexes shift together if messages are added or reordered in the schema.
-      get { return global::ReportingWebRendererReflection.Descriptor.MessageTypes[30]; }
+      get { return global::ReportingWebRenderer.ReportingWebRendererReflection.Descriptor.MessageTypes[30]; }
     }
 
     [global::System.Diagnostics.DebuggerNonUserCode]

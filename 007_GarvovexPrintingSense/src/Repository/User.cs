@@ -19,7 +19,7 @@ namespace Garvovex.Printing.Sense.Repository
         public static readonly User PrintingServiceUser = new User
         {
             UserDirectory = "INTERNAL",
-            UserId = CommunicationConstants.GetServiceAccountUserId(SelneTroService.PrintingService)
+            UserId = CommunicationConstants.GetServiceAccountUserId(SelneTroService.Printing)
         };
 
         private static readonly Type DeclaringType = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType;
@@ -79,7 +79,7 @@ namespace Garvovex.Printing.Sense.Repository
                 var data = this.RestCall(serviceUri, endpoint, user, callContext,
                     c =>
                     {
-                        var response = c.Get(endpoint, null, null);
+                        var response = c.Get(endpoint, (string)null, null);
                         if (response.ResponseStream == null)
                         {
                             return null;
@@ -168,7 +168,7 @@ namespace Garvovex.Printing.Sense.Repository
             var dataResult = this.RestCall<string>(serviceUri, endpoint, user, null,
                 c =>
                 {
-                    var response = c.Get(endpoint, null, null);
+                    var response = c.Get(endpoint, (string)null, null);
                     if (response.ResponseStream == null)
                     {
                         return null;

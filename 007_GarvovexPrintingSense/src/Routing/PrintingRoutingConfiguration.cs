@@ -82,7 +82,7 @@ namespace Garvovex.Printing.Sense.Routing
                     var resourceOrigin = PrintingRoutingResourceOrigin.Unknown;
                     if (target != null)
                     {
-                        if (target.Scheme == PrintingRoutingTargetScheme.GRPC) resourceOrigin = PrintingRoutingResourceOrigin.GrpcTarget;
+                        if (target.Scheme == PrintingRoutingTargetScheme.Grpc) resourceOrigin = PrintingRoutingResourceOrigin.GrpcTarget;
                     }
                     else
                     {

@@ -5,6 +5,7 @@ using Garvovex.Printing.Sense.Core.Trees.Content.Pdf;
 using Garvovex.Printing.Trees;
 using Garvovex.Printing.Trees.Template;
 using Garvovex.Printing.Producer;
+using Garvovex.Printing.Util;
 using Garvovex.Printing.Sense.Core.Util;
 using Aspose.Pdf;
 using Aspose.Pdf.Text;

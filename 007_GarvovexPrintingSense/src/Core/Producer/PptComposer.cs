@@ -4,6 +4,7 @@ using Garvovex.Printing.Sense.Core.Trees.Content.Powerpoint;
 using Garvovex.Printing.Trees;
 using Garvovex.Printing.Trees.Template;
 using Garvovex.Printing.Producer;
+using Garvovex.Printing.Util;
 using Garvovex.Printing.Sense.Core.Util;
 using System;
 using System.IO;

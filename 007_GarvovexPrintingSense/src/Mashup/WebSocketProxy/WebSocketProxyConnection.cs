@@ -84,7 +84,7 @@ internal class WebSocketProxyConnection
                   // on refusing to send.
                   this._webSocketSessionExceptions.Clear();
                   break;
-                case WebSocketConnectionResults.ConnectionFailure:
+                case WebSocketConnectionResults.Failed:
                   throw new AggregateException((IEnumerable<Exception>) this._webSocketSessionExceptions);
                 case WebSocketConnectionResults.Cancelled:
                   this.CloseAsync();
