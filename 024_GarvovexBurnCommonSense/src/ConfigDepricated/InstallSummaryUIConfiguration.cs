@@ -4,7 +4,6 @@ using Garvovex.Burn.Common.Interfaces;
 using Garvovex.Burn.Common.Entities;
 using Garvovex.Burn.Common.Config.Bundle;
 using Garvovex.Burn.Common.Enums;
-using Garvovex.Burn.Common.Serialization;
 using Garvovex.Burn.Common.Sense.Config.Bundle;
 using Garvovex.Burn.Common.Sense.Entities;
 
@@ -18,6 +17,10 @@ namespace Garvovex.Burn.Common.Sense.ConfigDepricated
         public List<DeleteCertificateResult> DeleteCertificateResult { get; set; }
 
         public bool CollectData { get; set; }
+        public bool ServiceStartupInformationIsVisible { get; set; }
+        public List<ServiceEntity> ServiceInformation { get; set; }
+        public bool RemoveEverything { get; set; }
+        public DirectoryTreeDeletionSummaryEntity DirectoryTreeDeletionSummary { get; set; }
 
         public InstallSummaryUIConfiguration(IResourceHandler resourceHandler, ProductConfiguration productConfiguration, ExistingSetupEntity existingSetup) : base(resourceHandler, productConfiguration, existingSetup)
         {
