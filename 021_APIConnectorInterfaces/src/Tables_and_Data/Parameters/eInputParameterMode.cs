@@ -25,8 +25,12 @@ namespace APIConnectorInterfaces.Tables_and_Data.Parameters
         /// </summary>
         Required = OnlyTryUrlInWebServerOnlyTrySettingsInUI,
         Optional = OnlyTryUrlInWebServerOnlyTrySettingsInUI,
-        NotUsed,
-        SingleUse,
-        Mashup
+        /// <summary>
+        /// The web package's names: NotUsed reads the URL only (its value goes with the request),
+        /// SingleUse and Mashup read saved settings (their values are saved as settings).
+        /// </summary>
+        NotUsed = OnlyTryUrlInWebServerOnlyTrySettingsInUI,
+        SingleUse = TryUrlFallBackOnSettings,
+        Mashup = TrySettingsOnly
     }
 }
