@@ -193,15 +193,17 @@ namespace Garvovex.Connectors.SDK.Common
                     using (var pipe = new NamedPipeClientStream(".", QvxPipe.TidyName(dataPipeName), PipeDirection.Out))
                     {
                         pipe.Connect(30000);
-                        var writer = new QvxTableWriter(pipe, header);
-                        writer.WriteHeader();
+                        var writer = descriptor.IsBinaryFile ? null : new QvxTableWriter(pipe, header);
+                        writer?.WriteHeader();
                         foreach (var row in rows.GetConsumingEnumerable())
                         {
+                            // A file load's rows are pieces of the file, sent as they are for the engine to read the file.
+                            if (writer == null) pipe.Write((byte[])row[0], 0, ((byte[])row[0]).Length);
                             // A reader may add a one-item row holding a batch of rows.
-                            if (row.Length == 1 && row[0] is RowBatch batch) writer.WriteRows(batch.Rows);
+                            else if (row.Length == 1 && row[0] is RowBatch batch) writer.WriteRows(batch.Rows);
                             else writer.WriteRow(row);
                         }
-                        writer.Close();
+                        writer?.Close();
                     }
                     readTask.Wait();
                     executeError = reader.ReadException;
