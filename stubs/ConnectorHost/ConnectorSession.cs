@@ -49,9 +49,31 @@ namespace ConnectorHost
         /// <summary>Execute with a new data pipe; on an OK reply the table is read from it, then GetExecuteError asked.</summary>
         public QvxReply Load(string query, out QvxTableHeader header, out List<object[]> rows, out QvxReply executeError)
         {
+            QvxTableHeader readHeader = null;
+            List<object[]> readRows = null;
+            var reply = Execute(query, dataPipe => readHeader = QvxTableReader.Read(dataPipe, out readRows), out executeError);
+            header = readHeader;
+            rows = readRows;
+            return reply;
+        }
+
+        /// <summary>A file load: the data pipe carries the file itself, which the engine reads as the file it is.</summary>
+        public QvxReply LoadFile(string statement, out byte[] file, out QvxReply executeError)
+        {
+            byte[] read = null;
+            var reply = Execute(statement, dataPipe =>
+            {
+                var bytes = new MemoryStream();
+                dataPipe.CopyTo(bytes);
+                read = bytes.ToArray();
+            }, out executeError);
+            file = read;
+            return reply;
+        }
+
+        private QvxReply Execute(string query, Action<Stream> read, out QvxReply executeError)
+        {
             var dataPipeName = "qvxdata_" + Guid.NewGuid().ToString("N");
-            header = null;
-            rows = null;
             executeError = null;
             using (var dataPipe = new NamedPipeServerStream(dataPipeName, PipeDirection.In, 1))
             {
@@ -60,7 +82,7 @@ namespace ConnectorHost
                 var dataWait = dataPipe.BeginWaitForConnection(null, null);
                 if (!dataWait.AsyncWaitHandle.WaitOne(60000)) throw new TimeoutException("The connector did not open the data pipe " + dataPipeName);
                 dataPipe.EndWaitForConnection(dataWait);
-                header = QvxTableReader.Read(dataPipe, out rows);
+                read(dataPipe);
                 executeError = Send(QvxCommand.QvxGetExecuteError);
                 return reply;
             }

@@ -6,13 +6,20 @@
 //   sql <query> | select <rest>        a load of the query after the SQL keyword (or of a whole SELECT line),
 //                                      as the engine passes it:
 //                                      QvxExecute, the QVX rows, QvxGetExecuteError
+//   load <file load statement>         a file load (e.g. LOAD * FROM [\folder\file.csv] (txt)): the data pipe carries
+//                                      the file, read here as delimited text with its labels in the first line
+//   oauth [p1|p2|...]                  the user's part of a sign-in: getAuthenticateUrl, the sign-in page (its
+//                                      redirect carries the code), getToken with the redirect's query; the fields
+//                                      of the token become ${name} values of the lines that follow
 //   disconnect | terminate
 //   # comment
 using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text;
 using GarvovexView.Qvx.QvxLibrary;
+using Newtonsoft.Json.Linq;
 
 namespace ConnectorHost
 {
@@ -40,9 +47,10 @@ namespace ConnectorHost
         public static int Run(ConnectorSession session, System.Collections.Generic.IEnumerable<string> script, TextWriter output)
         {
             string connectionString = null;
+            var values = new System.Collections.Generic.Dictionary<string, string>();
             foreach (var raw in script)
             {
-                var line = raw.Trim();
+                var line = values.Aggregate(raw, (l, v) => l.Replace("${" + v.Key + "}", v.Value)).Trim();
                 if (line.Length == 0 || line.StartsWith("#")) continue;
                 int space = line.IndexOf(' ');
                 var verb = space < 0 ? line : line.Substring(0, space);
@@ -58,8 +66,37 @@ namespace ConnectorHost
                         int split = rest.IndexOf(' ');
                         var method = split < 0 ? rest : rest.Substring(0, split);
                         var parameters = split < 0 ? new string[0] : rest.Substring(split + 1).Split('|');
-                        var request = "{\"method\":" + Quote(method) + ",\"connectionString\":" + Quote(connectionString) + ",\"params\":[" + string.Join(",", parameters.Select(Quote)) + "]}";
-                        Print(output, session.Send(QvxCommand.QvxGenericCommand, request));
+                        Print(output, session.Send(QvxCommand.QvxGenericCommand, Request(method, connectionString, parameters)));
+                        break;
+                    case "oauth":
+                        var urlReply = session.Send(QvxCommand.QvxGenericCommand, Request("getAuthenticateUrl", connectionString, rest.Split('|')));
+                        Print(output, urlReply);
+                        // The API roots are mapped as the connectors map them (APICONNECTOR_API_ROOTS), so the stand-in's page answers.
+                        var signIn = APIConnectorInterfaces.Helpers.Web.CreateWebRequestWithProxyAndOtherDefaults((string)JObject.Parse(urlReply.OutputValues[0])["qResult"]);
+                        signIn.AllowAutoRedirect = false;
+                        string redirect;
+                        using (var response = signIn.GetResponse())
+                        {
+                            redirect = response.Headers["Location"];
+                        }
+                        // The redirect page hands on its query and its own version (the page v3.htm gives version=v3).
+                        var page = new Uri(redirect);
+                        var tokenReply = session.Send(QvxCommand.QvxGenericCommand, Request("getToken", connectionString, new[] { page.Query.TrimStart('?') + "&version=" + Path.GetFileNameWithoutExtension(page.AbsolutePath) }));
+                        Print(output, tokenReply);
+                        var token = (string)JObject.Parse(tokenReply.OutputValues[0])["qResult"];
+                        foreach (var field in token == null ? new JProperty[0] : JObject.Parse(token).Properties()) values[field.Name] = (string)field.Value;
+                        break;
+                    case "load":
+                        var fileReply = session.LoadFile(line, out var file, out var fileError);
+                        Print(output, fileReply);
+                        if (file != null)
+                        {
+                            var lines = Encoding.UTF8.GetString(file).Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
+                            foreach (var fileLine in lines) output.WriteLine("  " + string.Join(" | ", fileLine.Split(',')));
+                            output.WriteLine("  " + Math.Max(lines.Length - 1, 0) + " rows");
+                            output.Write("  execute error: ");
+                            Print(output, fileError);
+                        }
                         break;
                     case "sql":
                     case "select":
@@ -92,6 +129,11 @@ namespace ConnectorHost
         {
             output.WriteLine("  " + reply.Result + (reply.ErrorMessage != null ? " error: " + reply.ErrorMessage : string.Empty)
                 + string.Concat((reply.OutputValues ?? new string[0]).Select(v => Environment.NewLine + "  " + v)));
+        }
+
+        private static string Request(string method, string connectionString, string[] parameters)
+        {
+            return "{\"method\":" + Quote(method) + ",\"connectionString\":" + Quote(connectionString) + ",\"params\":[" + string.Join(",", parameters.Select(Quote)) + "]}";
         }
 
         private static string Quote(string value)
