@@ -1,4 +1,4 @@
-// Stand-in for the Google Drive v2 and Sheets v4 APIs and Google's OAuth pages (www.googleapis.com,
+// Stand-in for the Google Drive v2 (and v3 file search) and Sheets v4 APIs and Google's OAuth pages (www.googleapis.com,
 // sheets.googleapis.com, accounts.google.com): the calls 036 makes, answered from the files of one
 // folder. A file's id is its path under the folder with "~" for "/"; a CSV file is a spreadsheet.
 using System;
@@ -30,7 +30,7 @@ namespace GoogleDriveApi
                 Token(body, response, null);
                 return true;
             }
-            if (!path.StartsWith("/drive/v2/") && !path.StartsWith("/v4/spreadsheets/") && path != "/oauth2/v2/userinfo")
+            if (!path.StartsWith("/drive/v2/") && path != "/drive/v3/files" && !path.StartsWith("/v4/spreadsheets/") && path != "/oauth2/v2/userinfo")
             {
                 return false;
             }
@@ -43,10 +43,23 @@ namespace GoogleDriveApi
             {
                 Reply(response, 200, new JObject { ["id"] = "standin-user", ["email"] = "standin@example.com" });
             }
-            else if (path == "/drive/v2/files")
+            else if (path == "/drive/v2/files" || path == "/drive/v3/files")
             {
-                var items = Directory.GetFiles(Root, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal).Select(Item);
-                Reply(response, 200, new JObject { ["kind"] = "drive#fileList", ["items"] = new JArray(items) });
+                // q may name the folder ("'<id>' in parents", the folder's own items, files and folders) and a name ("name='<name>'").
+                var q = request.QueryString["q"] ?? "";
+                var parent = Regex.Match(q, @"'([^']*)' in parents");
+                var name = Regex.Match(q, @"name='([^']*)'");
+                var entries = !parent.Success ? Directory.GetFiles(Root, "*", SearchOption.AllDirectories)
+                    : Directory.GetFileSystemEntries(parent.Groups[1].Value == "root" ? Root : Local(parent.Groups[1].Value.Replace('~', '/')));
+                var items = entries.Where(e => !name.Success || Path.GetFileName(e) == name.Groups[1].Value).OrderBy(f => f, StringComparer.Ordinal).Select(Item);
+                if (path == "/drive/v3/files")
+                {
+                    Reply(response, 200, new JObject { ["files"] = new JArray(items.Select(i => new JObject { ["id"] = i["id"], ["name"] = i["title"] })) });
+                }
+                else
+                {
+                    Reply(response, 200, new JObject { ["kind"] = "drive#fileList", ["items"] = new JArray(items) });
+                }
             }
             else if (segments.Length == 4 && segments[0] == "drive" && request.QueryString["alt"] == "media")
             {
@@ -81,6 +94,10 @@ namespace GoogleDriveApi
         {
             var info = new FileInfo(file);
             var relative = file.Substring(Root.Length).TrimStart(Path.DirectorySeparatorChar).Replace(Path.DirectorySeparatorChar, '~');
+            if (Directory.Exists(file))
+            {
+                return new JObject { ["id"] = relative, ["title"] = info.Name, ["mimeType"] = "application/vnd.google-apps.folder", ["modifiedDate"] = Iso(info.LastWriteTimeUtc) };
+            }
             return new JObject
             {
                 ["id"] = relative,
