@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Autofac;
 using Garvovex.Connectors.SDK.Common.Commands;
 using Garvovex.Connectors.SDK.Common.DataContracts;
 using Garvovex.Connectors.SDK.Common.Factories;
@@ -7,6 +8,7 @@ using Garvovex.Connectors.SDK.Common.Services;
 using Garvovex.Connectors.SDK.Common.Source;
 using Garvovex.Connectors.WebPackage.QWC;
 using Garvovex.Connectors.WebPackage.QWC.Logging;
+using Garvovex.Connectors.WebPackage.Wsp;
 
 namespace Garvovex.Connectors.WebPackage
 {
@@ -15,17 +17,22 @@ namespace Garvovex.Connectors.WebPackage
         private readonly IQwcLoggerFactory _loggerFactory;
         private readonly IQwcConnectorFactory _connectorFactory;
         private readonly ISourceFilter _sourceFilter;
+        private readonly IContainer _container;
 
-        public WebPackageConnectionDataReaderFactory(IQwcLoggerFactory loggerFactory, IQwcConnectorFactory connectorFactory, ISourceFilter sourceFilter)
+        public WebPackageConnectionDataReaderFactory(IQwcLoggerFactory loggerFactory, IQwcConnectorFactory connectorFactory, ISourceFilter sourceFilter, IContainer container)
         {
             _loggerFactory = loggerFactory;
             _connectorFactory = connectorFactory;
             _sourceFilter = sourceFilter;
+            _container = container;
         }
 
         public IConnectorSourceDataReader Create(ISourceConnection sourceConnection, SourceQueryDescriptor sourceQueryDescriptor,
             IEnumerable<Property> selectProperties = null)
         {
+            // A file load goes to the storage provider registered under the source id, as a directory listing does.
+            if (sourceQueryDescriptor.IsBinaryFile)
+                return new StorageProviderFileReader(_container.ResolveNamed<IFileStorageProvider>(sourceConnection.ConnectionProperties.GetSourceId()), sourceConnection, sourceQueryDescriptor);
             return new WebPackageConnectorDataReader(_loggerFactory, sourceConnection, sourceQueryDescriptor, _connectorFactory, _sourceFilter);
         }
 
