@@ -80,7 +80,8 @@ namespace DropboxApi
             }
             catch (Exception ex)
             {
-                Reply(response, 409, new JObject { ["error"] = "path/not_found", ["error_summary"] = ex.Message });
+                // A missing path in the API's own error form: {"error": {".tag": "path", "path": {".tag": "not_found"}}}.
+                Reply(response, 409, new JObject { ["error"] = new JObject { [".tag"] = "path", ["path"] = new JObject { [".tag"] = "not_found" } }, ["error_summary"] = ex.Message });
             }
             finally
             {
