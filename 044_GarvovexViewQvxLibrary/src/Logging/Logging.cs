@@ -40,6 +40,8 @@ namespace GarvovexView.Qvx.QvxLibrary.Logging
 
         public virtual void Configure(string logName, string logDirectory, LoggingLevel level)
         {
+            // A program started by hand has no pipe to name its log after: the log takes the program's name.
+            logName = logName ?? Path.GetFileNameWithoutExtension(AppDomain.CurrentDomain.FriendlyName);
             var repositoryName = "QvxLogger." + logName;
             var repository = Array.Exists(LogManager.GetAllRepositories(), r => r.Name == repositoryName)
                 ? LogManager.GetRepository(repositoryName)
