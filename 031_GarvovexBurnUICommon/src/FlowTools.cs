@@ -4,6 +4,7 @@ using Garvovex.Burn.Common;
 using Garvovex.Burn.Common.Helpers;
 using Garvovex.Burn.Common.Interfaces;
 using Garvovex.Burn.Common.Managers;
+using Garvovex.Burn.Common.Prerequisite;
 using Garvovex.Burn.Common.Services;
 using Garvovex.Burn.Flow.Common;
 using Garvovex.Burn.UI.Common.Logic;
@@ -130,6 +131,14 @@ namespace Garvovex.Burn.UI.Common
 		public ISecurityPermissionsEvaluator SecurityPermissionsEvaluator { get; set; }
 
 		public IUserManager UserManager { get; set; }
+
+		/// <summary>
+		///   Data collection and certificate checks of the server setup; not created here.
+		/// </summary>
+		public IAsyncFetchHelper AsyncFetchHelper { get; set; }
+		public IDataCollector DataCollector { get; set; }
+		public IDataClientFactory DataClientFactory { get; set; }
+		public ICertificateManager CertificateManager { get; set; }
 		#endregion
 	}
 }
