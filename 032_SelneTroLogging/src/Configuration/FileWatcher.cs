@@ -13,6 +13,7 @@ namespace SelneTro.Logging.Configuration
     public class FileWatcher : IFileWatcher
     {
         private readonly FileSystemWatcher _watcher;
+        private bool _disposed;
 
         /// <summary>
         /// This is checked once at construction. A directory created later is never watched, and
@@ -60,7 +61,9 @@ namespace SelneTro.Logging.Configuration
         [PermissionSet(SecurityAction.Demand, Name = "FullTrust")]
         public void StopWatcher()
         {
-            if (_pathExists)
+            // A watcher disposed already (its container disposes it before its owner under Mono's
+            // FileSystemWatcher, which refuses any change after disposal) raises nothing more.
+            if (_pathExists && !_disposed)
             {
                 // Raising is disabled before the handlers are removed, so no new events start. An
                 // event already being handled may still finish.
@@ -151,6 +154,7 @@ namespace SelneTro.Logging.Configuration
             if (disposing && _watcher != null)
             {
                 _watcher.Dispose();
+                _disposed = true;
             }
         }
 
