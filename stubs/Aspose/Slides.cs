@@ -41,7 +41,7 @@ namespace Aspose.Slides
     internal class PPImage : IPPImage
     {
         public byte[] Data;
-        public string ContentType;
+        public ImagePartType PartType;
     }
 
     public class ImageCollection
@@ -52,10 +52,10 @@ namespace Aspose.Slides
             using (var image = System.Drawing.Image.FromStream(new MemoryStream(buffer)))
             {
                 var format = image.RawFormat;
-                var type = format.Equals(System.Drawing.Imaging.ImageFormat.Jpeg) ? "image/jpeg"
-                    : format.Equals(System.Drawing.Imaging.ImageFormat.Gif) ? "image/gif"
-                    : format.Equals(System.Drawing.Imaging.ImageFormat.Bmp) ? "image/bmp" : "image/png";
-                return new PPImage { Data = buffer, ContentType = type };
+                var type = format.Equals(System.Drawing.Imaging.ImageFormat.Jpeg) ? ImagePartType.Jpeg
+                    : format.Equals(System.Drawing.Imaging.ImageFormat.Gif) ? ImagePartType.Gif
+                    : format.Equals(System.Drawing.Imaging.ImageFormat.Bmp) ? ImagePartType.Bmp : ImagePartType.Png;
+                return new PPImage { Data = buffer, PartType = type };
             }
         }
     }
@@ -248,7 +248,7 @@ namespace Aspose.Slides
             {
                 if (shape.Image != null)
                 {
-                    var imagePart = slidePart.AddImagePart(shape.Image.ContentType);
+                    var imagePart = slidePart.AddImagePart(shape.Image.PartType);
                     imagePart.FeedData(new MemoryStream(shape.Image.Data));
                     xml += $"<p:pic><p:nvPicPr><p:cNvPr id=\"{id}\" name=\"Picture {id}\"/><p:cNvPicPr/><p:nvPr/></p:nvPicPr>" +
                            $"<p:blipFill><a:blip r:embed=\"{slidePart.GetIdOfPart(imagePart)}\"/><a:stretch><a:fillRect/></a:stretch></p:blipFill><p:spPr>{Offset(shape)}</p:spPr></p:pic>";

@@ -291,14 +291,35 @@ namespace Garvovex.Printing.Sense.Core.Producer
                 {
                     // WPF FontFamily is used only to read localized family names. An unknown font
                     // yields no localized names and throws no error.
-                    var fontFamily = new System.Windows.Media.FontFamily(fontName);
-                    if (fontFamily.FamilyNames.TryGetValue(XmlLanguage.GetLanguage(locale), out string localizedName))
+                    if (TryGetLocalizedFontName(fontName, locale, out string localizedName))
                     {
                         localizedStack.Add(localizedName);
                     }
                 }
             }
             return localizedStack.ToArray();
+        }
+
+        /// <summary>
+        /// Where WPF is absent (under Mono there is no PresentationCore) no font has localized names.
+        /// </summary>
+        private static bool TryGetLocalizedFontName(string fontName, string locale, out string localizedName)
+        {
+            try
+            {
+                return TryGetWpfLocalizedFontName(fontName, locale, out localizedName);
+            }
+            catch (FileNotFoundException)
+            {
+                localizedName = null;
+                return false;
+            }
+        }
+
+        private static bool TryGetWpfLocalizedFontName(string fontName, string locale, out string localizedName)
+        {
+            var fontFamily = new System.Windows.Media.FontFamily(fontName);
+            return fontFamily.FamilyNames.TryGetValue(XmlLanguage.GetLanguage(locale), out localizedName);
         }
 
         public bool TryResolveAsposeFontNameForLocale(string locale, out string asposeFontName)
