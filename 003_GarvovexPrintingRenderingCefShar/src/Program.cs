@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Autofac;
 using CommandLine;
@@ -29,7 +30,8 @@ namespace Garvovex.Printing.Rendering.CefSharp
 
         static int Main(string[] args)
         {
-            return Parser.Default.ParseArguments<Options>(args).MapResult(Run, _ => 1);
+            // The server passes every option; one with an empty value (--cef-proxy-server="") stands for none.
+            return Parser.Default.ParseArguments<Options>(args.Where(a => !a.EndsWith("="))).MapResult(Run, _ => 1);
         }
 
         static int Run(Options options)
