@@ -30,7 +30,7 @@ namespace SelneTroPrintingService
             }
             catch (Exception e)
             {
-                Console.Error.WriteLine($"report failed: {e}");
+                Console.Error.WriteLine($"report failed: {e.GetBaseException().Message}");
                 return 1;
             }
         }
