@@ -21,14 +21,14 @@ namespace Garvovex.Burn.Common.Constants
         public static string INSTALLINFO_FILE_NAME = "InstallInfo.dat";
         public static string HOST_CFG_FILE_NAME = "\\Host.cfg";
         public static string SERVICE_STARTUP_RESULTS_FILE_NAME = "\\ServiceStartupResults.dat";
+        public static string POSTGRESQL_CONF_FILE_NAME = "postgresql.conf";
+        public static string PG_HBA_CONF_FILE_NAME = "pg_hba.conf";
+        public static string REPOSITORY_EXE_SUBPATH = "Repository\\Repository.exe";
 
         /// <summary>
         /// The database folder includes a fixed version number; moving to another database version
         /// means changing both this path and the relative bin path.
         /// </summary>
-        public static string POSTGRESQL_CONF_FILE_NAME = "postgresql.conf";
-        public static string PG_HBA_CONF_FILE_NAME = "pg_hba.conf";
-        public static string REPOSITORY_EXE_SUBPATH = "Repository\\Repository.exe";
         public static string POSTGRE_DATABASE_SUBDIR = "\\Garvovex\\Sense\\repository\\postgresql\\9.3";
         /// <summary>
         /// This path is relative and ends with a separator, so an executable name can be appended
