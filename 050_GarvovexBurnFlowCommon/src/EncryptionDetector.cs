@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Garvovex.Burn.Common.Constants;
 using Garvovex.Burn.Common.Interfaces;
 
 namespace Garvovex.Burn.Flow.Common
@@ -23,7 +24,7 @@ namespace Garvovex.Burn.Flow.Common
 
         private static string[] HostMethods(string postgresDBdir)
         {
-            return File.ReadAllLines(Path.Combine(postgresDBdir, "pg_hba.conf"))
+            return File.ReadAllLines(Path.Combine(postgresDBdir, FileConstants.PG_HBA_CONF_FILE_NAME))
                 .Select(line => line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
                 .Where(fields => fields.Length >= 5 && fields[0].StartsWith("host", StringComparison.Ordinal))
                 .Select(fields => fields[4].ToLowerInvariant())
