@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Security;
 using Garvovex.Burn.Common.Config.Bundle;
-using Garvovex.Burn.Common.Enums;
 using Garvovex.Burn.Common.Interfaces;
 using Garvovex.Burn.Common.Interfaces.FlowHelpers;
 using Garvovex.Burn.Common.Managers;
@@ -38,17 +37,6 @@ namespace Garvovex.Burn.App.Sense.Desktop.Tests
         public void HandleBaseBundleConfiguration(BaseCommandLineArguments configuration) { }
         public string ExpandProgramFilesVariable(string variable) => variable;
         public void SetProperties<T>(Dictionary<string, T> properties, System.Action<string, T> addPropertyAction) => properties.ToList().ForEach(x => addPropertyAction(x.Key, x.Value));
-    }
-
-    /// <summary>
-    /// Plays the user: each view it is asked to show is left with the next button of the script.
-    /// </summary>
-    public class ScriptedDisplayer : IViewDisplayer
-    {
-        private readonly Queue<ButtonEnum> _buttons;
-        public ScriptedDisplayer(params ButtonEnum[] buttons) { _buttons = new Queue<ButtonEnum>(buttons); }
-        public InputMessage InputMessage { get; set; }
-        public void Navigate() => InputMessage = new InputMessage { Action = _buttons.Dequeue() };
     }
 
     /// <summary>
