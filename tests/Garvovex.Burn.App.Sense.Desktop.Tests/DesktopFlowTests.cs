@@ -25,9 +25,9 @@ using Xunit;
 namespace Garvovex.Burn.App.Sense.Desktop.Tests
 {
     /// <summary>
-    /// The desktop wizards as SenseDesktopFlowFactory wires them (the factory itself needs the
-    /// bootstrapper, whose Activity members Mono cannot load), run by 050's flow machine; the user
-    /// is played by scripted displayers.
+    /// The desktop wizards as SenseDesktopFlowFactory wires them (the factory reads the licence
+    /// folder from an IBootstrapperApp, which no class can implement under Mono: its ProductImage
+    /// is WPF's), run by 050's flow machine; the user is played by scripted displayers.
     /// </summary>
     public class DesktopFlowTests
     {
