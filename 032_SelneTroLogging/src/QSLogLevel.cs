@@ -39,6 +39,10 @@ namespace SelneTro.Logging
             /// The <c>Off</c> Level is used to turn of logging.
             /// </summary>
             Off,
-            All
+            All,
+            /// <summary>
+            /// No log instance: logging is off.
+            /// </summary>
+            NoInstance = Off
         }
     }

@@ -52,7 +52,7 @@ namespace Garvovex.Burn.App.Sense
             // [BIG-9634] - Making the code more future prove
             foreach (var facility in Enum.GetValues(typeof(Facility)).Cast<Facility>())
             {
-                facilityLogLevelDictonaries.Add(facility, QSLogLevel.Off);
+                facilityLogLevelDictonaries.Add(facility, QSLogLevel.NoInstance);
             }
 
             logManger.SetLogLevel(facilityLogLevelDictonaries);
