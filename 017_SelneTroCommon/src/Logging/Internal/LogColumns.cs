@@ -11,7 +11,7 @@ namespace SelneTro.Common.Logging.Internal
 		public const string USERID = "UserId";
 		public const string COMMAND = "Command";
 
-		public const string INTERNAL = "Internal";
+		public const string INTERNAL = "INTERNAL";
 		public const string SYSTEM = "System";
 		public const string ZERO = "0";
 		public const string NOT_AVAILABLE_SMALL_CASE = "not available";
