@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using GarvovexView.Qvx.QvxLibrary;
 
 namespace Garvovex.Connectors.Common.Utilities
@@ -9,8 +8,7 @@ namespace Garvovex.Connectors.Common.Utilities
         /// <summary>The version of the running program; the SDK's where a host that has none (a test runner) loaded the connector.</summary>
         public static string GetApplicationVersion()
         {
-            var program = Assembly.GetEntryAssembly();
-            return program == null ? SDK.Common.VersionUtils.GetProductVersion() : program.GetName().Version.ToString();
+            return SDK.Common.VersionUtils.GetApplicationVersion();
         }
     }
 
