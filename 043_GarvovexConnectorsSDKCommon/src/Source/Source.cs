@@ -42,19 +42,12 @@ namespace Garvovex.Connectors.SDK.Common.Source
             TableInfo = tableInfo;
         }
 
-        public MetadataReadCompleteEventArgs(TableInfo tableInfo, EngineCallContext engineCallContext) : this(tableInfo)
-        {
-            EngineCallContext = engineCallContext;
-        }
-
-        public EngineCallContext EngineCallContext { get; private set; }
-
         public MetadataReadCompleteEventArgs(Exception exception)
         {
             Exception = exception;
         }
 
-        /// <summary>The table read, or on a failure the table as the query names it with the exception.</summary>
+        /// <summary>The table read, or on a failure the table as the query names it with the exception; the readers pass their call's context, which nothing reads back.</summary>
         public MetadataReadCompleteEventArgs(TableInfo tableInfo, EngineCallContext engineCallContext, Exception exception = null)
         {
             TableInfo = tableInfo;
