@@ -66,7 +66,7 @@ namespace Garvovex.Connectors.Common.DataContracts
     [DataContract]
     public class PreviewDataRow : Sdk.DataContracts.PreviewDataRow
     {
-        public PreviewDataRow(List<string> values) : base(values.ToArray())
+        public PreviewDataRow(List<string> values) : base(values)
         {
         }
     }
