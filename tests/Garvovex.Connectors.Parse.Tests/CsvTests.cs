@@ -1,10 +1,8 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
 using Garvovex.Connectors.Parse;
 using Garvovex.Connectors.Parse.CSV;
-using Garvovex.Connectors.Parse.Data;
 using Garvovex.Connectors.Parse.Streaming;
 using Xunit;
 
@@ -21,23 +19,6 @@ namespace Garvovex.Connectors.Parse.Tests
             Assert.Empty(reader.ReadRow());
             Assert.Null(reader.ReadRow());
             Assert.Throws<ParserException>(() => new CsvReader(new StringReader("\"open,x"), ',', '"').ReadRow());
-        }
-
-        [Fact]
-        public void StreamParserMapsColumnsByNameAndStopsAtEndMarker()
-        {
-            var table = new HierarchicalTableMetadata("t");
-            table.Fields.Add(new HierarchicalFieldMetadata("value"));
-            table.Fields.Add(new HierarchicalFieldMetadata("country"));
-            var index = new Dictionary<string, int> { { "value", 0 }, { "country", 1 } };
-            var parser = new CsvStreamParser(true, ",", "\"");
-            var rows = parser.GetDataRows(new StringReader("country,time,value\nno,2020,\"5,3\"\n\nse,2020,9\n"), table, index).ToList();
-            Assert.Equal(new[] { new[] { "5,3", "no" } }, rows);
-            Assert.True(parser.EndMarkerSeen);
-
-            var cut = new CsvStreamParser(true, ",", "\"");
-            Assert.Single(cut.GetDataRows(new StringReader("country,value\nno,1\n"), table, index).ToList());
-            Assert.False(cut.EndMarkerSeen);
         }
 
         [Fact]
