@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Text;
 
 namespace GarvovexView.Qvx.QvxLibrary
 {
@@ -9,12 +8,12 @@ namespace GarvovexView.Qvx.QvxLibrary
         /// <summary>
         /// Splits "key=value;key2={a;b}}c}" into pairs. A value in braces may hold ';', with "}}"
         /// standing for '}'. Keys are trimmed; empty parts are skipped. Each pair goes through
-        /// addParameter, which by default sets the key (a later key wins).
+        /// addParameter as written, which by default sets the key to the decoded value (a later key wins).
         /// </summary>
         public static Dictionary<string, string> ParseConnectionString(string connectionString, Action<Dictionary<string, string>, string, string> addParameter = null)
         {
             var result = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-            addParameter = addParameter ?? ((dictionary, name, value) => dictionary[name] = value);
+            addParameter = addParameter ?? ((dictionary, name, value) => dictionary[name] = Decode(value));
             if (string.IsNullOrEmpty(connectionString)) return result;
 
             int i = 0;
@@ -34,24 +33,22 @@ namespace GarvovexView.Qvx.QvxLibrary
                 string value;
                 if (i < connectionString.Length && connectionString[i] == '{')
                 {
-                    var builder = new StringBuilder();
-                    i++;
+                    int start = i++;
                     while (i < connectionString.Length)
                     {
                         if (connectionString[i] == '}')
                         {
                             if (i + 1 < connectionString.Length && connectionString[i + 1] == '}')
                             {
-                                builder.Append('}');
                                 i += 2;
                                 continue;
                             }
                             i++;
                             break;
                         }
-                        builder.Append(connectionString[i++]);
+                        i++;
                     }
-                    value = builder.ToString();
+                    value = connectionString.Substring(start, i - start);
                     int end = connectionString.IndexOf(';', i);
                     i = end < 0 ? connectionString.Length : end + 1;
                 }
@@ -64,6 +61,16 @@ namespace GarvovexView.Qvx.QvxLibrary
                 if (name.Length > 0) addParameter(result, name, value);
             }
             return result;
+        }
+
+        /// <summary>A value in braces holds the text inside, with "}}" standing for '}' (e.g. {a;b}}c} is a;b}c).</summary>
+        public static string Decode(string value)
+        {
+            if (value == null || value.Length < 2 || value[0] != '{' || value[value.Length - 1] != '}')
+            {
+                return value;
+            }
+            return value.Substring(1, value.Length - 2).Replace("}}", "}");
         }
     }
 }

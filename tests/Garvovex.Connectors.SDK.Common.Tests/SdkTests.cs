@@ -54,6 +54,9 @@ namespace Garvovex.Connectors.SDK.Common.Tests
         {
             var map = QvxConnection.ParseConnectionString(" host = h ;pwd={a;b}}c};;novalue;port=1");
             Assert.Equal(new Dictionary<string, string> { { "host", " h " }, { "pwd", "a;b}c" }, { "port", "1" } }, map);
+            // A caller's own addParameter (025's decodes each pair itself) gets each value as written, decoded once.
+            Assert.Equal("{{a}}}", QvxConnection.ParseConnectionString("pwd={{a}}};x=1", (d, n, v) => d[n] = v)["pwd"]);
+            Assert.Equal("{a}", QvxConnection.ParseConnectionString("pwd={{a}}}")["pwd"]);
 
             var metadata = new ConnectorMetadata();
             metadata.ConnectionProperties.Add(new Property("host", "Host") { Value = "" });
