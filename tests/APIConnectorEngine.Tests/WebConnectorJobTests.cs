@@ -25,11 +25,17 @@ namespace APIConnectorEngine.Tests
     /// <summary>
     /// The web connector jobs as 038 runs them: ConnectorFactory creates the connector from a
     /// ConnectorCfg, the table is requested with a RequestPackage, and the API is the stand-in that
-    /// APICONNECTOR_API_ROOTS points at.
+    /// APICONNECTOR_API_ROOTS points at; each test gives the variable back as it found it.
     /// </summary>
-    public class WebConnectorJobTests
+    public class WebConnectorJobTests : IDisposable
     {
         private static readonly string Dir = AppDomain.CurrentDomain.BaseDirectory;
+        private readonly string _previousRoots = Environment.GetEnvironmentVariable(Helpers.Web.ApiRootsVariable);
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable(Helpers.Web.ApiRootsVariable, _previousRoots);
+        }
 
         private static int FreePort()
         {

@@ -13,13 +13,16 @@ namespace Garvovex.Connectors.WebPackage.Tests
     /// <summary>
     /// The jobs of CaldaRix.exe and QvWebStorageProviderConnectorPackage.exe as the engine runs them: the host
     /// starts the program (its Program) with a pipe name; the connectors reach the API stand-ins that
-    /// APICONNECTOR_API_ROOTS names. Keys and connector data go to a new folder (XDG_CONFIG_HOME) per test.
+    /// APICONNECTOR_API_ROOTS names. Keys and connector data go to a new folder (XDG_CONFIG_HOME) per test;
+    /// each test gives both variables back as it found them.
     /// </summary>
     public class ProgramJobTests : IDisposable
     {
         private static readonly string Dir = AppDomain.CurrentDomain.BaseDirectory;
         private const string Key = "0123456789abcdef0123456789abcdef";
         private readonly string _configFolder = Path.Combine(Path.GetTempPath(), "webpackage-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly string _previousConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        private readonly string _previousRoots = Environment.GetEnvironmentVariable("APICONNECTOR_API_ROOTS");
 
         public ProgramJobTests()
         {
@@ -28,6 +31,8 @@ namespace Garvovex.Connectors.WebPackage.Tests
 
         public void Dispose()
         {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _previousConfigHome);
+            Environment.SetEnvironmentVariable("APICONNECTOR_API_ROOTS", _previousRoots);
             if (Directory.Exists(_configFolder)) Directory.Delete(_configFolder, true);
         }
 
