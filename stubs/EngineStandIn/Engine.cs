@@ -1,8 +1,10 @@
 // Stand-in for the engine: apps, their data connections, scripts, generic objects and data, kept
 // in memory and shared by all sessions. A reload loads the script's inline tables and runs nothing
-// else of it; layouts are computed from the objects' properties (see Layouts and AppData).
+// else of it; layouts are computed from the objects' properties (see Layouts and AppData); fields
+// take selections of their values by text or number.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -260,6 +262,16 @@ namespace EngineStandIn
                         var store = _sessionObjects.ContainsKey(id) ? _sessionObjects : app.Objects;
                         return new JObject { ["qReturn"] = store.ContainsKey(id) ? ObjectReference(app, store, id) : null };
                     }
+                    case "GetField":
+                    {
+                        var field = (string)param("qFieldName", 0) ?? string.Empty;
+                        return new JObject { ["qReturn"] = app.Data.Values.ContainsKey(field) ? Reference("Field", h => (m, p) => Field(app, field, m, p), field) : null };
+                    }
+                    case "ClearAll":
+                        foreach (var field in app.Data.Values.Keys.ToList()) app.Data.Select(field, Enumerable.Empty<int>(), false);
+                        return new JObject();
+                    case "AbortModal":
+                        return new JObject();
                     case "DestroySessionObject":
                     {
                         var id = (string)param("qId", 0) ?? string.Empty;
@@ -267,6 +279,19 @@ namespace EngineStandIn
                     }
                 }
                 return null;
+            }
+
+            /// <summary>
+            /// A field of the app: SelectValues selects the values whose text (or number, for a numeric value) it names.
+            /// </summary>
+            private static JObject Field(AppState app, string field, string method, Func<string, int, JToken> param)
+            {
+                if (method != "SelectValues") return null;
+                var values = app.Data.Values[field];
+                var elements = (param("qFieldValues", 0) as JArray ?? new JArray()).SelectMany(v => Enumerable.Range(0, values.Count).Where(e => (bool?)v["qIsNumeric"] == true
+                    ? double.TryParse(values[e], NumberStyles.Float, CultureInfo.InvariantCulture, out var number) && number == (double)v["qNumber"]
+                    : values[e] == (string)v["qText"]));
+                return new JObject { ["qReturn"] = app.Data.Select(field, elements.ToList(), (bool?)param("qToggleMode", 1) ?? false) };
             }
 
             /// <summary>
