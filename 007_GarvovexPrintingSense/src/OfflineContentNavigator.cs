@@ -76,7 +76,7 @@ namespace Garvovex.Printing.Sense
             throw new NotSupportedException();
         }
 
-        protected IEnumerable<IContentResponse> Process(IEnumerable<IContentRequest> requests)
+        protected virtual IEnumerable<IContentResponse> Process(IEnumerable<IContentRequest> requests)
         {
             if (requests == null)
                 return Enumerable.Empty<IContentResponse>();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.IO.Compression;
@@ -8,6 +9,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace SelneTroPrintingService.Tests
@@ -73,6 +75,41 @@ namespace SelneTroPrintingService.Tests
             Assert.Contains("/Count 2", pdf);
             Assert.Contains("/Width 120/Height 80", pdf);
             Assert.Contains("/Width 300/Height 200", pdf);
+        }
+
+        /// <summary>
+        /// The start runs as its own program, from its own folder (where its settings find the renderer stand-in): in the
+        /// tests' AppDomain, Mono's System.Web, which the engine connection uses, hides the app settings from later reports.
+        /// </summary>
+        [Fact]
+        public void FieldFilterIsSelectedOnTheEngineAndTheReportIsStillProduced()
+        {
+            var engine = new EngineStandIn.Engine();
+            var setup = engine.OpenSession("/");
+            setup.Handle("{id:1,method:'CreateApp',params:['Sales']}");
+            setup.Handle("{id:2,method:'OpenApp',params:['Sales']}");
+            setup.Handle("{id:3,handle:1,method:'SetScript',params:['LOAD * INLINE [\\nCountry, Sales\\nSweden, 10\\nSpain, 5\\n];']}");
+            setup.Handle("{id:4,handle:1,method:'DoReload'}");
+            using (var server = new EngineStandIn.EngineServer(engine, 0))
+            {
+                server.Start();
+                var template = Template("pdf", 210, 297);
+                template.Proxy = $"http://127.0.0.1:{server.Port}";
+                template.Filter["Country"] = new[] { "Spain" };
+                var templatePath = Path.Combine(_folder, "template.json");
+                File.WriteAllText(templatePath, JsonConvert.SerializeObject(template));
+                var output = Path.Combine(_folder, "report.pdf");
+                var start = Path.Combine(AppDomain.CurrentDomain.BaseDirectory.Replace(Path.Combine("tests", "SelneTroPrintingService.Tests"), "051_SelneTroPrintingService"), "SelneTroPrintingService.exe");
+
+                using (var process = Process.Start(new ProcessStartInfo("mono", $"\"{start}\" \"{templatePath}\" \"{output}\"") { UseShellExecute = false }))
+                {
+                    process.WaitForExit();
+                    Assert.Equal(0, process.ExitCode);
+                }
+
+                Assert.Equal("Spain", (string)engine.Apps.Single().Data.SelectionObject()["qSelections"].Single()["qSelected"]);
+                Assert.Contains("/Count 2", File.ReadAllText(output));
+            }
         }
 
         [Fact]

@@ -59,9 +59,14 @@ namespace Garvovex.Printing.Sense.Connection
 
         public bool Desktop => Get("desktop", false);
 
+        /// <summary>
+        /// A desktop engine is the personal edition: it is reached directly, without SSL, at the port of its address.
+        /// </summary>
         public Engine.ILocation GetNewLocation()
         {
-            return Engine.Location.FromUri(GetServerUri());
+            var location = Engine.Location.FromUri(GetServerUri());
+            if (Desktop) location.AsDirectConnectionToPersonalEdition(location.ServerUri.Port);
+            return location;
         }
 
         private Uri GetServerUri()

@@ -3,6 +3,8 @@ namespace Garvovex.Printing.Sense
 #region using
 
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 
 using Garvovex.Printing.Sense.Connection;
@@ -11,6 +13,7 @@ using Garvovex.Printing.Sense.Core;
 using Garvovex.Printing.Sense.Filters;
 using Garvovex.Printing.Sense.Mashup;
 using Garvovex.Printing.Sense.Repository;
+using Garvovex.Printing.Filters;
 
 #endregion
 
@@ -27,6 +30,10 @@ private readonly Func<IFilterRequest, IFilterRequestResolver<TOnlineContentNavig
         _filterResolverFactory;
 
 private Lazy<Connection.Connection> _connection;
+
+private readonly object _filterLock = new object();
+
+private FilterSequence _appliedFilter = FilterSequence.Empty;
 
 protected OnlineContentNavigator(
 ConnectionPool connectionPool,
@@ -91,6 +98,28 @@ protected sealed override IFilterResponse Filter(IFilterRequest request)
 {
 return _filterResolverFactory.Invoke(request)
                                      .Execute((TOnlineContentNavigator)this);
+}
+
+/// <summary>
+/// The request's filter is applied on the engine before its content is resolved: all selections are cleared, then
+/// each field's values are selected. A filter already applied is not applied again; the queue's workers apply filters
+/// one at a time.
+/// </summary>
+protected override IEnumerable<IContentResponse> Process(IEnumerable<IContentRequest> requests)
+{
+lock (_filterLock)
+{
+foreach (var request in requests.Where(r => !r.Filter.Equals(_appliedFilter)))
+{
+Filter(new ClearAllSelectionsRequest());
+foreach (var field in request.Filter.Filters.SelectMany(f => f.Fields))
+{
+Filter(new ApplyFieldSelectionRequest { Field = new FieldSelection(field.Name, field.Values.Select(v => v.Value is double number ? new FieldValue(number) : new FieldValue(v.Value.ToString())).ToArray()) });
+}
+_appliedFilter = request.Filter;
+}
+}
+return base.Process(requests);
 }
 }
 

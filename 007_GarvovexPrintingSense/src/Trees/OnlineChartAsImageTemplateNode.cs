@@ -34,7 +34,7 @@ namespace Garvovex.Printing.Sense.Trees
         public override IContentNodeRequest CreateContentNodeRequest(TcTransformationContext config)
         {
             return new OnlineChartAsImageContentNodeRequest(CallContext,
-                $"Navigator=OnlineSense;Proxy={config.Configuration.VariableMap["proxyUrl"]};Desktop={config.Configuration.VariableMap["isDesktopMode"]};Debug={System.Diagnostics.Debugger.IsAttached}",
+                $"Navigator=OnlineSense;Proxy={config.Configuration.VariableMap["proxyUrl"]};App={AppId};Desktop={config.Configuration.VariableMap["isDesktopMode"]};Debug={System.Diagnostics.Debugger.IsAttached}",
                 AppId, Id, Type, JsOpts, CaptureImageSettings, EngineUrl);
         }
 
