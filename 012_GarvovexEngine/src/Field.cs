@@ -8,7 +8,7 @@ namespace Garvovex.Engine
 	/// <summary>
 	/// A field of an app, as the engine hands it out through GetField; selections are made on it.
 	/// </summary>
-	public partial class Field : QixClassBase
+	public class Field : QixClassBase
 	{
 		public Field(int handle) : base(handle, "Field") { }
 
@@ -21,10 +21,7 @@ namespace Garvovex.Engine
 		{
 			return Session.SendAsync(new Request(null, Handle, nameof(SelectValues), null, fieldValues, toggleMode, softLock), response => response.Result<bool>("qReturn"));
 		}
-	}
 
-	public partial class Field
-	{
 		public void Clear()
 		{
 			GarvovexConnection.AwaitResponse(Session.SendAsync(new Request(null, Handle, nameof(Clear), null), response => response.Result<bool>("qReturn")), nameof(Clear), Session.CancellationToken);
