@@ -273,10 +273,7 @@ namespace EngineStandIn
                     case "AbortModal":
                         return new JObject();
                     case "DestroySessionObject":
-                    {
-                        var id = (string)param("qId", 0) ?? string.Empty;
-                        return new JObject { ["qSuccess"] = _sessionObjects.Remove(id) || app.Objects.Remove(id) };
-                    }
+                        return new JObject { ["qSuccess"] = _sessionObjects.Remove((string)param("qId", 0) ?? string.Empty) };
                 }
                 return null;
             }
