@@ -1,22 +1,19 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace Garvovex.Printing
 {
 	/// <summary>
-	/// The tree transformation's content resolver: each request goes to the resolver of its connection
-	/// string, and responses handed back here (timeouts) go to the tree transformation.
+	/// The tree transformation's content resolver: each request, and each response handed back here (a timeout),
+	/// goes to the resolver of its connection string.
 	/// </summary>
 	public class ContentResolver : IContentResolver
 	{
 		private readonly IContentNodeResolverFactory _resolverFactory;
-		private readonly Lazy<ITreeTransformationService> _treeTransformationService;
 
-		public ContentResolver(IContentNodeResolverFactory resolverFactory, Lazy<ITreeTransformationService> treeTransformationService)
+		public ContentResolver(IContentNodeResolverFactory resolverFactory)
 		{
 			_resolverFactory = resolverFactory;
-			_treeTransformationService = treeTransformationService;
 		}
 
 		public void Process(IContentRequest request)
@@ -32,7 +29,7 @@ namespace Garvovex.Printing
 
 		public void ProcessResponse(IContentResponse response)
 		{
-			_treeTransformationService.Value.Process((IContentNodeResponse)response);
+			_resolverFactory.Get(response.ConnectionString).ProcessResponse(response);
 		}
 	}
 }
