@@ -168,25 +168,16 @@ namespace CefSharp
     public class CefSettings
     {
         public IDictionary<string, string> CefCommandLineArgs { get; } = new Dictionary<string, string>();
-        public string LogFile { get; set; }
-        public LogSeverity LogSeverity { get; set; }
         public bool WindowlessRenderingEnabled { get; set; }
     }
 
-    /// <summary>The browser process: no native browser is loaded, so initialization only records the settings.</summary>
+    /// <summary>The browser process: no native browser is loaded, so initialization always succeeds and shutdown has nothing to end.</summary>
     public static class Cef
     {
-        public static bool IsInitialized { get; private set; }
-
-        public static bool Initialize(CefSettings settings)
-        {
-            IsInitialized = true;
-            return true;
-        }
+        public static bool Initialize(CefSettings settings) => true;
 
         public static void Shutdown()
         {
-            IsInitialized = false;
         }
     }
 }
