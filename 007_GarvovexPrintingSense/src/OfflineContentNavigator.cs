@@ -63,13 +63,13 @@ namespace Garvovex.Printing.Sense
         /// </summary>
         public DateTime StartupTimestamp { get; } = DateTime.UtcNow;
 
-        public virtual DateTime OpenDocumentReloadTimestamp() => StartupTimestamp;
+        public DateTime OpenDocumentReloadTimestamp() => StartupTimestamp;
 
-        public virtual DateTime LastDocumentReloadTimestamp() => StartupTimestamp;
+        public DateTime LastDocumentReloadTimestamp() => StartupTimestamp;
 
-        public virtual DateTime OpenMetadataReloadTimestamp() => StartupTimestamp;
+        public DateTime OpenMetadataReloadTimestamp() => StartupTimestamp;
 
-        public virtual DateTime LastMetadataReloadTimestamp() => StartupTimestamp;
+        public DateTime LastMetadataReloadTimestamp() => StartupTimestamp;
 
         protected virtual IFilterResponse Filter(IFilterRequest request)
         {
