@@ -180,7 +180,7 @@ namespace ReportingWebRenderer {
     public const int BrowserReloadTypeFieldNumber = 12;
     /// <summary>
     /// BrowserReloadType.NoReload is the proto3 default: it is never written to the wire, and a reader
-    /// that sees no field 12 gets None back.
+    /// that sees no field 12 gets NoReload back.
     /// </summary>
     private global::ReportingWebRenderer.BrowserReloadType browserReloadType_ = global::ReportingWebRenderer.BrowserReloadType.NoReload;
     [global::System.Diagnostics.DebuggerNonUserCode]
@@ -591,7 +591,7 @@ namespace ReportingWebRenderer {
     public const int OperationResultFieldNumber = 5;
     /// <summary>
     /// OperationResult.UnknownResult is the zero value of the enum, so a reply that never sets the
-    /// result, or a sender that omits field 5, reads back as Failure rather than success.
+    /// result, or a sender that omits field 5, reads back as UnknownResult rather than success.
     /// </summary>
     private global::ReportingWebRenderer.OperationResult operationResult_ = global::ReportingWebRenderer.OperationResult.UnknownResult;
     [global::System.Diagnostics.DebuggerNonUserCode]
@@ -690,8 +690,8 @@ namespace ReportingWebRenderer {
         output.WriteRawTag(34);
         output.WriteMessage(Content);
       }
-      // Failure is the default and is not written, so a reply carrying only an error message has
-      // no field 5 on the wire at all; readers must treat its absence as Failure.
+      // UnknownResult is the default and is not written, so a reply carrying only an error message has
+      // no field 5 on the wire at all; readers must treat its absence as UnknownResult.
       if (OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) {
         output.WriteRawTag(40);
         output.WriteEnum((int) OperationResult);
@@ -806,7 +806,7 @@ namespace ReportingWebRenderer {
             break;
           }
           case 40: {
-            // An undefined result number is cast as is and kept, not mapped to Failure.
+            // An undefined result number is cast as is and kept, not mapped to UnknownResult.
             OperationResult = (global::ReportingWebRenderer.OperationResult) input.ReadEnum();
             break;
           }

@@ -122,15 +122,15 @@ namespace ReportingWebRenderer {
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public void WriteTo(pb::CodedOutputStream output) {
-      // A field equal to its initial value is not written at all. Empty GUID and OperationSuccess
+      // A field equal to its initial value is not written at all. Empty GUID and UnknownResult
       // therefore cost zero bytes, and a reader cannot tell "unset" from "set to the initial
       // value".
       if (WorkerPoolGuid.Length != 0) {
         output.WriteRawTag(10);
         output.WriteString(WorkerPoolGuid);
       }
-      // OperationSuccess is the initial value, so a success reply serialises with no
-      // OperationResult bytes. Only failure results appear on the wire.
+      // UnknownResult is the initial value, so a reply that sets no result serialises with no
+      // OperationResult bytes. Success and failure results appear on the wire.
       if (OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) {
         output.WriteRawTag(16);
         output.WriteEnum((int) OperationResult);
@@ -169,7 +169,7 @@ namespace ReportingWebRenderer {
         return;
       }
       // Merging only copies fields that differ from their initial values. A merge can therefore
-      // never reset a field back to "" or OperationSuccess; assign the property directly for that.
+      // never reset a field back to "" or UnknownResult; assign the property directly for that.
       if (other.WorkerPoolGuid.Length != 0) {
         WorkerPoolGuid = other.WorkerPoolGuid;
       }
@@ -522,7 +522,7 @@ namespace ReportingWebRenderer {
         output.WriteRawTag(10);
         output.WriteString(WorkerPoolGuid);
       }
-      // As in CreateWorkerPoolReply, a successful result writes nothing and only other results
+      // As in CreateWorkerPoolReply, an unset (unknown) result writes nothing and only other results
       // reach the wire.
       if (OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) {
         output.WriteRawTag(16);
@@ -556,7 +556,7 @@ namespace ReportingWebRenderer {
       if (other.WorkerPoolGuid.Length != 0) {
         WorkerPoolGuid = other.WorkerPoolGuid;
       }
-      // A source holding OperationSuccess never overwrites an existing failure result during a
+      // A source holding UnknownResult never overwrites an existing result during a
       // merge.
       if (other.OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) {
         OperationResult = other.OperationResult;
@@ -841,7 +841,7 @@ namespace ReportingWebRenderer {
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public void WriteTo(pb::CodedOutputStream output) {
-      // A successful shutdown serialises to an empty message when there are no unknown fields.
+      // A shutdown reply with no result set serialises to an empty message when there are no unknown fields.
       if (OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) {
         // Tag 8 is field 1 as a varint, because OperationResult is field 1 in this message rather
         // than field 2.
@@ -870,7 +870,7 @@ namespace ReportingWebRenderer {
       if (other == null) {
         return;
       }
-      // A merge never overwrites an earlier result with OperationSuccess.
+      // A merge never overwrites an earlier result with UnknownResult.
       if (other.OperationResult != global::ReportingWebRenderer.OperationResult.UnknownResult) {
         OperationResult = other.OperationResult;
       }
