@@ -286,8 +286,8 @@ namespace Garvovex.Printing.Sense.Mashup
         }
 
         /// <summary>
-        /// Maps the enum by member name, ignoring case. A ImageType name with no match in
-        /// ImageType throws.
+        /// Maps the enum by member name, ignoring case. The printing core and the renderer now share
+        /// 027's ImageType, so every name maps to itself.
         /// </summary>
         private ImageType CastImageType(ImageType imgType)
         {
