@@ -14,7 +14,7 @@ namespace Garvovex.Printing.Sense.Logging.Tests
 {
     public class HttpLogEngineTests
     {
-        private static readonly string LogPath = Path.Combine("/tmp/printing-logging-tests", "runs", Guid.NewGuid().ToString("N"));
+        private static readonly string LogPath = Path.Combine(Path.GetTempPath(), "printing-logging-tests", Guid.NewGuid().ToString("N"));
 
         /// <summary>The HTTP log engine of the printing service's logging container, writing under LogPath.</summary>
         private static HttpLogEngine Engine()
