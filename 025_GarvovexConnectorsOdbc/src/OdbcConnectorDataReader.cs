@@ -981,11 +981,9 @@ namespace Garvovex.Connectors.Odbc
 		{
 			try
 			{
-				var rowBytes = dataReader.GetValue(index) as byte[];
-				// Only the first 2048 bytes are rendered as hex pairs, for example "0A-FF-…". A
-				// null value makes the cast yield null and the method return null.
-				var truncatedSize = rowBytes.Length < 2048 ? rowBytes.Length : 2048;
-				return BitConverter.ToString(rowBytes, 0, truncatedSize);
+				// The QVX writer's form (the first 2048 bytes as hex pairs). A null value makes the
+				// cast yield null and the method return null.
+				return QvxTableWriter.GetBytesString(dataReader.GetValue(index) as byte[]);
 			}
 			catch
 			{

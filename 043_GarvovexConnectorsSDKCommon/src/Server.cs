@@ -31,6 +31,7 @@ namespace Garvovex.Connectors.SDK.Common
         private readonly IQueryParserService queryParserService;
         private readonly IConnectorSourceDataReaderFactory dataReaderFactory;
         private readonly IEventAggregator eventAggregator;
+        private readonly IConnectorMetadataService connectorMetadataService;
 
         private ISourceConnection sourceConnection;
         private Task executeTask;
@@ -42,6 +43,14 @@ namespace Garvovex.Connectors.SDK.Common
             : this(jsonRequestHandler, editRequestHandler, connectionPropertiesFactory, sourceConnectionFactory, queryParserService, dataReaderFactory)
         {
             this.eventAggregator = eventAggregator;
+        }
+
+        /// <summary>With the connector's metadata, a load's field headers come from its type mappings where it declares one.</summary>
+        public Server(IJsonRequestHandler jsonRequestHandler, IEditRequestHandler editRequestHandler, IConnectionPropertiesFactory connectionPropertiesFactory,
+            ISourceConnectionFactory sourceConnectionFactory, IQueryParserService queryParserService, IConnectorSourceDataReaderFactory dataReaderFactory, IConnectorMetadataService connectorMetadataService, IEventAggregator eventAggregator = null)
+            : this(jsonRequestHandler, editRequestHandler, connectionPropertiesFactory, sourceConnectionFactory, queryParserService, dataReaderFactory, eventAggregator)
+        {
+            this.connectorMetadataService = connectorMetadataService;
         }
 
         [Unity.InjectionConstructor]
@@ -183,7 +192,8 @@ namespace Garvovex.Connectors.SDK.Common
             var header = new QvxTableHeader
             {
                 TableName = table.TableName,
-                Fields = table.Fields.Select(f => new QvxFieldHeader(f.Name, GetQvxFieldType(f.Type))).ToArray(),
+                Fields = table.Fields.Select(f => connectorMetadataService?.GetTypeMapping(sourceConnection.ConnectionProperties.SetKey, f.Type)?.QvxTargetType.CreateFieldHeader(f.Name)
+                    ?? new QvxFieldHeader(f.Name, GetQvxFieldType(f.Type))).ToArray(),
             };
             executeError = null;
             executeTask = Task.Run(() =>

@@ -130,9 +130,16 @@ namespace GarvovexView.Qvx.QvxLibrary
                 output.WriteByte(0);
                 return;
             }
-            if (value is DateTime)
+            if (value is DateTime || value is TimeSpan)
             {
-                value = ((DateTime)value).ToOADate();
+                // A date or time goes as its number and its text, in the field's format where it has one
+                // (the engine's format codes: YYYY, DD and 24-hour hh).
+                var date = value is TimeSpan ? DateTime.FromOADate(0).Add((TimeSpan)value) : (DateTime)value;
+                var format = field.FieldFormat?.Fmt;
+                output.WriteByte(6);
+                output.Write(BitConverter.GetBytes(date.ToOADate()), 0, 8);
+                WriteZeroTerminated(output, string.IsNullOrEmpty(format) ? ToText(value) : date.ToString(format.Replace('Y', 'y').Replace('D', 'd').Replace('h', 'H'), CultureInfo.InvariantCulture));
+                return;
             }
             if (value is bool)
             {
@@ -151,7 +158,12 @@ namespace GarvovexView.Qvx.QvxLibrary
                 return;
             }
             output.WriteByte(4);
-            var text = Encoding.UTF8.GetBytes(ToText(value));
+            WriteZeroTerminated(output, ToText(value));
+        }
+
+        private static void WriteZeroTerminated(Stream output, string value)
+        {
+            var text = Encoding.UTF8.GetBytes(value);
             output.Write(text, 0, text.Length);
             output.WriteByte(0);
         }
@@ -206,7 +218,15 @@ namespace GarvovexView.Qvx.QvxLibrary
         private static string ToText(object value)
         {
             if (value is DateTime) return ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
+            if (value is byte[]) return GetBytesString((byte[])value);
             return Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>A binary value as text: its first 2048 bytes as hex pairs, for example "0A-FF-…".</summary>
+        public static string GetBytesString(byte[] bytes)
+        {
+            var truncatedSize = bytes.Length < 2048 ? bytes.Length : 2048;
+            return BitConverter.ToString(bytes, 0, truncatedSize);
         }
 
         private static Encoding GetEncoding(QvxFieldHeader field)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Pipes;
@@ -11,6 +12,7 @@ using Garvovex.Connectors.SDK.Common.Factories;
 using Garvovex.Connectors.SDK.Common.JSON;
 using Garvovex.Connectors.SDK.Common.Metadata;
 using Garvovex.Connectors.SDK.Common.Services;
+using Garvovex.Connectors.SDK.Common.Source;
 using GarvovexView.Qvx.QvxLibrary;
 using Unity;
 using Xunit;
@@ -105,6 +107,54 @@ namespace Garvovex.Connectors.SDK.Common.Tests
             Assert.Equal(new object[] { 1L, 2L, 3.0, "4", "5", new byte[] { (byte)'x' }, 2.5, 9L }, rows[2]);
             Assert.Equal(7, rows[3][6]);
             Assert.Equal(4, rows.Count);
+        }
+
+        /// <summary>A source whose one query reads a row with a date and a binary value.</summary>
+        private class DateAndBytesSource : ISourceConnectionFactory, ISourceConnection, IQueryParserService, IConnectorSourceDataReaderFactory, IConnectorSourceDataReader
+        {
+            public ISourceConnection Create(IConnectionProperties connectionProperties) { ConnectionProperties = connectionProperties; return this; }
+            public SourceQueryDescriptor Parse(ISourceConnection sourceConnection, string query, EngineCallContext engineCallContext, GetTableMetadataParameters tableMetadataParameters) =>
+                SourceQueryDescriptor.CreateSingleTableDescriptor(query, "T", new[] { new FieldInfo("d", "T", "date"), new FieldInfo("b", "T", "bytea") });
+            public IConnectorSourceDataReader Create(ISourceConnection sourceConnection, SourceQueryDescriptor sourceQueryDescriptor, IEnumerable<Property> selectProperties = null) => this;
+            public SourceQueryDescriptor GetDefaultQueryDescriptor(ICommandContext commandContext, TableInfo tableInfo, SourceInfoMetadata sourceInfoMetadata, GetFieldMetadataParameters parameters) => null;
+            public void Read(BlockingCollection<object[]> sourceDataRows, EngineCallContext engineCallContext, GetDataOptions getDataOptions)
+            {
+                sourceDataRows.Add(new object[] { new DateTime(2021, 6, 30), new byte[] { 0x0A, 0xFF } });
+                sourceDataRows.CompleteAdding();
+            }
+            public IConnectionProperties ConnectionProperties { get; private set; }
+            public ISourceConnection SourceConnection => this;
+            public object NativeConnection => null;
+            public bool IsConnected => true;
+            public Exception ReadException => null;
+            public bool TestConnect(EngineCallContext engineCallContext, out string message, out string detailMessage, string connectionName = null, string connectionId = null) { message = detailMessage = null; return true; }
+            public void Connect(EngineCallContext engineCallContext) { }
+            public void Close() { }
+            public void Dispose() { }
+            public void CancelAsync() { }
+            public PreviewDataResult PreviewData(int rowCount, EngineCallContext engineCallContext) => null;
+        }
+
+        [Fact]
+        public void LoadWritesDatesInTheirMappedFormatAndBytesAsText()
+        {
+            var metadata = new ConnectorMetadata();
+            metadata.TypeMappings.Add(new TypeMappingInfo(new SourceTypeMetadata("date", 0, null, null),
+                new QvxTargetTypeMetadata(QvxFieldType.QVX_QV_DUAL, FieldAttrType.DATE, QvxNullRepresentation.QVX_NULL_FLAG_SUPPRESS_DATA, 0) { FieldFormat = "YYYY-MM-DD" }));
+            var metadataService = new ConnectorMetadataService(metadata);
+            var source = new DateAndBytesSource();
+            var server = new Server(null, null, new DefaultConnectionPropertiesFactory(metadataService), source, source, source, metadataService);
+            server.HandleRequest(new QvxRequest { Command = QvxCommand.QvxConnect, Parameters = new[] { "" } });
+            var name = "sdkload_" + Guid.NewGuid().ToString("N");
+            using (var pipe = new NamedPipeServerStream(name, PipeDirection.In, 1))
+            {
+                Assert.Equal(QvxResult.QvxOK, server.HandleRequest(new QvxRequest { Command = QvxCommand.QvxExecute, Parameters = new[] { "SELECT d, b FROM T", @"\\.\pipe\" + name } }).Result);
+                pipe.WaitForConnection();
+                var header = QvxTableReader.Read(pipe, out var rows);
+                Assert.Equal(FieldAttrType.DATE, header.Fields[0].FieldFormat.Type);
+                Assert.Equal(new object[] { "2021-06-30", "0A-FF" }, rows[0]);
+            }
+            Assert.Equal(QvxResult.QvxOK, server.HandleRequest(new QvxRequest { Command = QvxCommand.QvxGetExecuteError }).Result);
         }
 
         [Fact]

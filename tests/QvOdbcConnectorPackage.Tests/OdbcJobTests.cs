@@ -58,7 +58,7 @@ namespace QvOdbcConnectorPackage.Tests
             Assert.Contains("{\"name\":\"id\",\"type\":\"int4\",\"isPrimaryKey\":true},{\"name\":\"customer_id\",\"type\":\"int4\"}", text);
             Assert.Contains("{\"qValues\":[\"id\",\"customer_id\",\"amount\",\"ordered\",\"paid\"]},{\"qValues\":[\"10\",\"1\",\"12.5\"", text);
             Assert.Contains("table QueryResult: id (QVX_QV_DUAL) | amount (QVX_QV_DUAL) | ordered (QVX_QV_DUAL) | paid (QVX_QV_DUAL)" + Environment.NewLine
-                + "  10 | 12.5 | 45296 | 1" + Environment.NewLine + "  11 | 7.25 | 45323 | 0" + Environment.NewLine + "  12 | 100 | 45361 | 1", text);
+                + "  10 | 12.5 | 2024-01-05 | 1" + Environment.NewLine + "  11 | 7.25 | 2024-02-01 | 0" + Environment.NewLine + "  12 | 100 | 2024-03-10 | 1", text);
             Assert.Contains("QvxError error: ERROR [42P01] ERROR: relation \"sales.missing\" does not exist", text);
             Assert.Contains("QVX_UNKNOWN_ERROR error: Executing non SELECT queries is disabled.", text);
             Assert.Contains("  Bob | Lyon | <null>" + Environment.NewLine + "  Chen | <null> | 100" + Environment.NewLine + "  4 rows", text);
