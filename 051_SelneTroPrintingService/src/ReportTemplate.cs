@@ -78,18 +78,22 @@ namespace SelneTroPrintingService
                     return new ContentTemplateNode<PowerpointDocumentNode>(new PowerpointDocumentNode { PowerpointSettings = new PowerpointSettings { WidthInPoints = Width, HeightInPoints = Height } },
                         Pages.Select(p => new ContentTemplateNode<SlideNode>(new SlideNode(), nodes(p))));
                 default:
-                    return new ContentTemplateNode<ImageDocumentNode>(new ImageDocumentNode { ImageSettings = new ImageSettings { Width = (int)Width, Height = (int)Height, DPI = Dpi, Type = (ImageType)Enum.Parse(typeof(ImageType), Document, true) } },
-                        nodes(Pages.First()).Take(1));
+                    var image = new ImageSettings { Width = (int)Width, Height = (int)Height, DPI = Dpi, Type = (ImageType)Enum.Parse(typeof(ImageType), Document, true) };
+                    return new ContentTemplateNode<ImageDocumentNode>(new ImageDocumentNode { ImageSettings = image },
+                        Pages.First().Take(1).Select(n => CreateNode(n, 0, image)));
             }
         }
 
-        private TemplateNode CreateNode(Node node, int zIndex)
+        /// <summary>
+        /// The node of an image document is given the document's settings: its image type, and its size as the output.
+        /// </summary>
+        private TemplateNode CreateNode(Node node, int zIndex, ImageSettings output = null)
         {
-            var settings = new ImageSettings { Width = node.PixelWidth, Height = node.PixelHeight, DPI = Dpi, Zoom = 1, Type = ImageType.Png };
+            var settings = new ImageSettings { Width = node.PixelWidth, Height = node.PixelHeight, DPI = Dpi, Zoom = 1, Type = output?.Type ?? ImageType.Png };
             if (node.Image != null)
-                return new StaticImageTemplateNode { Url = node.Image, Left = node.Left, Top = node.Top, Width = node.Width, Height = node.Height, ZIndex = zIndex, OutputImageSettings = settings, GarvovexVizualizationType = GarvovexVizualizationType.Image };
+                return new StaticImageTemplateNode { Url = node.Image, Left = node.Left, Top = node.Top, Width = node.Width, Height = node.Height, ZIndex = zIndex, OutputImageSettings = output ?? settings, GarvovexVizualizationType = GarvovexVizualizationType.Image };
             if (node.Chart != null)
-                return new OnlineChartAsImageTemplateNode { AppId = node.App, Id = node.Chart, Type = node.Type, Left = node.Left, Top = node.Top, Width = node.Width, Height = node.Height, ZIndex = zIndex, CaptureImageSettings = settings };
+                return new OnlineChartAsImageTemplateNode { AppId = node.App, Id = node.Chart, Type = node.Type, Left = node.Left, Top = node.Top, Width = node.Width, Height = node.Height, ZIndex = zIndex, CaptureImageSettings = settings, OutputImageSettings = output };
             return new ContentTemplateNode<TextNode>(new TextNode { Text = node.Text, Left = node.Left, Top = node.Top, Width = node.Width, Height = node.Height, ZIndex = zIndex, FontScale = 1 }, Enumerable.Empty<TemplateNode>());
         }
     }

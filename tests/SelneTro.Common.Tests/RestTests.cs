@@ -51,6 +51,8 @@ namespace SelneTro.Common.Tests
             var response = client.Get("greeting/world");
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
             Assert.Equal("hello world", client.Deserialize(response.ResponseString, typeof(string)));
+            using (var reader = new System.IO.StreamReader(response.ResponseStream))
+                Assert.Equal(response.ResponseString, reader.ReadToEnd());
         }
 
         [Fact]

@@ -127,16 +127,19 @@ namespace SelneTroPrintingService.Tests
         }
 
         [Fact]
-        public void ImageTemplateGivesThePngOfItsNode()
+        public void JpegTemplateGivesAJpegOfItsSize()
         {
-            var template = Template("png", 300, 200);
+            var template = Template("jpeg", 400, 250);
             template.Pages.RemoveAt(0);
-            var output = Path.Combine(_folder, "report.png");
+            var output = Path.Combine(_folder, "report.jpg");
             var meta = Program.Run(template, output);
 
-            Assert.Equal("image/png", meta.MediaType);
+            Assert.Equal("image/jpeg", meta.MediaType);
             using (var image = Image.FromFile(output))
-                Assert.Equal(new Size(300, 200), image.Size);
+            {
+                Assert.Equal(System.Drawing.Imaging.ImageFormat.Jpeg, image.RawFormat);
+                Assert.Equal(new Size(400, 250), image.Size);
+            }
         }
 
         [Fact]

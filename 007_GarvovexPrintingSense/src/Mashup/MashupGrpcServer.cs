@@ -516,6 +516,7 @@ namespace Garvovex.Printing.Sense.Mashup
                     Height = renderParams.Height,
                     Dpi = renderParams.Dpi,
                     Zoom = renderParams.Zoom,
+                    ImageType = renderParams.ImageType
                 },
                 Tsc = new TaskCompletionSource<byte[]>()
             };

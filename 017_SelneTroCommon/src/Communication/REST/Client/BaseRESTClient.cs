@@ -154,7 +154,8 @@ namespace SelneTro.Common.Communication.REST.Client
 				{
 					if (method == HttpConstants.GET)
 					{
-						return new RestResponse(webClient.DownloadString(uri), webClient);
+						var data = webClient.DownloadData(uri);
+						return new RestResponse(new MemoryStream(data), webClient) { ResponseString = webClient.Encoding.GetString(data) };
 					}
 					webClient.Headers[HttpRequestHeader.ContentType] = HttpConstants.CONTENT_TYPE_JSON;
 					var body = content == null ? string.Empty
