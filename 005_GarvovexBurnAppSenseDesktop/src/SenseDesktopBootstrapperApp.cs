@@ -146,16 +146,16 @@ namespace Garvovex.Burn.App.Sense.Desktop
 
 		protected override IWindow InstallWindow
 		{
-			// Each read creates a new window, navigation mapper and view model; nothing is cached
-			// between reads.
-			get { return new MainWindow(null, InstallActivity, FlowTools.MessageHelper, new DesktopNavigationMapper(), new MefHelper(_assembliesToRegister), new DesktopMainWindowViewModel(FlowTools, FlowTools.MessageHelper), string.Empty, FlowTools); }
+			// Each read creates a new window, navigation mapper and view model; the window read
+			// last is the one shown, so it becomes the current window.
+			get { return CurrentWindow = new MainWindow(null, InstallActivity, FlowTools.MessageHelper, new DesktopNavigationMapper(), new MefHelper(_assembliesToRegister), new DesktopMainWindowViewModel(FlowTools, FlowTools.MessageHelper), string.Empty, FlowTools); }
 		}
 
 		protected override IWindow MaintenanceWindow
 		{
 			// The same construction as InstallWindow is used here, but it is driven by the
 			// maintenance activity instead.
-			get { return new MainWindow(null, MaintenanceActivity, FlowTools.MessageHelper, new DesktopNavigationMapper(), new MefHelper(_assembliesToRegister), new DesktopMainWindowViewModel(FlowTools, FlowTools.MessageHelper), string.Empty, FlowTools); }
+			get { return CurrentWindow = new MainWindow(null, MaintenanceActivity, FlowTools.MessageHelper, new DesktopNavigationMapper(), new MefHelper(_assembliesToRegister), new DesktopMainWindowViewModel(FlowTools, FlowTools.MessageHelper), string.Empty, FlowTools); }
 		}
 
 		protected override IMessageWindow MessageWindow

@@ -192,11 +192,12 @@ namespace Garvovex.Burn.App.Sense.Desktop
       // and apply-complete flows as install.
       var desktopMaintenanceFlow = new DesktopMaintenanceFlow(_flowTools, Flow, maintenanceConfig, desktopInitFlow, new ApplyFlow(_flowTools, new ApplyFlowConfig(initConfig)), desktopApplyCompleteFlow, new ProgressResultEvaluator());
 
-      // The progress, success and failure views are the same instances as in the install
-      // dictionary. Only the handler differs, so each top-level flow evaluates them by its own
-      // rules.
+      // The prerequisite, progress, success and failure views are the same instances as in the
+      // install dictionary. Only the handler differs, so each top-level flow evaluates them by
+      // its own rules.
       maintenanceConfig.ViewFlows = new Dictionary<IViewFlow, Func<ButtonEnum, FlowEvaluationResult>>
       {
+        {prerequisiteFlow, desktopMaintenanceFlow.NavigateFromPrerequisiteView},
         {maintenanceTypeFlow, desktopMaintenanceFlow.NavigateFromMaintenanceTypeView},
         {readyToUninstallFlow, desktopMaintenanceFlow.NavigateFromReadyToUninstallView},
         {readyToRepairFlow, desktopMaintenanceFlow.NavigateFromReadyToRepairView},

@@ -1,12 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Garvovex.Burn.App.Common;
 using Garvovex.Burn.Common.Config;
 using Garvovex.Burn.Common.Config.Action;
 using Garvovex.Burn.Common.Config.FlowConfig;
 using Garvovex.Burn.Common.Config.Root;
 using Garvovex.Burn.Common.Entities;
 using Garvovex.Burn.Common.Enums;
+using Garvovex.Burn.Common.Feature;
 using Garvovex.Burn.Common.Interfaces.Flows;
 using Garvovex.Burn.Common.Messaging;
 using Garvovex.Burn.Common.Sense.Config;
@@ -152,6 +154,30 @@ namespace Garvovex.Burn.App.Sense.Desktop.Tests
             Assert.Equal(firstView, flow.NavigateFromPrerequisiteView(ButtonEnum.Next).ViewFlow.FlowId);
             Assert.Equal(ViewFlowEnum.ReadyToUninstall, flow.NavigateFromMaintenanceTypeView(ButtonEnum.Uninstall).ViewFlow.FlowId);
             Assert.Equal(ViewFlowEnum.ReadyToRepair, flow.NavigateFromMaintenanceTypeView(ButtonEnum.Repair).ViewFlow.FlowId);
+        }
+
+        [Theory]
+        [InlineData(LaunchAction.Uninstall, RequestState.Absent, RequestState.Absent)]
+        [InlineData(LaunchAction.Repair, RequestState.Repair, RequestState.None)]
+        public void SilentUninstallAndRepairPlanTheStatesBurnAsksFor(LaunchAction launchAction, RequestState installedState, RequestState absentState)
+        {
+            InstallFlow(new DesktopCommandLineArguments(), ButtonEnum.Quick);
+            var features = new FeatureHandler(_flowTools.BurnLogger, _flowTools.PropertyHandler, _flowTools.ResourceHandler);
+            _flowTools.FeatureHandler = features;
+            // Both features keep the state they had at install; detection finds one installed.
+            features.FeatureSets.Add("Core", new FeatureSet(_flowTools.BurnLogger, "Core") { RequestState = RequestState.Present });
+            features.FeatureSets.Add("Dashboard", new FeatureSet(_flowTools.BurnLogger, "Dashboard") { RequestState = RequestState.Present });
+            features.SetPackageState("Core", PackageState.Present);
+            features.SetPackageState("Dashboard", PackageState.Absent);
+            var apply = new DesktopApplyFlow(_flowTools, new DesktopApplyFlowConfig(_initConfig));
+            apply.FlowConfig.LaunchAction = launchAction;
+
+            // The silent flow's apply hands the plan to the bootstrapper, which cannot load under
+            // Mono; its OnPlanPackageBegin plans each package with its feature's request state.
+            Assert.Throws<NullReferenceException>(() => apply.Execute());
+
+            Assert.Equal(installedState, features.FeatureSets["Core"].RequestState);
+            Assert.Equal(absentState, features.FeatureSets["Dashboard"].RequestState);
         }
 
         [Fact]

@@ -194,6 +194,9 @@ namespace Garvovex.Burn.UI.Common.Navigation
                 if (viewModel != null)
                 {
                     viewModel.InitializeViewModel(_configuration);
+                    // The page's bindings were read when the imports set its DataContext; the commands
+                    // and texts InitializeViewModel sets reach them through one refresh of all.
+                    viewModel.NotifyPropertyChanged(string.Empty);
                     _burnLogger.AppendToLog("The ViewModel " + viewModel + " was initialized.");
                 }
             }

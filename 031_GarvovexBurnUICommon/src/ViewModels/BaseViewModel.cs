@@ -108,7 +108,7 @@ namespace Garvovex.Burn.UI.Common.ViewModels
             _configuration = configuration;    
         }
 
-        protected void NotifyPropertyChanged(String info)
+        public void NotifyPropertyChanged(String info)
         {
             if (PropertyChanged != null)
             {

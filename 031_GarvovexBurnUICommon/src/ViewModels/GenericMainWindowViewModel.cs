@@ -434,6 +434,7 @@ namespace Garvovex.Burn.UI.Common.ViewModels
                 case ButtonEnum.Apply:
                     return true;
                 case ButtonEnum.Install:
+                case ButtonEnum.Custom:
                 case ButtonEnum.Exit:
                 case ButtonEnum.Uninstall:
                 case ButtonEnum.Modify:

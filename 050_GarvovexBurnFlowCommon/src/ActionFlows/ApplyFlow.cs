@@ -49,6 +49,9 @@ namespace Garvovex.Burn.Flow.Common.ActionFlows
             {
                 SerializeMsiProperties(serializationFolder + FileConstants.INSTALLINFO_FILE_NAME);
             }
+            // The engine plans each package with its feature's request state, so the features are
+            // evaluated for the action planned; a modify keeps the features the command line named.
+            FlowTools.FeatureHandler.Evaluate(FlowConfig.LaunchAction, true);
             FlowTools.BootstrapperApp.ApplyLaunchAction(FlowConfig.LaunchAction);
         }
 
