@@ -71,6 +71,8 @@ namespace ConnectorHost
                     case "oauth":
                         var urlReply = session.Send(QvxCommand.QvxGenericCommand, Request("getAuthenticateUrl", connectionString, rest.Split('|')));
                         Print(output, urlReply);
+                        // A refused sign-in (e.g. no parameter key set) answers success false with its reason, printed above.
+                        if (!(bool)JObject.Parse(urlReply.OutputValues[0])["success"]) break;
                         // The API roots are mapped as the connectors map them (APICONNECTOR_API_ROOTS), so the stand-in's page answers.
                         var signIn = APIConnectorInterfaces.Helpers.Web.CreateWebRequestWithProxyAndOtherDefaults((string)JObject.Parse(urlReply.OutputValues[0])["qResult"]);
                         signIn.AllowAutoRedirect = false;

@@ -80,13 +80,18 @@ namespace DropboxApi
             }
             catch (Exception ex)
             {
-                // A missing path in the API's own error form: {"error": {".tag": "path", "path": {".tag": "not_found"}}}.
-                Reply(response, 409, new JObject { ["error"] = new JObject { [".tag"] = "path", ["path"] = new JObject { [".tag"] = "not_found" } }, ["error_summary"] = ex.Message });
+                Failed(response, ex);
             }
             finally
             {
                 response.Close();
             }
+        }
+
+        protected virtual void Failed(HttpListenerResponse response, Exception ex)
+        {
+            // A missing path in the API's own error form: {"error": {".tag": "path", "path": {".tag": "not_found"}}}.
+            Reply(response, 409, new JObject { ["error"] = new JObject { [".tag"] = "path", ["path"] = new JObject { [".tag"] = "not_found" } }, ["error_summary"] = ex.Message });
         }
 
         /// <summary>Answers one request; false for an endpoint the API does not have.</summary>

@@ -344,7 +344,7 @@ namespace EngineStandIn
                         {
                             var field = (string)at((string)param("qPath", 0))["qDef"]?["qFieldDefs"]?.FirstOrDefault() ?? string.Empty;
                             var values = (param("qValues", 1) as JArray ?? new JArray()).Select(v => (int)v);
-                            return new JObject { ["qReturn"] = app.Data.Select(field, values, (bool?)param("qToggleMode", 2) ?? false) };
+                            return new JObject { ["qSuccess"] = app.Data.Select(field, values, (bool?)param("qToggleMode", 2) ?? false) };
                         }
                         case "CreateChild":
                         {

@@ -50,7 +50,7 @@ namespace GoogleDriveApi
                 var parent = Regex.Match(q, @"'([^']*)' in parents");
                 var name = Regex.Match(q, @"name='([^']*)'");
                 var entries = !parent.Success ? Directory.GetFiles(Root, "*", SearchOption.AllDirectories)
-                    : Directory.GetFileSystemEntries(parent.Groups[1].Value == "root" ? Root : Local(parent.Groups[1].Value.Replace('~', '/')));
+                    : Directory.GetFileSystemEntries(parent.Groups[1].Value == "root" ? Root : FileOf(parent.Groups[1].Value, true));
                 var items = entries.Where(e => !name.Success || Path.GetFileName(e) == name.Groups[1].Value).OrderBy(f => f, StringComparer.Ordinal).Select(Item);
                 if (path == "/drive/v3/files")
                 {
@@ -80,14 +80,21 @@ namespace GoogleDriveApi
             return true;
         }
 
-        private string FileOf(string id)
+        /// <summary>The local file (or folder) of an id; a missing one is Google's "File not found".</summary>
+        private string FileOf(string id, bool folder = false)
         {
             var file = Local(id.Replace('~', '/'));
-            if (!File.Exists(file))
+            if (!(folder ? Directory.Exists(file) : File.Exists(file)))
             {
                 throw new FileNotFoundException("File not found: " + id);
             }
             return file;
+        }
+
+        /// <summary>A missing file or folder in Google's error form: 404 with error.code and error.message.</summary>
+        protected override void Failed(HttpListenerResponse response, Exception ex)
+        {
+            Reply(response, 404, new JObject { ["error"] = new JObject { ["code"] = 404, ["message"] = ex.Message } });
         }
 
         private JObject Item(string file)
