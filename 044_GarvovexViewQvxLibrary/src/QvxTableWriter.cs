@@ -99,10 +99,10 @@ namespace GarvovexView.Qvx.QvxLibrary
             switch (field.Type)
             {
                 case QvxFieldType.QVX_SIGNED_INTEGER:
-                    WriteInteger(output, field, value == null ? 0 : Convert.ToInt64(ToNumber(value), CultureInfo.InvariantCulture));
+                    WriteInteger(output, field, value == null ? 0 : Convert.ToInt64(ToWholeDays(value), CultureInfo.InvariantCulture));
                     break;
                 case QvxFieldType.QVX_UNSIGNED_INTEGER:
-                    WriteInteger(output, field, value == null ? 0 : unchecked((long)Convert.ToUInt64(ToNumber(value), CultureInfo.InvariantCulture)));
+                    WriteInteger(output, field, value == null ? 0 : unchecked((long)Convert.ToUInt64(ToWholeDays(value), CultureInfo.InvariantCulture)));
                     break;
                 case QvxFieldType.QVX_IEEE_REAL:
                     double real = value == null ? 0 : Convert.ToDouble(ToNumber(value), CultureInfo.InvariantCulture);
@@ -208,9 +208,17 @@ namespace GarvovexView.Qvx.QvxLibrary
             output.Write(bytes, 0, bytes.Length);
         }
 
+        /// <summary>A date or time in an integer field is its day: the whole days of its number, not the number rounded.</summary>
+        private static object ToWholeDays(object value)
+        {
+            var number = ToNumber(value);
+            return value is DateTime || value is TimeSpan ? Math.Truncate((double)number) : number;
+        }
+
         private static object ToNumber(object value)
         {
             if (value is DateTime) return ((DateTime)value).ToOADate();
+            if (value is TimeSpan) return ((TimeSpan)value).TotalDays;
             if (value is string) return double.Parse((string)value, CultureInfo.InvariantCulture);
             return value;
         }

@@ -114,12 +114,12 @@ namespace Garvovex.Connectors.SDK.Common.Tests
         {
             public ISourceConnection Create(IConnectionProperties connectionProperties) { ConnectionProperties = connectionProperties; return this; }
             public SourceQueryDescriptor Parse(ISourceConnection sourceConnection, string query, EngineCallContext engineCallContext, GetTableMetadataParameters tableMetadataParameters) =>
-                SourceQueryDescriptor.CreateSingleTableDescriptor(query, "T", new[] { new FieldInfo("d", "T", "date"), new FieldInfo("b", "T", "bytea") });
+                SourceQueryDescriptor.CreateSingleTableDescriptor(query, "T", new[] { new FieldInfo("d", "T", "date"), new FieldInfo("b", "T", "bytea"), new FieldInfo("t", "T", "timestamp") });
             public IConnectorSourceDataReader Create(ISourceConnection sourceConnection, SourceQueryDescriptor sourceQueryDescriptor, IEnumerable<Property> selectProperties = null) => this;
             public SourceQueryDescriptor GetDefaultQueryDescriptor(ICommandContext commandContext, TableInfo tableInfo, SourceInfoMetadata sourceInfoMetadata, GetFieldMetadataParameters parameters) => null;
             public void Read(BlockingCollection<object[]> sourceDataRows, EngineCallContext engineCallContext, GetDataOptions getDataOptions)
             {
-                sourceDataRows.Add(new object[] { new DateTime(2021, 6, 30), new byte[] { 0x0A, 0xFF } });
+                sourceDataRows.Add(new object[] { new DateTime(2021, 6, 30), new byte[] { 0x0A, 0xFF }, new DateTime(2024, 5, 10, 15, 30, 0) });
                 sourceDataRows.CompleteAdding();
             }
             public IConnectionProperties ConnectionProperties { get; private set; }
@@ -141,6 +141,8 @@ namespace Garvovex.Connectors.SDK.Common.Tests
             var metadata = new ConnectorMetadata();
             metadata.TypeMappings.Add(new TypeMappingInfo(new SourceTypeMetadata("date", 0, null, null),
                 new QvxTargetTypeMetadata(QvxFieldType.QVX_QV_DUAL, FieldAttrType.DATE, QvxNullRepresentation.QVX_NULL_FLAG_SUPPRESS_DATA, 0) { FieldFormat = "YYYY-MM-DD" }));
+            metadata.TypeMappings.Add(new TypeMappingInfo(new SourceTypeMetadata("timestamp", 0, null, null),
+                new QvxTargetTypeMetadata(QvxFieldType.QVX_UNSIGNED_INTEGER, FieldAttrType.DATE, QvxNullRepresentation.QVX_NULL_FLAG_SUPPRESS_DATA, 0)));
             var metadataService = new ConnectorMetadataService(metadata);
             var source = new DateAndBytesSource();
             var server = new Server(null, null, new DefaultConnectionPropertiesFactory(metadataService), source, source, source, metadataService);
@@ -148,11 +150,11 @@ namespace Garvovex.Connectors.SDK.Common.Tests
             var name = "sdkload_" + Guid.NewGuid().ToString("N");
             using (var pipe = new NamedPipeServerStream(name, PipeDirection.In, 1))
             {
-                Assert.Equal(QvxResult.QvxOK, server.HandleRequest(new QvxRequest { Command = QvxCommand.QvxExecute, Parameters = new[] { "SELECT d, b FROM T", @"\\.\pipe\" + name } }).Result);
+                Assert.Equal(QvxResult.QvxOK, server.HandleRequest(new QvxRequest { Command = QvxCommand.QvxExecute, Parameters = new[] { "SELECT d, b, t FROM T", @"\\.\pipe\" + name } }).Result);
                 pipe.WaitForConnection();
                 var header = QvxTableReader.Read(pipe, out var rows);
                 Assert.Equal(FieldAttrType.DATE, header.Fields[0].FieldFormat.Type);
-                Assert.Equal(new object[] { "2021-06-30", "0A-FF" }, rows[0]);
+                Assert.Equal(new object[] { "2021-06-30", "0A-FF", 45422L }, rows[0]);
             }
             Assert.Equal(QvxResult.QvxOK, server.HandleRequest(new QvxRequest { Command = QvxCommand.QvxGetExecuteError }).Result);
         }
