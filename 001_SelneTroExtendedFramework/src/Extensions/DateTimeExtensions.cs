@@ -101,7 +101,7 @@ namespace SelneTro.ExtendedFramework.Extensions
             throw new NoNullAllowedException("Failed to get Calendar from current culture");
          }
 
-         var pointer = new DateTime(start.Ticks);
+         var pointer = new DateTime(start.Date.Ticks);
          int consumedWeekCount = 0;
 
          while (pointer <= end)
@@ -141,7 +141,7 @@ namespace SelneTro.ExtendedFramework.Extensions
             return 0;
          }
 
-         var pointer = new DateTime(start.Ticks);
+         var pointer = new DateTime(start.Date.Ticks);
          int consumedMonthCount = 0;
          int currentMonth = pointer.Month;
          while (pointer <= end)
