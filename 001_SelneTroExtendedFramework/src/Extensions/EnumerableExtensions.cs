@@ -111,24 +111,26 @@ namespace SelneTro.ExtendedFramework.Extensions
       /// </summary>
       public static IEnumerable<T> TakeAllButLast<T>(this IEnumerable<T> source)
       {
-         var it = source.GetEnumerator();
-         bool hasRemainingItems;
-         bool isFirst = true;
-         T item = default(T);
-         do
+         using (var it = source.GetEnumerator())
          {
-            hasRemainingItems = it.MoveNext();
-            if (!hasRemainingItems)
+            bool hasRemainingItems;
+            bool isFirst = true;
+            T item = default(T);
+            do
             {
-               continue;
-            }
-            if (!isFirst)
-            {
-               yield return item;
-            }
-            item = it.Current;
-            isFirst = false;
-         } while (hasRemainingItems);
+               hasRemainingItems = it.MoveNext();
+               if (!hasRemainingItems)
+               {
+                  continue;
+               }
+               if (!isFirst)
+               {
+                  yield return item;
+               }
+               item = it.Current;
+               isFirst = false;
+            } while (hasRemainingItems);
+         }
       }
 
       /// <summary>
