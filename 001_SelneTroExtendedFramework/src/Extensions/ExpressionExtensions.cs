@@ -29,9 +29,9 @@ namespace SelneTro.ExtendedFramework.Extensions
       Type type = expression.GetType();
       string expressionString = string.Empty;
 
-      // A lambda's runtime type is a subclass of Expression<TDelegate>, so this test catches
+      // A lambda's runtime type is a subclass of LambdaExpression, so this test catches
       // lambdas and stringifies only their body.
-      if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Expression<>))
+      if (expression is LambdaExpression)
       {
         expressionString = ExpandGenericExpression(expression);
       }
