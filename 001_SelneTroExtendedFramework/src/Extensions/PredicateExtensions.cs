@@ -27,7 +27,7 @@ namespace SelneTro.ExtendedFramework.Extensions
       // method the target is null, which Expression.Call requires.
       return Expression.Lambda<Predicate<T>>(
         Expression.Call(
-          Expression.Constant(predicate.Target),
+          predicate.Target == null ? null : Expression.Constant(predicate.Target),
           predicate.Method,
           parameters.Cast<Expression>()),
         parameters);
