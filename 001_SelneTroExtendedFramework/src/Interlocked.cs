@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Threading;
 
 namespace SelneTro.ExtendedFramework
@@ -18,9 +19,11 @@ namespace SelneTro.ExtendedFramework
             lock (_lock)
             {
                 var oldLocation = location;
-                // Equals is called on the current value, so a null reference in location throws
-                // NullReferenceException.
-                if (location.Equals(comparand))
+                // Reference types are compared by identity and value types by value; a null
+                // reference in location is compared without being dereferenced.
+                if (typeof(T).IsValueType
+                    ? EqualityComparer<T>.Default.Equals(location, comparand)
+                    : ReferenceEquals(location, comparand))
                 {
                     location = value;
                 }
