@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 
 namespace SelneTro.ExtendedFramework
 {
@@ -83,9 +84,9 @@ namespace SelneTro.ExtendedFramework
                     if (removeLock)
                     {
                         // Runs on every exit path, including the failed checks and an exception
-                        // from the action. Removing while another thread holds the old object
-                        // makes later callers create a new one and retry.
-                        _locks.TryRemove(identifier, out _);
+                        // from the action. Only the entry mapped to this object is removed; waiters
+                        // on it then create a new one and retry.
+                        ((ICollection<KeyValuePair<T, object>>)_locks).Remove(new KeyValuePair<T, object>(identifier, lockObj));
                     }
                 }
             }
