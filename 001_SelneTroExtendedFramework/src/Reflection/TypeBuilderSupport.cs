@@ -86,11 +86,14 @@ namespace SelneTro.ExtendedFramework.Reflection
         {
             typeBuilder.AddInterfaceImplementation(interfaceType);
 
-            // Only properties declared on interfaceType itself are created; properties inherited
-            // from base interfaces are not included by GetProperties on an interface type.
-            foreach (var property in interfaceType.GetProperties())
+            // Properties declared on interfaceType and on each of its base interfaces are created,
+            // since GetProperties on an interface type does not include inherited ones.
+            foreach (var type in new[] { interfaceType }.Concat(interfaceType.GetInterfaces()))
             {
-                CreateAutoImplementedProperty(typeBuilder, property.Name, property.PropertyType, attributeBuilder, interfaceType);
+                foreach (var property in type.GetProperties())
+                {
+                    CreateAutoImplementedProperty(typeBuilder, property.Name, property.PropertyType, attributeBuilder, type);
+                }
             }
         }
 
@@ -154,18 +157,17 @@ namespace SelneTro.ExtendedFramework.Reflection
             property.SetGetMethod(getMethodBuilder);
             property.SetSetMethod(setMethodBuilder);
 
-            // Interface methods get an explicit override link. typeToOverride must declare both a
-            // public getter and a public setter, or ArgumentException is thrown, so get-only
-            // interface properties are rejected.
+            // Interface methods get an explicit override link. typeToOverride must declare a
+            // public getter, or ArgumentException is thrown; the setter is linked only when
+            // typeToOverride declares one.
             if (typeToOverride != null)
             {
                 var getMethod = typeToOverride.GetMethod("get_" + propertyName);
                 if (getMethod == null) throw new ArgumentException(Format.AsInvariant($"Type {typeToOverride.FullName} does not contain an overrideable method get_{propertyName}"));
                 var setMethod = typeToOverride.GetMethod("set_" + propertyName);
-                if (setMethod == null) throw new ArgumentException(Format.AsInvariant($"Type {typeToOverride.FullName} does not contain an overrideable method set_{propertyName}"));
 
                 typeBuilder.DefineMethodOverride(getMethodBuilder, getMethod);
-                typeBuilder.DefineMethodOverride(setMethodBuilder, setMethod);
+                if (setMethod != null) typeBuilder.DefineMethodOverride(setMethodBuilder, setMethod);
             }
         }
     }
