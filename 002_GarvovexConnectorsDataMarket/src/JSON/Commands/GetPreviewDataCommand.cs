@@ -80,8 +80,8 @@ namespace Garvovex.Connectors.DataMarket.JSON.Commands
             {
                 // Errors caused by reaching the read limit are swallowed, so the rows gathered so
                 // far are returned. Errors before the reader exists, such as a failed web request,
-                // are also swallowed, and an empty preview is returned.
-                if (limitedStreamReader != null && !limitedStreamReader.IsLimitExceed)
+                // are reported as processing errors.
+                if (limitedStreamReader == null || !limitedStreamReader.IsLimitExceed)
                 {
                     // there was a processing error
                     throw (new ParserException("Error retrieving preview data from the table: " + e.Message, e));
