@@ -87,8 +87,8 @@ namespace Garvovex.Connectors.DataMarket.Services
             }
             else if (propertyName == "owner")
             {
-                // GetOwnerNames can return null here, and Select would then throw.
-                return GetOwnerNames(connectionProperties, GetOwnerMetadataParameters.Create(parameters)).
+                // GetOwnerNames can return null here, which is treated as no owners.
+                return (GetOwnerNames(connectionProperties, GetOwnerMetadataParameters.Create(parameters)) ?? Enumerable.Empty<string>()).
                     Select((name) => new NameValuePair(name));
             }
             // Any other property name gives an empty list.
