@@ -84,7 +84,7 @@ namespace Garvovex.Printing.Rendering.CefSharp.Browser
 
             // When two threads race, only the first bitmap published is kept; the losing one is
             // disposed and the stored one is returned.
-            var existing = Interlocked.Exchange(ref _bmp, created);
+            var existing = Interlocked.CompareExchange(ref _bmp, created, null);
             if (existing != null)
             {
                 created.Dispose();
