@@ -435,12 +435,11 @@ namespace Garvovex.Printing.Rendering.CefSharp.Browser
                                 {
                                     Log.Debug($"queue {_id}, closing tab after crash for worker context id {ctx.Id}");
                                     cefTab.Close();
+                                    cefTab = null;
                                 }
 
                                 rqST.TaskSource.SetException(e);
-                                // Leaving the inner loop with a closed but non-null tab means the
-                                // next cycle reuses that closed tab, and its Stop usually throws
-                                // again.
+                                // The closed tab is cleared, so the next cycle creates a new tab.
                                 break; // Break to stop consuming, the CefTab has crashed.
                             }
 
@@ -543,8 +542,9 @@ namespace Garvovex.Printing.Rendering.CefSharp.Browser
                 {
                     // Dispose managed resources:
                     _renderRequests.CompleteAdding();
-                    // Disposed without cancelling first, so workers are only released by
-                    // CompleteAdding; running ShutDown before Dispose cancels them first.
+                    // Cancelled before disposal, so workers leave their loops even when
+                    // ShutDown was not called first.
+                    _cefRequestWorkerShutdown.Cancel();
                     _cefRequestWorkerShutdown.Dispose();
                 }
             }
