@@ -386,7 +386,7 @@ namespace Garvovex.Printing.Rendering.CefSharp.Browser
 
     public void LoadUrl(string url)
     {
-      _browser.Load(url);
+      var loadTask = LoadPageAsync(_browser, url);
       if (!DoubleHelper.AlmostEquals(_zoomLevel, 0))
       {
         // A new handler is added on every such call and is never removed, so it keeps reapplying
@@ -402,7 +402,7 @@ namespace Garvovex.Printing.Rendering.CefSharp.Browser
       }
 
 
-      LoadPageAsync(_browser).Wait();
+      loadTask.Wait();
     }
 
     public void Stop(bool waitForStop = true)
@@ -490,7 +490,21 @@ namespace Garvovex.Printing.Rendering.CefSharp.Browser
             if (blocking)
               resultcs.TrySetResult(code(externalToken));
             else
-              Task.Run(() => resultcs.TrySetResult(code(externalToken)), ct);
+              Task.Run(() =>
+              {
+                try
+                {
+                  resultcs.TrySetResult(code(externalToken));
+                }
+                catch (OperationCanceledException)
+                {
+                  resultcs.TrySetCanceled();
+                }
+                catch (Exception e)
+                {
+                  resultcs.TrySetException(e);
+                }
+              }, ct);
           }
           catch (OperationCanceledException)
           {
