@@ -312,7 +312,15 @@ namespace Garvovex.Printing.Rendering.CefSharp.Browser
 
         T IRenderBrowserRenderContext.EvaluateJavaScript<T>(string javaScriptCode, T defaultResult, CancellationToken? cancellationToken, bool trapExceptionAndReturnDefault)
         {
-            return EvaluateJavaScript<T>(javaScriptCode, defaultResult, cancellationToken);
+            try
+            {
+                return EvaluateJavaScript<T>(javaScriptCode, defaultResult, cancellationToken);
+            }
+            catch (Exception)
+            {
+                if (!trapExceptionAndReturnDefault) throw;
+                return defaultResult;
+            }
         }
 
         void IRenderBrowserRenderContext.BeginFrameElaboration(Func<IRenderBrowserPageFrame, bool> filterFrame)
