@@ -8,6 +8,7 @@ using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
 using System.Runtime.Remoting.Lifetime;
 using System.Runtime.Serialization.Formatters;
+using System.Security.Principal;
 using System.Threading.Tasks;
 using Autofac;
 using Garvovex.Printing.Rendering.CefSharp.Rendering;
@@ -56,6 +57,7 @@ namespace Garvovex.Printing.Rendering.CefSharp.Communication
             properties["name"] = "ipc";
             properties["priority"] = "20";
             properties["portName"] = $"{clientChannelName}:{Process.GetCurrentProcess().Id}";
+            properties["authorizedGroup"] = WindowsIdentity.GetCurrent().Name;
             _ipcChannel = new IpcChannel(properties, null, binaryServerFormatterSinkProvider);
             ChannelServices.RegisterChannel(_ipcChannel, false);
             ((IRpcServer)RemotingServices.Connect(typeof(IRpcServer), serverUri)).RegisterClient(this);
