@@ -12,9 +12,11 @@ using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
 using System.Runtime.Remoting.Lifetime;
 using System.Runtime.Serialization.Formatters;
+using System.Security.Principal;
 using System.Threading;
 using System.Threading.Tasks;
 using Garvovex.Printing.Rendering.CefSharp.Util;
+using Microsoft.Win32.SafeHandles;
 
 namespace Garvovex.Printing.Rendering.CefSharp.Communication
 {
@@ -66,6 +68,7 @@ namespace Garvovex.Printing.Rendering.CefSharp.Communication
                 properties["name"] = "ipc";
                 properties["priority"] = "20";
                 properties["portName"] = $"{clientChannelName}:{Process.GetCurrentProcess().Id}";
+                properties["authorizedGroup"] = WindowsIdentity.GetCurrent().Name;
                 _ipcChannel = new IpcChannel(properties, null, binaryServerFormatterSinkProvider);
 
                 try { ChannelServices.RegisterChannel(_ipcChannel, false); } catch{}
@@ -221,7 +224,14 @@ namespace Garvovex.Printing.Rendering.CefSharp.Communication
                 };
 
                 _remotingClientProcess = Process.Start(processStartInfo);
-                _clientAssigned.Wait();
+                if (_remotingClientProcess == null)
+                    throw new InvalidOperationException("The browser handling process could not be started.");
+                using (var exited = new ManualResetEvent(false))
+                {
+                    exited.SafeWaitHandle = new SafeWaitHandle(_remotingClientProcess.Handle, false);
+                    if (WaitHandle.WaitAny(new WaitHandle[] { _clientAssigned.WaitHandle, exited }) != 0)
+                        throw new InvalidOperationException("The browser handling process exited before registering.");
+                }
 
                 return _remotingClient;
             }
