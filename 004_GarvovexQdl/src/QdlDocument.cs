@@ -37,10 +37,11 @@ namespace Garvovex.Qdl
     {
       int length = QdlSession.ReadInt(bytes, ref at);
       QdlArrayData data = new QdlArrayData(this);
+      var useDelta = context.UseDelta;
       context.UseDelta = false;
       for (int i = 0; i < length; i++)
         data.Append(Member.Name, Member.CheckedDeserialize(context, bytes, ref at, depth+1));
-      context.UseDelta = true;
+      context.UseDelta = useDelta;
       return data;
     }
   }
