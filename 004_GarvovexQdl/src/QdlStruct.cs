@@ -125,14 +125,16 @@ namespace Garvovex.Qdl
             if (null != qs.Def && null == qs.Val && null == Def && null != Val)
             {
                 m_Def = qs.Def;
-                // The variant taken from the other declaration keeps that declaration's member
-                // list.
-                m_Def.m_Members = qs.Def.m_Members;
+                // The variant taken from the other declaration is rebound to this struct and
+                // shares its member list.
+                m_Def.m_Master = this;
+                m_Def.m_Members = m_Members;
             }
             else if (null == qs.Def && null != qs.Val && null != Def && null == Val)
             {
                 m_Val = qs.Val;
-                m_Val.m_Members = qs.Val.m_Members;
+                m_Val.m_Master = this;
+                m_Val.m_Members = m_Members;
             }
             else
             {
