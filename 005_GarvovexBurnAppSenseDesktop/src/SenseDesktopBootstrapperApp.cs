@@ -64,6 +64,8 @@ namespace Garvovex.Burn.App.Sense.Desktop
 			: base(logger, engine, command)
 		{
 			FlowTools = flowTools ?? new FlowTools(this, new List<string>());
+			_assembliesToRegister = new List<AssemblyCatalog>();
+			_assembliesToRegister.Add(new AssemblyCatalog(typeof(SenseNavigationMapper).Assembly));
 		}
 		#endregion
 
