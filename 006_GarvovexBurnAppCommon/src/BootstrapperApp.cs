@@ -1090,6 +1090,7 @@ namespace Garvovex.Burn.App.Common
 
         protected override void OnStartup(StartupEventArgs args)
         {
+            var detectStarted = false;
             try
             {
                 InitProductConfig();
@@ -1110,6 +1111,7 @@ namespace Garvovex.Burn.App.Common
                 InstallConditions = new Dictionary<string, IInstallCondition>();
                 ValidateOs();
                 EngineProxy.Detect();
+                detectStarted = true;
                 SetupFileName = Process.GetCurrentProcess().MainModule.FileName;
 
                 // Only Full and Passive display count as having a UI. Embedded, None and Unknown
@@ -1146,6 +1148,7 @@ namespace Garvovex.Burn.App.Common
                 {
                     Logger.AppendToLog(ex.ToString());
                     PendingError = new ErrorConfiguration(ex.ToString(), BootstrapperApplicationErrorTypes.Fatal, ExitCodes.ExceptionGeneral);
+                    UpgradeConditionsRetrievedManualResetEvent.Set();
                 }
 
                 try
@@ -1188,6 +1191,11 @@ namespace Garvovex.Burn.App.Common
                 // error wins, an earlier specific error is not replaced.
                 PendingError = new ErrorConfiguration(ResourceHandler.GetStringResource("ERROR_UNKNOWN_FATAL_ERROR"), BootstrapperApplicationErrorTypes.Unknown, ExitCodes.Unknown);
                 Logger.AppendToLog(ex.ToString());
+                // Without a detection no plan follows, so Run must not wait for one.
+                if (!detectStarted)
+                {
+                    PlanCompletedManualResetEvent.Set();
+                }
             }
         }
 
