@@ -97,7 +97,8 @@ namespace Garvovex.Burn.App.Common
             {
                 if (File.Exists(fileName))
                 {
-                    var textReader = new XmlTextReader(fileName);
+                    using (var textReader = new XmlTextReader(fileName))
+                    {
                     textReader.XmlResolver = null;
 
                     while (textReader.ReadToFollowing("Language"))
@@ -151,6 +152,7 @@ namespace Garvovex.Burn.App.Common
                             // read before it stay in Languages.
                             ThrowXmlException(fileName, "The name attribute of the Language element could not be found.");
                         }
+                    }
                     }
                 }
             }
