@@ -81,9 +81,8 @@ public static double TabMemoryPercentage
 {
     get
     {
-        // This reads the "tabPerCore" key, so this percentage follows that setting rather than a
-        // key of its own.
-        var value = ConfigurationManager.AppSettings["tabPerCore"];
+        // This reads the "tabMemoryPercentage" key, so this percentage follows a key of its own.
+        var value = ConfigurationManager.AppSettings["tabMemoryPercentage"];
 
         double convertedValue;
 
