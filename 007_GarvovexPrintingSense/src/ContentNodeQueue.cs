@@ -3,6 +3,7 @@ namespace Garvovex.Printing.Sense
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -107,6 +108,8 @@ if (_cancellationToken.IsCancellationRequested)
 break;
 }
 
+try
+{
 var contentRequest = new ContentRequest(request);
 
 // Each request is processed as a batch of one.
@@ -120,6 +123,12 @@ Interlocked.Decrement(ref _processCount);
 contentResponse.Response.TransformationId = contentResponse.Request.TransformationId;
 
 _treeTransformationService.Process(contentResponse.Response);
+}
+}
+catch (Exception ex)
+{
+// A failing request is reported and the worker moves on to the next one.
+Trace.TraceError("{0}: request failed: {1}", _queueName, ex);
 }
 }
 }
