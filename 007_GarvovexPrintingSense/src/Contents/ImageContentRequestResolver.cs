@@ -86,7 +86,9 @@ namespace Garvovex.Printing.Sense.Contents
                 return new ContentResponse(this.NodeRequest, new FailureContentNodeResponse(this.NodeRequest.RequestId));
 
             // The image is read back from the temp file.
-            return new ContentResponse(this.NodeRequest, new ImageContentNodeResponse(this.NodeRequest.RequestId, File.ReadAllBytes(renderingContext.Filename)));
+            var imageBytes = File.ReadAllBytes(renderingContext.Filename);
+            File.Delete(renderingContext.Filename);
+            return new ContentResponse(this.NodeRequest, new ImageContentNodeResponse(this.NodeRequest.RequestId, imageBytes));
         }
     }
 }
