@@ -216,7 +216,12 @@ namespace Garvovex.Printing.Sense.Core.Producer
                             html = Regex.Replace(html, FontSizeCssPropertyRegex, match =>
                             {
                                 var fontSize = match.Value;
-                                var fontsizeValue = double.Parse(FontSizeValueRegex.Match(fontSize).Value, CultureInfo.InvariantCulture);
+                                var fontsizeValueMatch = FontSizeValueRegex.Match(fontSize);
+                                if (!fontsizeValueMatch.Success)
+                                {
+                                    return fontSize;
+                                }
+                                var fontsizeValue = double.Parse(fontsizeValueMatch.Value, CultureInfo.InvariantCulture);
                                 var newfontsizeValue = DecimalPlaceNoRounding(fontsizeValue * textNode.FontScale, 2);
                                 var fontsizeUnit = FontSizeUnitRegex.Match(fontSize).Value;
                                 return "font-size: " + newfontsizeValue + fontsizeUnit;
@@ -394,8 +399,8 @@ namespace Garvovex.Printing.Sense.Core.Producer
         private bool DrawOnDefault(byte[] rawBytes, ref MemoryStream memoryStream)
         {
             Image image;
-            // The source stream is disposed once decoding finishes, even though GDI+ may still
-            // expect the stream that backs the image to stay open.
+            // The source stream stays open until drawing finishes, since GDI+ may still read
+            // from the stream that backs the image.
             using (var ms = new MemoryStream(rawBytes))
             {
                 try
@@ -406,7 +411,6 @@ namespace Garvovex.Printing.Sense.Core.Producer
                 {
                     return false;
                 }
-            }
             using (image)
             {
                 using (var bitmap = new Bitmap(image.Width, image.Height))
@@ -421,6 +425,7 @@ namespace Garvovex.Printing.Sense.Core.Producer
                     bitmap.Save(memoryStream, ImageFormat.Png);
                     return true;
                 }
+            }
             }
         }
     }
