@@ -11,10 +11,11 @@ namespace Garvovex.Printing.Sense.Core.Trees
         public override List<TreeNode> Children { get { return _children; } }
         public override bool HasChildren { get { return _children.Count > 0; } }
 
-        public virtual void AddChild(TreeNode child)
+        public override TreeNode AddChild(TreeNode child)
         {
             child.Parent = this;
             _children.Add(child);
+            return this;
         }
 
         private readonly List<TreeNode> _children = new List<TreeNode>();
