@@ -66,6 +66,7 @@ namespace Garvovex.Printing.Sense.Core.Util
 
                     var reference
                         = refs.FirstOrDefault(ran => ran.FullName.Equals(args.Name, StringComparison.OrdinalIgnoreCase))
+                        ?? (argsName.Version == null ? refs.FirstOrDefault() : null)
                         ?? refs.FirstOrDefault(ran => ran.Version.Major == argsName.Version.Major && ran.Version.Minor == argsName.Version.Minor && ran.Version >= argsName.Version)
                         ?? refs.FirstOrDefault(ran => ran.Version.Major == argsName.Version.Major && ran.Version >= argsName.Version);
 
