@@ -133,10 +133,18 @@ namespace Garvovex.Printing.Sense.Core.Util
                     }
                     // For IConvertible sources, Convert.ChangeType is tried first, so for example
                     // a boxed int 3 becomes a double 3.0. The compiled cast is the fallback when
-                    // it returns null.
+                    // it returns null or cannot convert.
                     return (Func<object, TAs>) (obj =>
                     {
-                        var objConverted = Convert.ChangeType(obj, typeof(TAs));
+                        object objConverted;
+                        try
+                        {
+                            objConverted = Convert.ChangeType(obj, typeof(TAs));
+                        }
+                        catch (InvalidCastException)
+                        {
+                            objConverted = null;
+                        }
                         if (objConverted != null)
                         {
                             return (TAs) objConverted;
@@ -253,7 +261,7 @@ namespace Garvovex.Printing.Sense.Core.Util
                 .Select((a, i) => new { Argument = a, Index = i })
                 .Where(x => methodParameters[x.Index].IsOut || methodParameters[x.Index].ParameterType.IsByRef)
                 .Select(x => Expression.Lambda<Action>(
-                    Expression.Assign(x.Argument, Expression.Constant(returnArguments[x.Index])))
+                    Expression.Assign(x.Argument, Expression.Constant(returnArguments[x.Index], x.Argument.Type)))
                     .Compile()))
             {
                 action();
@@ -349,7 +357,7 @@ namespace Garvovex.Printing.Sense.Core.Util
                 if (methodParameters[i].IsOut || methodParameters[i].ParameterType.IsByRef)
                 {
                     Expression.Lambda<Action>(
-                        Expression.Assign(methodCall.Arguments[i], Expression.Constant(arguments[i]))
+                        Expression.Assign(methodCall.Arguments[i], Expression.Constant(arguments[i], methodCall.Arguments[i].Type))
                     ).Compile()();
                 }
             }
