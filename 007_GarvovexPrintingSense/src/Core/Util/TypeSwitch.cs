@@ -37,8 +37,8 @@ namespace Garvovex.Printing.Sense.Core.Util
                 _matches[x.GetType()].Invoke(x);
             }
 
-            // The default runs even after a matching case, not only when nothing matched.
-            if (_default != null)
+            // The default runs only when nothing matched.
+            else if (_default != null)
             {
                 _default.Invoke(x);
             }
