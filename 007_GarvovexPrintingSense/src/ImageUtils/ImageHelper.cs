@@ -31,14 +31,19 @@ namespace Garvovex.Printing.Sense.ImageUtils
             // Blank means every pixel is opaque white; a transparent or near-white image is not
             // blank.
             var blank = BitmapBuffer.Blank(buffer.Width, buffer.Height);
-            return AreBitmapsEqual(buffer, blank);
+            var equal = AreBitmapsEqual(buffer, blank);
+            GC.KeepAlive(blank);
+            return equal;
         }
 
         public static bool IsBlankImage(Bitmap bmp)
         {
-            using (var blank = BitmapBuffer.Blank(bmp.Width, bmp.Height).GetBitmap())
+            var blankBuffer = BitmapBuffer.Blank(bmp.Width, bmp.Height);
+            using (var blank = blankBuffer.GetBitmap())
             {
-                return AreBitmapsEqual(bmp, blank);
+                var equal = AreBitmapsEqual(bmp, blank);
+                GC.KeepAlive(blankBuffer);
+                return equal;
             }
         }
 
