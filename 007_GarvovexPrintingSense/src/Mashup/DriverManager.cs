@@ -65,9 +65,18 @@ namespace Garvovex.Printing.Sense.Mashup
                 var procByName = Process.GetProcessesByName(Path.GetFileNameWithoutExtension(exePath));
 
                 var procesToKill = procByName.Where(proc =>
-                    proc.MainModule != null && string.Compare(proc.MainModule.FileName,
-                        exePath,
-                        StringComparison.InvariantCultureIgnoreCase) == 0);
+                {
+                    try
+                    {
+                        return proc.MainModule != null && string.Compare(proc.MainModule.FileName,
+                            exePath,
+                            StringComparison.InvariantCultureIgnoreCase) == 0;
+                    }
+                    catch (Exception)
+                    {
+                        return false;
+                    }
+                });
                 // ToArray materializes the filtered list before any process is killed, so the lazy
                 // query is not re-run mid-loop.
                 foreach (var proc in procesToKill.ToArray())
@@ -110,15 +119,16 @@ namespace Garvovex.Printing.Sense.Mashup
                     FileName = exePath,
                     WindowStyle = ProcessWindowStyle.Hidden
                 };
-                // The Process object is stored before Start, so if Start throws, later calls see a
-                // never-started process rather than the previous one.
-                _webrenderProcess = new Process { EnableRaisingEvents = true, StartInfo = startInfo};
+                // The Process object is stored only after Start succeeds, so if Start throws, later
+                // calls still see the previous one.
+                var process = new Process { EnableRaisingEvents = true, StartInfo = startInfo};
                 _logger.Info("Starting web renderer executable " + startInfo.FileName + " at " +
                              startInfo.WorkingDirectory + ", with arguments " + startInfo.Arguments);
 
-                var started = _webrenderProcess.Start();
+                var started = process.Start();
                 if (started)
                 {
+                    _webrenderProcess = process;
                     _logger.Info("Successfully started web renderer");
                 }
                 return started;
@@ -130,7 +140,7 @@ namespace Garvovex.Printing.Sense.Mashup
         {
             lock (_lock)
             {
-                // A process object whose Start failed or never ran makes HasExited throw here.
+                // Only a process whose Start succeeded is stored, so HasExited can be read here.
                 return _webrenderProcess != null && _webrenderProcess.HasExited == false;
             }
         }
