@@ -438,9 +438,14 @@ namespace Garvovex.Printing.Sense.Mashup
         /// exactly once after a restart; on a timeout it returns false without retrying.
         /// </summary>
         private bool WriteIntoChannel(SnapshotRequest snapshotRequest, ICallContext callContext, RequestMapParameters requestMapParameters, bool restoreGrpc, CancellationToken token) {
-            if (restoreGrpc && !RestartGrpc())
+            if (restoreGrpc)
             {
-                return false;
+                var isOnlineRequest = snapshotRequest.StrategyParam?.SenseOnlineDataV2 != null;
+                if (!RestartGrpc())
+                {
+                    return false;
+                }
+                snapshotRequest.WorkerPoolGuid = isOnlineRequest ? _onlineWorkerPoolId : _offlineWorkerPoolId;
             }
 
             string errMessage;
@@ -480,6 +485,8 @@ namespace Garvovex.Printing.Sense.Mashup
                 if (!restoreGrpc) {
                     // The retry passes restoreGrpc true, so it restarts the channel first and
                     // cannot recurse a second time.
+                    RequestMapParameters removedRequestMapParameters;
+                    _map.TryRemove(requestMapParameters.Id, out removedRequestMapParameters);
                     return WriteIntoChannel(snapshotRequest, callContext, requestMapParameters, true, token);
                 }
             }
