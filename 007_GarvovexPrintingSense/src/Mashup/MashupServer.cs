@@ -244,7 +244,8 @@ namespace Garvovex.Printing.Sense.Mashup
             var type = CastImageType(imageType);
             // The call context is registered with the sponsor for the length of the remote call,
             // so the browser process can call back into it. It is always unregistered in finally.
-            _sponsor.Register(callContextProxy);
+            var sponsor = _sponsor;
+            sponsor?.Register(callContextProxy);
 
             byte[] bytearray = null;
             try
@@ -254,7 +255,7 @@ namespace Garvovex.Printing.Sense.Mashup
             }
             finally
             {
-                _sponsor.Unregister(callContextProxy);
+                sponsor?.Unregister(callContextProxy);
             }
             queueTime = dummyQueueTime;
             renderTime = dummyRenderTime;
