@@ -148,11 +148,6 @@ namespace Garvovex.Printing.Sense.Mashup
                 _client = new ScreenShooter.ScreenShooterClient(_grpchannel);
 
 
-                // Set before the websocket proxy starts, so an exception there leaves the manager
-                // marked started with _networkStarted unset.
-                _started = true;
-                _stopped = false;
-
                 if (!_isDesktopMode)
                 {
                     _garvovexClientCertificate = Utils.GetGarvovexClientCertificate();
@@ -175,6 +170,10 @@ namespace Garvovex.Printing.Sense.Mashup
 
                     _webSocketProxy.Start();
                 }
+
+                // Set only after every step has succeeded, so a failed start can be retried.
+                _started = true;
+                _stopped = false;
 
                 // Releases callers blocked in GetOrRegisterMashupServer.
                 _networkStarted.Set();
@@ -288,8 +287,8 @@ namespace Garvovex.Printing.Sense.Mashup
                     return null;
                 }
                 IMashupServer mashupServer;
-                // Looks up by AbsoluteUri but adds and removes by ToString, so lookups only hit
-                // when both forms of the URL are equal.
+                // Looks up and adds by AbsoluteUri, the form ProxyUrl() gives when the server is
+                // removed.
                 if (_registerdMashupServers.TryGetValue(proxyUrl.AbsoluteUri, out mashupServer))
                 {
                     mashupServer.IncrementReferenceCount();
@@ -304,7 +303,7 @@ namespace Garvovex.Printing.Sense.Mashup
                     grpcResourceProxyServer.GrpcResourceProxy.RegisterMashupServer(grpcMashupServer.Id(), exportStorage);
                 }
 
-                _registerdMashupServers.Add(proxyUrl.ToString(), grpcMashupServer);
+                _registerdMashupServers.Add(proxyUrl.AbsoluteUri, grpcMashupServer);
 
                 return grpcMashupServer;
             }
