@@ -208,9 +208,9 @@ internal class WebSocketProxy
     SenseAppInfo senseAppInfo;
     if (!this._senseApps.TryRemove(sessionKey, out senseAppInfo))
       return false;
-    // c.Value.Value also creates the connection of any session whose Lazy is still unevaluated,
-    // and a null value here throws on SessionKey.
-    KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>[] array = Enumerable.ToArray<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>>(Enumerable.Where<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>>((IEnumerable<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>>) this._connectionMaps, (Func<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>, bool>) (c => string.Equals(c.Value.Value.SessionKey, sessionKey, StringComparison.Ordinal))));
+    // Only sessions whose connection already exists are matched; unevaluated and rejected
+    // sessions are skipped.
+    KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>[] array = Enumerable.ToArray<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>>(Enumerable.Where<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>>((IEnumerable<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>>) this._connectionMaps, (Func<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>, bool>) (c => c.Value != null && c.Value.IsValueCreated && c.Value.Value != null && string.Equals(c.Value.Value.SessionKey, sessionKey, StringComparison.Ordinal))));
     WebSocketSession[] sessions = Enumerable.ToArray<WebSocketSession>(Enumerable.Select<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>, WebSocketSession>((IEnumerable<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>>) array, (Func<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>, WebSocketSession>) (c => c.Key)));
     this.FastCloseMappedConnections(sessions);
     return true;
