@@ -87,13 +87,13 @@ internal class WebSocketProxyConnection
                 case WebSocketConnectionResults.Failed:
                   throw new AggregateException((IEnumerable<Exception>) this._webSocketSessionExceptions);
                 case WebSocketConnectionResults.Cancelled:
-                  this.CloseAsync();
+                  Task.Run((Func<Task>) this.CloseAsync);
                   token = this._token;
                   token.ThrowIfCancellationRequested();
                   break;
                 default:
                   TimeoutException exception = new TimeoutException("WebSocketProxyConnection \"Connect\" timed out.");
-                  this.CloseAsync();
+                  Task.Run((Func<Task>) this.CloseAsync);
                   throw exception;
               }
             }
