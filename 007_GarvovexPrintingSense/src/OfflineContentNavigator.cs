@@ -113,6 +113,7 @@ namespace Garvovex.Printing.Sense
         void IDisposable.Dispose()
         {
             Close();
+            GC.SuppressFinalize(this);
         }
     }
 
