@@ -63,6 +63,10 @@ namespace Garvovex.Printing.Sense.Repository
             }
             catch (Exception)
             {
+                ExportResultMetadata removedMetadata;
+                this._results.TryRemove(exportResultMetadata.RequestId, out removedMetadata);
+                this.Delete(exportResultMetadata.RequestId);
+                throw;
             }
 
             return $"http://{this._host}:{this._port}/printing/export/request/{exportResultMetadata.RequestId:N}";
