@@ -176,16 +176,27 @@ namespace SelneTro.Net.Dns
                 hostNames = hostNames.Concat(_dnsSuffixSearchList.Value.Select(s => String.Format(CultureInfo.InvariantCulture, "{0}.{1}", hostName, s))).ToArray();
             }
 
-            // Races every candidate name and takes whichever lookup finishes first, even if it
-            // returned null, so a fast failure on one suffix can hide a slower success on another.
+            // Races every candidate name and takes whichever lookup finishes first with an entry;
+            // an entry without addresses is returned if none of the names resolve.
             // Unlike GetHostEntryAsync, the result does not follow suffix order.
-            return await (await Task.WhenAny(hostNames.Where(s => !string.IsNullOrEmpty(s))
-                        .Select(GetHostEntryFromNameAsync)))
-                        .Then(entry =>entry ?? new IPHostEntry
+            var pending = hostNames.Where(s => !string.IsNullOrEmpty(s))
+                        .Select(GetHostEntryFromNameAsync).ToList();
+            while (pending.Count > 0)
+            {
+                var finished = await Task.WhenAny(pending);
+                pending.Remove(finished);
+                var entry = await finished;
+                if (entry != null)
+                {
+                    return entry;
+                }
+            }
+
+            return new IPHostEntry
                         {
                             HostName = hostName,
                             AddressList = new IPAddress[0]
-                        });
+                        };
         }
 
         #endregion
