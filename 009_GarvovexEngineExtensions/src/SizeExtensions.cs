@@ -9,7 +9,7 @@ namespace Garvovex.Engine.Extensions
         public static NxPage AsPage(this ISize size, int maxHeight = 50)
         {
             // Negative widths become zero.
-            return new NxPage { Height = Math.Max(size.cy, maxHeight), Width = Math.Max(size.cx, 0) };
+            return new NxPage { Height = Math.Min(size.cy, maxHeight), Width = Math.Max(size.cx, 0) };
         }
 
         public static ISize AsSize(this INxPage page)
