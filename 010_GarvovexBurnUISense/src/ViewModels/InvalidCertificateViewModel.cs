@@ -320,17 +320,19 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
                                     SelneTro.Communication.Security.Certificates.CertType.Central, true);
                             }
 
-                            // The last message in the list decides both removed flags, since each
-                            // one overwrites them.
+                            // A failed message in the list clears both removed flags, and a later
+                            // valid one does not set them again.
+                            var removalFailed = false;
                             foreach (var validationMessageEntity in messages)
                             {
-                                if (validationMessageEntity.MessageType == MessageTypeEnum.Valid)
+                                if (validationMessageEntity.MessageType == MessageTypeEnum.Valid && !removalFailed)
                                 {
                                     Configuration.ClientCertificateRemoved = true;
                                     Configuration.RootCertificateRemoved = true;
                                 }
                                 else
                                 {
+                                    removalFailed = true;
                                     Configuration.ClientCertificateRemoved = false;
                                     Configuration.RootCertificateRemoved = false;
                                 }
