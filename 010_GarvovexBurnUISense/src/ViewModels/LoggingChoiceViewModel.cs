@@ -169,7 +169,7 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
             {
                 if (Configuration != null)
                 {
-                    SetUpLogging = true;
+                    SetUpLogging = false;
                 }
                 
             }
