@@ -168,8 +168,8 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
             {
                 return;
             }
-            Password = Garvovex.Burn.Common.SecureStringHelper.CreateSecureString("dbpw");
-            PasswordVerification = Garvovex.Burn.Common.SecureStringHelper.CreateSecureString("dbpw");
+            Password = new SecureString();
+            PasswordVerification = new SecureString();
         }
 
         /// <summary>
@@ -196,7 +196,7 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
                 // an untouched form doesn't look like an error.
                 BorderColor = PasswordsAreEmpty() ? GetSolidColorBrush("#CCCCCC") : GetSolidColorBrush("#E64E4E");
             }
-            else if (!string.IsNullOrEmpty(Configuration.ValidationMessage) && Password.Length == 0 && PasswordVerification.Length == 0)
+            else if (Configuration != null && !string.IsNullOrEmpty(Configuration.ValidationMessage) && Password.Length == 0 && PasswordVerification.Length == 0)
             {
                 ErrorVisibility = Visibility.Visible;
                 DatabaseViewInformationText = Configuration.ValidationMessage;
