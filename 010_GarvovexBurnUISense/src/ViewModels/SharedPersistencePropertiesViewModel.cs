@@ -359,7 +359,8 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
             if (_configuration != null)
             {
                 InstallDbCheckboxIsChecked = true;
-                DatabaseUserPassword = ConfirmPassword = Burn.Common.SecureStringHelper.CreateSecureString("q");
+                DatabaseUserPassword = new SecureString();
+                ConfirmPassword = new SecureString();
             }
         }
 
@@ -458,7 +459,7 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
                 DatabaseViewInformationText = text;
                 BorderColor = GetSolidColorBrush(borderColorWarning);
             }
-            else if (!string.IsNullOrEmpty(Configuration.ValidationMessage) && DatabaseUserPassword.Length == 0 && ConfirmPassword.Length == 0)
+            else if (!string.IsNullOrEmpty(Configuration.ValidationMessage) && (DatabaseUserPassword?.Length ?? 0) == 0 && (ConfirmPassword?.Length ?? 0) == 0)
             {
                 ErrorVisibility = Visibility.Visible;
                 DatabaseViewInformationText = Configuration.ValidationMessage;
