@@ -607,7 +607,8 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
                 Configuration.ButtonConfiguration.Next = VisibilityEnum.Disabled;
                 MessageHelper.RaiseButtonConfigurationChanged(Configuration.ButtonConfiguration);
             }
-            else if (!Configuration.StoragePathsValidationConfiguration.HasError() && Configuration.ButtonConfiguration.Next != VisibilityEnum.Visible)
+            else if (!Configuration.StoragePathsValidationConfiguration.HasError() && Configuration.ButtonConfiguration.Next != VisibilityEnum.Visible
+                && !string.IsNullOrWhiteSpace(Configuration.RootFolder))
             {
                 Configuration.ButtonConfiguration.Next = VisibilityEnum.Visible;
                 MessageHelper.RaiseButtonConfigurationChanged(Configuration.ButtonConfiguration);
