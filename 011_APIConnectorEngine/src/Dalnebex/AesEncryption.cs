@@ -134,9 +134,13 @@ namespace APIConnectorEngine.Dalnebex
                     {
                         using (var cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read))
                         {
-                            // A single Read call; the returned count, not the buffer length,
+                            // Reads until the stream is exhausted; the total count, not the buffer length,
                             // bounds the text decoded below.
-                            plainTextSize = cryptoStream.Read(plainTextBytes, 0, plainTextBytes.Length);
+                            int read;
+                            while ((read = cryptoStream.Read(plainTextBytes, plainTextSize, plainTextBytes.Length - plainTextSize)) > 0)
+                            {
+                                plainTextSize += read;
+                            }
                             memoryStream.Close();
                             cryptoStream.Close();
                         } // using
