@@ -192,7 +192,7 @@ namespace APIConnectorEngine.Dalnebex.Connector_Services
             {
                 // No table selection criteria provided, assume root is the correct table!
                 var doc = ConvertJsonToXml(json, troublesomeJSONKeyPatcher);
-                dt = ConvertXmlDocToDataTable(doc);
+                dt = ConvertXmlDocToDataTable(doc) ?? new DataTable();
             }
             else
             {
