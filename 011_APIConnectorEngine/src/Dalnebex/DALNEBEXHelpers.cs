@@ -87,10 +87,10 @@ namespace APIConnectorEngine.Dalnebex
     
                 using (XmlWriter writer = generatedDoc.CreateWriter())
                 {
-                    // The compiled transform is cached in a static field, so placeholder text
-                    // (logo path, title) substituted on the first call is kept for later calls
-                    // until a reload. Nothing locks the lazy set-up.
-                    if (_xsl == null)
+                    // The compiled transform is cached in a static field and loaded again when
+                    // this call's placeholder text (logo path, title) differs from the cached
+                    // one. Nothing locks the lazy set-up.
+                    if (_xsl == null || _xslTemplateText != xslTemplateAsTextCopyForModification)
                     {
                         _xsl = new XslCompiledTransform(true);
                         var readerSettings = new XmlReaderSettings
@@ -100,6 +100,7 @@ namespace APIConnectorEngine.Dalnebex
 
                         // DTD processing is prohibited when the template text is read.
                         _xsl.Load(XmlReader.Create(new StringReader(xslTemplateAsTextCopyForModification), readerSettings));
+                        _xslTemplateText = xslTemplateAsTextCopyForModification;
                     }
 
                     // On InvalidOperationException the template is loaded again with this call's
@@ -288,6 +289,7 @@ namespace APIConnectorEngine.Dalnebex
         internal const string N_REPLACEMENT = " ";
         internal const string NewLine_REPLACEMENT = "";
         private static XslCompiledTransform _xsl;
+        private static string _xslTemplateText;
 
         /// <summary>
         /// Gets the Linkertime by using the assembly and the value in Location
