@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Security.Cryptography.X509Certificates;
 using APIConnectorInterfaces.Exceptions;
 
@@ -42,6 +43,10 @@ namespace APIConnectorEngine.Dalnebex
             {
                 throw new APIConnectorException("Exception checking certificate for '" + filePath + "'", typeof(SignChecker), e);
             }
+            if (!IsFileSignatureValid(filePath))
+            {
+                throw new APIConnectorException("File signature not valid for '" + filePath + "'", typeof(SignChecker));
+            }
             // Revocation is checked online for every certificate except the root, waiting up to
             // one minute for revocation data; without network access the build can fail and the
             // connector is rejected.
@@ -74,6 +79,64 @@ namespace APIConnectorEngine.Dalnebex
             else
             {
                 throw new APIConnectorException("Certificate chain not valid for '" + filePath + "'", typeof(SignChecker));
+            }
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct WinTrustFileInfo
+        {
+            public uint cbStruct;
+            public IntPtr pcwszFilePath;
+            public IntPtr hFile;
+            public IntPtr pgKnownSubject;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct WinTrustData
+        {
+            public uint cbStruct;
+            public IntPtr pPolicyCallbackData;
+            public IntPtr pSIPClientData;
+            public uint dwUIChoice;
+            public uint fdwRevocationChecks;
+            public uint dwUnionChoice;
+            public IntPtr pFile;
+            public uint dwStateAction;
+            public IntPtr hWVTStateData;
+            public IntPtr pwszURLReference;
+            public uint dwProvFlags;
+            public uint dwUIContext;
+            public IntPtr pSignatureSettings;
+        }
+
+        [DllImport("wintrust.dll", CharSet = CharSet.Unicode)]
+        private static extern int WinVerifyTrust(IntPtr hwnd, ref Guid pgActionID, ref WinTrustData pWVTData);
+
+        /// <summary>Verify the Authenticode signature covers the file's current contents</summary>
+        private static bool IsFileSignatureValid(string filePath)
+        {
+            var action = new Guid("00AAC56B-CD44-11d0-8CC2-00C04FC295EE");
+            IntPtr path = Marshal.StringToHGlobalUni(filePath);
+            IntPtr fileInfoPtr = IntPtr.Zero;
+            try
+            {
+                var fileInfo = new WinTrustFileInfo { cbStruct = (uint)Marshal.SizeOf(typeof(WinTrustFileInfo)), pcwszFilePath = path };
+                fileInfoPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(WinTrustFileInfo)));
+                Marshal.StructureToPtr(fileInfo, fileInfoPtr, false);
+                var data = new WinTrustData
+                               {
+                                   cbStruct = (uint)Marshal.SizeOf(typeof(WinTrustData)),
+                                   dwUIChoice = 2,
+                                   fdwRevocationChecks = 0,
+                                   dwUnionChoice = 1,
+                                   pFile = fileInfoPtr
+                               };
+                return WinVerifyTrust(IntPtr.Zero, ref action, ref data) == 0;
+            }
+            finally
+            {
+                if (fileInfoPtr != IntPtr.Zero) Marshal.FreeHGlobal(fileInfoPtr);
+                Marshal.FreeHGlobal(path);
             }
         }
     }
