@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Text;
+using System.Xml;
 using APIConnectorInterfaces;
 using static APIConnectorInterfaces.Helpers;
 using APIConnectorInterfaces.Interfaces;
@@ -27,6 +28,7 @@ namespace APIConnectorEngine.Dalnebex.WebServer
         private readonly AdditionalProcessHttpRequestCfg _additionalProcessHttpRequestCfg;
         private DataTable _dtFirst;
         private int _numberOfWrites;
+        private bool _jsonHasRows;
         internal string CurrentRowKey;
         internal string CurrentRowKey2;
         internal string CurrentRowKey3;
@@ -218,12 +220,19 @@ namespace APIConnectorEngine.Dalnebex.WebServer
             {
                 response.WriteString("[" + Environment.NewLine);
             }
-            else
+
+            if (dt.Rows.Count == 0)
             {
-                // Placed between chunks, not between rows; an empty table still adds a comma and
-                // empty content, giving ",," in the output.
+                return;
+            }
+
+            if (_jsonHasRows)
+            {
+                // Placed between chunks that have rows, not between rows.
                 response.WriteString($",");
             }
+
+            _jsonHasRows = true;
 
             string fullJson = Json.DataTableToJson(dt);
             //now remove the [] chars at the front and back
@@ -247,10 +256,11 @@ namespace APIConnectorEngine.Dalnebex.WebServer
                 sb.Append("<row>");
                 foreach (DataColumn col in dt.Columns)
                 {
-                    // Only &, < and > are escaped; column names are used unescaped as element
-                    // names.
+                    // Only &, < and > are escaped in values; column names are encoded as valid
+                    // element names.
                     string val = row[col].ToString().Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
-                    sb.Append($"<{col.ColumnName}>{val}</{col.ColumnName}>");
+                    string elementName = XmlConvert.EncodeLocalName(col.ColumnName);
+                    sb.Append($"<{elementName}>{val}</{elementName}>");
                 }
 
                 sb.Append(Environment.NewLine);
