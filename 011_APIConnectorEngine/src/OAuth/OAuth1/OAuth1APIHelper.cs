@@ -26,7 +26,7 @@ namespace APIConnectorEngine.OAuth.OAuth1
 		public IHttpHelperBasicResponse MakeRequest(eHTTPMethod method, string urlWithQueryParams, string token, string tokenSecret, string enclosedEntityEgPost, string contentType, TrackingInfo trackingInfo)
 		{
 			var url = new Uri(urlWithQueryParams);
-			var urlWithoutParams = url.Scheme + "://" + url.Host + url.LocalPath;
+			var urlWithoutParams = url.Scheme + "://" + url.Authority + url.LocalPath;
 
 			var urlParams = Web.ParseQueryString(url.Query, false).EXT_ToDictionary();
 
