@@ -93,9 +93,9 @@ namespace APIConnectorEngine.OAuth.OAuth2
 		{
 			if (_oAuth2AccessTokenPlacement == eOAuth2AccessTokenPlacement.QueryString)
 			{
-				// The token is appended as it is, without URL encoding. With an existing query,
+				// The token is URL encoded before it is appended. With an existing query,
 				// "x?a=1" becomes "x?a=1&access_token=T".
-				var query = _parameterNameForUrl + "=" + accessToken;
+				var query = _parameterNameForUrl + "=" + Uri.EscapeDataString(accessToken);
 				var sep = url.Contains("?") ? "&" : "?";
 
 				url = url + sep + query;
