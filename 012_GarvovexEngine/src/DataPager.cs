@@ -220,14 +220,14 @@ namespace Garvovex.Engine
 
         private bool PageAtEdgeRight(NxPage p)
         {
-            return p.Left < NumberOfColumns && p.Left + p.Width >= NumberOfColumns - 1;
+            return p.Left < NumberOfColumns && p.Left + p.Width >= NumberOfColumns;
         }
 
         private bool PageAtEdgeBottom(NxPage p)
         {
-            // With 100 rows, Top=80 and Height=20 gives 80<100 and 100>=99, which counts as the
+            // With 100 rows, Top=80 and Height=20 gives 80<100 and 100>=100, which counts as the
             // bottom edge.
-            return p.Top < NumberOfRows && p.Top + p.Height >= NumberOfRows - 1;
+            return p.Top < NumberOfRows && p.Top + p.Height >= NumberOfRows;
         }
 
         private bool PageOutsideEdge(NxPage p)
