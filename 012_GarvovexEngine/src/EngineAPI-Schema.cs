@@ -121,7 +121,7 @@ namespace Garvovex.Engine
 			// by the double conversion above. An Expr without a leading character to drop, or a
 			// non-numeric one, makes double.Parse throw, and a null Expr throws before parsing. A
 			// null ValueExpression gives 0.0, not an exception.
-			return (null == value ? 0.0 : double.Parse(value.Expr.Substring(1), System.Globalization.NumberStyles.Float));
+			return (null == value ? 0.0 : double.Parse(value.Expr.Substring(1), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture));
 		}
 
 		public override string ToString()
