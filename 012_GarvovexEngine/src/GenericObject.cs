@@ -254,7 +254,7 @@ namespace Garvovex.Engine
       try
       {
         var task = DuplicateAsAsync(id, asType);
-        // The wait covers only the outer task returned by DuplicateAsAsync.
+        // The wait covers the task returned by DuplicateAsAsync, which ends when the copy ends.
         if (task.Wait(RpcConnection.Timeout, Session.CancellationToken))
           return;
       }
@@ -277,7 +277,7 @@ namespace Garvovex.Engine
       // object's properties copied into it by this object's Id.
       return Session.App
         .CreateGenericObjectAsync(asyncHandle, new GenericObjectProperties() { Info = new NxInfo { Id = id, Type = asType } })
-        .ContinueWith(task => task.Result.Return.CopyFromAsync(asyncHandle, Id));
+        .ContinueWith(task => task.Result.Return.CopyFromAsync(asyncHandle, Id)).Unwrap();
     }
 
     public int DefCount()
