@@ -10,14 +10,14 @@ namespace Garvovex.Engine
         /// <summary>
         /// Takes the base error type. InvocationError below casts it to this class's Error.
         /// </summary>
-        public MethodInvocationException(string message, SelneTro.JsonRpc.MethodInvocationException.Error error) : base(message, error)
+        public MethodInvocationException(string message, SelneTro.JsonRpc.MethodInvocationException.Error error)
+            : base(message, error == null ? null : (error as Error ?? new Error(error)))
         {
         }
 
         public new Error InvocationError
         {
-            // The cast throws InvalidCastException when the stored error is a base Error and not
-            // this subclass.
+            // The constructor stores a base Error as this subclass, so the cast holds.
             get { return (Error) base.InvocationError; }
         }
 
