@@ -171,7 +171,13 @@ namespace SelneTro.Communication.Communication.Engine
             }
             else
             {
-                this._sessionStore.TryAdd(senseService, new Tuple<IWebSocketSession, EngineConnectivitySession>(webSocketSession, session));
+                var sessions = new Tuple<IWebSocketSession, EngineConnectivitySession>(webSocketSession, session);
+                if (!this._sessionStore.TryAdd(senseService, sessions))
+                {
+                    // Another session for this service is already stored; this one is closed.
+                    this.DisposeSessions(senseService, sessions);
+                    return;
+                }
                 this._log.Debug($"WebSocket (for engine connectivity) established with Engine (uri: {this._settingsStore[senseService].Item1}) for {senseService}");
                 // Blocks this thread in the ping loop until a restart or cancellation.
                 session.InitiatePing(cancellationToken);
@@ -267,7 +273,14 @@ namespace SelneTro.Communication.Communication.Engine
                     {
                         break;
                     }
-                    this.CheckEnginePulse();
+                    try
+                    {
+                        this.CheckEnginePulse();
+                    }
+                    catch (ObjectDisposedException) when (!this._checkPulse)
+                    {
+                        break;
+                    }
                 } while (this._checkPulse);
             }
 
@@ -324,6 +337,7 @@ namespace SelneTro.Communication.Communication.Engine
             {
                 if (!disposing)
                     return;
+                this._checkPulse = false;
                 if (this._pongReceived != null)
                 {
                     this._pongReceived.SafeDispose();
