@@ -79,13 +79,13 @@ namespace SelneTro.Communication.Communication.Header
                     this.CacheControl = new CacheControlHeader(value);
                 else if (key.Equals("Date", StringComparison.OrdinalIgnoreCase))
                 {
-                    // Parsing uses the current culture; the result is normalised to UTC.
-                    if (!DateTime.TryParse(value, out var result))
+                    // Parsing uses the invariant culture; the result is normalised to UTC.
+                    if (!DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out var result))
                         throw new HttpHeaderParserException("Invalid Date header: " + value);
                     this.Date = new DateTime?(result.ToUniversalTime());
                 }
                 else if (key.Equals("Expires", StringComparison.OrdinalIgnoreCase))
-                    this.Expires = new DateTime?(DateTime.TryParse(value, out var expires) ? expires.ToUniversalTime() : DateTime.MinValue);
+                    this.Expires = new DateTime?(DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out var expires) ? expires.ToUniversalTime() : DateTime.MinValue);
                 else if (key.Equals("Forwarded", StringComparison.OrdinalIgnoreCase))
                 {
                     this.Forwarded = new ForwardedHeader(value);
