@@ -45,9 +45,9 @@ namespace SelneTro.Communication.Communication.Header
                     var input = this._headers.ContainsKey("Cookie") ? this._headers["Cookie"] : (string)null;
                     if (input == null)
                         return null;
-                    // The key is used as a regex pattern without escaping, and "id=" also matches
+                    // The key is escaped and must start a cookie entry, so "id=" does not match
                     // inside "sid=".
-                    var match = Regex.Match(input, key + "=([^;]*)");
+                    var match = Regex.Match(input, "(?:^|;)\\s*" + Regex.Escape(key) + "=([^;]*)");
                     if (match.Success)
                         return match.Groups[1].Value;
                     return null;
@@ -56,8 +56,9 @@ namespace SelneTro.Communication.Communication.Header
                 {
                     var str1 = key + "=" + value;
                     var str2 = this._headers.ContainsKey("Cookie") ? this._headers["Cookie"] : (string)null;
+                    var pattern = "(^|;)(\\s*)" + Regex.Escape(key) + "=[^;]*";
                     if (!string.IsNullOrEmpty(str2))
-                        str2 = !str2.Contains(key + "=") ? str2 + ";" + str1 : Regex.Replace(str2, key + "=[^;]*", str1);
+                        str2 = !Regex.IsMatch(str2, pattern) ? str2 + ";" + str1 : Regex.Replace(str2, pattern, m => m.Groups[1].Value + m.Groups[2].Value + str1);
                     else
                         str2 = str1;
                     this._headers["Cookie"] = str2;
