@@ -230,8 +230,8 @@ namespace SelneTro.Communication.Communication
                     var value = attribute.Value;
                     // Each pair is written as name, value marker, value, pair marker; e.g. a pair
                     // (a, b) gives "a" + value marker + "b" + pair marker. Names and values are
-                    // not URL-encoded here.
-                    builderAttributes.Append(name + USERATTRIBUTESVALUE_SPLIT_VALUE + value + USERATTRIBUTES_SPLIT_VALUE);
+                    // URL-encoded here, matching the decoding done by the parser.
+                    builderAttributes.Append(EncodeString(name) + USERATTRIBUTESVALUE_SPLIT_VALUE + EncodeString(value) + USERATTRIBUTES_SPLIT_VALUE);
                 }
             }
             builder += builderAttributes.ToString();
