@@ -125,7 +125,7 @@ namespace SelneTro.Communication.Communication.Tcp
                 (ss, callback) => ss.BeginAuthenticateAsClient(
                     targetHost,
                     clientCertificates,
-                    SslProtocols.Tls11 | SslProtocols.Tls12 | SslProtocols.Default,
+                    SslProtocols.Tls11 | SslProtocols.Tls12,
                     false,
                     callback,
                     ss),
@@ -169,7 +169,7 @@ namespace SelneTro.Communication.Communication.Tcp
                 (ss, callback) => ss.BeginAuthenticateAsServer(
                     sslCert,
                     clientCertRequired,
-                    SslProtocols.Tls11 | SslProtocols.Tls12 | SslProtocols.Default,
+                    SslProtocols.Tls11 | SslProtocols.Tls12,
                     false,
                     callback,
                     ss),
@@ -293,7 +293,13 @@ namespace SelneTro.Communication.Communication.Tcp
                     _auditLog.Warn("Client certificate is not a Garvovex Sense client or service certificate)");
                     return false;
                 }
-                if (chain.ChainElements.Cast<X509ChainElement>().Any(chainElement => chainElement.Certificate.Thumbprint == _certSetup.RootContainer.Certificate.MicrosoftCertificate.Thumbprint))
+                X509Certificate2 rootCert = _certSetup.RootContainer.Certificate.MicrosoftCertificate;
+                X509Chain clientChain = new X509Chain();
+                clientChain.ChainPolicy.ExtraStore.Add(rootCert);
+                clientChain.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
+                clientChain.ChainPolicy.VerificationFlags = X509VerificationFlags.AllowUnknownCertificateAuthority;
+                if (clientChain.Build((X509Certificate2)cert)
+                    && clientChain.ChainElements[clientChain.ChainElements.Count - 1].Certificate.Thumbprint == rootCert.Thumbprint)
                 {
                     return true;
                 }
