@@ -308,7 +308,7 @@ namespace SelneTro.Communication.Communication.WebSocketProtocol
                 else
                 {
                     if (value != null)
-                        _dirtyHeader = !(_payload.Length == value.Length);
+                        _dirtyHeader |= !(_payload.Length == value.Length);
                     _payload = value;
                 }
             }
@@ -333,6 +333,7 @@ namespace SelneTro.Communication.Communication.WebSocketProtocol
                     hadClose = true;
                     var bytes = BitConverter.GetBytes((UInt16)CloseCode); // close code should never use UInt64
                     if (BitConverter.IsLittleEndian) { Array.Reverse(bytes); }
+                    if (Mask) { bytes[0] ^= MaskingKey[0]; bytes[1] ^= MaskingKey[1]; }
                     Array.Copy(bytes, 0, frameBytes, this.Header.Length + (Mask ? 4 : 0), bytes.Length);
                 }
 
@@ -466,11 +467,12 @@ namespace SelneTro.Communication.Communication.WebSocketProtocol
                 throw new GeneralCommunicationException(CommunicationErrorType.WebSocketNoMask);
             }
 
+            var keyOffset = (frame.IsCloseFrame && frame.CloseCode != WebSocketCloseCode.Unknown) ? 2 : 0;
             if (frame.Payload != null)
             {
                 for (var i = 0; i < frame.Payload.Length; i++)
                 {
-                    frame.Payload[i] = (byte)(frame.Payload[i] ^ frame.MaskingKey[i % 4]);
+                    frame.Payload[i] = (byte)(frame.Payload[i] ^ frame.MaskingKey[(i + keyOffset) % 4]);
                 }
             }
         }
