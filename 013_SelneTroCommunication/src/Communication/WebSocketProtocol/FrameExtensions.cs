@@ -91,9 +91,14 @@ namespace SelneTro.Communication.Communication.WebSocketProtocol
                 return 0;
             }
 
-            if (frameBytes == null || frameBytes.Length - offset < 2)
+            if (frameBytes == null)
             {
                 throw new ArgumentException("Must be an array of size at least 2 + offset", "frameBytes");
+            }
+
+            if (frameBytes.Length - offset < 2)
+            {
+                return 0;
             }
 
             var bytes = new Byte[2];
