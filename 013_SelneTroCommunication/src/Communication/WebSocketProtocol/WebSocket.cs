@@ -187,6 +187,8 @@ namespace SelneTro.Communication.Communication.WebSocketProtocol
                     case WebSocketOpcode.Ping:
                         if(!this.IsProxy)
                             this.Send(new Frame(WebSocketOpcode.Pong, this.IsClient, frame.Payload), () => this.Read(onComplete, onError), onError);
+                        else
+                            onComplete(frame);
                         return;
                     default:
                         if (this.IsServer && !this.IsProxy)
