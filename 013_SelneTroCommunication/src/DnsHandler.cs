@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 
 namespace SelneTro.Communication
 {
@@ -30,8 +31,17 @@ namespace SelneTro.Communication
 
         private string GetLocalHostResolved()
         {
-            // Falls back to the stored hostname if resolution returns null.
-            var resolved = this.GetHostEntry(GetLocalHostInfoValue().Hostname);
+            // Falls back to the stored hostname if resolution returns null or fails.
+            var hostname = GetLocalHostInfoValue().Hostname;
+            IPHostEntry resolved;
+            try
+            {
+                resolved = this.GetHostEntry(hostname);
+            }
+            catch (SocketException)
+            {
+                resolved = null;
+            }
             if (resolved == null)
             {
                 return GetLocalHostInfoValue().Hostname;
