@@ -287,6 +287,7 @@ namespace SelneTro.Communication.Security
             ClientContainer.EmptyCache();
             ServiceContainer.EmptyCache();
             RootContainer.EmptyCache();
+            ServiceClusterContainer.EmptyCache();
             RebindSslForNewDefaultServiceCert(oldCertHash);
 
         }
