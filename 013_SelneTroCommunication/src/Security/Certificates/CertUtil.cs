@@ -8,7 +8,8 @@ namespace SelneTro.Communication.Security.Certificates
 {
     /// <summary>
     /// Wraps store access so every caller opens the Windows certificate store through the injected
-    /// work scope and gets null instead of an exception when the store cannot be opened.
+    /// work scope; lookups get null instead of an exception when the store cannot be opened, while
+    /// store changes without a result throw.
     /// </summary>
     public class CertUtil
     {
@@ -73,7 +74,8 @@ namespace SelneTro.Communication.Security.Certificates
                 action(store, cert);
                 return "";
             };
-            DoStoreAction(location, name, func, readOnly, optCert);
+            if (DoStoreAction(location, name, func, readOnly, optCert) == null)
+                throw new InvalidOperationException("Certificate store action failed (loc:" + location + ", name:" + name + ")");
         }
 
         /// <summary>
