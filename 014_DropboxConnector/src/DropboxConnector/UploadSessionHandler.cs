@@ -84,8 +84,8 @@ namespace DropboxConnector
         public void Complete() {
             _logger.Trace(this, $"Complete for session id={_sessionId}.");
             // Remaining bytes go out before finish so the commit offset covers them; if nothing
-            // was ever sent the session id is still null when finish is called.
-            if (_request.HasBytes) {
+            // was ever sent an empty start still opens the session before finish is called.
+            if (_request.HasBytes || string.IsNullOrEmpty(_sessionId)) {
                 SendRequest(_request.Bytes, true);
             }
 
