@@ -26,6 +26,7 @@ namespace Garvovex.Burn.Flow.Sense.Desktop
         {
             _desktopMsiProperties = initFlowConfig.DesktopMsiProperties;
             _commandLine = initFlowConfig.CommandLineArguments;
+            PrerequisiteFlowHelper = prerequisiteFlowHelper as ISensePrerequisiteFlowHelper;
         }
 
         public override void Execute()
