@@ -60,6 +60,7 @@ namespace Garvovex.Burn.Flow.Sense.Desktop
 			FlowEvaluationFuncs.Add(ViewFlowEnum.WelcomeView, NavigateFromWelcomeView);
 			FlowEvaluationFuncs.Add(ViewFlowEnum.LicenseView, NavigateFromLicenseView);
 			FlowEvaluationFuncs.Add(ViewFlowEnum.InstallationLocationView, NavigateFromInstallLocationView);
+			FlowEvaluationFuncs.Add(ViewFlowEnum.StorageLocationView, NavigateFromStorageLocationView);
 			FlowEvaluationFuncs.Add(ViewFlowEnum.ReadyToInstallView, NavigateFromReadyToInstallView);
 
 			// Connect looks up the ready-to-install entry, so it must run after that page is
