@@ -153,6 +153,14 @@ namespace SelneTro.Communication.Communication.Header
                 UpdateBytesAndLinesRead(line, ref bytesRead, ref linesRead, parseId);
 
                 string[] pair = line.Split(new[] { ':' }, 2);
+                if (pair.Length < 2)
+                {
+                    _auditLog.WarnFormat("Bad {0}, malformed header line: {1} [{2}]", type, line, parseId);
+                    onError(type == "request"
+                        ? new GeneralCommunicationException(CommunicationErrorType.MalformedRequestHeader, 400)
+                        : new GeneralCommunicationException(CommunicationErrorType.MalformedResponseHeader, 500));
+                    return;
+                }
                 headers[pair[0]] = pair[1].Trim();
 
                 AddHeaderValues(headers, reader, type, bytesRead, linesRead, parseId, onComplete, onError);
