@@ -83,17 +83,17 @@ namespace SelneTro.Common.Communication.REST.Server
         public FileContentType[] AcceptableFileContentTypes { get; }
 
         /// <summary>
-        /// Returns true when the query string has fewer entries than the required parameters or
-        /// more than all parameters. With 1 required and 3 in total, counts 0 and 4 give true, and
-        /// 1 to 3 give false.
+        /// Returns true when the query string has no fewer entries than the required parameters and
+        /// no more than all parameters. With 1 required and 3 in total, counts 0 and 4 give false, and
+        /// 1 to 3 give true.
         /// </summary>
         public bool PotentialQueryStringMatch(System.Collections.Specialized.NameValueCollection queryString)
         {
             if (QueryParameters == null)
                 return queryString.Count == 0;
 
-            return (queryString.Count < QueryParameters.Count(x => !x.Value.IsOptional)) ||
-                (queryString.Count > QueryParameters.Count);
+            return !((queryString.Count < QueryParameters.Count(x => !x.Value.IsOptional)) ||
+                (queryString.Count > QueryParameters.Count));
         }
 
         /// <summary>
@@ -123,6 +123,10 @@ namespace SelneTro.Common.Communication.REST.Server
             if (methodA.QueryParameters == null)
             {
                 return methodB.QueryParameters != null; //Distinct only if methodB.QueryParameters is not null
+            }
+            if (methodB.QueryParameters == null)
+            {
+                return true;
             }
             // Differing counts of required parameters settle the question at once. With A
             // requiring {id} and B requiring {id, name}, the counts 1 and 2 differ, so the result
