@@ -112,7 +112,7 @@ namespace SelneTro.Common.Communication.REST.Server
         {
             // The +1 skips the slash after the root path, e.g. root "/api" on "/api/users/5"
             // leaves "users/5". With a null root it still drops the leading slash.
-            string path = request.Url.AbsolutePath.Substring((restServerRootPath == null ? 0 : restServerRootPath.Length) + 1);
+            string path = request.Url.AbsolutePath.Substring(Math.Min((restServerRootPath == null ? 0 : restServerRootPath.Length) + 1, request.Url.AbsolutePath.Length));
 
             var parts = new List<ParsedMethod.PathPart> { new ParsedMethod.PathPart { Value = request.HttpMethod } };
             parts.AddRange(path.Split(_pathSplitChars, StringSplitOptions.RemoveEmptyEntries).Select(p => new ParsedMethod.PathPart { Value = p }));
