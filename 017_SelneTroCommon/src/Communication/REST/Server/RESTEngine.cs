@@ -794,11 +794,18 @@ namespace SelneTro.Common.Communication.REST.Server
 
             var httpMethod = httpRequest.HttpMethod;
             var pathAndQuery = HttpUtility.UrlDecode(httpRequest.Url.PathAndQuery);
-            // Every request header and its value, including credentials if present, is written to
-            // the info log as name=value pairs joined with "|".
-            var allHeaders = string.Join("|", httpRequest.Headers.AllKeys.Select(header => Format.AsInvariant($"{header}={httpRequest.Headers[header]}")));
+            // Every request header is written to the info log as name=value pairs joined with "|".
+            // Authorization and cookie values are masked.
+            var allHeaders = string.Join("|", httpRequest.Headers.AllKeys.Select(header => Format.AsInvariant($"{header}={(IsSensitiveHeader(header) ? "***" : httpRequest.Headers[header])}")));
 
             this._systemLog.Info(Format.AsInvariant($"¤¤¤ {traceValue}: {httpMethod} {pathAndQuery} [{allHeaders}] ID={parsedRequest.ParsedMethod.ID}"));
+        }
+
+        private static bool IsSensitiveHeader(string header)
+        {
+            return string.Equals(header, "Authorization", StringComparison.OrdinalIgnoreCase)
+                || string.Equals(header, "Proxy-Authorization", StringComparison.OrdinalIgnoreCase)
+                || string.Equals(header, "Cookie", StringComparison.OrdinalIgnoreCase);
         }
 
         [SuppressMessage("Microsoft.Usage", "CA1801:ReviewUnusedParameters", MessageId = "parameterArray")]
