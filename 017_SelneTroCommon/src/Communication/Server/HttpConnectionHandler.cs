@@ -285,6 +285,7 @@ namespace SelneTro.Common.Communication.Server
                 // abort and exits its loop.
                 _connectionHandlerThread.Abort();
                 _queueWatcherThread.Abort();
+                _threadPoolMonitorThread?.Abort();
                 lock (_threadPool)
                 {
                     foreach (var thread in _threadPool)
@@ -717,7 +718,7 @@ namespace SelneTro.Common.Communication.Server
             var bufferToWrite = encoding.GetBytes(response);
 
             // The client's order of preference decides the encoding, limited to gzip and deflate.
-            string acceptedEncoding = acceptedContentEncodings.FirstOrDefault(encoding => _supportedContentEncodings.Keys.Any(x => x.Equals(encoding, StringComparison.CurrentCultureIgnoreCase)));
+            string acceptedEncoding = acceptedContentEncodings.Select(encoding => _supportedContentEncodings.Keys.FirstOrDefault(x => x.Equals(encoding, StringComparison.CurrentCultureIgnoreCase))).FirstOrDefault(x => x != null);
             if (acceptedEncoding != null)
             {
                 httpResponse.Headers.Add(HttpResponseHeader.ContentEncoding, acceptedEncoding);
