@@ -42,7 +42,7 @@ namespace SelneTro.Common.Communication.Server
                 while (true)
                 {
                     // Take blocks until an item arrives. Once the collection is disposed, Take
-                    // throws, and that leads to the restart branch below.
+                    // throws, and the thread ends.
                     var recording = _recordingQueue.Take();
                     try
                     {
@@ -59,6 +59,10 @@ namespace SelneTro.Common.Communication.Server
             catch (ThreadAbortException)
             {
                 Thread.ResetAbort();
+            }
+            catch (ObjectDisposedException)
+            {
+                // The queue has been disposed; nothing more to drain, so the thread ends.
             }
             catch (Exception e)
             {
