@@ -204,6 +204,10 @@ namespace SelneTro.Common.Communication.WebSocketProtocol
                         {
                             Send(new Frame(WebSocketOpcode.Pong, IsClient, frame.Payload), () => Read(onComplete, onError), onError);
                         }
+                        else
+                        {
+                            onComplete(frame);
+                        }
 
                         break;
                     default:
