@@ -88,8 +88,9 @@ namespace SelneTro.Common.Communication.WebSocketProtocol
             }, exception =>
             {
                 // Re-arming also happens on error, so one failed handshake does not stop the
-                // listener.
-                SetupListenerToAcceptWebSocketAsync(listener, securityConfiguration, onConnect, onError, webSocketUpgradeValidator);
+                // listener, unless the listener itself is no longer bound.
+                if (listener.Server.IsBound)
+                    SetupListenerToAcceptWebSocketAsync(listener, securityConfiguration, onConnect, onError, webSocketUpgradeValidator);
                 onError(exception);
             },webSocketUpgradeValidator );
 
