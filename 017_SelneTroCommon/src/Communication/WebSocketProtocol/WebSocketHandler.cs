@@ -187,7 +187,11 @@ namespace SelneTro.Common.Communication.WebSocketProtocol
                             webSocket.SendClose(WebSocketCloseCode.GoingAway);
                             HandleRedirect(cai, appSessionName, securityConfiguration, onComplete, onError);
                         },
-                        onError);
+                        ex =>
+                        {
+                            asyncStream.Close();
+                            onError(ex);
+                        });
                 }
                 else
                 {
