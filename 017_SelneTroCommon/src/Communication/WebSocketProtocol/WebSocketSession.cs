@@ -80,7 +80,14 @@ namespace SelneTro.Common.Communication.WebSocketProtocol
                     next.Item2?.Invoke();
                     DequeueAsync();
                 };
-                WebSocketSend(nextMessage, onComplete, next.Item3);
+                Action<Exception> nextOnError = next.Item3;
+                DefaultOnError(ref nextOnError);
+                Action<Exception> onError = ex =>
+                {
+                    nextOnError(ex);
+                    DequeueAsync();
+                };
+                WebSocketSend(nextMessage, onComplete, onError);
             }
         }
 
