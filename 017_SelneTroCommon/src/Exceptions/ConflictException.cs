@@ -30,6 +30,7 @@ namespace SelneTro.Common.Exceptions
 		protected ConflictException(SerializationInfo info, StreamingContext streamingContext)
 			: base(info, streamingContext)
 		{
+			ConflictItems = (List<ConflictItem>)info.GetValue("ConflictItems", typeof(List<ConflictItem>));
 		}
 
 		public ConflictException(ConflictItem conflictItem)
