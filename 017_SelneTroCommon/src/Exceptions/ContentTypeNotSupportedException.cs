@@ -20,6 +20,8 @@ namespace SelneTro.Common.Exceptions
 
 		protected ContentTypeNotSupportedException(SerializationInfo info, StreamingContext streamingContext) : base(info, streamingContext)
 		{
+			ContentTypeHeader = (ContentTypeHeader)info.GetValue(nameof(ContentTypeHeader), typeof(ContentTypeHeader));
+			ContentType = info.GetString(nameof(ContentType));
 		}
 
 		public override void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -30,8 +32,7 @@ namespace SelneTro.Common.Exceptions
 			}
 
 			// Both properties are written before the base data so they travel with the exception,
-			// but the protected constructor never reads them back, so they are lost after
-			// deserialization.
+			// and the protected constructor reads them back on deserialization.
 			info.AddValue(nameof(ContentTypeHeader), ContentTypeHeader);
 			info.AddValue(nameof(ContentType), ContentType);
 
