@@ -109,7 +109,7 @@ namespace SelneTro.Common.SchedulerEvent
             {
                 // An empty side of a hyphen fails the integer parse. A range with start greater
                 // than end adds nothing.
-                if (part.Contains('-'))
+                if (part.Contains('-') && !part.Equals("-"))
                 {
                     var rangeParts = part.Split('-');
 
