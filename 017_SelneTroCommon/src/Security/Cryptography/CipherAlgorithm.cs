@@ -135,8 +135,8 @@ namespace SelneTro.Common.Security.Cryptography
 		{
 			// The lazy name group with an optional dash lets trailing digits be read as bit
 			// strength, so "AES256" and "AES-256" both give AES with 256.
-			var patternName            = new Regex(@"^(\w+?)-?(\d*)$");
-			var patternNameModePadding = new Regex(@"^(\w+?)-?(\d*)/(\w*?)/(\w*?)$");
+			var patternName            = new Regex(@"^((?i:RC4|DESEDE3)|\w+?)-?(\d*)$");
+			var patternNameModePadding = new Regex(@"^((?i:RC4|DESEDE3)|\w+?)-?(\d*)/(\w*?)/(\w*?)$");
 			string errorMessage;
 
 			if (algorithm.Equals("none", StringComparison.OrdinalIgnoreCase))
@@ -163,7 +163,7 @@ namespace SelneTro.Common.Security.Cryptography
 				Match match = patternName.Match(algorithm);
 				Name = ParseCipherName(match.Groups[1].Value);
 				BitStrength = (match.Groups[2].Value.Length > 0) ? Int32.Parse(match.Groups[2].Value, CultureInfo.CurrentCulture) : CipherAlgorithm.DEFAULT_SYMMETRIC_BIT_STRENGTH;
-				Mode = CipherMode.SIC;
+				Mode = (Name == CipherName.RC4) ? CipherMode.None : CipherMode.SIC;
 				Padding = CipherPadding.None;
 			}
 			// Derived properties are set before validation because an unknown name must throw here
