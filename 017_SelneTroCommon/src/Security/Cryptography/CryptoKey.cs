@@ -102,8 +102,9 @@ namespace SelneTro.Common.Security.Cryptography
 				lock (_lockObject)
 				{
 					if (Initialized) { throw new InvalidOperationException("Not allowed to set the key when it is already initialized"); }
-					// Rounded up to a multiple of 16 for protected memory. For example, a 21-byte
-					// DESEDE key is stored in 32 bytes, and KeyParameter later receives all 32.
+					// Rounded up to a multiple of 16 for protected memory. For example, a 24-byte
+					// key is stored in 32 bytes, and KeyParameter later receives all 32, except for
+					// DESEDE, whose engine takes only the first 24.
 					var count = (int)Math.Ceiling((double)plainTextKey.Length / 16) * 16;
 					count = (count == 0) ? 16 : count;
 					_key = new byte[count];
@@ -240,7 +241,7 @@ namespace SelneTro.Common.Security.Cryptography
 			ICipherParameters parameters = null;
 			_protectedMemory.SafeUnprotect(_key, PROTECT_SCOPE, () =>
 			{
-				parameters = new KeyParameter(_key);
+				parameters = new KeyParameter(_key, 0, (Algorithm.Name == CipherName.DESEDE) ? Math.Min(_key.Length, 24) : _key.Length);
 			});
 
 			// only use IV if effectively used by config selected mode
