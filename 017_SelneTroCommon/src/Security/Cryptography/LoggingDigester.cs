@@ -31,6 +31,7 @@ namespace SelneTro.Common.Security.Cryptography
         // object is recreated from the _protectedKey and _protectedIv.
         // We also guard the IV so that it cannot be modified programmatically.
         private byte[] _protectedIv;
+        private int _ivLength;
 
         private readonly string _signingChecksumAlgorithm;
         private readonly object _lockObject = new object();
@@ -82,6 +83,7 @@ namespace SelneTro.Common.Security.Cryptography
                         throw new InvalidOperationException("Not allowed to set the key when it is already initialized");
                     }
 
+                    _ivLength = iv.Length;
                     SaveInProtectedMemory(key, out _protectedKey);
                     SaveInProtectedMemory(iv, out _protectedIv);
                     Initialized = true;
@@ -162,7 +164,8 @@ namespace SelneTro.Common.Security.Cryptography
             _protectedMemory.SafeUnprotect(_protectedIv, PROTECT_SCOPE, () =>
             {
                 // The IV is copied so the cipher cannot change the protected array in place.
-                initializationVector = (byte[])_protectedIv.Clone(); // the length of the iv will tell us what is encrypted
+                initializationVector = new byte[_ivLength]; // the length of the iv will tell us what is encrypted
+                Array.Copy(_protectedIv, initializationVector, _ivLength);
             });
 
             // only use IV if effectively used by chosen mode
