@@ -74,6 +74,7 @@ namespace SelneTro.Common.Security
                 var rootCreator = GetCreator(CertType.Root);
                 var root = rootCreator.CreateRootCertificate(externalRootCertThumbprint, selfSignedRootBasicConstraintsCA);
                 rootCreator.InstallCert(root);
+                thisNode_root.EmptyCache();
             }
             // Private key access is granted whether or not a new root was created.
             if (_systemPrivileges.GetServiceUserGroupSid() != null)
