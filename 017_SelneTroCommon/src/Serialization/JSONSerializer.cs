@@ -177,6 +177,20 @@ namespace SelneTro.Common.Serialization
 
 		private readonly static IContractResolver _defaultContractResolver = new DefaultContractResolver();
 
+		private static bool IsDictionary(Type type)
+		{
+			if (typeof(IDictionary).IsAssignableFrom(type))
+				return true;
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IDictionary<,>))
+				return true;
+			foreach (var i in type.GetInterfaces())
+			{
+				if (i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IDictionary<,>))
+					return true;
+			}
+			return false;
+		}
+
 		#region Json helpers
 
 		[DataContract]
@@ -204,9 +218,9 @@ namespace SelneTro.Common.Serialization
 
 			public override bool CanConvert(Type objectType)
 			{
-				// This converter takes generic enumerables of value types. ListConverter takes all
-				// other generic enumerables.
-				if (typeof(IEnumerable).IsAssignableFrom(objectType) == false || objectType.IsGenericType == false)
+				// This converter takes generic non-dictionary enumerables of value types. ListConverter
+				// takes the other generic non-dictionary enumerables.
+				if (typeof(IEnumerable).IsAssignableFrom(objectType) == false || objectType.IsGenericType == false || IsDictionary(objectType))
 					return false;
 
 				if (objectType.GetGenericArguments()[0].IsValueType == false)
@@ -245,7 +259,7 @@ namespace SelneTro.Common.Serialization
 
 			public override bool CanConvert(Type objectType)
 			{
-				if (typeof(IEnumerable).IsAssignableFrom(objectType) == false || objectType.IsGenericType == false)
+				if (typeof(IEnumerable).IsAssignableFrom(objectType) == false || objectType.IsGenericType == false || IsDictionary(objectType))
 					return false;
 
 				if (objectType.GetGenericArguments()[0].IsValueType)
@@ -267,7 +281,7 @@ namespace SelneTro.Common.Serialization
 
 				var prop = typeof(T).GetProperty("ID");
 
-				foreach(T t in existing)
+				foreach(T t in existing ?? new List<T>())
 				{
 					Guid id = (Guid)prop.GetValue(t, null);
 
