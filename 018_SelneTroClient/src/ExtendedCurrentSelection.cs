@@ -19,6 +19,8 @@ namespace SelneTro.Client
 	        // straight away rather than after the first Changed event.
 	        set
 	        {
+	            if (_currentSelections != null)
+	                _currentSelections.Changed -= CurrentSelectionsOnChanged;
 	            _currentSelections = value;
                 _currentSelections.Changed += CurrentSelectionsOnChanged;
                 CurrentSelectionsOnChanged(this, EventArgs.Empty);
@@ -218,6 +220,8 @@ namespace SelneTro.Client
 				return;
 
 			_disposed = true;
+			if (_currentSelections != null)
+				_currentSelections.Changed -= CurrentSelectionsOnChanged;
 			base.Dispose(disposing);
 		}
 
