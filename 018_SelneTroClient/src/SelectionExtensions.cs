@@ -71,6 +71,11 @@ namespace SelneTro.Client
         {
             if (extendedCurrentSelectionTask != null && extendedCurrentSelectionTask.IsCompleted)
             {
+                if (extendedCurrentSelectionTask.IsFaulted || extendedCurrentSelectionTask.IsCanceled)
+                {
+                    return true;
+                }
+
                 try
                 {
                     // This read exists so that a disposed session throws ObjectDisposedException,
