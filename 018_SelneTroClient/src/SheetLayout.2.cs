@@ -77,8 +77,8 @@ namespace SelneTro.Client
 
         public SheetLayout()
         {
-            Set("labelExpression", new StringExpressionContainer(""));
-            Set("descriptionExpression", new StringExpressionContainer(""));
+            Set("labelExpression", "");
+            Set("descriptionExpression", "");
             // Cells and NavPoints start empty rather than null, so a new layout can be enumerated
             // without a null check.
             Set("cells", Enumerable.Empty<SheetCell>());
