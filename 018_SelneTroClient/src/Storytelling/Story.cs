@@ -328,8 +328,8 @@ namespace SelneTro.Client.Storytelling
                 // The new slide's rank is one above the highest rank among the existing children,
                 // so it sorts last. For example, existing ranks 1, 2 and 4 give the new slide rank
                 // 5.
-                slide.Properties.Rank = Layout.ChildList.Items.Max(
-                    item => item.Data.Rank)+1;
+                slide.Properties.Rank = Layout.ChildList.Items.Select(
+                    item => item.Data.Rank).DefaultIfEmpty().Max()+1;
             }
         }
         #endregion // Storytelling related functionality
