@@ -36,7 +36,9 @@ namespace Garvovex.Connectors.Essbase
         /// </summary>
         protected override SDK.Common.DataContracts.PropertyUpdateInfo EvaluatePropertyChangeCustom(PropertyModel propertyModel, PropertyModel changedPropertyModel = null)
         {
+#if DEBUG
             Debugger.Launch();
+#endif
             return null;
             
         }
