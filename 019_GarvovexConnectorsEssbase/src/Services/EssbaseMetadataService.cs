@@ -66,9 +66,9 @@ namespace Garvovex.Connectors.Essbase.Services
             }
             if (propertyName == "owner")
             {
-                // GetOwnerNames returns null when no database is in the parameters, so this Select
-                // then throws.
-                return GetOwnerNames(connectionProperties, GetOwnerMetadataParameters.Create(parameters)).Select(name => new NameValuePair(name));
+                // GetOwnerNames returns null when no database is in the parameters, so an empty
+                // list is used then.
+                return (GetOwnerNames(connectionProperties, GetOwnerMetadataParameters.Create(parameters)) ?? Enumerable.Empty<string>()).Select(name => new NameValuePair(name));
 
             }
 
