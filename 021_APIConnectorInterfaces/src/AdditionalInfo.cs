@@ -111,9 +111,8 @@ namespace APIConnectorInterfaces
         public override string ToString()
         {
             var sb = new StringBuilder();
-            // Casting every item to DictionaryEntry means a loose object added through Add(object)
-            // makes this throw.
-            foreach (DictionaryEntry kv in this)
+            // A loose object added through Add(object) is written as it is, without a key.
+            foreach (var item in this)
             {
                 if (sb.Length > 0)
                 {
@@ -121,6 +120,12 @@ namespace APIConnectorInterfaces
                 }
 
                 sb.Append(" ");
+                if (!(item is DictionaryEntry kv))
+                {
+                    sb.Append(item);
+                    continue;
+                }
+
                 sb.Append(kv.Key);
                 sb.Append("=");
                 sb.Append(kv.Value);
