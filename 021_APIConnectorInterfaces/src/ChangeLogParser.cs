@@ -91,9 +91,9 @@ namespace APIConnectorInterfaces
                             }
                             
                             var date = DateTime.MinValue;
-                            // A null format provider means the current culture, though these
-                            // numeric patterns only use "/" literally in invariant-like cultures.
-                            try { date = DateTime.ParseExact(dateString, new []{"dd/MM/yy", "dd/MM/yyyy","d/M/yyyy"}, null, System.Globalization.DateTimeStyles.None); }
+                            // The invariant culture is used so "/" in these numeric patterns
+                            // always matches a literal slash.
+                            try { date = DateTime.ParseExact(dateString, new []{"dd/MM/yy", "dd/MM/yyyy","d/M/yyyy"}, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None); }
                             catch (FormatException) { throw new QwcException("Cannot parse " + dateString + " as date."); }
                             currentSection = new ChangeLogSection { Date = date, Version = version };
                             sections.Add(currentSection);
