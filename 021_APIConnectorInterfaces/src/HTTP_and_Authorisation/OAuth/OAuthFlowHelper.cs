@@ -96,10 +96,10 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth
 
             var expiresIn = string.Empty;
             // This lookup is case-sensitive, unlike ParseOAuth2Parameter, and SingleOrDefault
-            // throws if two parameters contain "expires_in=".
-            if (parameters.Any(p => p.Contains("expires_in=")))
+            // throws if two parameters start with "expires_in=".
+            if (parameters.Any(p => p.StartsWith("expires_in=")))
             {
-                var parts = parameters.SingleOrDefault(p => p.Contains("expires_in=")).Split(new[] { '=' }, StringSplitOptions.RemoveEmptyEntries);
+                var parts = parameters.SingleOrDefault(p => p.StartsWith("expires_in=")).Split(new[] { '=' }, StringSplitOptions.RemoveEmptyEntries);
                 // "expires_in=3600" splits into two parts. An empty value, or a value holding
                 // another "=", does not, and leaves expiresIn empty.
                 if (parts.Length == 2)
