@@ -288,7 +288,7 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth1
 
             // http://hueniverse.com/2008/10/beginners-guide-to-oauth-part-iv-signature-generation/
 
-            var parameters = new SortedDictionary<string, string>();
+            var parameters = new SortedDictionary<string, string>(StringComparer.Ordinal);
 
 
 
