@@ -66,7 +66,7 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2.OAuth2Implementat
             ClientID = _clientId,
             PreventEmbeddingTokenInRequestUrl = preventEmbeddingTokenInRequestUrl,
             RedirectURL = _redirectUrl,
-            UsesRefreshToken = this is IOAuth2ImplementationRefreshToken,
+            UsesRefreshToken = true,
             UsePkce = true
         };
 
