@@ -22,10 +22,14 @@ namespace APIConnectorInterfaces.Interfaces.Connector_Services
         public bool WasFound;
 
         /// <summary>
-        /// Returns this result.
+        /// Returns this result, or a new result when called on the shared NotFound instance.
         /// </summary>
         public SerialisationServiceResult<T> SetIfNotFound(T defaultValue)
         {
+            if (ReferenceEquals(this, NotFound))
+            {
+                return new SerialisationServiceResult<T>() { WasFound = false, Value = defaultValue };
+            }
             // A found null value is kept as null; the default only replaces a value that was not
             // found.
             if (!WasFound)
