@@ -128,9 +128,8 @@ namespace APIConnectorInterfaces.Interfaces.Connector_Services
 
                 var json = SerializeObject(dic);
 
-                // obj.GetType() throws for a null obj, after the dictionary was changed but before
-                // the file is written.
-                _logger.Trace(this, $"{nameof(FileBasedSerialisationService)} serialising {obj.GetType()} for key={key}.");
+                // A null obj is logged with an empty type name.
+                _logger.Trace(this, $"{nameof(FileBasedSerialisationService)} serialising {obj?.GetType()} for key={key}.");
 
                 if (!Directory.Exists(_dirName))
                 {
