@@ -52,7 +52,7 @@ namespace APIConnectorInterfaces
                         s.Append(", ");
                     }
                     s.Append("\"");
-                    s.Append(trimmed);
+                    s.Append(trimmed.Replace("\\", "\\\\").Replace("\"", "\\\""));
                     s.Append("\"");
                 }
             }
