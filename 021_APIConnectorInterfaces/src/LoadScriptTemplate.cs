@@ -15,7 +15,7 @@ namespace APIConnectorInterfaces
 
         private static IList<Field> getFields(string tableName, string[] columnNames, string qualifier, IAPIConnector provider, bool useColumnHeaders)
         {
-            // fieldIndex is never incremented, so every field without headers is named "@1".
+            // fieldIndex numbers the fields without headers as "@1", "@2" and so on.
             var fieldIndex = 1;
             var fields = new List<Field>();
             foreach (var columnNameRaw in columnNames)
@@ -38,7 +38,7 @@ namespace APIConnectorInterfaces
                 }
                 else
                 {
-                    field.Name = "@" + fieldIndex;
+                    field.Name = "@" + fieldIndex++;
                 }
 
                 if (string.IsNullOrEmpty(qualifier) == false)
