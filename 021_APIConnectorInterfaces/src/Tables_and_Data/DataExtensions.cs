@@ -96,7 +96,7 @@ namespace APIConnectorInterfaces.Tables_and_Data
         /// </summary>
         public static DataColumnTag EXT_SetDataColumnTag(this DataColumn d, eDataType type, string formatString = null)
         {
-            var tag = d.EXT_GetDataColumnTag();
+            var tag = DataExtensions.EXT_GetDataColumnTag(d);
 
             tag = new DataColumnTag
             {
@@ -115,7 +115,7 @@ namespace APIConnectorInterfaces.Tables_and_Data
         /// </summary>
         public static DataColumnTag EXT_SetDataColumnTag(this DataColumn d, eDataType type, string formatString, string desc = null)
         {
-            var tag = d.EXT_GetDataColumnTag();
+            var tag = DataExtensions.EXT_GetDataColumnTag(d);
 
             tag = new DataColumnTag
             {
