@@ -134,7 +134,7 @@ namespace APIConnectorInterfaces.Tables_and_Data.Sels {
                         } else {
                             newS = newNode.InnerText;
                         }
-                    } else if (newNode is XmlAttribute) {
+                    } else if (newNode is XmlAttribute || newNode is XmlText || newNode is XmlCDataSection) {
                         newS = newNode.Value;
                     }
                     if (!string.IsNullOrEmpty(RegEx) && !string.IsNullOrEmpty(newS)) {
