@@ -240,10 +240,10 @@ namespace APIConnectorInterfaces.Tables_and_Data
         {
             switch (groupMode)
             {
-                // AtleastOneOf builds an ExactlyOneOf group, so supplying more than one value also
-                // fails validation.
+                // AtleastOneOf builds an AtLeastOneOf group, so supplying more than one value is
+                // accepted.
                 case eParameterGroupMode.AtleastOneOf:
-                    return this.AsExactlyOneOf(requiredParams);
+                    return this.AtLeastOneOf(requiredParams);
                 case eParameterGroupMode.Optional:
                     return this.AddParameterSets(ParameterSetCreator.Optional(requiredParams));                    
                 case eParameterGroupMode.Required:
