@@ -466,7 +466,7 @@ namespace APIConnectorInterfaces
         }
 
         /// <summary>
-        /// Each part is parsed as int, so values above int range and non-numeric parts are silently
+        /// Each part is parsed as long, so values outside long range and non-numeric parts are silently
         /// dropped. For example, "1,x,3" gives [1,3].
         /// </summary>
         public static long[] EXT_FromCSV(this string list)
@@ -475,7 +475,7 @@ namespace APIConnectorInterfaces
             var _res = new List<long>();
             foreach (var v in parts)
             {
-                if (int.TryParse(v, out var out1))
+                if (long.TryParse(v, out var out1))
                 {
                     _res.Add(out1);
                 }
