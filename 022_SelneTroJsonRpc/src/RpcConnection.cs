@@ -75,6 +75,7 @@ namespace SelneTro.JsonRpc
         private readonly object _outboundSerializerLock = new object();
         private readonly CancellationTokenSource _tokenSource = new CancellationTokenSource();
         private readonly object _closeLock = new object();
+        private readonly SemaphoreSlim _openLock = new SemaphoreSlim(1, 1);
 
         /// <summary>
         /// Connect timeout in milliseconds, shared by every connection in the process because it is
@@ -222,8 +223,13 @@ namespace SelneTro.JsonRpc
             {
                 LogPerformance(PerformanceType.SocketConnecting, Stopwatch.GetTimestamp());
             }
-            // A new container is fetched on each open, replacing any earlier one.
+            // A new container is fetched on each open, replacing and closing any earlier one.
+            var previousContainer = SocketSessionContainer;
             SocketSessionContainer = Location.GetWebSocketSessionContainer(Session);
+            if (previousContainer != null && !ReferenceEquals(previousContainer, SocketSessionContainer))
+            {
+                previousContainer.Close();
+            }
             var result = await SocketSessionContainer.OpenAsync(OnMessage, OnWebSocketSessionError, CancellationToken).ConfigureAwait(false);
             switch (result)
             {
@@ -267,10 +273,10 @@ namespace SelneTro.JsonRpc
             }
             lock (_closeLock)
             {
-                // Skipped when no socket is open, so pending requests stay queued until a socket
-                // exists.
+                // When no socket is open, only the pending requests are failed.
                 if (!IsConnected)
                 {
+                    ClearPendingRequests(e);
                     return;
                 }
                 _closing = true;
@@ -383,7 +389,18 @@ namespace SelneTro.JsonRpc
             {
                 return;
             }
-            await OpenAsync().ConfigureAwait(false);
+            await _openLock.WaitAsync(CancellationToken).ConfigureAwait(false);
+            try
+            {
+                if (!IsConnected)
+                {
+                    await OpenAsync().ConfigureAwait(false);
+                }
+            }
+            finally
+            {
+                _openLock.Release();
+            }
         }
 
         private void OnMessage(string message)
