@@ -124,7 +124,7 @@ namespace SelneTro.JsonRpc
                 // A cancelled delay reports Cancelled; otherwise the full timeout has passed, so
                 // TimedOut.
                 _connectionCompletionSource.TrySetResult(task.IsCanceled ? WebSocketConnectionResults.Cancelled : WebSocketConnectionResults.TimedOut);
-            }, cancellationToken);
+            });
 
             return await _connectionCompletionSource.Task.ConfigureAwait(false);
         }
