@@ -207,7 +207,7 @@ namespace Garvovex.QvExport
         private JsonWriter(string filename)
         {
             this.Filename = filename;
-            this.stream = new StreamWriter(File.OpenWrite(filename));
+            this.stream = new StreamWriter(File.Create(filename));
         }
 
         void BeginObject()
