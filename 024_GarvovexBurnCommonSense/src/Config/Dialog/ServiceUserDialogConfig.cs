@@ -14,10 +14,11 @@ namespace Garvovex.Burn.Common.Sense.Config.Dialog {
 		public ViewDisplayerArgs<IUiConfig> ViewDisplayerArgs { get; set; }
 
 		/// <summary>
-		/// Unlike the other dialog configs, this one never sets SenseInitFlowConfig, so it stays
-		/// null. Only InitFlowConfig holds the passed flow.
+		/// Like the other dialog configs, this one sets SenseInitFlowConfig to the passed flow.
+		/// InitFlowConfig also holds the passed flow.
 		/// </summary>
 		public ServiceUserDialogConfig(ProductConfig productConfig, SenseInitFlowConfig initFlowConfig, ExistingSetupEntity existingSetup) {
+            SenseInitFlowConfig = initFlowConfig;
             InitFlowConfig = initFlowConfig;
 			ViewDisplayerArgs = new ViewDisplayerArgs<IUiConfig> {
 				NavigationEnum = NavigationEnum.ServiceCredentials,
