@@ -164,23 +164,25 @@ namespace Garvovex.Burn.Common.Sense.Helpers
                 hostNamesToTry = hostNamesToTry.Concat(_dnsSuffixSearchList.Value.Select(s => String.Format(CultureInfo.InvariantCulture, "{0}.{1}", hostName, s))).ToArray();
             }
 
-            // Takes whichever lookup completes first, even if it produced null. The other lookups
+            // Takes the first lookup to complete with a non-null result. The other lookups
             // keep running and are not awaited.
-            return await (await Task.WhenAny(
-                (from s in hostNamesToTry where !string.IsNullOrEmpty(s) select GetHostEntryFromNameAsync(s))))
-                .Then(entry =>
+            var pending = (from s in hostNamesToTry where !string.IsNullOrEmpty(s) select GetHostEntryFromNameAsync(s)).ToList();
+            while (pending.Count > 0)
+            {
+                var done = await Task.WhenAny(pending);
+                pending.Remove(done);
+                var entry = await done;
+                if (entry != null)
                 {
-                    if (entry == null)
-                    {
-                        return new IPHostEntry()
-                        {
-                            HostName = @hostName,
-                            AddressList = new IPAddress[0]
-                        };
-                    }
-
                     return entry;
-                });
+                }
+            }
+
+            return new IPHostEntry()
+            {
+                HostName = @hostName,
+                AddressList = new IPAddress[0]
+            };
         }
 
         Task<IEnumerable<string>> GetHostNamesInternalParallelAsync()
