@@ -176,7 +176,10 @@ namespace Garvovex.Connectors.Odbc.DataContracts
                     else if (property.InputType == "fileupload")
                     {
                         // File upload properties
-                        sourceConnectionString += this.FileUploadToConnectionString(property as FileUploadProperty);
+                        var fileUploadEntry = this.FileUploadToConnectionString(property as FileUploadProperty);
+                        sourceConnectionString += fileDSN && fileUploadEntry.EndsWith(SeparatorString)
+                            ? fileUploadEntry.Substring(0, fileUploadEntry.Length - SeparatorString.Length) + Environment.NewLine
+                            : fileUploadEntry;
                     }
                     else
                     {
@@ -318,8 +321,8 @@ namespace Garvovex.Connectors.Odbc.DataContracts
                 return string.Empty;
             }
 
-            // fileDSN is always false here, so in a file DSN this entry ends with ';' rather than
-            // a newline.
+            // fileDSN is always false here, so the entry ends with ';'; in a file DSN the caller
+            // replaces it with a newline.
             return this.ComposeProperty(fileUploadProperty.NativeName ?? fileUploadProperty.Name, fileUploadConnectionString, false);
         }
 
