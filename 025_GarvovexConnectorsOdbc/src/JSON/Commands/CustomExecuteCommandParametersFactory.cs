@@ -14,11 +14,11 @@ namespace Garvovex.Connectors.Odbc.JSON.Commands
             var controllerType = userParameters[1];
             var jsonString = userParameters[2];
 
-            // The caller's userId and credentials are discarded. They come only from positions 3
-            // and 4, otherwise null.
-            userId = (userParameters.Length > 3) ? userParameters[3] : null;
+            // The caller's userId and credentials are used unless positions 3
+            // and 4 supply them.
+            userId = (userParameters.Length > 3) ? userParameters[3] : userId;
 
-            credentialsConnectionString = (userParameters.Length > 4) ? userParameters[4] : null;
+            credentialsConnectionString = (userParameters.Length > 4) ? userParameters[4] : credentialsConnectionString;
 
             return new CustomExecuteCommandParameters(connectionString, userId, credentialsConnectionString)
             {
