@@ -238,7 +238,7 @@ namespace Garvovex.Connectors.Odbc
             _engineCallContext = callContext;
             // Only an explicit true enables the cache, since the flag lookup is compared with ==
             // true.
-            _useConnectionCache = FeatureFlagsResolver.HasFeatureFlag(callContext, FeatureFlags.DC_ODBC_CONNECTION_CACHE) == true;
+            _useConnectionCache = !testConnectOnly && FeatureFlagsResolver.HasFeatureFlag(callContext, FeatureFlags.DC_ODBC_CONNECTION_CACHE) == true;
             try
             {
                 _fileManager.StartTracking(connectionProperties);
