@@ -202,22 +202,34 @@ namespace Garvovex.Connectors.Odbc.QvConnect
             {
                 var inByteData = new byte[4];
                 var data = new byte[1024];
-                // Each Read call may return fewer bytes than asked for; this assumes the header
-                // and the body each arrive in a single read.
-                _namedPipeCommandServerStream.Read(inByteData, 0, 4);
+                // Each Read call may return fewer bytes than asked for, so the header and the
+                // body are each read until complete.
+                ReadFully(inByteData, 4);
                 Array.Reverse(inByteData);
                 int count = BitConverter.ToInt32(inByteData, 0);
                 // The 1024-byte buffer grows to fit larger replies, so e.g. a 5000-byte reply gets
                 // a 5000-byte buffer.
                 if (count > data.Length)
                     data = new byte[count];
-                _namedPipeCommandServerStream.Read(data, 0, count);
+                ReadFully(data, count);
                 var retData = System.Text.Encoding.UTF8.GetString(data, 0, count);
                 return retData;
             }
             catch (Exception ex)
             {
                 throw new Exception($"Error getting reply from QvConnect: {ex.Message}", ex);
+            }
+        }
+
+        private void ReadFully(byte[] buffer, int count)
+        {
+            int offset = 0;
+            while (offset < count)
+            {
+                int read = _namedPipeCommandServerStream.Read(buffer, offset, count - offset);
+                if (read == 0)
+                    throw new EndOfStreamException("Pipe closed before the full reply was read");
+                offset += read;
             }
         }
 
