@@ -398,9 +398,9 @@ namespace Garvovex.Connectors.Odbc.QvConnect
             //read data
             var npss = _qvConnectController.NamedPipeDataServerStream;
             var buffer = new Byte[1024];
-            // File.OpenWrite does not truncate an existing file, so a shorter result leaves old
-            // bytes at the end of that file.
-            using (var writer = new BinaryWriter(File.OpenWrite(message.Request.Parameters[3])))
+            // File.Create truncates an existing file, so a shorter result leaves no old bytes at
+            // the end of that file.
+            using (var writer = new BinaryWriter(File.Create(message.Request.Parameters[3])))
             {
                 while (true)
                 {
