@@ -38,7 +38,17 @@ namespace Garvovex.Connectors.Odbc.Services.ConnectionCacheService
 
             // The factory builds the connection but does not open it. The caller must open it.
             // Under a race the factory may run more than once, and only one result is kept.
-            CacheBucket bucket = cache.GetOrAdd(cacheKey, param => CreateBucket(connectionString));
+            var owner = Tuple.Create(connectionString, appId, sessionId);
+            CacheBucket bucket = cache.GetOrAdd(cacheKey, param =>
+            {
+                CacheBucket created = CreateBucket(connectionString);
+                created.Owner = owner;
+                return created;
+            });
+            if (!owner.Equals(bucket.Owner))
+            {
+                return new OdbcConnection(connectionString);
+            }
             // Only a fetch refreshes LastUsed. Marking a connection busy does not stop it
             // expiring, since the watchdog never checks IsBusy.
             UpdateLastUsedDate(bucket);
@@ -192,8 +202,8 @@ namespace Garvovex.Connectors.Odbc.Services.ConnectionCacheService
 
         private int GetCacheKey(string connectionString, string appId, string sessionId)
         {
-            // The sum of three hashes can collide, so different triples may share a bucket. Throws
-            // if any argument is null.
+            // The sum of three hashes can collide, so different triples may share a key; the bucket
+            // owner is checked on fetch. Throws if any argument is null.
             return connectionString.GetHashCode() + appId.GetHashCode() + sessionId.GetHashCode();
         }
 
@@ -202,6 +212,7 @@ namespace Garvovex.Connectors.Odbc.Services.ConnectionCacheService
             public bool IsBusy { get; set; }
             public DateTime LastUsed { get; set; }
             public OdbcConnection Connection { get; set; }
+            public Tuple<string, string, string> Owner { get; set; }
         }
     }
 }
