@@ -444,11 +444,12 @@ namespace Garvovex.Connectors.Odbc.Services
                 var delimiterStart = sourceInfoMetadata?.DelimiterStart ?? string.Empty;
                 var delimiterEnd = sourceInfoMetadata?.DelimiterEnd ?? string.Empty;
 
-                // The container part is always quoted on its own, even when CombineQualifiers is
-                // set, whereas owner and table parts are left bare in that mode before the outer
-                // wrap.
+                // Like the owner and table parts, the container part is left bare when
+                // CombineQualifiers is set, before the outer wrap.
                 var tableName = !string.IsNullOrWhiteSpace(getFieldMetadataParameters.ContainerName)
-                    ? $"{delimiterStart}{getFieldMetadataParameters.ContainerName}{delimiterEnd}"
+                    ? sourceInfoMetadata?.CombineQualifiers == true
+                        ? getFieldMetadataParameters.ContainerName
+                        : $"{delimiterStart}{getFieldMetadataParameters.ContainerName}{delimiterEnd}"
                     : string.Empty;
 
                 if (!string.IsNullOrWhiteSpace(getFieldMetadataParameters.OwnerName))
