@@ -176,16 +176,16 @@ namespace Garvovex.Connectors.Odbc.Services
                             // Backslashes are doubled before quotes so the quote escaping is not
                             // undone. For example, a\b'c becomes a\\b''c inside the literal.
                             var escapedWarehouse = warehouse.Replace("\\", "\\\\").Replace("'", "''");
-                            var warehouseCommand = new OdbcCommand("SHOW WAREHOUSES LIKE '" + escapedWarehouse + "'", connection);
-
-                            var idReader = warehouseCommand.ExecuteReader();
-
-                            // Any matching row counts as existing, so LIKE wildcards in the name
-                            // such as % can match a different warehouse.
-                            if (idReader != null && !idReader.HasRows)
+                            using (var warehouseCommand = new OdbcCommand("SHOW WAREHOUSES LIKE '" + escapedWarehouse + "'", connection))
+                            using (var idReader = warehouseCommand.ExecuteReader())
                             {
-                                throw new OdbcSourceException(LocalizableResources.OdbcErrorMessage,
-                                    string.Format(LocalizableResources.OdbcConnectorSourceConnection_Warehouse_doesnt_exist, warehouse));
+                                // Any matching row counts as existing, so LIKE wildcards in the name
+                                // such as % can match a different warehouse.
+                                if (idReader != null && !idReader.HasRows)
+                                {
+                                    throw new OdbcSourceException(LocalizableResources.OdbcErrorMessage,
+                                        string.Format(LocalizableResources.OdbcConnectorSourceConnection_Warehouse_doesnt_exist, warehouse));
+                                }
                             }
                         }
 
