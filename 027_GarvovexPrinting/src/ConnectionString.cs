@@ -37,7 +37,9 @@ namespace Garvovex.Printing
         protected ConnectionString(string connectionString, bool checkValidity)
         {
             _builder.ConnectionString = connectionString;
-            _builder[ParameterNavigator] = GetNavigator(connectionString);
+            string lookedUpNavigator;
+            if (TryGet(ParameterNavigator, out lookedUpNavigator))
+                _builder[ParameterNavigator] = lookedUpNavigator.ToLower();
 
             if (checkValidity)
             {
