@@ -67,6 +67,8 @@ namespace Garvovex.Printing
 
             lock (this._syncTimeout)
             {             
+                // Drop an earlier registration of the same id so both indexes stay in step.
+                this.RemoveTimeout(requestId);
                 List<IContentRequest> reqs;
                 // Several requests may share the same deadline, so they are grouped in one list.
                 if (_timeoutToReqs.TryGetValue(absoluteTimeout, out reqs))
@@ -78,8 +80,7 @@ namespace Garvovex.Printing
                     _timeoutToReqs.Add(absoluteTimeout, new List<IContentRequest>(2) { request });
                 }
 
-                // The indexer overwrites an earlier entry with the same id, but the deadline list
-                // still holds the earlier request.
+                // Any earlier entry with the same id was removed above from both indexes.
                 this._reqToTimeoutAndHandler[requestId] = new Tuple<DateTime, IContentTimeoutHandler>(absoluteTimeout, responseHandler);
             }
         }
@@ -150,7 +151,14 @@ namespace Garvovex.Printing
                 var handler = timeoutAndHandler.Item2;
                 var reqHasTimedOut = timeoutAndHandler.Item1;
                 // Each expired request is reported once, since it has already left both indexes.
-                handler.OnTimeout(reqHasTimedOut);
+                try
+                {
+                    handler.OnTimeout(reqHasTimedOut);
+                }
+                catch (Exception)
+                {
+                    // A failing handler must not stop the remaining handlers or the polling loop.
+                }
             }
         }
     }
