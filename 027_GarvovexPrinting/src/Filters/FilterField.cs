@@ -167,8 +167,7 @@ namespace Garvovex.Printing.Filters
                 if (value == null)
                     throw new ArgumentException("One or more values are null", "values");
 
-                // Anything that is not a Value or String type, including Numeric, is treated as an
-                // evaluate value.
+                // Numeric, Value and String types are plain values; the rest are evaluate values.
                 if (value.IsValueType)
                     nonEvaluateValues.Add(value);
                 else

@@ -53,7 +53,7 @@ namespace Garvovex.Printing.Filters
         public FilterFieldValueType Type => _type;
 
         [JsonIgnore]
-        public bool IsValueType => _type == FilterFieldValueType.Value || _type == FilterFieldValueType.String;
+        public bool IsValueType => _type == FilterFieldValueType.Numeric || _type == FilterFieldValueType.Value || _type == FilterFieldValueType.String;
 
         [JsonIgnore]
         public bool IsEvaluateType => _type == FilterFieldValueType.Evaluate || _type == FilterFieldValueType.AdvancedSearch;
