@@ -26,6 +26,8 @@ namespace Garvovex.Printing.Trees
 
         public ContentNode NewRoot { get; private set; }
 
+        public bool RootRemoved { get; private set; }
+
         public bool ContinueVisit { get; private set; }
 
         public TreeVisitorResult<ContentNode> Visit(ContentNode node)
@@ -83,10 +85,13 @@ namespace Garvovex.Printing.Trees
                         .Where(n => !(n is null))
                         .Distinct()
                         .ToArray();
-                    // Empty output returns without replacing, so the reference stays in the tree
-                    // and the tree stays unresolved.
-                    if (newContentNodes.Length == 0)
+                    // Empty output under a parent removes the reference; at the root it empties
+                    // the tree, which the caller does through RootRemoved.
+                    if (newContentNodes.Length == 0 && refNode.Parent is null)
+                    {
+                        RootRemoved = true;
                         return new TreeVisitorResult<ContentNode>(false);
+                    }
                     foreach (var newNode in newContentNodes)
                         newNode.Filter = filter;
 

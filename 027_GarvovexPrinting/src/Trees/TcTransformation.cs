@@ -68,6 +68,7 @@ namespace Garvovex.Printing.Trees
             // The visitor cannot replace a node that has no parent, so a new root is reported back
             // and assigned here.
             if (visitor.NewRoot != null) ContentTree.Root = visitor.NewRoot;
+            else if (visitor.RootRemoved) ContentTree.Root = null;
             return visitor.Requests;
         }
 
