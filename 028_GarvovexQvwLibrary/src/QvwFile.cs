@@ -470,7 +470,7 @@ namespace Garvovex.QvwLibrary
         {
             if (m_Layout == null)
             {
-                m_Layout = new QvwAppLayout(m_AllProperties);
+                m_Layout = new QvwAppLayout(AllProperties);
             }
             return m_Layout;
         }
