@@ -12,6 +12,8 @@ namespace Garvovex.Connectors.SFDC.Core
     {
         private Stream _source;
         private bool _isFinished;
+        private bool _isDisposed;
+        private Exception _error;
         private object syncObject = new object();
         private int availableData;
         /// <summary>
@@ -37,7 +39,18 @@ namespace Garvovex.Connectors.SFDC.Core
 
                     lock (syncObject)
                     {
-                        readed = _source.Read(_tempBuffer, 0, _tempBuffer.Length);
+                        if (_isDisposed)
+                            break;
+                        try
+                        {
+                            readed = _source.Read(_tempBuffer, 0, _tempBuffer.Length);
+                        }
+                        catch (Exception ex)
+                        {
+                            _error = ex;
+                            _isFinished = true;
+                            break;
+                        }
                         dataOverflowBuffer = (availableData + readed) > _buffer.Length;
                     }
                     // Polls every 100 ms until the consumer frees room. With 9.5 MiB unread, a 1
@@ -47,12 +60,14 @@ namespace Garvovex.Connectors.SFDC.Core
                         Thread.Sleep(100);
                         lock (syncObject)
                         {
-                            dataOverflowBuffer = (availableData + readed) > _buffer.Length;
+                            dataOverflowBuffer = !_isDisposed && (availableData + readed) > _buffer.Length;
                         }
                     }
 
                     lock (syncObject)
                     {
+                        if (_isDisposed)
+                            break;
                         Array.Copy(_tempBuffer, 0, _buffer, availableData, readed);
 
                         // A zero-byte read from the source means end of stream. Only then does
@@ -151,6 +166,9 @@ namespace Garvovex.Connectors.SFDC.Core
 
             lock (syncObject)
             {
+                if (availableData == 0 && _error != null)
+                    throw new IOException("Reading the source stream failed.", _error);
+
                 // The unread data always starts at index 0. With 3000 bytes held and count 1000,
                 // this returns 1000 and moves the other 2000 bytes to the front.
                 int readed = count > availableData ? availableData : count;
@@ -165,6 +183,14 @@ namespace Garvovex.Connectors.SFDC.Core
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                lock (syncObject)
+                {
+                    _isDisposed = true;
+                    _source.Dispose();
+                }
+            }
             base.Dispose(disposing);
         }
     }
