@@ -164,6 +164,10 @@ namespace Garvovex.Connectors.SFDC.Core.Flattenizer
                         loadStatement += string.Format(", \n\t{0} AS {1}Key \nRESIDENT SalesforceConnectorMaster  WHERE NOT IsNull([{0}]);", foreingKeyName, this.FullName);
                     }
                 }
+                else if (generateLoadStatement)
+                {
+                    loadStatement += " \nRESIDENT SalesforceConnectorMaster;";
+                }
             });
             NestedArrays.ForEach(x =>
             {
@@ -193,6 +197,10 @@ namespace Garvovex.Connectors.SFDC.Core.Flattenizer
                             loadStatement += string.Format(", \n\t{0} AS {1}Key \nRESIDENT SalesforceConnectorMaster WHERE NOT IsNull([{0}]);", foreingKeyName, this.FullName);
                         }
                     }
+                    else if (generateLoadStatement)
+                    {
+                        loadStatement += " \nRESIDENT SalesforceConnectorMaster;";
+                    }
                 });
                 nestedArrayRows.ForEach(nar => {
                     localRows.Add(nar);
@@ -211,9 +219,9 @@ namespace Garvovex.Connectors.SFDC.Core.Flattenizer
                 if (withAlias.Any())
                 {
                     loadStatement += string.Join(", \n\t", withAlias);
-                    // localRows always holds at least row 0, so this comma is always added once
-                    // fields exist.
-                    if (localRows.Count > 0)
+                    // localRows always holds at least row 0, so this comma is added once fields
+                    // exist and a key column follows.
+                    if (localRows.Count > 0 && _relationStrategy == RelationStrategy.Key)
                     {
                         loadStatement += $", ";
                     }
