@@ -109,7 +109,7 @@ namespace Garvovex.Connectors.SFDC.Core
             {
                 // The bypass list is separated by "|", for example "a.com|b.com" gives two
                 // entries.
-                webProxy.BypassList = Bypass.Split('|');
+                webProxy.BypassList = Bypass.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
             }
 
             return webProxy;
