@@ -150,9 +150,8 @@ namespace Garvovex.Connectors.SFDC.Core
             request.Headers.Add("SOAPAction", "\"\"");
             if (_connectionProperties.Authenticator == AuthenticationMode.OAuth)
             {
-                // This sends the stored encrypted token as written, while the OAuth session header
-                // elsewhere uses the decrypted one.
-                request.Headers.Add("Authorization", "Bearer " + _connectionProperties.OAuthEncryptedAccessToken);
+                // This sends the decrypted token, as the OAuth session header elsewhere does.
+                request.Headers.Add("Authorization", "Bearer " + _oauthService.DecryptToken(_connectionProperties.OAuthEncryptedAccessToken));
             }
             request.ContentLength = bytes.Length;
             int secondsTimeout = Timeout;
