@@ -25,8 +25,15 @@ namespace Garvovex.Connectors.SFDC
             {
                 this.Url = properties.Url;
                 List<string> urls = this.Url.Split(new[] { "/" }, StringSplitOptions.RemoveEmptyEntries).ToList();
-                properties.SFDCEnvironment = "login" == urls[1].Split('.')[0] ? SFDCEnvironment.Production : SFDCEnvironment.Sandbox;
-                properties.ApiVersion = urls[5];
+                if (urls.Count > 1)
+                {
+                    properties.SFDCEnvironment = "login" == urls[1].Split('.')[0] ? SFDCEnvironment.Production : SFDCEnvironment.Sandbox;
+                }
+
+                if (urls.Count > 5)
+                {
+                    properties.ApiVersion = urls[5];
+                }
             }
         }
 
