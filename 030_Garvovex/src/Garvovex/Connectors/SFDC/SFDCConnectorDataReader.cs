@@ -993,7 +993,8 @@ namespace Garvovex.Connectors.SFDC
             var qDr = new List<object>();
             for (var i = 0; i < row.Fields.Count; i++)
             {
-                var fieldType = this.sfdcSchema.Where(val => this.fieldsList[i] == val.Key).Select(val => val.Value);
+                var fieldName = this.fieldsList[i].Split('.').Last();
+                var fieldType = this.sfdcSchema.Where(val => fieldName == val.Key).Select(val => val.Value);
                 var objectTypeSrt = "string";
 
                 if (fieldType != null && fieldType.Any())
