@@ -88,7 +88,7 @@ namespace Garvovex.Connectors.SFDC.SOAPService
 			// afterwards.
 			_response.Close();
 
-			using (var decompressedContentStream = new StreamReader(ms))
+			using (var decompressedContentStream = new StreamReader(ms, System.Text.Encoding.UTF8, true, 1024, true))
 			{
 				ms.Seek(0, SeekOrigin.Begin);
 				Content = decompressedContentStream.ReadToEnd();
