@@ -82,12 +82,13 @@ namespace Garvovex.Connectors.SFDC.Utilities
             var queryTail = string.Empty;
 
             // seek for the WHERE clause
-            if (queryUpper.Contains(" WHERE "))
+            var whereIndex = IndexOfOutsideParentheses(queryUpper, " WHERE ");
+            if (whereIndex >= 0)
             {
-                // Everything after the first " WHERE " becomes the filter, including any ORDER BY
+                // Everything after the first top-level " WHERE " becomes the filter, including any ORDER BY
                 // or LIMIT after it, and the query keeps only the part before it.
-                whereClause = query.Substring(queryUpper.IndexOf(" WHERE ", StringComparison.Ordinal) + " WHERE ".Length);
-                query = query.Substring(0, queryUpper.IndexOf(" WHERE ", StringComparison.Ordinal));
+                whereClause = query.Substring(whereIndex + " WHERE ".Length);
+                query = query.Substring(0, whereIndex);
                 // Upper-cased again so later index searches line up with the shortened query.
                 queryUpper = query.ToUpper();
 
@@ -126,12 +127,11 @@ namespace Garvovex.Connectors.SFDC.Utilities
 
             if (fields.Contains("("))
             {
-                // The span runs from the first '(' to the last ')', so all subqueries and the
-                // commas between them are cut out as one piece.
+                // The span runs from the first '(' to the last ')' and holds every subquery.
                 var fieldsStartIndex = fields.IndexOf("(", StringComparison.Ordinal);
                 var fieldsEndIndex = fields.LastIndexOf(")", StringComparison.Ordinal);
 
-                var fieldsWithoutSubQueries = fields.Remove(fieldsStartIndex, fieldsEndIndex - fieldsStartIndex + 1);
+                var fieldsWithoutSubQueries = fields;
                 var stringWithSubQueries = fields.Substring(fieldsStartIndex, fieldsEndIndex - fieldsStartIndex + 1);
 
 
@@ -173,9 +173,11 @@ namespace Garvovex.Connectors.SFDC.Utilities
                     position++;
                 });
 
-                // Cutting out the subqueries leaves separators at the edges. Trimming commas turns
-                // "Id, Name, " into "Id, Name".
-                fields = fieldsWithoutSubQueries.Trim().Trim(',');
+                // Cutting out the subqueries leaves empty separators. Dropping empty entries turns
+                // "Id, , Name, " into "Id, Name".
+                foreach (var s in subQueries)
+                    fieldsWithoutSubQueries = fieldsWithoutSubQueries.Remove(fieldsWithoutSubQueries.IndexOf("(" + s + ")", StringComparison.Ordinal), s.Length + 2);
+                fields = string.Join(",", fieldsWithoutSubQueries.Split(',').Where(f => f.Trim().Length > 0).ToArray());
 
 
                 // the subQueries collection contains the raw subquery strings, the fields string contains the fields
@@ -197,6 +199,18 @@ namespace Garvovex.Connectors.SFDC.Utilities
 
             return result;
 		}
+
+        private static int IndexOfOutsideParentheses(string text, string value)
+        {
+            var depth = 0;
+            for (var i = 0; i < text.Length; i++)
+            {
+                if (text[i] == '(') depth++;
+                else if (text[i] == ')') depth--;
+                else if (depth == 0 && string.CompareOrdinal(text, i, value, 0, value.Length) == 0) return i;
+            }
+            return -1;
+        }
 
 
     }
