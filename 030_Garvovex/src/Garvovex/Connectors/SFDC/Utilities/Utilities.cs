@@ -126,12 +126,12 @@ namespace Garvovex.Connectors.SFDC.Utilities
 				.ForEach(x =>
 					{
 						var obj1 = dr.AddNestedObject(x.Key);
+						var desc = new List<string>();
+						DescribeSObjectResult relatedToObject = null;
 						x.ToList().ForEach(field =>
 							{
-								var desc = new List<string>();
 								// child to parent lookup - actually discover the field inside using the describeObject method
 								var relatedTo = objDescription.fields.FirstOrDefault(of => of.relationshipName != null && of.relationshipName.ToLower() == x.Key.ToLower());
-                                DescribeSObjectResult relatedToObject;
 								if (relatedTo != null)
 								{
                                     // Only the first reference target of the lookup is described.
@@ -140,8 +140,8 @@ namespace Garvovex.Connectors.SFDC.Utilities
                                     if (field.fullName.Split('.').Length > 2)
                                     {
                                         // "Parent.Owner.Name" passes "Owner.Name" to the next
-                                        // level, which adds its nested object to the same
-                                        // top-level record.
+                                        // level, which adds its nested object under this
+                                        // relationship's object.
                                         desc.Add(field.fullName.Substring(field.fullName.IndexOf(".", StringComparison.Ordinal) + 1));
                                     }
                                     else
@@ -167,13 +167,13 @@ namespace Garvovex.Connectors.SFDC.Utilities
 									throw new Exception(string.Format(LocalizationResources.Utilities_DataRecordFromParcerResult_Field__0__not_found_in_the_object__1_, x.Key, objDescription.name));
 								}
 
-								if (desc.Count > 0)
-								{
-									// recursively call this method until there s nothing to get from this path - objDescription is the new level sObject - a result of a relation
-									DiscoverChildToParentFields(helper, desc, relatedToObject, dr, null);
-								}
 
 							});
+						if (desc.Count > 0)
+						{
+							// recursively call this method until there s nothing to get from this path - objDescription is the new level sObject - a result of a relation
+							DiscoverChildToParentFields(helper, desc, relatedToObject, obj1, null);
+						}
 					});
 
         }
