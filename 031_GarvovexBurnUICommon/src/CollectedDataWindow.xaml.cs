@@ -66,7 +66,7 @@ namespace Garvovex.Burn.UI.Common
         {
             // The RTF file must exist at this path when the view model is assigned; a missing file
             // throws here from the setter.
-            using (System.IO.FileStream fs = System.IO.File.Open(ViewModel.CollectedDataExplanationRtfPath, System.IO.FileMode.Open))
+            using (System.IO.FileStream fs = System.IO.File.Open(ViewModel.CollectedDataExplanationRtfPath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
             {
                 RichTextBox.Selection.Load(fs, DataFormats.Rtf);
             }
