@@ -58,7 +58,7 @@ namespace Garvovex.Burn.UI
 			// CommandLineHelpPath is missing or unreadable, before the window is shown.
 			if (messageWindowArgs.IsCommandLineHelp)
 			{
-				using (Stream fileStream = File.Open(messageWindowArgs.CommandLineHelpPath, FileMode.Open))
+				using (Stream fileStream = File.Open(messageWindowArgs.CommandLineHelpPath, FileMode.Open, FileAccess.Read))
 				{
 					// Loading into the current selection inserts the RTF at the caret rather than
 					// clearing existing content first.
