@@ -293,6 +293,7 @@ namespace Garvovex.Burn.UI.Common.Logic
             {
                 _innerButton.Click += (s, e) =>
                 {
+                    e.Handled = true;
                     this.OnClick();
                 };
             }
