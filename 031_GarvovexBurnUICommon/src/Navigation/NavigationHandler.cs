@@ -161,6 +161,8 @@ namespace Garvovex.Burn.UI.Common.Navigation
             // Navigating back is silently skipped when there is no history.
             if (_navigationService.CanGoBack)
             {
+                // The outgoing page is remembered so the Navigated handler cleans up the page left.
+                _currentPage = _navigationService.Content as Page;
                 _navigationService.GoBack();
             }
         }
