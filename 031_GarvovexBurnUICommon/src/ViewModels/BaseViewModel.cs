@@ -10,7 +10,7 @@ namespace Garvovex.Burn.UI.Common.ViewModels
     /// Stores bindable property values by property name in a dictionary and raises PropertyChanged
     /// only when a value really changes.
     /// </summary>
-    public class BaseViewModel
+    public class BaseViewModel : INotifyPropertyChanged
     {
         protected IUiConfig _configuration;
 
