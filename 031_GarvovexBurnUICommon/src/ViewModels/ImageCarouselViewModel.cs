@@ -73,9 +73,9 @@ namespace Garvovex.Burn.UI.Common.ViewModels
 
         private void OpenLink()
         {
-            // Only http and https links are opened in the default browser; a null LinkUri on the
-            // current item throws here.
-            if (CurrentItem != null && CurrentItem.LinkUri.Scheme.ToLower().StartsWith("http"))
+            // Only http and https links are opened in the default browser; an item without a
+            // LinkUri opens nothing.
+            if (CurrentItem != null && CurrentItem.LinkUri != null && CurrentItem.LinkUri.Scheme.ToLower().StartsWith("http"))
             {
                 Process.Start(CurrentItem.LinkUri.ToString());
             }
