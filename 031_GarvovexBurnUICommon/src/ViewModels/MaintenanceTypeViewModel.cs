@@ -120,9 +120,9 @@ namespace Garvovex.Burn.UI.Common.ViewModels
             _resourceHandler = FlowTools.ResourceHandler;
             ModifyLargeContent = _resourceHandler.GetStringResource("MAINTENANCETYPE_VIEW_MODIFY_BUTTON_CONTENT");
             RepairLargeContent = _resourceHandler.GetStringResource("MAINTENANCETYPE_VIEW_REPAIR_BUTTON_CONTENT");
-            // Configuration is dereferenced here before the null check below, so this line needs a
-            // non-null MaintenanceTypeUIConfiguration with a ProductConfig.
-            UninstallLargeContent = string.Format(_resourceHandler.GetStringResource("MAINTENANCETYPE_VIEW_UNINSTALL_BUTTON_CONTENT"), Configuration.ProductConfig.ProductName);
+            // Without a configuration the product name in this text is left empty; a configured
+            // MaintenanceTypeUIConfiguration needs a ProductConfig.
+            UninstallLargeContent = string.Format(_resourceHandler.GetStringResource("MAINTENANCETYPE_VIEW_UNINSTALL_BUTTON_CONTENT"), Configuration?.ProductConfig.ProductName);
             
             // With no configuration the visibility, enabled state, title and button titles all
             // stay at their defaults.
