@@ -272,20 +272,23 @@ namespace Garvovex.Burn.UI.Common.ViewModels
             InstallExtensionBundlesHelpText = ResourceHandler.GetStringResource("INSTALL_EXTENSION_BUNDLES_HELP_TEXT");
             IsInstallExtensionBundlesVisible = Configuration.InstallExtensionBundlesIsVisible;
             // Triggers the master setter, which overwrites InstallDashboardBundle and
-            // InstallVisualizationBundle in the configuration before they are read below.
+            // InstallVisualizationBundle in the configuration, so the saved values are kept first.
+            // With neither bundle saved (the defaults of a first install) both follow the master.
+            var hasSavedBundle = Configuration.InstallDashboardBundle || Configuration.InstallVisualizationBundle;
+            var savedDashboardBundle = hasSavedBundle ? Configuration.InstallDashboardBundle : Configuration.InstallExtensionBundles;
+            var savedVisualizationBundle = hasSavedBundle ? Configuration.InstallVisualizationBundle : Configuration.InstallExtensionBundles;
             InstallExtensionBundlesChecked = Configuration.InstallExtensionBundles;
 
             InstallDashboardBundleCheckBoxText = ResourceHandler.GetStringResource("INSTALL_DASHBOARD_BUNDLE_TEXT");
             IsInstallDashboardBundleVisible = Configuration.InstallDashboardBundleIsVisible;
             IsInstallDashboardBundleEnabled = Configuration.InstallDashboardBundleIsEnabled;
-            // Because of the master setter above, this reads the value it just forced, not the one
-            // originally configured.
-            InstallDashboardBundleChecked = Configuration.InstallDashboardBundle;
+            // Uses the value kept before the master setter ran, i.e. the one originally configured.
+            InstallDashboardBundleChecked = savedDashboardBundle;
 
             InstallVisualizationBundleCheckBoxText = ResourceHandler.GetStringResource("INSTALL_VISUALIZATION_BUNDLE_TEXT");
             IsInstallVisualizationBundleVisible = Configuration.InstallVisualizationBundleIsVisible;
             IsInstallVisualizationBundleEnabled = Configuration.InstallVisualizationBundleIsEnabled;
-            InstallVisualizationBundleChecked = Configuration.InstallVisualizationBundle;
+            InstallVisualizationBundleChecked = savedVisualizationBundle;
         }
     }
 }
