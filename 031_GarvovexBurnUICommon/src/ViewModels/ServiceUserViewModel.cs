@@ -263,8 +263,9 @@ namespace Garvovex.Burn.UI.Common.ViewModels
             // as a user edit and keeps the loaded validation message.
             _usernameHasChanged = false;
             
-            // A saved user name wins; otherwise the example text is shown as a prompt.
-            UserNameTextBoxText = string.IsNullOrEmpty(Configuration.UserName) == false ? Configuration.UserName : DefaultUserName;
+            // A saved user name wins, then the raw text kept while "use user name" is unchecked;
+            // otherwise the example text is shown as a prompt.
+            UserNameTextBoxText = string.IsNullOrEmpty(Configuration.UserName) == false ? Configuration.UserName : !Configuration.UseUsername && string.IsNullOrEmpty(Configuration.UserNameTextBoxText) == false ? Configuration.UserNameTextBoxText : DefaultUserName;
             // With an existing installation the account is fixed, so the box and checkbox are
             // disabled and the example-text check in DisableEnableNextButton no longer applies.
             UserNameTextBoxIsEnabled = Configuration.InstallationExists == false;
