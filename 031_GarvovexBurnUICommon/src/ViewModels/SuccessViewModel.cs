@@ -84,11 +84,16 @@ namespace Garvovex.Burn.UI.Common.ViewModels
 
             var serviceViewModels = Config.ProgressResults.ServiceInformation.Select(CreateServiceStartupResultViewModel);
 
+            if (ServiceStartupResultViewModels == null)
+            {
+                ServiceStartupResultViewModels = new ObservableCollection<ServiceStartupResultViewModel>();
+            }
+
             // Rows are ordered by the localized state text, so the grouping of started and failed
             // services follows the alphabet of the current language, not a fixed rule.
             foreach (var serviceViewModel in serviceViewModels.OrderBy(s => s.ServiceState))
             {
-                // Adds to the existing collection, which must already be created; running this
+                // Adds to the collection, created above when missing; running this
                 // twice would list every service twice.
                 ServiceStartupResultViewModels.Add(serviceViewModel);
             }
