@@ -118,9 +118,16 @@ namespace Garvovex.Burn.UI.Common.ViewModels
             CustomInstallCommand = new RelayCommand(() => ButtonPressed(ButtonEnum.Custom));
             QuickKeyboardFocusCommand = new RelayCommand(() => _keyboardFocusButton = ButtonEnum.Quick);
             CustomKeyboardFocusCommand = new RelayCommand(() => _keyboardFocusButton = ButtonEnum.Custom);
-            // Enter navigates directly without DisableButtons, unlike a mouse press, and goes
-            // wherever keyboard focus last landed.
-            EnterKeyPressedCommand = new RelayCommand(() => MessageHelper.RaiseNavigateTo(_keyboardFocusButton));
+            // Enter acts like a press of whichever button keyboard focus last landed on, unless
+            // that button is configured as disabled.
+            EnterKeyPressedCommand = new RelayCommand(() =>
+            {
+                VisibilityEnum? focusedVisibility = _keyboardFocusButton == ButtonEnum.Quick
+                    ? Configuration?.QuickInstallVisibility
+                    : Configuration?.CustomInstallVisibility;
+                if (focusedVisibility != VisibilityEnum.Disabled)
+                    ButtonPressed(_keyboardFocusButton);
+            });
 
             if (Configuration == null)
                 return;
