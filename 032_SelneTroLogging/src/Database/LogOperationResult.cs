@@ -32,7 +32,7 @@ namespace SelneTro.Logging.Database
     public LogOperationResult(LogOperationResult src)
     {
       _resultCode = (int)src.ResultCode;
-      _messages = new List<string>(src._messages);
+      _messages = src._messages != null ? new List<string>(src._messages) : null;
     }
 
     public LogOperationResult(LogResultCode resultCode)
@@ -118,9 +118,8 @@ namespace SelneTro.Logging.Database
 
     public override int GetHashCode()
     {
-      // The hash includes the identity of the list even though Equals ignores messages, so two
-      // equal results can produce different hashes.
-      return _messages != null ? ResultCode.GetHashCode() ^ _messages.GetHashCode() : ResultCode.GetHashCode();
+      // The hash uses only the result code, matching Equals, which ignores messages.
+      return ResultCode.GetHashCode();
     }
 
     public static bool operator ==(LogOperationResult a, LogOperationResult b)
@@ -140,14 +139,14 @@ namespace SelneTro.Logging.Database
 
     public static bool operator !=(LogOperationResult a, LogOperationResult b)
     {
-      // This inner comparison calls the overloaded != again, so it recurses through the operator
-      // and does not compare references.
-      if (a == null)
+      // These comparisons cast to object, so they compare references and do not call the
+      // overloaded operators.
+      if ((object)a == null)
       {
-        return b != null;
+        return (object)b != null;
       }
 
-      if (b == null)
+      if ((object)b == null)
       {
         return true;
       }
