@@ -44,7 +44,8 @@ namespace Bootstrapper.Application.Common
 
         public void CollectUpgradeConditionsFromBundle(List<UpgradeCondition> upgradeConditions)
         {
-            var doc = new XmlTextReader(_bundleFileName);
+            using (var doc = new XmlTextReader(_bundleFileName))
+            {
             // With no resolver, external entities and DTDs in the bundle file are not fetched.
             doc.XmlResolver = null;
             while (doc.ReadToFollowing("UpgradeConditions"))
@@ -88,12 +89,14 @@ namespace Bootstrapper.Application.Common
                     upgradeConditions.Add(upgradeCondition);                    
                 }
             }            
+            }
         }
 
         public void CollectInstallConditionsFromBundle(Dictionary<string, IInstallCondition> installConditions)
         {
 
-            var doc = new XmlTextReader(_bundleFileName);            
+            using (var doc = new XmlTextReader(_bundleFileName))
+            {
             doc.XmlResolver = null;
             while (doc.ReadToFollowing("InstallConditions"))
             {
@@ -159,6 +162,7 @@ namespace Bootstrapper.Application.Common
                     }
                 }
             }
+            }
         }
 
         public void CollectFeatureSetsFromBundle(Dictionary<string, IFeatureSet> featureSets, string bundleTempDirectory,
@@ -166,7 +170,8 @@ namespace Bootstrapper.Application.Common
         {
             try
             {
-                var xmlDocument = new XmlTextReader(_bundleFileName);
+                using (var xmlDocument = new XmlTextReader(_bundleFileName))
+                {
                 xmlDocument.XmlResolver = null;
 
                 // Unlike the other collectors, this searches FeatureSet elements anywhere in the
@@ -218,6 +223,7 @@ namespace Bootstrapper.Application.Common
                     // The feature set is added before its children are read, so a failure while
                     // reading features leaves it in the dictionary without children.
                     GetSubFeaturesFromBundle(featureSet, xmlDocument.ReadSubtree());
+                }
                 }
             }
             catch (ArgumentException parameterException)
