@@ -100,9 +100,17 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
             LocalStorageKeyboardFocusCommand = new RelayCommand(() => _keyboardFocusButton = ButtonEnum.LocalStorage);
             SharedPersistenceKeyboardFocusCommand = new RelayCommand(() => _keyboardFocusButton = ButtonEnum.SharedPersistence);
 
-            // Enter navigates to whichever option last took keyboard focus, so the two focus
-            // commands must fire as focus moves for Enter to match what the user sees.
-            EnterKeyPressedCommand = new RelayCommand(() => MessageHelper.RaiseNavigateTo(_keyboardFocusButton));
+            // Enter acts like a press of whichever option last took keyboard focus, unless that
+            // option is configured as disabled, so the two focus commands must fire as focus moves
+            // for Enter to match what the user sees.
+            EnterKeyPressedCommand = new RelayCommand(() =>
+            {
+                VisibilityEnum? focusedVisibility = _keyboardFocusButton == ButtonEnum.LocalStorage
+                    ? Configuration?.LocalStorageVisibility
+                    : Configuration?.SharedPersistenceVisibility;
+                if (focusedVisibility != VisibilityEnum.Disabled)
+                    ButtonPressed(_keyboardFocusButton);
+            });
 
             // Commands are created before this check so the view still has working bindings when
             // no storage mode configuration was passed in.
