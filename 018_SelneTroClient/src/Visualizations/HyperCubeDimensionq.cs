@@ -16,14 +16,14 @@ namespace SelneTro.Client.Visualizations
 		public string OthersLabel { get => Get<string>("othersLabel"); set => Set("othersLabel", value); }
 
 		/// <summary>
-		/// The "Others" label is held as a string expression. cId gets a fresh generated id,
+		/// The "Others" label is held as a plain string. cId gets a fresh generated id,
 		/// replacing the empty placeholder.
 		/// </summary>
 		public HyperCubeDimensionq()
 		{
 			Set("autoSort", true);
 			Set("cId", "");
-			Set("othersLabel", new StringExpressionContainer("Others"));
+			Set("othersLabel", "Others");
 			Set("cId", ClientExtension.GetCid());
 		}
 	}

@@ -33,14 +33,14 @@ namespace SelneTro.Client.Visualizations
 
 		/// <summary>
 		/// Defaults show the title area and hide details. Title, subtitle and footnote hold empty
-		/// string expressions, not plain strings, though the properties are typed string.
+		/// strings, as the properties are typed string.
 		/// </summary>
 		public VisualizationBaseLayout()
 		{
 			Set("showTitles", true);
-			Set("title", new StringExpressionContainer(""));
-			Set("subtitle", new StringExpressionContainer(""));
-			Set("footnote", new StringExpressionContainer(""));
+			Set("title", "");
+			Set("subtitle", "");
+			Set("footnote", "");
 			Set("showDetails", false);
 		}
 	}
