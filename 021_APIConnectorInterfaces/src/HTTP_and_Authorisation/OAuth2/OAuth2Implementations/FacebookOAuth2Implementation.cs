@@ -203,7 +203,7 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2.OAuth2Implementat
                     url.Append("?grant_type=fb_exchange_token");
                     url.Append("&client_id=" + Helpers.Web.UrlEncode(_clientId));
                     url.Append("&client_secret=" + Helpers.Web.UrlEncode(_clientSecret));
-                    url.Append("&fb_exchange_token=" + accessToken);
+                    url.Append("&fb_exchange_token=" + Helpers.Web.UrlEncode(accessToken));
 
                     DateTime start = DateTime.Now;
                     string response = Helpers.Web.HttpWebRequestGet(url.ToString(), "application/json");
@@ -216,7 +216,7 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2.OAuth2Implementat
             }
 
             // This profile read is not recorded with the tracker, unlike the other remote calls.
-            FBNameResponse nameResponse = Helpers.Json.FromJson<FBNameResponse>(Helpers.Web.HttpWebRequestGet("https://graph.facebook.com/" + API_VERSION + "/me?fields=name&access_token=" + accessToken));
+            FBNameResponse nameResponse = Helpers.Json.FromJson<FBNameResponse>(Helpers.Web.HttpWebRequestGet("https://graph.facebook.com/" + API_VERSION + "/me?fields=name&access_token=" + Helpers.Web.UrlEncode(accessToken)));
 
             var oAuth2Token = new OAuth2Token
             {
