@@ -21,9 +21,8 @@ namespace APIConnectorInterfaces
 
             if (paramValue is string)
             {
-                // String values are quoted but not escaped, so a value containing a quote or a
-                // backslash gives invalid JSON.
-                return $"\"{paramKey}\":\"{paramValue}\"";
+                // String values are quoted, with any quote or backslash escaped.
+                return $"\"{paramKey}\":\"{((string)paramValue).Replace("\\", "\\\\").Replace("\"", "\\\"")}\"";
             }
 
             // Other types use ToString as they are. For example, true gives "True".
