@@ -18,8 +18,7 @@ namespace Garvovex.Printing.Util
         public TypeSwitch Default(Action<object> action) { _default = action; return this; }
 
         /// <summary>
-        /// A null argument throws on GetType; the default action runs after a matched case as well,
-        /// not only when none matched.
+        /// A null argument throws on GetType; the default action runs only when no case matched.
         /// </summary>
         public void Switch(object x)
         {
@@ -27,8 +26,7 @@ namespace Garvovex.Printing.Util
 
             if (_matches.ContainsKey(type))
                 _matches[x.GetType()].Invoke(x);
-
-            if (_default != null)
+            else if (_default != null)
                 _default.Invoke(x);
         }
     }
