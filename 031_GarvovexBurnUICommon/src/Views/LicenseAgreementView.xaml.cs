@@ -32,7 +32,7 @@ namespace Garvovex.Burn.UI.Common.Views
 		{
 			// Opens the file named by the view model each time the event fires; a missing file
 			// throws here.
-			using (FileStream fileStream = File.Open(ViewModel.LicenseAgreementPath, FileMode.Open))
+			using (FileStream fileStream = File.Open(ViewModel.LicenseAgreementPath, FileMode.Open, FileAccess.Read))
 			{
 				// Loading through the selection inserts the RTF at the caret rather than clearing
 				// earlier text.
