@@ -1,5 +1,15 @@
 using System;
 using System.Linq;
+using System.Data;
+using System.IO;
+using System.Text;
+using System.Xml.Linq;
+using APIConnectorEngine.Dalnebex.Connector_Services;
+using APIConnectorEngine.Dalnebex.WebServer;
+using APIConnectorInterfaces.HTTP_and_Authorisation.OAuth;
+using APIConnectorInterfaces.Implementations;
+using APIConnectorInterfaces.Interfaces;
+using APIConnectorInterfaces.Interfaces.Connector_Interfaces;
 using APIConnectorEngine.Dalnebex;
 using APIConnectorInterfaces;
 using APIConnectorInterfaces.Exceptions;
@@ -62,6 +72,52 @@ namespace APIConnectorEngine.Tests
             Assert.Equal("refresh-token", upgrading.Decrypt(older.Encrypt("refresh-token")));
             Assert.NotEqual(older.Encrypt("x"), older.Encrypt("x"));
             Assert.Throws<QwcException>(() => new AesEncryption("other:older-key-text").Decrypt(older.Encrypt("x")));
+        }
+
+        [Fact]
+        public void TableChunksAreWrittenAsValidJsonAndXml()
+        {
+            var rows = new DataTable();
+            rows.Columns.Add("first name");
+            rows.Rows.Add("Ann");
+            var empty = rows.Clone();
+
+            var json = new Response();
+            var writer = new WebTableWriter("c", "t", json, eResponseFormat.JSON, new NullLogger(), null);
+            foreach (var chunk in new[] { empty, rows, empty, rows }) writer.WriteTable(chunk);
+            writer.Finish();
+            Assert.Equal(2, Newtonsoft.Json.Linq.JArray.Parse(json.Text.ToString()).Count);
+
+            var xml = new Response();
+            writer = new WebTableWriter("c", "t", xml, eResponseFormat.XML, new NullLogger(), null);
+            writer.WriteTable(rows);
+            writer.Finish();
+            Assert.Equal("first name", System.Xml.XmlConvert.DecodeName(XDocument.Parse(xml.Text.ToString()).Root.Element("row").Elements().Single().Name.LocalName));
+        }
+
+        [Fact]
+        public void JsonWithoutTableAndTokenReplyWithExtExpiresInAreRead()
+        {
+            Assert.Equal(0, DataHelper.CreateDataHelperForTest().ConvertJsonToDataTable("{}", null).Rows.Count);
+            Assert.Equal("access_token=abc&expires_in=3600",
+                OAuthFlowHelper.ParseOAuth2AccessToken(new[] { "access_token=abc", "expires_in=3600", "ext_expires_in=3600" }, _ => { }));
+        }
+
+        private class Response : IWebRequestAndResponse
+        {
+            public readonly StringBuilder Text = new StringBuilder();
+            public void WriteString(string data) => Text.Append(data);
+            public void WriteData(byte[] data) => Text.Append(Encoding.UTF8.GetString(data));
+            public Stream GetResponseStream => null;
+            public void FlushAndCloseOutputStream() { }
+            public void AddCustomResponseHeader(string name, string val) { }
+            public string ContentType { get; set; }
+            public int StatusCode { get; set; }
+            public string Query => "";
+            public string UserHostAddress => "127.0.0.1";
+            public string Url => "";
+            public string UserAgent => "";
+            public int WriteCount => 0;
         }
     }
 }

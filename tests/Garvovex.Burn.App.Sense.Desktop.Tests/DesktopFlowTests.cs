@@ -16,11 +16,13 @@ using Garvovex.Burn.Common.Sense.Config.Bundle;
 using Garvovex.Burn.Common.Sense.Config.Dialog;
 using Garvovex.Burn.Common.Sense.Config.Flow;
 using Garvovex.Burn.Common.Sense.Config.Navigation;
+using Garvovex.Burn.Common.Sense.DataCollection;
 using Garvovex.Burn.Flow.Common;
 using Garvovex.Burn.Flow.Common.ActionFlows;
 using Garvovex.Burn.Flow.Common.ViewFlows;
 using Garvovex.Burn.Flow.Sense.Desktop;
 using Garvovex.Burn.Flow.Sense.Desktop.ViewFlows;
+using Garvovex.Burn.UI.Common.ViewModels;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using Xunit;
 
@@ -194,6 +196,39 @@ namespace Garvovex.Burn.App.Sense.Desktop.Tests
             Assert.Equal(new[] { "DASHBOARD", "DESKTOPSHORTCUT", "SKIPSTARTSERVICES", "VISUALIZATION" }, bools.Keys.OrderBy(x => x).ToArray());
             Assert.True(bools["DASHBOARD"]);
             Assert.False(bools["DESKTOPSHORTCUT"]);
+        }
+
+        [Fact]
+        public void ReadyToInstallPageKeepsTheBundlesAnUpgradeFoundAndChecksBothOnAFirstInstall()
+        {
+            // An upgrade over a setup that has only the dashboard bundle (ReadyToInstallDesktopFlow
+            // reads both flags from the registry and turns the master option on).
+            var upgrade = new ReadyToInstallUiConfig(_productConfig, null, _existingSetup)
+                { InstallExtensionBundles = true, InstallDashboardBundle = true, InstallVisualizationBundle = false };
+            var page = new ReadyToBeInstalledViewModel(_flowTools, _flowTools.MessageHelper);
+            page.InitializeViewModel(upgrade);
+
+            Assert.True(page.InstallDashboardBundleChecked);
+            Assert.False(page.InstallVisualizationBundleChecked);
+            Assert.False(upgrade.InstallVisualizationBundle);
+
+            // A first install keeps its defaults: the master option on, so both bundles are on.
+            var firstInstall = new ReadyToInstallUiConfig(_productConfig, null, _existingSetup);
+            new ReadyToBeInstalledViewModel(_flowTools, _flowTools.MessageHelper).InitializeViewModel(firstInstall);
+
+            Assert.True(firstInstall.InstallDashboardBundle);
+            Assert.True(firstInstall.InstallVisualizationBundle);
+        }
+
+        [Fact]
+        public void CollectedDataIsSentAsJsonWithPathsEscaped()
+        {
+            var collector = new DataCollector();
+            collector.RegisterPropertyValue("INSTALLDIR", @"C:\Apps\Sense", true);
+
+            var sent = Newtonsoft.Json.Linq.JObject.Parse(collector.GetAsJsonString());
+
+            Assert.Equal(@"C:\Apps\Sense", (string)sent["INSTALLDIR"]);
         }
 
         private class Displayer : Garvovex.Burn.Common.Interfaces.FlowHelpers.IViewDisplayer

@@ -8,8 +8,11 @@ using Garvovex.Connectors.Common;
 using Garvovex.Connectors.Common.Factories;
 using Garvovex.Connectors.Common.Metadata;
 using Garvovex.Connectors.Common.Services;
+using Garvovex.Connectors.Common.Source;
 using Garvovex.Connectors.DataMarket.DataContracts;
+using Garvovex.Connectors.DataMarket.JSON.Commands;
 using Garvovex.Connectors.DataMarket.Services;
+using Unity;
 using Xunit;
 
 namespace Garvovex.Connectors.DataMarket.Tests
@@ -48,6 +51,23 @@ namespace Garvovex.Connectors.DataMarket.Tests
                 IConnectionProperties properties = Assert.IsType<DataMarketConnectionProperties>(factory.CreateFromConnectionString(connectionString));
                 Assert.Equal("t1", properties.GetConnectionProperty("jwt").Value);
             }
+        }
+
+        /// <summary>A preview the API cannot answer fails; it is not an empty preview told as a success.</summary>
+        [Fact]
+        public void PreviewFailsWhenTheApiCannotBeReached()
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            Environment.SetEnvironmentVariable("GARVOVEX_DATAMARKET_API_URL", "http://127.0.0.1:" + port + "/");
+            var stream = typeof(Helpers).Assembly.GetManifestResourceStream("Garvovex.Connectors.DataMarket.ConnectorMetadata.xml");
+            var container = new UnityContainer();
+            container.RegisterInstance<ISourceConnection>(new DataMarketConnectorSourceConnection(null, null, new DataMarketConnectionProperties()));
+            var command = new GetPreviewDataCommand(new DataMarketConnectionPropertiesFactory(new ConnectorMetadataService(ConnectorMetadataFactory.Create(stream))),
+                new DefaultSourceConnectionFactory(container), new Helpers(new EnvironmentManager()));
+            Assert.Throws<Garvovex.Connectors.Parse.ParserException>(() => command.Execute("jwt=t1", null, null, new[] { "SELECT * FROM \"Population\"" }));
         }
 
         /// <summary>A load reads the rows of the API's CSV; one that ends without the end marker fails as cut short.</summary>

@@ -28,6 +28,18 @@ namespace Garvovex.Printing.Tests
         }
 
         [Fact]
+        public void NumericValuesMergeAsValuesNotEvaluates()
+        {
+            var merged = Filter.MergeFiltersValuesOnly(
+                Of(new FilterField("Year", Conn, false, new[] { new FilterFieldValue(2019), new FilterFieldValue(2020) })),
+                Of(new FilterField("Year", Conn, false, new[] { new FilterFieldValue(2020) })));
+
+            var year = merged.Fields.Single();
+            Assert.False(year.HasEvaluateValues);
+            Assert.Equal(new object[] { 2020.0 }, year.Values.Select(v => v.Value));
+        }
+
+        [Fact]
         public void EvaluateFilterSplitsMergingAndLaterOverrideWins()
         {
             var evaluate = Of(new FilterField("Sales", Conn, false, new[] { new FilterFieldValue(">5", FilterFieldValueType.Evaluate) }));

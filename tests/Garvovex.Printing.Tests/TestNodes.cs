@@ -24,6 +24,14 @@ namespace Garvovex.Printing.Tests
         }
     }
 
+    /// <summary>An offline template that yields no content, like a level with no values.</summary>
+    class EmptyTemplate : OfflineTemplateNode
+    {
+        public EmptyTemplate() : base(null) { }
+
+        public override IEnumerable<ContentNode> CreateContentNodes(TcTransformationContext ctx) => Enumerable.Empty<ContentNode>();
+    }
+
     class ImageTemplate : OnlineTemplateNode
     {
         public ImageTemplate() : base(null) { }

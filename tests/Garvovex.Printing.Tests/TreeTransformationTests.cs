@@ -15,7 +15,7 @@ namespace Garvovex.Printing.Tests
         {
             var builder = new ContainerBuilder();
             builder.RegisterModule<GarvovexPrintingModule>();
-            builder.RegisterType<LeafComposer>().Keyed<IComposer>(typeof(PageTemplate)).Keyed<IComposer>(typeof(ImageTemplate));
+            builder.RegisterType<LeafComposer>().Keyed<IComposer>(typeof(PageTemplate)).Keyed<IComposer>(typeof(ImageTemplate)).Keyed<IComposer>(typeof(EmptyTemplate));
             builder.RegisterType<MemoryCompositionService>().AsSelf().As<ICompositionService>().SingleInstance();
             builder.RegisterInstance(resolver).As<IContentResolver>();
             builder.RegisterType<TreeTransformationServiceImpl>().As<ITreeTransformationService>().SingleInstance();
@@ -50,6 +50,28 @@ namespace Garvovex.Printing.Tests
                     Assert.NotNull(r.AbsoluteTimeout);
                 });
                 Assert.True(report.ContentTree.IsResolved());
+            }
+        }
+
+        [Fact]
+        public void OfflineTemplateWithNoContentIsDroppedAndReportCompletes()
+        {
+            var resolver = new AnsweringResolver();
+            using (var container = Build(resolver))
+            {
+                resolver.Service.Process(Report(new PageTemplate(new EmptyTemplate(), new ImageTemplate())));
+                Assert.True(container.Resolve<MemoryCompositionService>().Output.Task.Wait(5000));
+                Assert.Equal(new byte[] { 1 }, container.Resolve<MemoryCompositionService>().Output.Task.Result);
+            }
+
+            resolver = new AnsweringResolver();
+            using (var container = Build(resolver))
+            {
+                var report = Report(new EmptyTemplate());
+                resolver.Service.Process(report);
+                Assert.True(container.Resolve<MemoryCompositionService>().Output.Task.Wait(5000));
+                Assert.Empty(container.Resolve<MemoryCompositionService>().Output.Task.Result);
+                Assert.Null(report.ContentTree.Root);
             }
         }
 

@@ -69,6 +69,18 @@ namespace QvOdbcConnectorPackage.Tests
             }
         }
 
+        /// <summary>Another app and session whose key sums up the same never get the first one's connection.</summary>
+        [Fact]
+        public void ConnectionCacheGivesAnotherSessionItsOwnConnection()
+        {
+            using (var cache = new ConnectionCacheService())
+            {
+                const string odbc = "driver={PostgreSQL Unicode};Server=h";
+                var connection = cache.GetConnection(odbc, "app1", "app2");
+                Assert.NotSame(connection, cache.GetConnection(odbc, "app2", "app1"));
+            }
+        }
+
         [Fact]
         public void DriverErrorsAreToldOnceWithTheirState()
         {

@@ -45,6 +45,12 @@ namespace SelneTro.Common.Tests
         }
 
         [Fact]
+        public void BareRootPathIsAnsweredNotFound()
+        {
+            Assert.Equal(HttpStatusCode.NotFound, Status("/api?xrfkey=abcdefgh12345678", "abcdefgh12345678"));
+        }
+
+        [Fact]
         public void ClientCallsRouteThroughServer()
         {
             var client = _host.Container.Resolve<IBaseRESTClientFactory>().Create(_host.BaseUri);

@@ -49,6 +49,17 @@ namespace SelneTro.Common.Tests
             Assert.NotEqual("the secret", Try(() => new EncryptedString(newKey("password two"), encrypted.Bytes).Decrypt()));
         }
 
+        [Fact]
+        public void KeysOfValidCipherNamesRoundTrip()
+        {
+            var utils = _host.Container.Resolve<SecretsUtilities>();
+            foreach (var name in new[] { "RC4", "DESEDE-168/CBC/PKCS7" })
+            {
+                var key = new CryptoKey(utils, new CipherAlgorithm(name));
+                Assert.Equal("the secret", key.Decrypt(key.Encrypt("the secret")));
+            }
+        }
+
         private static string Try(Func<string> decrypt)
         {
             try { return decrypt(); } catch (Exception) { return null; }

@@ -39,5 +39,30 @@ namespace SelneTro.Communication.Tests
             Assert.Equal(new[] { "s=1" }, headers.SetCookie);
             Assert.Throws<HttpHeaderParserException>(() => headers["Date"] = "not a date");
         }
+
+        [Fact]
+        public void DateHeaderParsesUnderACultureWithAnotherCalendar()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
+            try
+            {
+                var headers = new HttpResponseHeaders { ["Date"] = "Sun, 06 Nov 1994 08:49:37 GMT" };
+                Assert.Equal(new System.DateTime(1994, 11, 6, 8, 49, 37, System.DateTimeKind.Utc), headers.Date);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void RequestCookiesAreReadAndReplacedByTheirWholeName()
+        {
+            var headers = new HttpRequestHeaders { ["Cookie"] = "sid=1; id=2" };
+            Assert.Equal("2", headers.Cookies["id"]);
+            headers.Cookies["id"] = "3";
+            Assert.Equal("sid=1; id=3", headers["Cookie"]);
+        }
     }
 }

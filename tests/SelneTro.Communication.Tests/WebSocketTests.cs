@@ -84,6 +84,21 @@ namespace SelneTro.Communication.Tests
         }
     
         [Fact]
+        public void AMaskedCloseFrameCarriesItsCodeAndReasonMaskedFromTheFirstByte()
+        {
+            var frame = new Frame(WebSocketCloseCode.GoingAway, true, System.Text.Encoding.UTF8.GetBytes("bye"));
+            Frame.MaskPayload(frame);
+            var bytes = frame.FrameBytes;
+
+            // RFC 6455: the whole payload, close code included, is masked with the key from its first byte on.
+            var key = new[] { bytes[2], bytes[3], bytes[4], bytes[5] };
+            var data = new byte[bytes.Length - 6];
+            for (var i = 0; i < data.Length; i++)
+                data[i] = (byte)(bytes[6 + i] ^ key[i % 4]);
+            Assert.Equal(new byte[] { 0x03, 0xE9, (byte)'b', (byte)'y', (byte)'e' }, data);
+        }
+
+        [Fact]
         public void HandshakeWithTooManyHeaderLinesIsRefused()
         {
             var configuration = TestHost.PlainServerConfiguration();

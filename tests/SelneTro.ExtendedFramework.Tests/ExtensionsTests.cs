@@ -84,6 +84,15 @@ namespace SelneTro.ExtendedFramework.Tests
         }
 
         [Fact]
+        public void ElapsedWeeksAndMonths_CountTheBoundaryWhateverTheTimeOfDay()
+        {
+            // 3 March 2024 is a Sunday, the invariant culture's first day of the week.
+            var invariant = System.Globalization.DateTimeFormatInfo.InvariantInfo;
+            Assert.Equal(1, new DateTime(2024, 3, 2, 10, 0, 0).ElapsedWeeksTo(new DateTime(2024, 3, 3, 8, 0, 0), invariant));
+            Assert.Equal(1, new DateTime(2024, 1, 31, 10, 0, 0).ElapsedMonthsTo(new DateTime(2024, 2, 1, 8, 0, 0)));
+        }
+
+        [Fact]
         public void GetPrettyName_WritesGenericArguments()
         {
             Assert.Equal("Dictionary<String, List<Int32>>", typeof(Dictionary<string, List<int>>).GetPrettyName());

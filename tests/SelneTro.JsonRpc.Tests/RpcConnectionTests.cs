@@ -136,6 +136,20 @@ namespace SelneTro.JsonRpc.Tests
         }
 
         [Fact]
+        public async Task Dispose_WhileTheServerDoesNotUpgrade_FailsThePendingCall()
+        {
+            _peer.NeverUpgrade = true;
+            var connection = await ConnectAsync();
+            var pending = connection.SendAsync(new Request(1, "Slow"));
+            await Until(() => _peer.Upgrades.Count == 1);
+
+            connection.Dispose();
+
+            Assert.Same(pending, await Task.WhenAny(pending, Task.Delay(5000)));
+            await Assert.ThrowsAnyAsync<Exception>(() => pending);
+        }
+
+        [Fact]
         public async Task PushMessages_AreRaised_AndSessionNoticesCloseTheConnection()
         {
             using (var connection = await ConnectAsync())

@@ -27,6 +27,7 @@ namespace SelneTro.Net.Dns.Tests
         public int Port => ((IPEndPoint)_udp.Client.LocalEndPoint).Port;
         public ConcurrentQueue<string> Questions { get; } = new ConcurrentQueue<string>();
         public TimeSpan NotFoundDelay { get; set; }
+        public TimeSpan FoundDelay { get; set; }
 
         public void AddA(string name, string address) => _records[name + "/1"] = IPAddress.Parse(address);
         public void AddPtr(string address, string name) => _records[IPAddress.Parse(address).GetReverseLookupAddress() + "/12"] = name;
@@ -47,7 +48,7 @@ namespace SelneTro.Net.Dns.Tests
                 var answer = Answer(request.Buffer, out var found);
                 var _ = Task.Run(async () =>
                 {
-                    await Task.Delay(found ? TimeSpan.Zero : NotFoundDelay);
+                    await Task.Delay(found ? FoundDelay : NotFoundDelay);
                     await _udp.SendAsync(answer, answer.Length, request.RemoteEndPoint);
                 });
             }

@@ -93,6 +93,19 @@ namespace SelneTro.Net.Dns.Tests
         }
 
         [Fact]
+        public async Task GetHostEntryParallellAsync_SkipsAFasterLookupThatFindsNothing()
+        {
+            _responder.AddA("srv.corp.local", "10.0.0.5");
+            _responder.FoundDelay = TimeSpan.FromMilliseconds(500);
+            var dns = CreateDns();
+
+            var entry = await dns.GetHostEntryParallellAsync("srv");
+
+            Assert.Equal("srv.corp.local", entry.HostName);
+            Assert.Equal(IPAddress.Parse("10.0.0.5"), entry.AddressList.Single());
+        }
+
+        [Fact]
         public void GetHostNamesParallel_ReverseLooksUpLocalAddresses()
         {
             _responder.AddPtr("192.0.2.10", "host1.corp.local");
