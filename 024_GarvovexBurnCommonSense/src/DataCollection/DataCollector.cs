@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 using Garvovex.Burn.Common.Extensions;
 using Garvovex.Burn.Common.Interfaces;
 using Garvovex.Burn.Common.Sense.Constants;
+using Newtonsoft.Json;
 
 namespace Garvovex.Burn.Common.Sense.DataCollection
 {
@@ -41,41 +41,9 @@ namespace Garvovex.Burn.Common.Sense.DataCollection
 
         public string GetAsJsonString()
         {
-            var aString = string.Join(",", _installerData.Select(keyPair => '\"' + EscapeJson(keyPair.Key) + "\":\"" + EscapeJson(keyPair.Value) + '\"'));
+            var aString = string.Join(",", _installerData.Select(keyPair => JsonConvert.ToString(keyPair.Key) + ":" + JsonConvert.ToString(keyPair.Value ?? string.Empty)));
             // Wraps the pairs in braces. For example, two entries give {"a":"1","b":""}.
             return $"{'{'}{aString}{'}'}";
-        }
-
-        private static string EscapeJson(string value)
-        {
-            if (value == null)
-            {
-                return string.Empty;
-            }
-
-            var sb = new StringBuilder(value.Length);
-            foreach (var c in value)
-            {
-                switch (c)
-                {
-                    case '\"': sb.Append("\\\""); break;
-                    case '\\': sb.Append("\\\\"); break;
-                    case '\n': sb.Append("\\n"); break;
-                    case '\r': sb.Append("\\r"); break;
-                    case '\t': sb.Append("\\t"); break;
-                    default:
-                        if (c < ' ')
-                        {
-                            sb.Append("\\u").Append(((int)c).ToString("x4"));
-                        }
-                        else
-                        {
-                            sb.Append(c);
-                        }
-                        break;
-                }
-            }
-            return sb.ToString();
         }
     }
 }
