@@ -163,6 +163,11 @@ namespace SelneTro.Logging.log4net.Appender
         {
             try
             {
+                if (_dbConnection != null)
+                {
+                    _dbConnection.StateChange -= OnConnectionStateChange;
+                }
+
                 Disconnect();
             }
             catch (Exception ex)
