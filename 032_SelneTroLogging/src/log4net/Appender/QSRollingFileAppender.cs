@@ -77,9 +77,9 @@ namespace SelneTro.Logging.log4net.Appender
             // SetQWForFiles guarantees for this class and its subclasses.
             if (((CountingQuietTextWriter)this.QuietWriter).Count > _maxFileSize && IsNewTimestampSinceLastRollover(now, _lastRollOverTime))
             {
+                _lastRollOverTime = now;
                 if (RollByTime)
                 {
-                    _lastRollOverTime = now;
                     _nextRollByDateCheck = NextCheckDate(_lastRollOverTime, _maximumFileTime);
                 }
                 RollFile();
@@ -118,7 +118,7 @@ namespace SelneTro.Logging.log4net.Appender
                     // If the move fails, the error is reported and the file is reopened under its
                     // old name, so logging continues there.
                     RollFile(File, rolledFilePath);
-                    SafeOpenFile(File, false);
+                    SafeOpenFile(File, true);
                 }
             }
         }
