@@ -245,12 +245,15 @@ namespace SelneTro.Logging.log4net.Appender
             {
                 // After Dispose sets the flag, the loop still makes one pass, draining rows queued
                 // before shutdown.
-                while (!_disposed)
+                while (true)
                 {
                     // Wait for data.
                     try
                     {
-                        _triggerWrite.WaitOne();
+                        if (!_disposed)
+                        {
+                            _triggerWrite.WaitOne();
+                        }
                     }
                     catch (ThreadAbortException)
                     {
@@ -262,6 +265,7 @@ namespace SelneTro.Logging.log4net.Appender
                         // but is claimed to work anyway.
                     }
 
+                    bool stop = _disposed;
                     LogItem[] logItems;
                     lock (_logQueue)
                     {
@@ -287,6 +291,11 @@ namespace SelneTro.Logging.log4net.Appender
                                 LogLog.Error(_declaringType, "Logging failed.", e);
                             }
                         }
+                    }
+
+                    if (stop)
+                    {
+                        break;
                     }
                 }
             }
