@@ -23,8 +23,8 @@ namespace SelneTro.Logging.log4net.DateFormatter
             // The flag is stored inverted on purpose, so that the mismatch check in
             // GetUtcTimeOffset fires on this first call and fills in _timeOffset.
             _isDaylightSavingTime = !(todaysDate.IsDaylightSavingTime());
-            // The offset is computed once, here. FormatDate never recomputes it, so a
-            // daylight-saving change after construction is not reflected.
+            // The offset is computed here first. FormatDate recomputes it only when the
+            // daylight-saving state of the date being formatted differs from the stored one.
             _timeOffset = GetUtcTimeOffset(todaysDate);
         }
 
@@ -62,9 +62,9 @@ namespace SelneTro.Logging.log4net.DateFormatter
             }
 
             writer.Write(buffer);
-            // The offset is written as stored, whatever the date being formatted; dateToFormat
-            // does not affect it.
-            writer.Write(_timeOffset);
+            // The offset follows the daylight-saving state of the date being formatted, read as
+            // local time so that a date of another kind still gets a numeric offset.
+            writer.Write(GetUtcTimeOffset(DateTime.SpecifyKind(dateToFormat, DateTimeKind.Local)));
         }
 
         private string GetUtcTimeOffset(DateTime dateToFormat)
