@@ -27,9 +27,9 @@ namespace SelneTro.Logging.log4net.Layout.Pattern
             }
 
             string entry = null;
-            // The None part, or an event with no exception, falls back to the framework's own
+            // The Default part, or an event with no exception, falls back to the framework's own
             // exception string, which is null when the event carries no exception.
-            if (((loggingEvent.ExceptionObject != null) && (this._exceptionPart != ExceptionPart.None)))
+            if (((loggingEvent.ExceptionObject != null) && (this._exceptionPart != ExceptionPart.Default)))
             {
                 switch (this._exceptionPart)
                 {
