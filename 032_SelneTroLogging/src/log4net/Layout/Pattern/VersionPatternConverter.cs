@@ -16,9 +16,14 @@ namespace SelneTro.Logging.log4net.Layout.Pattern
                 throw new ArgumentNullException("writer");
             }
 
-            // GetEntryAssembly returns null when called from unmanaged hosts, which would throw
-            // here.
-            var entryAssembly = Assembly.GetEntryAssembly().GetName();
+            // GetEntryAssembly returns null when called from unmanaged hosts, in which case
+            // nothing is written.
+            var assembly = Assembly.GetEntryAssembly();
+            if (assembly == null)
+            {
+                return;
+            }
+            var entryAssembly = assembly.GetName();
             writer.Write(entryAssembly.Version);
         }
         #endregion
