@@ -71,9 +71,19 @@ namespace Garvovex.Burn.Common.Helpers
             try
             {
                 // The fourth whitespace-separated field is read as the address; a line with fewer
-                // fields throws, which the catch turns into false for the whole file.
-                return ranges.Select(x => x.Split(new char[0], StringSplitOptions.RemoveEmptyEntries)[3])
-                    .Any(x => RangeMatches(target, x));
+                // fields, or one that cannot be parsed, throws and is treated as not matching.
+                return ranges.Any(x =>
+                {
+                    try
+                    {
+                        return RangeMatches(target, x.Split(new char[0], StringSplitOptions.RemoveEmptyEntries)[3]);
+                    }
+                    catch
+                    {
+                        _logger.AppendToLog("Could not parse IP range");
+                        return false;
+                    }
+                });
             }
             catch
             {
