@@ -124,7 +124,7 @@ namespace Garvovex.Burn.Common.Prerequisite
 
             try
             {
-                mutex = Mutex.OpenExisting(@"Global\_MSIExecute", MutexRights.Synchronize);
+                mutex = Mutex.OpenExisting(@"Global\_MSIExecute", MutexRights.Synchronize | MutexRights.Modify);
                 gotMutex = mutex.WaitOne(500, false);
             }
             catch (WaitHandleCannotBeOpenedException)
