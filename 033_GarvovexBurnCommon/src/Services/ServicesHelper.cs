@@ -9,8 +9,8 @@ using Garvovex.Burn.Common.Interfaces;
 namespace Garvovex.Burn.Common.Services
 {
     /// <summary>
-    /// Wraps one Windows service by name; the ServiceController is created once and its cached
-    /// state is reused.
+    /// Wraps one Windows service by name; the ServiceController is created once and its status is
+    /// refreshed before each read.
     /// </summary>
     public class ServicesHelper : IServicesHelper
     {
@@ -65,6 +65,7 @@ namespace Garvovex.Burn.Common.Services
 
         public ServiceControllerStatus GetServiceControllerStatus()
         {
+            _serviceController.Refresh();
             return _serviceController.Status;
         }
 
@@ -84,7 +85,8 @@ namespace Garvovex.Burn.Common.Services
                 if (!ServiceController.GetServices().Any(x => x.ServiceName.Equals(_serviceName, StringComparison.InvariantCultureIgnoreCase)))
                     return ServiceStateEnum.None;
 
-                // Status is read from the cached controller and is not refreshed here.
+                // Status is refreshed on the controller before it is read.
+                _serviceController.Refresh();
                 switch (_serviceController.Status)
                 {
                     // Pending and paused states all count as Stopped; only Running is reported as
@@ -119,7 +121,8 @@ namespace Garvovex.Burn.Common.Services
         public void StartService()
         {
             // Starting an already running or starting service would throw, so those states are
-            // skipped. Status is cached and not refreshed.
+            // skipped. Status is refreshed first.
+            _serviceController.Refresh();
             if (_serviceController.Status == ServiceControllerStatus.Running || _serviceController.Status == ServiceControllerStatus.StartPending)
                 return;
 
@@ -137,7 +140,8 @@ namespace Garvovex.Burn.Common.Services
         public void StopService()
         {
             // Stop is skipped when the service is already stopped or stopping, which avoids an
-            // exception.
+            // exception. Status is refreshed first.
+            _serviceController.Refresh();
             if (_serviceController.Status == ServiceControllerStatus.Stopped || _serviceController.Status == ServiceControllerStatus.StopPending)
                 return;
 
