@@ -47,12 +47,17 @@ namespace Garvovex.Burn.Common.Validators
             // psql looks for its password file under %APPDATA%\postgresql on Windows, so the
             // credentials are written there for the -w run.
             var applicationData = Environment.GetEnvironmentVariable("APPDATA") + @"\postgresql";
+            var pgpassPath = applicationData + @"\pgpass.conf";
+            var folderExisted = Directory.Exists(applicationData);
+            var previousPgpass = File.Exists(pgpassPath) ? File.ReadAllBytes(pgpassPath) : null;
             
             Directory.CreateDirectory(applicationData);            
-            var streamWriter = File.CreateText(applicationData + @"\pgpass.conf");
+            try
+            {
+            var streamWriter = File.CreateText(pgpassPath);
             // Host, port, database, user and password are written in the pgpass field order, so
             // the port and user here must match the command-line arguments.
-            streamWriter.WriteLine("localhost:{0}:QSR:{1}:{2}", port, superUser, superPass);
+            streamWriter.WriteLine("localhost:{0}:QSR:{1}:{2}", port, superUser, (superPass ?? string.Empty).Replace(@"\", @"\\").Replace(":", @"\:"));
             streamWriter.Close();
             var stdOutput = new System.Collections.Generic.List<string>();
             var errorOutput = new System.Collections.Generic.List<string>();
@@ -91,9 +96,18 @@ namespace Garvovex.Burn.Common.Validators
                 exitCode = process.ExitCode;
             }
             
-            // Deletes the whole folder, not just the file, so the plaintext password does not stay
-            // on disk. This step is skipped if an exception is thrown earlier.
-            Directory.Delete(applicationData, recursive: true);
+            }
+            finally
+            {
+                // Restores any pgpass file the user had, or removes the one written here, so the
+                // plaintext password does not stay on disk. The folder is deleted only if it was created here.
+                if (previousPgpass != null)
+                    File.WriteAllBytes(pgpassPath, previousPgpass);
+                else if (folderExisted)
+                    File.Delete(pgpassPath);
+                else
+                    Directory.Delete(applicationData, recursive: true);
+            }
             // Only exit code 0 counts as a valid login; any connection or authentication failure
             // returns false.
             if(exitCode == 0)
