@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using Garvovex.Burn.Common.Interfaces;
 
@@ -111,7 +112,8 @@ namespace Garvovex.Burn.Common.Validators
                 return false;
             }
             IPAddress address = null;
-            return IPAddress.TryParse(ipAddress, out address);
+            return IPAddress.TryParse(ipAddress, out address) &&
+                   address.AddressFamily == AddressFamily.InterNetworkV6;
         }
 
         private bool HostnameFormatIsValid(string hostname)
