@@ -147,7 +147,7 @@ namespace Garvovex.Printing.Sense.Logging.Http
                     _auditSecurityLog.Info(
                         new AuditSecurityLogData(callContext,
                             restMethodAttribute.SecurityClassType,
-                            GetClientIpAddress(httpRequest).ToString(),
+                            Convert.ToString(GetClientIpAddress(httpRequest), CultureInfo.InvariantCulture),
                             objectIdStr,
                             objectName,
                             restMethodAttribute.Service,
