@@ -112,7 +112,7 @@ namespace GoogleDriveConnector
                 // from byte 1024 to the end.
                 if (fromBytes > 0)
                 {
-                    e.WebRequest.Headers.Add(string.Format("Range: bytes={0}-", fromBytes));
+                    e.WebRequest.AddRange(fromBytes);
                 }
             }
         }
