@@ -41,7 +41,7 @@ namespace GoogleDriveConnector.GoogleDriveUpload
 		// Upload location is created by calling InitiateChunkedUpload
 		// Then repeated calls to WriteByteRange, then call CompleteAndReturnFileId
 
-		private int _rangeEnd = 0;
+		private long _rangeEnd = 0;
 
 		// Number of MB for one chunk; the chunk size must be a multiple of 256 * 1024
 		public GoogleDriveHelper(string refreshToken, IOAuth2WithRefreshTokenAPIHelper oAuthHelper,
