@@ -119,7 +119,7 @@ namespace Garvovex.Connectors.WebPackage.QWC.Factories
                 connectorCfg.OAuth2AccessTokenCachingService = new OAuth2AccessTokenCachingService(prefix, cachingService, _tempStateEncryptor, qwcLogger);
 
                 //Storing anything for specific connectors and users
-                connectorCfg.GetConnectorAndUserScopedSerializationServiceCreator = (scope) => new CachingServicebackedSerialisationService(prefix, cachingService, qwcLogger);
+                connectorCfg.GetConnectorAndUserScopedSerializationServiceCreator = (scope) => new CachingServicebackedSerialisationService($"{prefix}_{scope}", cachingService, qwcLogger);
 
                 //Storing anything for specific connectors
                 connectorCfg.GetConnectorScopedSerializationServiceCreator = (scope) => new CachingServicebackedSerialisationService(connectorId, cachingService, qwcLogger);
