@@ -28,9 +28,8 @@ namespace Garvovex.Connectors.WebPackage.QWC.Logging
 						// front-end issues.
 						if (!String.IsNullOrWhiteSpace(kvp.Key))
 						{
-							// Keys become element names, so a key that is not a valid XML name
-							// makes the writer throw.
-							WriteElement(writer, kvp.Key, kvp.Value);
+							// Keys become element names, so they are encoded into valid XML names.
+							WriteElement(writer, XmlConvert.EncodeLocalName(kvp.Key), kvp.Value);
 						}						
 					}
 				}
