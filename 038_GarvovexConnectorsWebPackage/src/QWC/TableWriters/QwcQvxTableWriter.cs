@@ -76,9 +76,8 @@ namespace Garvovex.Connectors.WebPackage.QWC.TableWriters
 				var fieldInfos = new List<FieldInfo>();
 				foreach (DataColumn column in dt.Columns)
 				{
-					// Without star syntax, only columns whose names exactly match a query field
-					// are written; bracketed or quoted forms pass the missing-field check but are
-					// skipped here.
+					// Without star syntax, only columns whose names match a query field in plain,
+					// bracketed or quoted form are written.
 					if (!QueryIncludesColumn(column.ColumnName))
 					{
 						continue;
@@ -159,7 +158,9 @@ namespace Garvovex.Connectors.WebPackage.QWC.TableWriters
 				return true;
 			}
 
-			return _queryFields.Contains(columnName);
+			return _queryFields.Contains(columnName)
+				|| _queryFields.Contains($"[{columnName}]")
+				|| _queryFields.Contains($"\"{columnName}\"");
 		}
 
 		/// <summary>
