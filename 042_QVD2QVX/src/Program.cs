@@ -63,7 +63,7 @@ namespace QVD2QVX
             Console.WriteLine("SOURCE:" + config.sourceFile);
 
             string tableName = System.IO.Path.GetFileNameWithoutExtension(config.sourceFile);
-            string pathQVD = System.IO.Path.GetDirectoryName(config.sourceFile);
+            string pathQVD = System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(config.sourceFile));
 
             hub.AsDirectConnectionToPersonalEdition();
 
@@ -127,9 +127,14 @@ namespace QVD2QVX
 
             app.SetScript(formatScript);
 
-            // The reload result is not checked; the app is saved and deleted whether or not the
+            // A failed reload is reported; the app is saved and deleted whether or not the
             // store succeeded.
             bool OK = app.DoReload();
+            if (!OK)
+            {
+                Console.WriteLine("FINISH STATUS=ERROR. Reload failed");
+                Environment.ExitCode = 1;
+            }
 
             app.DoSave();
 
