@@ -428,7 +428,7 @@ namespace DropboxConnector
 				// beginning and leaves the request unranged.
 				if (state.FromBytes > 0)
 				{
-					e.WebRequest.Headers.Add($"Range: bytes={state.FromBytes}-");
+					e.WebRequest.AddRange(state.FromBytes);
 				}
 			}
 		}
