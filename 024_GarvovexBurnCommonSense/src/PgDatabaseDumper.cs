@@ -104,7 +104,7 @@ namespace Garvovex.Burn.Common.Sense
 
             // Line format is host:port:database:user:password, with "*" matching any database,
             // e.g. "localhost:4432:*:postgres:secret".
-            string pgpass = _hostname + ":" + _port + ":*:postgres:" + _superUserPassword;
+            string pgpass = _hostname + ":" + _port + ":*:postgres:" + _superUserPassword.Replace(@"\", @"\\").Replace(":", @"\:");
 
             _fileSystemManager.CreateFileAndSaveText(_pgPassFile, pgpass);
         }
