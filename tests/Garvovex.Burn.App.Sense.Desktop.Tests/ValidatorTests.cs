@@ -1,8 +1,10 @@
+using System;
 using System.IO;
 using Garvovex.Burn.Common;
 using Garvovex.Burn.Common.Helpers;
 using Garvovex.Burn.Common.Managers;
 using Garvovex.Burn.Common.Validators;
+using Garvovex.Burn.Flow.Common;
 using Xunit;
 
 namespace Garvovex.Burn.App.Sense.Desktop.Tests
@@ -54,6 +56,57 @@ namespace Garvovex.Burn.App.Sense.Desktop.Tests
             Assert.Empty(evaluator.UserHasReadAndWriteAccessToFolder(Path.Combine(Path.GetTempPath(), "garvovex-not-yet", "Sense")));
             // Nobody can create a file in /proc.
             Assert.Equal("FILE_PERMISSIONS_ACCESS_DENIED", evaluator.UserHasReadAndWriteAccessToFolder("/proc/garvovex-not-yet"));
+        }
+
+        [Fact]
+        public void IpRangesAreCidrRangesOfEitherFamily()
+        {
+            var ipAddressValidator = new IpAddressValidator(new KeyResources());
+
+            Assert.Empty(ipAddressValidator.ValidateAgainstInvalidIpRange("0.0.0.0/0, ::0/0"));
+            Assert.Equal("IP_VALIDATION_ERROR_INVALID_IP_RANGE_FORMAT", ipAddressValidator.ValidateAgainstInvalidIpRange("10/8"));
+        }
+
+        [Fact]
+        public void PgHbaLineWithASeparateNetmaskDoesNotHideAMatchingLine()
+        {
+            var postgresPath = Path.Combine(Path.GetTempPath(), "garvovex-pg-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(postgresPath);
+            File.WriteAllLines(postgresPath + @"\pg_hba.conf", new[] { "host all all 192.168.0.0 255.255.0.0 md5", "host all all 10.0.0.0/8 md5" });
+            try
+            {
+                var helper = new DatabaseConfigHelper(new FileSystemManager(), new IpAddressValidator(new KeyResources()), new BurnLogger());
+
+                Assert.True(helper.DatabaseAcceptsConnectionsFrom(postgresPath, "10.1.2.3"));
+                Assert.False(helper.DatabaseAcceptsConnectionsFrom(postgresPath, "172.16.0.1"));
+            }
+            finally
+            {
+                Directory.Delete(postgresPath, true);
+            }
+        }
+
+        [Fact]
+        public void SuperuserPasswordCheckLeavesTheUsersPgpassFileAsItWas()
+        {
+            var appData = Path.Combine(Path.GetTempPath(), "garvovex-appdata-" + Guid.NewGuid().ToString("N"));
+            var pgpass = appData + @"\postgresql\pgpass.conf";
+            Directory.CreateDirectory(appData + @"\postgresql");
+            File.WriteAllText(pgpass, "db.example.com:5432:*:me:mine\n");
+            var appDataBefore = Environment.GetEnvironmentVariable("APPDATA");
+            Environment.SetEnvironmentVariable("APPDATA", appData);
+            try
+            {
+                // The binaries folder holds no psql.exe, so psql cannot start and the check fails.
+                Assert.Equal("DATABASE_VIEW_VALIDATION_FAILURE", new ValidationManager(new KeyResources(), new BurnLogger())
+                    .ValidateDatabaseSuperuserPassword(SecureStringHelper.CreateSecureString("pw"), appData + @"\bin\", appData));
+                Assert.Equal("db.example.com:5432:*:me:mine\n", File.ReadAllText(pgpass));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("APPDATA", appDataBefore);
+                Directory.Delete(appData, true);
+            }
         }
     }
 }

@@ -25,13 +25,13 @@ namespace Garvovex.Printing.Sense.Logging.Tests
         }
 
         /// <summary>The audit log once it holds the text (the appender writes on its own thread).</summary>
-        private static string AuditLog(string text)
+        private static string AuditLog(string text, string facility = "Audit")
         {
             var log = string.Empty;
             for (var i = 0; i < 50 && !log.Contains(text); i++)
             {
                 Thread.Sleep(100);
-                var file = Directory.GetFiles(LogPath, "*_Audit_*.txt", SearchOption.AllDirectories).FirstOrDefault();
+                var file = Directory.GetFiles(LogPath, "*_" + facility + "_*.txt", SearchOption.AllDirectories).FirstOrDefault();
                 if (file != null)
                     using (var reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
                         log = reader.ReadToEnd();
@@ -56,6 +56,16 @@ namespace Garvovex.Printing.Sense.Logging.Tests
             Assert.Contains("Success (HTTP code: OK)", log);
             Assert.Contains(" template missing (HTTP code: BadRequest)", log);
             Assert.DoesNotContain("manual", log);
+        }
+
+        [Fact]
+        public void SecurityAuditedRequestWithoutAKnownClientAddressIsLogged()
+        {
+            Engine().LogHandledRequest(new LogActionFilterAttribute { AuditSecurityLog = true },
+                new HttpRequestMessage(HttpMethod.Delete, "http://127.0.0.1/printing/template"),
+                new HttpResponseMessage(HttpStatusCode.OK), null);
+
+            Assert.Contains("Success (HTTP code: OK)", AuditLog("Success", "AuditSecurity"));
         }
 
         [Fact]

@@ -79,6 +79,18 @@ namespace QVD2QVX.Tests
         }
 
         [Fact]
+        public void Links_the_current_folder_for_a_bare_file_name()
+        {
+            var start = _engine.Calls.Count;
+
+            Run("sales.qvd");
+
+            var calls = CallsSince(start);
+            Assert.Contains(calls, c => c.StartsWith("CreateConnection") && c.Contains("\"qName\":\"QVD2QVX\"") && c.Contains(Directory.GetCurrentDirectory().Replace("\\", "\\\\")));
+            Assert.Empty(_engine.Apps);
+        }
+
+        [Fact]
         public void Reuses_a_connection_the_app_already_holds()
         {
             var location = Location.FromUri(new Uri("ws://127.0.0.1:4848"));

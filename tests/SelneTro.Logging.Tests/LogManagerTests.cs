@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using log4net.Core;
+using log4net.Layout;
+using log4net.Util;
 using SelneTro.Logging.Configuration;
+using SelneTro.Logging.log4net.Appender;
 using SelneTro.Logging.Wrappers;
 using Xunit;
 
@@ -70,6 +75,54 @@ namespace SelneTro.Logging.Tests
             var current = TestSupport.ReadShared(TestSupport.FacilityFile(logPath, Facility.Application));
             Assert.StartsWith("Sequence#", current.TrimStart('\uFEFF'));
             Assert.DoesNotContain(new string('x', 1100), current);
+        }
+
+        [Fact]
+        public void File_rolled_by_size_alone_rolls_again_to_a_new_name()
+        {
+            var logPath = TestSupport.NewFolder("rolling-again");
+            var sizedFile = Path.Combine(logPath, "sized.log");
+            var logManager = TestSupport.CreateLogManager(logPath);
+            logManager.SetConfiguration(new DefaultLoggingConfiguration
+            {
+                CustomAppenderConfigurations = new[]
+                {
+                    Tuple.Create(Facility.Application,
+                        "<appender name=\"sized\" type=\"SelneTro.Logging.log4net.Appender.QSRollingFileAppender\">" +
+                        "<file value=\"" + sizedFile + "\" /><maximumFileSize value=\"1\" />" +
+                        "<layout type=\"log4net.Layout.PatternLayout\"><conversionPattern value=\"%message%newline\" /></layout></appender>")
+                }
+            });
+            var log = logManager.GetLogger(Facility.Application, GetType());
+            var rolled = new List<string>();
+            EventHandler<RolledFileEventArgs> onRolled = (s, e) => { if (e.Filename.StartsWith(Path.Combine(logPath, "sized_"))) rolled.Add(e.Filename); };
+            RolledFileEventWrapper.FileRolled += onRolled;
+            try
+            {
+                Assert.True(TestSupport.Eventually(m => { log.Info(m); return rolled.Count >= 2; }, 10));
+            }
+            finally
+            {
+                RolledFileEventWrapper.FileRolled -= onRolled;
+            }
+
+            Assert.NotEqual(rolled[0], rolled[1]);
+        }
+
+        [Fact]
+        public void Background_routing_appender_writes_every_queued_row_before_it_closes()
+        {
+            var file = Path.Combine(TestSupport.NewFolder("routing"), "routed.log");
+            var appender = new RoutingFileAppender { Layout = new PatternLayout("%message%newline"), BackgroundWriting = true };
+            for (int i = 0; i < 1000; i++)
+            {
+                var data = new LoggingEventData { Message = "row " + i, Level = Level.Info, LoggerName = "routing", Properties = new PropertiesDictionary() };
+                data.Properties["SelneTro.Logging.log4net.Appender.RoutingFileAppender.FilePath"] = file;
+                appender.DoAppend(new LoggingEvent(data));
+            }
+            appender.Close();
+
+            Assert.Equal(1000, File.ReadAllLines(file).Length);
         }
 
         [Fact]
