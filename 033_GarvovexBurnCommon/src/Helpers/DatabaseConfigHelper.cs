@@ -68,28 +68,20 @@ namespace Garvovex.Burn.Common.Helpers
             var ranges = _fileSystemManager.ReadAllLines(existingHbaFile).Where(
                 x => !x.StartsWith("#") && !string.IsNullOrEmpty(x));
 
-            try
+            // The fourth whitespace-separated field is read as the address; a line with fewer
+            // fields, or one that cannot be parsed, throws and is treated as not matching.
+            return ranges.Any(x =>
             {
-                // The fourth whitespace-separated field is read as the address; a line with fewer
-                // fields, or one that cannot be parsed, throws and is treated as not matching.
-                return ranges.Any(x =>
+                try
                 {
-                    try
-                    {
-                        return RangeMatches(target, x.Split(new char[0], StringSplitOptions.RemoveEmptyEntries)[3]);
-                    }
-                    catch
-                    {
-                        _logger.AppendToLog("Could not parse IP range");
-                        return false;
-                    }
-                });
-            }
-            catch
-            {
-                _logger.AppendToLog("Could not parse IP ranges");
-                return false;
-            }
+                    return RangeMatches(target, x.Split(new char[0], StringSplitOptions.RemoveEmptyEntries)[3]);
+                }
+                catch
+                {
+                    _logger.AppendToLog("Could not parse IP range");
+                    return false;
+                }
+            });
         }
 
         /// <summary>
