@@ -374,7 +374,7 @@ namespace SelneTro.Client
 			try
 			{
 				var getAreaTask = PageableAreaAsync(state);
-				if (getAreaTask.Wait((int) RpcConnection.Timeout, Session.CancellationToken))
+				if (getAreaTask.Wait(RpcConnection.Timeout, Session.CancellationToken))
 				{
 					return getAreaTask.Result;
 				}
