@@ -159,9 +159,7 @@ namespace SelneTro.Client
 				SelectionObjectDef = new SelectionObjectDef(),
 				StateName = stateName
 			};
-			SelectionObserver selectionObserver = (SelectionObserver)await app.CreateGenericSessionObjectAsync(prop).ConfigureAwait(false);
-
-			return selectionObserver;
+			return (SelectionObserver)await app.CreateGenericSessionObjectAsync(prop).ConfigureAwait(false);
 		}
 
 		public IEnumerable<string> GetNamesOfFieldsWithSelections()
