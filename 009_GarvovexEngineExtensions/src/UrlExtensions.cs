@@ -113,7 +113,7 @@ namespace Garvovex.Engine.Extensions
                 using (
                     var app = location.App(appIdentifier, Session.WithApp(appIdentifier, SessionType.Full), false))
                 {
-                    NxInfo info = (NxInfo)app.GetGenericObject(objectIdentifier).GetInfo();
+                    NxInfo info = app.GetGenericObject(objectIdentifier).GetInfo();
                     url += (info.Type == "sheet" ? "&sheet=" : "&obj=") + objectIdentifier;
                 }
             }
@@ -121,7 +121,7 @@ namespace Garvovex.Engine.Extensions
             {
                 using (var app = location.ActiveApp(appIdentifier, session))
                 {
-                    NxInfo info = (NxInfo)app.GetGenericObject(objectIdentifier).GetInfo();
+                    NxInfo info = app.GetGenericObject(objectIdentifier).GetInfo();
                     url += (info.Type == "sheet" ? "&sheet=" : "&obj=") + objectIdentifier;
                 }
             }
