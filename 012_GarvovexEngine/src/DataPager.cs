@@ -177,8 +177,8 @@ namespace Garvovex.Engine
 
         public IEnumerable<NxDataPage> GetInitialData()
         {
-            var pageableStructureDef = GetPageableStructure();
-            return pageableStructureDef.Get<IEnumerable<NxDataPage>>("qDataPages");
+            var pageableStructure = GetPageableStructure();
+            return pageableStructure.Get<IEnumerable<NxDataPage>>("qDataPages");
         }
 
         public Task<IEnumerable<NxDataPage>> GetInitialDataAsync()
@@ -188,8 +188,8 @@ namespace Garvovex.Engine
 
         private async Task<IEnumerable<NxDataPage>> GetInitialDataAsync(AsyncHandle asyncHandle)
         {
-            var pageableStructureDef = await GetPageableStructureAsync(asyncHandle).ConfigureAwait(false);
-            return pageableStructureDef.Get<IEnumerable<NxDataPage>>("qDataPages");
+            var pageableStructure = await GetPageableStructureAsync(asyncHandle).ConfigureAwait(false);
+            return pageableStructure.Get<IEnumerable<NxDataPage>>("qDataPages");
         }
 
         public IEnumerable<NxDataPage> GetData(Func<IEnumerable<NxPage>, IEnumerable<NxPage>> pageTransform)
