@@ -143,7 +143,7 @@ namespace SelneTro.JsonRpc
                         {
                             // Splits the cookie string into name/value pairs, for example
                             // "a=1;b=2" gives cookies a=1 and b=2.
-                            var cookies = Security.CookieValue.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Where(all => !string.IsNullOrWhiteSpace(all)).Select(all => all.Trim().Split(new[] { '=' }, 2)).Select(strings => new Cookie(strings[0], strings[1]));
+                            var cookies = Security.CookieValue.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Where(pair => !string.IsNullOrWhiteSpace(pair)).Select(pair => pair.Trim().Split(new[] { '=' }, 2)).Select(nameAndValue => new Cookie(nameAndValue[0], nameAndValue[1]));
                             var uriString = ServerUri?.ToString() + "/qps";
                             if (!string.IsNullOrEmpty(VirtualProxyPath))
                             {
