@@ -591,8 +591,7 @@ namespace SelneTro.JsonRpc
             }
             try
             {
-                var valueType = typeof(T);
-                return (T)token.ToObject(valueType, InboundSerializer);
+                return (T)token.ToObject(typeof(T), InboundSerializer);
             }
             catch
             {
