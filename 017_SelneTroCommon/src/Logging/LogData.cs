@@ -27,9 +27,9 @@ namespace SelneTro.Common.Logging
         {
             if (additionalColumnsBefore != null)
             {
-                var commonracAndPreCols = additionalColumnsBefore.Concat(_columns).Distinct();
+                var beforeAndCommonColumns = additionalColumnsBefore.Concat(_columns).Distinct();
                 _dictionary =
-                    commonracAndPreCols.Concat(
+                    beforeAndCommonColumns.Concat(
                         additionalColumns)
                         .Distinct()
                         .ToDictionary(header => header,
