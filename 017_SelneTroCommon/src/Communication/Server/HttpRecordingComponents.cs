@@ -117,17 +117,17 @@ namespace SelneTro.Common.Communication.Server
         public IEnumerable<string> AsFormattedLinesForFile()
         {
             // Statuscode + statusdescription (without space + statuscode)
-            var statusCode1 = this.Response.StatusCode.HasValue
+            var statusCodeAndName = this.Response.StatusCode.HasValue
                 ? Format.AsInvariant($"{(int)this.Response.StatusCode.Value} {this.Response.StatusCode}")
                 : null;
             // The description is shown only when it adds something beyond the enum name. "Not
             // Found" with spaces removed equals NotFound and is dropped, giving "404 NotFound".
             // "Custom Text" gives "404 NotFound (Custom Text)". With no status code, the
             // description alone is used.
-            var statusCode2 = !string.IsNullOrEmpty(this.Response.StatusDescription) && this.Response.StatusDescription.Replace(" ", string.Empty) != this.Response.StatusCode?.ToString()
+            var statusDescription = !string.IsNullOrEmpty(this.Response.StatusDescription) && this.Response.StatusDescription.Replace(" ", string.Empty) != this.Response.StatusCode?.ToString()
                 ? this.Response.StatusDescription
                 : null;
-            var statusCode = statusCode1 != null ? statusCode1 + (statusCode2 != null ? Format.AsInvariant($" ({statusCode2})") : string.Empty) : statusCode2;
+            var statusCode = statusCodeAndName != null ? statusCodeAndName + (statusDescription != null ? Format.AsInvariant($" ({statusDescription})") : string.Empty) : statusDescription;
 
             var result = new List<Section>
             {
