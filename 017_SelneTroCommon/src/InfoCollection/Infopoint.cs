@@ -33,7 +33,7 @@ namespace SelneTro.Common.InfoCollection
 			{
 				return false;
 			}
-			if ((object)this == obj)
+			if (this == obj)
 			{
 				return true;
 			}

@@ -54,7 +54,7 @@ namespace SelneTro.Common.Communication.REST.Client
 		public IRestResponse Post(string uriSuffix, object content, IDictionary<string, string> additionalHeaders, IDictionary<string, string> parameters, bool serialize = true) => Post(uriSuffix, content, additionalHeaders, parameters, null, serialize);
 
 		public IRestResponse Get(string uriSuffix, string filter = null, ICallContext callContext = null) => Get(uriSuffix, filter, null, callContext);
-		public IRestResponse Get(string uriSuffix, string filter, IDictionary<string, string> additionalHeaders, ICallContext callContext = null) => Get(uriSuffix, additionalHeaders, filter == null ? null : new Dictionary<string, string> { { "filter", filter } }, (ICallContext)callContext);
+		public IRestResponse Get(string uriSuffix, string filter, IDictionary<string, string> additionalHeaders, ICallContext callContext = null) => Get(uriSuffix, additionalHeaders, filter == null ? null : new Dictionary<string, string> { { "filter", filter } }, callContext);
 		public IRestResponse Get(string uriSuffix, IDictionary<string, string> parameters, ICallContext callContext = null) => Get(uriSuffix, (IDictionary<string, string>)null, parameters, callContext);
 		public IRestResponse Get(string uriSuffix, IDictionary<string, string> additionalHeaders, IDictionary<string, string> parameters, ICallContext callContext) => Send(HttpConstants.GET, uriSuffix, null, additionalHeaders, parameters, callContext, false);
 		public IRestResponse Get(string uriSuffix, IDictionary<string, string> additionalHeaders, IDictionary<string, string> parameters) => Get(uriSuffix, additionalHeaders, parameters, null);
