@@ -343,8 +343,7 @@ namespace SelneTro.Common.Serialization
                 var readChildList = this.GetType().GetMethod("ReadChildList", BindingFlags.NonPublic | BindingFlags.Instance);
 			    var genericList = readChildList.MakeGenericMethod(new[] {objectType.GetGenericArguments()[0]});
 
-                var final = genericList.Invoke(this, new object[] { existingValue, jarray, serializer });
-				return final;
+                return genericList.Invoke(this, new object[] { existingValue, jarray, serializer });
 			}
 
 			public override IEnumerable Create(Type objectType)
