@@ -358,19 +358,19 @@ namespace SelneTro.Common.Communication.REST.Server
                 // the first request from a client is always allowed. The whole read-check-write
                 // sequence sits inside the lock so that two concurrent uploads from one client
                 // cannot both read the same count and lose an increment.
-                var cachedValue = MemoryCache.AddOrGetExisting(partitionCacheKey, 1, DateTimeOffset.Now.AddSeconds(30));
+                var cachedValue = MemoryCache.AddOrGetExisting(partitionCacheKey, 1, DateTimeOffset.Now.AddSeconds(RateLimitConst.POLLING_TIME_OFFSET));
                 if (cachedValue != null)
                 {
                     // It already exists in cache
                     var currentCount = (int)cachedValue;
-                    if (currentCount >= 60)
+                    if (currentCount >= RateLimitConst.NO_OF_REQUESTS)
                         return false;
                     // Set resets the 30 second absolute expiry on every accepted request, so the
                     // window slides and clients get the 60-request cap per 30 seconds of activity,
                     // not per fixed window. For example, a client sending one request every second
                     // keeps its entry alive indefinitely and is refused from the 61st request on
                     // until it pauses for 30 seconds.
-                    MemoryCache.Set(partitionCacheKey, currentCount + 1, DateTimeOffset.Now.AddSeconds(30));
+                    MemoryCache.Set(partitionCacheKey, currentCount + 1, DateTimeOffset.Now.AddSeconds(RateLimitConst.POLLING_TIME_OFFSET));
                 }
             }
 
