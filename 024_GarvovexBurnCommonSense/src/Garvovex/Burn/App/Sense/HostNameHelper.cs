@@ -48,8 +48,8 @@ namespace Garvovex.Burn.App.Sense
         {
             IDictionary<Facility, QSLogLevel> facilityLogLevelDictonaries = new Dictionary<Facility, QSLogLevel>();
 
-            // [BIG-9634] - To prevent hotfixes etc from becoming out-of-sync all facilities are considered here to get turned off and not just the latest known when writing this code. 
-            // [BIG-9634] - Making the code more future prove
+            // To prevent hotfixes etc from becoming out-of-sync all facilities are considered here to get turned off and not just the latest known when writing this code. 
+            // Making the code more future prove
             foreach (var facility in Enum.GetValues(typeof(Facility)).Cast<Facility>())
             {
                 facilityLogLevelDictonaries.Add(facility, QSLogLevel.NoInstance);
@@ -151,7 +151,7 @@ namespace Garvovex.Burn.App.Sense
             var readFromFileEnumarable = hostNames.FirstOrDefault(x => x.IsReadFromHostFile);
             if (readFromFileEnumarable != null)
             {
-                // BIG-8912 and BIG-8943 if the host is set in the host.cfg file return it as the default. Else it is unset and there is Multiple DNS entries
+                // If the host is set in the host.cfg file return it as the default. Else it is unset and there is Multiple DNS entries
                 return readFromFileEnumarable.HostName;
             }
             // The most dots wins: "a.demo.com" splits into 3 parts and beats "a" with 1. Ties keep
