@@ -24,8 +24,8 @@ namespace Garvovex.Burn.Common.Validators
         public T ImpersonateUser<T>(string domainName, string userName, string password, Func<T> func)
             where T : class
         {
-            IntPtr intPtr = IntPtr.Zero;
-            IntPtr intPtr1 = IntPtr.Zero;
+            IntPtr token = IntPtr.Zero;
+            IntPtr duplicateToken = IntPtr.Zero;
             try
             {
                 // Drops any impersonation already on the thread first, so the logon and the
@@ -35,7 +35,7 @@ namespace Garvovex.Burn.Common.Validators
                     throw new Exception("Failed to terminate impersonation.");
                 }
                 _logger.AppendToLog("Before impersonation: " + GetCurrentUserName());
-                if (Impersonate.LogonUser(userName, domainName, password, LOGON32_LOGON_INTERACTIVE, LOGON32_PROVIDER_DEFAULT, ref intPtr) == 0)
+                if (Impersonate.LogonUser(userName, domainName, password, LOGON32_LOGON_INTERACTIVE, LOGON32_PROVIDER_DEFAULT, ref token) == 0)
                 {
                     // A rejected logon returns null instead of throwing, so wrong credentials
                     // surface as a failed validation and not as an exception.
@@ -43,8 +43,8 @@ namespace Garvovex.Burn.Common.Validators
                 }
                 // The duplicate is made at impersonation level 2, and that token is the one
                 // wrapped in WindowsIdentity.
-                intPtr1 = this.CreateNewAccessToken(intPtr, 2, intPtr1);
-                var windowsIdentity = new WindowsIdentity(intPtr1);
+                duplicateToken = this.CreateNewAccessToken(token, 2, duplicateToken);
+                var windowsIdentity = new WindowsIdentity(duplicateToken);
                 return this.ImpersonateUser(windowsIdentity, func);
             }
             catch (Win32Exception win32Exception)
@@ -57,13 +57,13 @@ namespace Garvovex.Burn.Common.Validators
             }
             finally
             {
-                if (intPtr != IntPtr.Zero)
+                if (token != IntPtr.Zero)
                 {
-                    Impersonate.CloseHandle(intPtr);
+                    Impersonate.CloseHandle(token);
                 }
-                if (intPtr1 != IntPtr.Zero)
+                if (duplicateToken != IntPtr.Zero)
                 {
-                    Impersonate.CloseHandle(intPtr1);
+                    Impersonate.CloseHandle(duplicateToken);
                 }
                 _logger.AppendToLog("After finished impersonation: " + GetCurrentUserName());
             }
