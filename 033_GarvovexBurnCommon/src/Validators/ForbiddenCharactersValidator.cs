@@ -38,11 +38,11 @@ namespace Garvovex.Burn.Common.Validators
                     // so this expression converts it to a single character value.
                     // We don't bother decoding UTF-16 surrogate pairs, since they
                     // are all non-Latin characters.
-                    byte byteUpper = Marshal.ReadByte(valuePtr, i);
-                    byte byteLower = Marshal.ReadByte(valuePtr, i + 1);
-                    // Despite the variable names, the first byte is the low half. Example: bytes
+                    byte lowByte = Marshal.ReadByte(valuePtr, i);
+                    byte highByte = Marshal.ReadByte(valuePtr, i + 1);
+                    // The first byte is the low half. Example: bytes
                     // 0x41, 0x00 give 0x0041, which is 'A'.
-                    char character = (char)((byteLower << 8) + byteUpper);
+                    char character = (char)((highByte << 8) + lowByte);
 
                     if (charactersToExclude.Contains(character))
                     {
