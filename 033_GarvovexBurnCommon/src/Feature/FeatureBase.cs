@@ -42,16 +42,16 @@ namespace Garvovex.Burn.Common.Feature
             bool evaluate = conditionEvaluator.EvaluateCondition(condition);
             RequestState requestState = RequestState;
             RequestState = evaluate ? RequestState.Present : RequestState.Absent;
-            string str = $"When evaluating condition {condition} in FeatureSet {DisplayName}";
+            string logPrefix = $"When evaluating condition {condition} in FeatureSet {DisplayName}";
             // The previous state is captured before assignment so the log line can show the
             // transition, e.g. "from Absent to Present".
             if (requestState != RequestState)
             {
-                Logger.AppendToLog($"{str}, state changed from {requestState.ToString()} to {RequestState.ToString()}");
+                Logger.AppendToLog($"{logPrefix}, state changed from {requestState.ToString()} to {RequestState.ToString()}");
             }
             else
             {
-                Logger.AppendToLog($"{str}, state did not change.");
+                Logger.AppendToLog($"{logPrefix}, state did not change.");
             }
         }
 
