@@ -50,7 +50,7 @@ namespace Garvovex.Burn.Common.Entities
             DbUserName = connectionStringValues[_userIdString];
             // A missing password becomes the placeholder text rather than empty, so comparison
             // with another entity still works.
-            DbUserPassword = SetPassword(connectionStringValues);
+            DbUserPassword = GetPassword(connectionStringValues);
             // A missing Ssl Mode becomes an empty string.
             DbSslMode = GetSslMode(connectionStringValues);           
         }
@@ -67,7 +67,7 @@ namespace Garvovex.Burn.Common.Entities
             }            
         }
 
-        private string SetPassword(Dictionary<string, string> connectionStringValues)
+        private string GetPassword(Dictionary<string, string> connectionStringValues)
         {
             var passWord = string.Empty;
             try
