@@ -41,9 +41,9 @@ namespace Garvovex.Burn.Common.Sense.DataCollection
 
         public string GetAsJsonString()
         {
-            var aString = string.Join(",", _installerData.Select(keyPair => JsonConvert.ToString(keyPair.Key) + ":" + JsonConvert.ToString(keyPair.Value ?? string.Empty)));
+            var pairs = string.Join(",", _installerData.Select(keyPair => JsonConvert.ToString(keyPair.Key) + ":" + JsonConvert.ToString(keyPair.Value ?? string.Empty)));
             // Wraps the pairs in braces. For example, two entries give {"a":"1","b":""}.
-            return $"{'{'}{aString}{'}'}";
+            return $"{'{'}{pairs}{'}'}";
         }
     }
 }

@@ -32,8 +32,8 @@ namespace Garvovex.Burn.Common.Sense.Helpers
                 return String.Empty;
             }
 
-            var companySection = config.GetSection(ConnectionStringsSectionName);
-            return companySection.SectionInformation.GetRawXml();
+            var connectionStringsSection = config.GetSection(ConnectionStringsSectionName);
+            return connectionStringsSection.SectionInformation.GetRawXml();
         }
 
         public PersistenceModeEnum GetPersistenceMode(string version)

@@ -148,11 +148,11 @@ namespace Garvovex.Burn.App.Sense
         public string GetDefaultHostName(List<HostNameEntity> hostNames)
         {
             // A name flagged as read from Host.cfg always wins over the dot count.
-            var readFromFileEnumarable = hostNames.FirstOrDefault(x => x.IsReadFromHostFile);
-            if (readFromFileEnumarable != null)
+            var readFromFileEntry = hostNames.FirstOrDefault(x => x.IsReadFromHostFile);
+            if (readFromFileEntry != null)
             {
                 // If the host is set in the host.cfg file return it as the default. Else it is unset and there is Multiple DNS entries
-                return readFromFileEnumarable.HostName;
+                return readFromFileEntry.HostName;
             }
             // The most dots wins: "a.demo.com" splits into 3 parts and beats "a" with 1. Ties keep
             // list order because OrderByDescending is stable. An empty list gives null.
