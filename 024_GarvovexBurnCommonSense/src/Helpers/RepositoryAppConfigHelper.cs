@@ -81,7 +81,7 @@ namespace Garvovex.Burn.Common.Sense.Helpers
                 // Builds the executable path from the product's install directory plus the
                 // repository subpath. Any failure yields null, which callers treat as "no config".
                 return ConfigurationManager.OpenExeConfiguration(
-                    _msiManager.GetInstalldir("{800C8F7D-AEFE-4066-A5C5-5FA0FA64FC59}") +
+                    _msiManager.GetInstalldir(MsiGuidConstants.REPOSITORY_UPGRADE_GUID) +
                     FileConstants.REPOSITORY_EXE_SUBPATH);
             }
             catch
