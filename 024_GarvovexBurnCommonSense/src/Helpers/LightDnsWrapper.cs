@@ -116,10 +116,7 @@ namespace Garvovex.Burn.Common.Sense.Helpers
             // with the list ["corp.local"] tries "srv" and then "srv.corp.local".
             if (_dnsSuffixSearchList.Value.Any(s => hostName.EndsWith(s, StringComparison.OrdinalIgnoreCase)) == false)
             {
-                hostNamesToTry = hostNamesToTry.Concat(_dnsSuffixSearchList.Value.Select(s => {
-                    var result = String.Format(CultureInfo.InvariantCulture, "{0}.{1}", hostName, s);
-                    return result;
-                })).ToArray();
+                hostNamesToTry = hostNamesToTry.Concat(_dnsSuffixSearchList.Value.Select(s => String.Format(CultureInfo.InvariantCulture, "{0}.{1}", hostName, s))).ToArray();
             }
 
             return hostNamesToTry

@@ -15,8 +15,7 @@ namespace Garvovex.Burn.Common.Helpers
         public string DecryptConnectionString(string path)
         {
             var configuration = ConfigurationManager.OpenExeConfiguration(path);
-            var connString = configuration.GetSection(ConnectionStringsSectionName).SectionInformation.GetRawXml();
-            return connString;
+            return configuration.GetSection(ConnectionStringsSectionName).SectionInformation.GetRawXml();
         }
     }
 }

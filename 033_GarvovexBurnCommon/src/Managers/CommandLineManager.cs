@@ -114,9 +114,7 @@ namespace Garvovex.Burn.Common.Managers
 
         private List<CommandEntity> GetCommands()
         {
-            var availableCommands = CommandHelper.GetCommands(_bundleConfigurationType, CommonStrings.ResourceManager, _commandValidatorFactory);
-
-            return availableCommands;
+            return CommandHelper.GetCommands(_bundleConfigurationType, CommonStrings.ResourceManager, _commandValidatorFactory);
         }
 
         private void ValidateCommands(List<CommandEntity> parsedCommands, IEnumerable<ICommandEntity> allCommands)

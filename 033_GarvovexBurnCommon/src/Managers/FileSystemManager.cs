@@ -86,9 +86,7 @@ namespace Garvovex.Burn.Common.Managers
                 throw new FileNotFoundException("Could not find the file " + path);
             }
 
-            string presetTextFromFile = File.ReadAllText(path);
-
-            return presetTextFromFile;
+            return File.ReadAllText(path);
         }
 
         public string GetFolder(string path)
