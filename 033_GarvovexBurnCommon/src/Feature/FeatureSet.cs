@@ -36,7 +36,7 @@ namespace Garvovex.Burn.Common.Feature
         /// <summary>
         /// Constructor with a String condition
         /// </summary>
-        public FeatureSet(IBurnLogger logger, string msiPackageName, string displayName, string description, bool visibility, string implicite, string initialInstallCondition, string applyCondition, IConditionEvaluator conditionEvaluator, bool isImplicite, bool isPrerequisite, string serviceName, string logFolder)
+        public FeatureSet(IBurnLogger logger, string msiPackageName, string displayName, string description, bool visibility, string enabledCondition, string initialInstallCondition, string applyCondition, IConditionEvaluator conditionEvaluator, bool isImplicite, bool isPrerequisite, string serviceName, string logFolder)
             : base(logger)
         {
             MsiPackageName = msiPackageName;
@@ -44,7 +44,7 @@ namespace Garvovex.Burn.Common.Feature
             DisplayName = displayName ?? MsiPackageName;
             Description = description;
             Visibility = visibility;
-            EnabledCondition = implicite;
+            EnabledCondition = enabledCondition;
             InitialInstallCondition = initialInstallCondition;
             ApplyCondition = applyCondition;
             _conditionEvaluator = conditionEvaluator;
