@@ -78,7 +78,7 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth
             var index = param.IndexOf("=");
             var paramValue = param.Substring(index + 1);
 
-            // Issue 392 - In v3.11, Google removed the expires_in parameter.  We should replace it with a default.
+            // In v3.11, Google removed the expires_in parameter.  We should replace it with a default.
 
             if (string.IsNullOrEmpty(paramValue) && paramDefault != null)
             {

@@ -114,7 +114,7 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth1
 
 
 
-            // Issue 931 - Calls for the OAuth1 REQUEST TOKEN will need NO URI parameters
+            // Calls for the OAuth1 REQUEST TOKEN will need NO URI parameters
             return BuildHeaderInternal(oAuthParameters, new Dictionary<string, string>(), new Dictionary<string, string>(), httpMethod, uri, "");
 
         }
@@ -157,7 +157,7 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth1
 
 
 
-            // Issue 9833 - Calls that are just token requests - NO URI parameters will be needed
+            // Calls that are just token requests - NO URI parameters will be needed
             return BuildHeaderInternal(oAuthParameters, new Dictionary<string, string>(), new Dictionary<string, string>(), httpMethod, uri, tokenSecret);
 
         }
@@ -194,7 +194,7 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth1
             oAuthParameters.Add("oauth_timestamp", TotalSecondsSinceUnixEpoch.ToString());
             oAuthParameters.Add("oauth_version", "1.0");
 
-            // Issue 931 - Calls in OAuth1 flow - Post Parameters need to be included in the signature
+            // Calls in OAuth1 flow - Post Parameters need to be included in the signature
             var signature = GenerateSignature(httpMethod, uri, oAuthParameters, uriParameters, postParameters, _consumerSecret, tokenSecret);
 
             // The signature is added only after signing, since it cannot sign itself.
@@ -239,9 +239,9 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth1
 
             }
 
-            // Issue 971 - Google Adwords initial OAuth Header Request Failing.
+            // Google Adwords initial OAuth Header Request Failing.
 
-            //             There should be one space only between OAuth and the first parameter.
+            // There should be one space only between OAuth and the first parameter.
 
             //             See  https://oauth.net/core/1.0/#rfc.section.5.4.1 section 5.4.1
 
@@ -266,7 +266,7 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth1
 
         /// 
 
-        /// Issue 10448 - Need 'callback_url' for some OAuth1 flows.  It seems the 'callback_url'
+        /// Need 'callback_url' for some OAuth1 flows.  It seems the 'callback_url'
 
         /// needs to go into the 'oAuthParameters' to get the signature to work.
 
@@ -378,7 +378,7 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth1
 
         {
 
-            // Issue 631: Added TokenSecret reqd for general API calls too
+            // Added TokenSecret reqd for general API calls too
 
             var oAuthParameters = new SortedDictionary<string, string>
 

@@ -22,7 +22,7 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth1
 
 
         /// <summary>
-        /// Issue 747: Required in redirect to get oauth_verifier in apps that need it,
+        /// Required in redirect to get oauth_verifier in apps that need it,
         /// but not essential for TWitter.
 
         /// </summary>

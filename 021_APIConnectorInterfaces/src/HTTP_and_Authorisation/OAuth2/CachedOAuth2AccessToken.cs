@@ -27,7 +27,7 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2
         /// <returns></returns>
         public bool IsAboutToExpire()
         {
-            // Issue 49 - Fixed up, removed the minus sign in the return
+            // Fixed up, removed the minus sign in the return
             return this.Expires.HasValue && this.Expires.Value - DateTime.Now < Seconds60;
         }
 

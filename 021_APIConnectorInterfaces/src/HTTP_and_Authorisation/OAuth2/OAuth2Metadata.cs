@@ -8,7 +8,7 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2
     public class OAuth2MetaData
     {
         /// <summary>
-        /// Issue 34: ClientKey vs ClientSecret not so straight
+        /// ClientKey vs ClientSecret not so straight
         /// Sometimes that's the issue, e.g. Google Books -> ClientKey          is what gets set into HTTP param
         /// Sometimes its  the opposite - e.g. Google Tasks -> ClientSecret is what gets set into HTTP param
 
@@ -35,7 +35,7 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2
 
 
         /// <summary>
-        /// Issue 34 - Only used by Google Tasks which uses a redirect_uri, and redirects to http://localhost
+        /// Only used by Google Tasks which uses a redirect_uri, and redirects to http://localhost
         /// </summary>
         public string RedirectURL { get; set; }
 

@@ -19,7 +19,7 @@ namespace APIConnectorInterfaces.HTTP_and_Authorisation.OAuth2
         }
 
         /// <summary>
-        /// Issue 51: Hotfix to allow state to expire.
+        /// Hotfix to allow state to expire.
         /// </summary>
 
         private static readonly TimeSpan ExpiryWindow = TimeSpan.FromMinutes(5);
