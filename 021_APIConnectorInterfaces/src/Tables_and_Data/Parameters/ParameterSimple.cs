@@ -440,7 +440,7 @@ namespace APIConnectorInterfaces.Tables_and_Data.Parameters
             // nothing matches, DefaultValue is returned.
             if (allSettingKeys.Contains(settingsKey))
             {
-                return ((ISettingsReader)Settings).GetSetting(settingsKey, DefaultValue).ToString();
+                return Settings.GetSetting(settingsKey, DefaultValue).ToString();
             }
             else if (OldKeys != null)
             {
@@ -448,7 +448,7 @@ namespace APIConnectorInterfaces.Tables_and_Data.Parameters
                 {
                     if (allSettingKeys.Contains(oldKey))
                     {
-                        return ((ISettingsReader)Settings).GetSetting(oldKey, DefaultValue).ToString();
+                        return Settings.GetSetting(oldKey, DefaultValue).ToString();
                     }
                 }
             }
