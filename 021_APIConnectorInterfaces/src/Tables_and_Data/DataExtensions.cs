@@ -73,16 +73,12 @@ namespace APIConnectorInterfaces.Tables_and_Data
         public static DataColumnTag EXT_GetDataColumnTag(this DataColumn d)
         {
             // Returns null when no tag is stored or the stored object is not a DataColumnTag.
-            var res = d.ExtendedProperties[KEY] as DataColumnTag;
-
-            return res;
+            return d.ExtendedProperties[KEY] as DataColumnTag;
         }
 
         public static IDataColumnRenderer EXT_GetDataColumnRenderer(this DataColumn d)
         {
-            var res = d.ExtendedProperties[KEY_DATA_COLUMN_RENDERER] as IDataColumnRenderer;
-
-            return res;
+            return d.ExtendedProperties[KEY_DATA_COLUMN_RENDERER] as IDataColumnRenderer;
         }
 
         public static void EXT_SetDataColumnRenderer(this DataColumn d, IDataColumnRenderer renderer)

@@ -98,8 +98,7 @@ namespace APIConnectorInterfaces.Interfaces.Connector_Services
 
             try
             {
-                var dic = DeserializeObject<T>(contents);
-                return dic;
+                return DeserializeObject<T>(contents);
             }
             catch (Exception ex)
             {
