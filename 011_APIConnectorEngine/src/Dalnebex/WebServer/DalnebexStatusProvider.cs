@@ -153,15 +153,15 @@ namespace APIConnectorEngine.Dalnebex.WebServer
             string response = "";
             // The comparison is exact and case-sensitive: only the value "xml" yields raw XML; any
             // other value, or no value at all, produces HTML.
-            var eformatted = queryString[CONSTS.ReservedParameterNames.format] == "xml";
-            if (eformatted)
+            var isXmlFormat = queryString[CONSTS.ReservedParameterNames.format] == "xml";
+            if (isXmlFormat)
             {
                 response = globalStatus.ToString();
             }
             else
             {
-                var sb = new XDocument();
-                using (XmlWriter writer = sb.CreateWriter())
+                var htmlDoc = new XDocument();
+                using (XmlWriter writer = htmlDoc.CreateWriter())
                 {
                     // The compiled transform is built on first use and cached for this instance.
                     // No locking is present, so concurrent first calls may each build one.
@@ -180,9 +180,9 @@ namespace APIConnectorEngine.Dalnebex.WebServer
 
                     _xsl.Transform(globalStatus.CreateReader(), writer);
                 }
-                response = sb.ToString();
+                response = htmlDoc.ToString();
             }
-            return new StatusResponse() { Response = response, Format = eformatted ? eStatusResponseFormat.xml : eStatusResponseFormat.html };
+            return new StatusResponse() { Response = response, Format = isXmlFormat ? eStatusResponseFormat.xml : eStatusResponseFormat.html };
         }
     }
 }
