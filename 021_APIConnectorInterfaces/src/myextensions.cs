@@ -475,9 +475,9 @@ namespace APIConnectorInterfaces
             var _res = new List<long>();
             foreach (var v in parts)
             {
-                if (long.TryParse(v, out var out1))
+                if (long.TryParse(v, out var number))
                 {
-                    _res.Add(out1);
+                    _res.Add(number);
                 }
             }
 

@@ -375,10 +375,10 @@ namespace APIConnectorEngine.Dalnebex.WebServer
                                 arInfo = new AdditionalRequestInfo(appidOrQVappid, requestType, reqAndResp.UserHostAddress, format, null);
 
                                 var maxThreads = 30;
-                                var i2 = q.EXT_GetInteger(CONSTS.ReservedParameterNames.maxThreadsForParallelRequest, 1, 50);
-                                if (i2.HasValue)
+                                var requestedMaxThreads = q.EXT_GetInteger(CONSTS.ReservedParameterNames.maxThreadsForParallelRequest, 1, 50);
+                                if (requestedMaxThreads.HasValue)
                                 {
-                                    maxThreads = i2.Value;
+                                    maxThreads = requestedMaxThreads.Value;
                                 }
                                 ParallelRequestManager.ProcessRequestsInParallel(parametersFromProcParams, tableName, tableWriter, conn, arInfo, add, q, _logger, maxThreads);
                                 break;
