@@ -710,25 +710,25 @@ namespace GoogleDriveConnector
 						// parent id. It lists drives, which are then shown as folders.
 						if(folderIdWsp != "shared-drives")
 						{						
-							var lfrwspBaseQ = new APIQuery(API_ROOT_DRIVE_V2 + "/files");
-							lfrwspBaseQ.SetQueryParam("fields", "nextPageToken,items(id,fileSize,title,mimeType,createdDate,modifiedDate)");
+							var folderItemsQuery = new APIQuery(API_ROOT_DRIVE_V2 + "/files");
+							folderItemsQuery.SetQueryParam("fields", "nextPageToken,items(id,fileSize,title,mimeType,createdDate,modifiedDate)");
 							// Backslashes are escaped before quotes so the escaping added for
 							// quotes is not escaped again, e.g. a'b becomes a\'b inside the
 							// single-quoted query literal.
 							string escapedFolderIdWsp = folderIdWsp.Replace("\\", "\\\\").Replace("'", "\\'");
-							lfrwspBaseQ.SetQueryParam("q", "'" + escapedFolderIdWsp + "' in parents and trashed=false");
-							lfrwspBaseQ.SetQueryParam("includeItemsFromAllDrives", "true");
-							lfrwspBaseQ.SetQueryParam("supportsAllDrives", "true");
-							lfrwspBaseQ.SetQueryParam("maxResults", "460");
-							WriteLoopedTableApiV2(lfrwspBaseQ, r, i, SELS.WSP_FILE_METADATA, false);
+							folderItemsQuery.SetQueryParam("q", "'" + escapedFolderIdWsp + "' in parents and trashed=false");
+							folderItemsQuery.SetQueryParam("includeItemsFromAllDrives", "true");
+							folderItemsQuery.SetQueryParam("supportsAllDrives", "true");
+							folderItemsQuery.SetQueryParam("maxResults", "460");
+							WriteLoopedTableApiV2(folderItemsQuery, r, i, SELS.WSP_FILE_METADATA, false);
 						}
 						else
 						{
-							var lfrwspSharedBaseQ = new APIQuery(API_ROOT_DRIVE_V2 + "/drives");
-							lfrwspSharedBaseQ.SetQueryParam("fields", "nextPageToken,items(id,name,createdDate,hidden)");
-							lfrwspSharedBaseQ.SetQueryParam("maxResults", "100");
-							lfrwspSharedBaseQ.SetQueryParam("q", "hidden=false");
-							WriteLoopedTableApiV2(lfrwspSharedBaseQ, r, i, SELS.DRIVES, dt =>
+							var sharedDrivesQuery = new APIQuery(API_ROOT_DRIVE_V2 + "/drives");
+							sharedDrivesQuery.SetQueryParam("fields", "nextPageToken,items(id,name,createdDate,hidden)");
+							sharedDrivesQuery.SetQueryParam("maxResults", "100");
+							sharedDrivesQuery.SetQueryParam("q", "hidden=false");
+							WriteLoopedTableApiV2(sharedDrivesQuery, r, i, SELS.DRIVES, dt =>
 							{
 								using (DataTable dt2 = DataHelper.CreateDataTable(SELS.WSP_FILE_METADATA, false))
 								{
@@ -783,8 +783,8 @@ namespace GoogleDriveConnector
 					// HTTP response stream is handed over directly, without being buffered.
 					if (ConnectorContext.IsGrpc)
 					{
-						var strd = new GoogleDriveStreamResponse(_oauth2ApiHelper, driveId, i.refresh_token, r.TableName, ConnectorContext.IsInSense);
-                        var download = new GrpcDownloadHandler(strd, Logger);
+						var streamResponse = new GoogleDriveStreamResponse(_oauth2ApiHelper, driveId, i.refresh_token, r.TableName, ConnectorContext.IsInSense);
+                        var download = new GrpcDownloadHandler(streamResponse, Logger);
                         r.WriteRaw(download, "application/octet-stream");
                     }
                     else
@@ -841,8 +841,8 @@ namespace GoogleDriveConnector
 				}
 				catch (Exception e)
 				{
-					var wedsDetails = WebExceptionDetails.FindAndParseWebException(e);
-					var message = wedsDetails?.GetAsSummaryString(", ") ?? e.Message;
+					var webExceptionDetails = WebExceptionDetails.FindAndParseWebException(e);
+					var message = webExceptionDetails?.GetAsSummaryString(", ") ?? e.Message;
 					output.Rows.Add("Error", null, message);
 				}
 				r.WriteSingle(output);
@@ -924,8 +924,8 @@ namespace GoogleDriveConnector
 					// instead of an error. Any other failure, or one on a later page, is rethrown.
 					if(sels == SELS.REVISION && page == 1)
 					{
-						var detailsX = WebExceptionDetails.FindAndParseWebException(ex);
-						var body = detailsX?.ResponseBody;
+						var webExceptionDetails = WebExceptionDetails.FindAndParseWebException(ex);
+						var body = webExceptionDetails?.ResponseBody;
 						if (!string.IsNullOrEmpty(body) && Json.IsJson(body))
 						{
 							var x = Json.FromJson(body);

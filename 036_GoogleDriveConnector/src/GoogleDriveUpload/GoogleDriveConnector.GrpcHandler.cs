@@ -378,9 +378,9 @@ namespace GoogleDriveConnector.GoogleDriveUpload
 			IProgress progress, int bufferSize = 65536)
 		{
 			var bytes = new byte[bufferSize];
-			var myRead1 = 0;
+			var bytesRead = 0;
 
-			var bytes2 = new byte[bufferSize];
+			var nextBytes = new byte[bufferSize];
 
 			long totalBytesWritten = 0;
 			long previousMbWritten = 0;
@@ -391,18 +391,18 @@ namespace GoogleDriveConnector.GoogleDriveUpload
 
 			// One buffer is read ahead, so an empty next read shows that the current buffer is the
 			// last before Complete is called.
-			myRead1 = stream.Read(bytes, 0, bufferSize);
+			bytesRead = stream.Read(bytes, 0, bufferSize);
 			
 			while (!progress.Cancelled)
 			{
 				// The handler keeps a reference to each buffer it is given, so each write gets its
 				// own copy sized to the bytes read.
-				var buffer = new byte[myRead1];
-				Array.Copy(bytes, buffer, myRead1);
+				var buffer = new byte[bytesRead];
+				Array.Copy(bytes, buffer, bytesRead);
 				grpcHandler.WriteByteRange(buffer);
 
-				var myRead2 = stream.Read(bytes2, 0, bufferSize);
-				totalBytesWritten += myRead2;
+				var nextBytesRead = stream.Read(nextBytes, 0, bufferSize);
+				totalBytesWritten += nextBytesRead;
 				var mbWritten = totalBytesWritten / mb;
 				// Progress is reported at most once per 5 MB written, to limit the number of
 				// updates.
@@ -412,15 +412,15 @@ namespace GoogleDriveConnector.GoogleDriveUpload
 					previousMbWritten = mbWritten;
 				}
 
-				if (myRead2 == 0)
+				if (nextBytesRead == 0)
 				{
 					// End of stream
 					grpcHandler.Complete();
 					break;
 				}
 
-				myRead1 = myRead2;
-				bytes = bytes2;
+				bytesRead = nextBytesRead;
+				bytes = nextBytes;
 			}
 		}
 
