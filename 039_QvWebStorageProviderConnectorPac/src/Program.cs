@@ -52,14 +52,14 @@ namespace QvWebStorageProviderConnectorPackage
                 }
             }
 
-            var executionMode = Server.GetExecutionInfo(args, out var protUrlLookup);
+            var executionMode = Server.GetExecutionInfo(args, out var parameters);
 
             var pipeName = Server.GetPipeName(args);
             // for logging reasons
             // removes the prefix and leaves just the unique identifier
             // used to ensure we get the same logger back from the loggerfactory.
-            var listenForParentConnections = PipeNameHelper.TidyUpPipeName(pipeName);
-            var loggerFactory = new QwcLoggerFactory(productServices.GetLoggingConfig(executionMode, listenForParentConnections));
+            var tidyPipeName = PipeNameHelper.TidyUpPipeName(pipeName);
+            var loggerFactory = new QwcLoggerFactory(productServices.GetLoggingConfig(executionMode, tidyPipeName));
 
             var logger = loggerFactory.GlobalLogger;
             productServices.SetLogger(logger);
@@ -99,7 +99,7 @@ namespace QvWebStorageProviderConnectorPackage
                     // The server's exit code becomes the process exit code; the using block
                     // disposes the container, and its lifetime-scoped services, only after Run
                     // returns.
-                    return container.Resolve<Server>().Run(executionMode, protUrlLookup, pipeName);
+                    return container.Resolve<Server>().Run(executionMode, parameters, pipeName);
                 }
             }
             catch (Exception e)
