@@ -137,10 +137,10 @@ namespace Garvovex.Connectors.WebPackage
                 throw new APIConnectorInterfaces.Exceptions.QwcException("Table request contains one or more invalid PROPERTIES.");
             }
 
-            var notoperties = propertyNamesFromUserRequest.Where(p => !tableParameterKeys.Contains(p, StringComparer.InvariantCultureIgnoreCase));
-            if (notoperties.Any())
+            var unknownProperties = propertyNamesFromUserRequest.Where(p => !tableParameterKeys.Contains(p, StringComparer.InvariantCultureIgnoreCase));
+            if (unknownProperties.Any())
             {
-                connectorLogger.Warn(this, string.Format("Table contains the following {0} invalid PROPERTIES {1}", notoperties.Count(), notoperties.EXT_Join(",")));
+                connectorLogger.Warn(this, string.Format("Table contains the following {0} invalid PROPERTIES {1}", unknownProperties.Count(), unknownProperties.EXT_Join(",")));
             }
         }
 
