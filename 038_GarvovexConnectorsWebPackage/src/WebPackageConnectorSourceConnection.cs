@@ -91,7 +91,7 @@ namespace Garvovex.Connectors.WebPackage
             // Build the source request package
             var requestPackage = th.BuildRequestPackage(engineCallContext.AppId, eResponseFormat.NativeTable, tableWriter, progress);
 
-            // 11/10/2018 - IQ-1973: save any updated settings
+            // 11/10/2018: save any updated settings
             th.SaveSettings(conn.ConnectorServices.Settings);
 
             var info = engineCallContext.ToAdditionalInfo();

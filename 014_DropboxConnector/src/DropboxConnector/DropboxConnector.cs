@@ -632,7 +632,7 @@ namespace DropboxConnector
 					{
 						path = inputs.dropboxPath,
 						include_media_info = inputs.includeMediaInfo,
-						include_deleted = true, // Fix for issue (CONN-1574) - not part of required parameters
+						include_deleted = true, // not part of required parameters
 					}, false);
 
 					var outputJSON = RequestJson($"{ApiRoot}/2/files/get_metadata", inputs.Token, postData, new State { SendJson = true }, r.TableName);

@@ -220,7 +220,7 @@ namespace Garvovex.Connectors.WebPackage.Wsp
             // Build the source request package
             var requestPackage = th.BuildRequestPackage(engineCallContext.AppId, responseFormat, tableWriter, progress);
 
-            // 11/10/2018 - IQ-1973: save any updated settings
+            // 11/10/2018: save any updated settings
             th.SaveSettings(connector.ConnectorServices.Settings);
 
             var additionalInfo = engineCallContext.ToAdditionalInfo();
