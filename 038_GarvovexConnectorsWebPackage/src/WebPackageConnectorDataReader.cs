@@ -296,9 +296,9 @@ namespace Garvovex.Connectors.WebPackage
                     return details.GetAsSummaryString(", ");
                 }
             }
-            catch (Exception eXg)
+            catch (Exception detailsException)
             {
-                _connectorLogger.Error(this, eXg, "Exception getting exception details", engineCallContext.ToAdditionalInfo());
+                _connectorLogger.Error(this, detailsException, "Exception getting exception details", engineCallContext.ToAdditionalInfo());
             }
 
             return ex.Message;

@@ -110,8 +110,8 @@ namespace Garvovex.Connectors.WebPackage
 
 			// Every "Connector" in the id is removed, so "File_DropboxConnector" is checked as
 			// "Source_File_File_Dropbox" and as "Source_File_Dropbox".
-			var sourceId2 = sourceId.Replace("Connector", "");
-			var fileNames = new string[] { $"Source_{sourceId2}.qliksourceconfig", $"Source_File_{sourceId2}.qliksourceconfig" };
+			var sourceIdWithoutConnector = sourceId.Replace("Connector", "");
+			var fileNames = new string[] { $"Source_{sourceIdWithoutConnector}.qliksourceconfig", $"Source_File_{sourceIdWithoutConnector}.qliksourceconfig" };
 			var folder = GetConnectorFolder();
 			// A source is accepted when either config file exists next to the assembly.
 			if (!fileNames.Any(f => File.Exists(Path.Combine(folder, f))))

@@ -318,9 +318,9 @@ namespace Garvovex.Connectors.WebPackage.Metadata
 
     private static List<Property> GetOAuthProperties(ParameterUsage parameterUsage)
     {
-      ParameterBase btp = parameterUsage.Parameter;
+      ParameterBase parameter = parameterUsage.Parameter;
       // The token field is the only OAuth property that follows the usage's Mandatory flag.
-      Property tokenProperty = new Property(btp.Key, btp.Label)
+      Property tokenProperty = new Property(parameter.Key, parameter.Label)
       {
         Description = "",
         GroupName = "",
@@ -334,10 +334,10 @@ namespace Garvovex.Connectors.WebPackage.Metadata
       tokenProperty.AddMetadataTag("ConnectorNamePart");
       list.Add(tokenProperty);
 
-      foreach (string btpOAuthKey in btp.OAuthKeys)
+      foreach (string oAuthKey in parameter.OAuthKeys)
       {
         // Each OAuth key is used as both the property name and its label.
-        Property oAuthKeyProperty = new Property(btpOAuthKey, btpOAuthKey)
+        Property oAuthKeyProperty = new Property(oAuthKey, oAuthKey)
         {
           InputType = "none_password",
           Description = "",

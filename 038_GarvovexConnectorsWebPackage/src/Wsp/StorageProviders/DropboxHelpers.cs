@@ -105,8 +105,8 @@ namespace Garvovex.Connectors.WebPackage.Wsp.StorageProviders
                             var actualError = errorProperty.First[errorTagValue];
                             if (actualError != null)
                             {
-                                var errorTag2 = actualError[DropboxErrorTagName];
-                                if (errorTag2 != null) actualErrorValue = errorTag2.Value<string>();
+                                var actualErrorTag = actualError[DropboxErrorTagName];
+                                if (actualErrorTag != null) actualErrorValue = actualErrorTag.Value<string>();
                             }
                         }
                     }
