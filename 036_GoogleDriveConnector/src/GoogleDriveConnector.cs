@@ -815,8 +815,7 @@ namespace GoogleDriveConnector
 		private GoogleDriveHelper CreateGoogleDriveHelper(string refreshToken)
 		{
 			IOAuth2WithRefreshTokenAPIHelper h = HostServices.GetOAuth2WithRefreshTokenAPIHelper(ConnectorContext.IsInSense, _oauth2Implementation);
-			var gdhObj = new GoogleDriveHelper(refreshToken, h, Logger);
-			return gdhObj;
+			return new GoogleDriveHelper(refreshToken, h, Logger);
 		}
 
 		/// <summary>

@@ -36,8 +36,7 @@ namespace Garvovex.Connectors.WebPackage
 
             Func<string, string> readValue =( (xPath) =>
             {
-                var innerText = doc.SelectSingleNode(xPath)?.InnerText;
-                return innerText;
+                return doc.SelectSingleNode(xPath)?.InnerText;
             });
             config.LoggingLevel = readValue("DeployConfig/LoggingLevel");
             // Only the exact lowercase "true" turns a flag on; "True" or "1" count as false.

@@ -111,8 +111,7 @@ namespace Garvovex.Connectors.WebPackage
         {
             var urlParams = GetActualUrlParams();
             var additionalRequestInfo = new AdditionalRequestInfo(appId: appId, requestType: eRequestType.Default, userHostAddress: null, format: responseFormat);
-            var requestPackage = new RequestPackage(_tableName, _environment, true, urlParams, tableWriter, progress, additionalRequestInfo);
-            return requestPackage;
+            return new RequestPackage(_tableName, _environment, true, urlParams, tableWriter, progress, additionalRequestInfo);
         }
 
         /// <summary>

@@ -51,8 +51,7 @@ namespace Garvovex.Connectors.WebPackage
                     sqlQuery += ", ";
             }
             sqlQuery += " FROM " + tableInfo.TableName;
-            var descriptor = SourceQueryDescriptor.CreateSingleTableDescriptor(sqlQuery, tableInfo.TableName, tableInfo.Fields, tableInfo.TableQualifiers, parameters.TableProperties, false, true);
-            return descriptor;
+            return SourceQueryDescriptor.CreateSingleTableDescriptor(sqlQuery, tableInfo.TableName, tableInfo.Fields, tableInfo.TableQualifiers, parameters.TableProperties, false, true);
         }
     }
 }

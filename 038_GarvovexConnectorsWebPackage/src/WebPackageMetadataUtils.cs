@@ -38,8 +38,7 @@ namespace Garvovex.Connectors.WebPackage
         public static IEnumerable<TableInfo> GetTables(IConnectionProperties connectionProperties)
         {
 			// Filter out tables that are not displayable in the UI.
-			var availableTables = GetTableInfo(connectionProperties.GetConnectionProperty("sourceType").Value).Where(tbl => !TableHelper.IsRawTable(tbl) && !TableHelper.IsConnectionCheckTable(tbl));
-			return availableTables;
+			return GetTableInfo(connectionProperties.GetConnectionProperty("sourceType").Value).Where(tbl => !TableHelper.IsRawTable(tbl) && !TableHelper.IsConnectionCheckTable(tbl));
 		}
 
         public static IEnumerable<HierarchicalTableInfo> GetTableHierarchy(string connectionString, string connectionType, string key, out bool completeHierarchyLoad)

@@ -1118,8 +1118,7 @@ namespace DropboxConnector
 				// Response JSON has its ".tag" keys renamed to "tag" before XML conversion,
 				// because a name starting with "." cannot be an XML element name. The replace is
 				// plain text, so a ".tag" inside a file name or other value is changed as well.
-				var inputJson = webResponce.ReadString().Replace(".tag", "tag");
-				return inputJson;
+				return webResponce.ReadString().Replace(".tag", "tag");
 			}
 		}
 

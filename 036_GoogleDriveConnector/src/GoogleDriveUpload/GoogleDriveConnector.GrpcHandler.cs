@@ -180,8 +180,7 @@ namespace GoogleDriveConnector.GoogleDriveUpload
 			// The description is always sent, even when it is empty.
 			googleMetadata["description"] = description;
 
-			var metaDataStr = Json.ToJson(googleMetadata, false);
-			return metaDataStr;
+			return Json.ToJson(googleMetadata, false);
 		}
 
 		public eOperation Initiate(string fileName, string folderId)

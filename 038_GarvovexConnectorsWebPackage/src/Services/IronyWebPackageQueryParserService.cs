@@ -110,8 +110,7 @@ namespace Garvovex.Connectors.WebPackage.Services
             }
 
             // Create a SourceQueryDescriptor to hold using the query results.
-            var queryDescriptor = SourceQueryDescriptor.CreateSingleTableDescriptor(query, tableName, selectedFields.ToArray(), sqlParameters, properties, isStarSyntax, true);
-            return queryDescriptor;
+            return SourceQueryDescriptor.CreateSingleTableDescriptor(query, tableName, selectedFields.ToArray(), sqlParameters, properties, isStarSyntax, true);
         }
 
         /// <summary>
