@@ -51,14 +51,14 @@ namespace SelneTro.Communication.Communication.WebSocketProtocol
             {
                 throw new ArgumentNullException("onError");
             }
-            byte[] array;
-            using (SHA1 sHA = new SHA1CryptoServiceProvider())
+            byte[] hash;
+            using (SHA1 sha1 = new SHA1CryptoServiceProvider())
             {
-                array = sHA.ComputeHash(Encoding.ASCII.GetBytes(requestHeaders[WS_KEY_HEADER] + SEC_WEBSOCKET_ACCEPT_RESPONSE_ID));
+                hash = sha1.ComputeHash(Encoding.ASCII.GetBytes(requestHeaders[WS_KEY_HEADER] + SEC_WEBSOCKET_ACCEPT_RESPONSE_ID));
             }
-            string s = Convert.ToBase64String(array);
-            string s2 = "HTTP/1.1 101 Web Socket Protocol Handshake\r\nUpgrade: WebSocket\r\nConnection: Upgrade\r\nSec-WebSocket-Accept: " + s + "\r\n\r\n";
-            byte[] bytes = Encoding.UTF8.GetBytes(s2);
+            string acceptKey = Convert.ToBase64String(hash);
+            string response = "HTTP/1.1 101 Web Socket Protocol Handshake\r\nUpgrade: WebSocket\r\nConnection: Upgrade\r\nSec-WebSocket-Accept: " + acceptKey + "\r\n\r\n";
+            byte[] bytes = Encoding.UTF8.GetBytes(response);
             clientStream.Write(bytes, 0, bytes.Length, onComplete, onError);
         }
 
@@ -161,13 +161,13 @@ namespace SelneTro.Communication.Communication.WebSocketProtocol
             {
                 throw new GeneralCommunicationException(CommunicationErrorType.WebSocketConnectionNotAccepted);
             }
-            byte[] array;
-            using (SHA1 sHA = new SHA1CryptoServiceProvider())
+            byte[] hash;
+            using (SHA1 sha1 = new SHA1CryptoServiceProvider())
             {
-                array = sHA.ComputeHash(Encoding.ASCII.GetBytes(key + SEC_WEBSOCKET_ACCEPT_RESPONSE_ID));
+                hash = sha1.ComputeHash(Encoding.ASCII.GetBytes(key + SEC_WEBSOCKET_ACCEPT_RESPONSE_ID));
             }
-            string y = Convert.ToBase64String(array);
-            if (response["Sec-WebSocket-Accept"] != y)
+            string expectedAcceptKey = Convert.ToBase64String(hash);
+            if (response["Sec-WebSocket-Accept"] != expectedAcceptKey)
             {
                 throw new GeneralCommunicationException(CommunicationErrorType.WebSocketBadResponseKey);
             }
