@@ -54,14 +54,14 @@ namespace SelneTro.Communication.Communication.Header
                 }
                 set
                 {
-                    var str1 = key + "=" + value;
-                    var str2 = this._headers.ContainsKey("Cookie") ? this._headers["Cookie"] : (string)null;
+                    var cookie = key + "=" + value;
+                    var cookieHeader = this._headers.ContainsKey("Cookie") ? this._headers["Cookie"] : (string)null;
                     var pattern = "(^|;)(\\s*)" + Regex.Escape(key) + "=[^;]*";
-                    if (!string.IsNullOrEmpty(str2))
-                        str2 = !Regex.IsMatch(str2, pattern) ? str2 + ";" + str1 : Regex.Replace(str2, pattern, m => m.Groups[1].Value + m.Groups[2].Value + str1);
+                    if (!string.IsNullOrEmpty(cookieHeader))
+                        cookieHeader = !Regex.IsMatch(cookieHeader, pattern) ? cookieHeader + ";" + cookie : Regex.Replace(cookieHeader, pattern, m => m.Groups[1].Value + m.Groups[2].Value + cookie);
                     else
-                        str2 = str1;
-                    this._headers["Cookie"] = str2;
+                        cookieHeader = cookie;
+                    this._headers["Cookie"] = cookieHeader;
                 }
             }
         }
