@@ -99,8 +99,7 @@ namespace SelneTro.Communication
         /// </summary>
         public string FindDnsMachineFor(Uri uri)
         {
-            var machineName = _uriToMachineHost.GetOrAdd(uri, NewHost);
-            return machineName;
+            return _uriToMachineHost.GetOrAdd(uri, NewHost);
         }
 
         public virtual IPHostEntry GetHostEntry(string hostname)

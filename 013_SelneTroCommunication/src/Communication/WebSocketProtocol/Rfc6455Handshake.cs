@@ -131,8 +131,7 @@ namespace SelneTro.Communication.Communication.WebSocketProtocol
                 path = "/";
             }
             var text = "GET " + path + " HTTP/1.1\r\nHost: " + wsHost + "\r\nUpgrade: websocket\r\nConnection: Upgrade\r\nSec-WebSocket-Key: " + wsKey + "\r\nSec-WebSocket-Origin: " + this._environmentHostName + "\r\nSec-WebSocket-Version: 13\r\n";
-            var text2 = injectHeaders.HeaderKeys.Aggregate("", (current, headerKey) => current + headerKey + ": " + injectHeaders[headerKey] + "\r\n");
-            text += text2;
+            text += injectHeaders.HeaderKeys.Aggregate("", (current, headerKey) => current + headerKey + ": " + injectHeaders[headerKey] + "\r\n");
             text += "\r\n";
             var bytes = Encoding.ASCII.GetBytes(text);
             stream.Write(bytes, 0, bytes.Length, delegate
