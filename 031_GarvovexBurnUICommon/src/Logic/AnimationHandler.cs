@@ -26,11 +26,11 @@ namespace Garvovex.Burn.UI.Common.Logic
         {
             if (elementToRunOn != null)
             {
-                var strrboard = mainElement.FindResource("OpacityOutAnimation") as Storyboard;
+                var storyboard = mainElement.FindResource("OpacityOutAnimation") as Storyboard;
 
-                if (strrboard != null)
+                if (storyboard != null)
                 {
-                    strrboard.Begin(elementToRunOn);
+                    storyboard.Begin(elementToRunOn);
                 }
             }
         }
@@ -178,11 +178,11 @@ namespace Garvovex.Burn.UI.Common.Logic
         /// </summary>
         public void OpacityInAnimation(FrameworkElement mainElement, FrameworkElement elementToRunOn)
         {
-            var strrboard = mainElement.FindResource("OpacityInAnimation") as Storyboard;
+            var storyboard = mainElement.FindResource("OpacityInAnimation") as Storyboard;
 
-            if (strrboard != null)
+            if (storyboard != null)
             {
-                strrboard.Begin(elementToRunOn);
+                storyboard.Begin(elementToRunOn);
             }
         }
     }
