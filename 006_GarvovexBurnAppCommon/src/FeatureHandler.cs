@@ -63,9 +63,9 @@ namespace Garvovex.Burn.App.Common
             {
                 _logger.AppendToLog("Initializing feature request states.");
             }
-            foreach (IFeatureSet current3 in this.FeatureSets.Values)
+            foreach (IFeatureSet feature in this.FeatureSets.Values)
             {
-                _logger.AppendToLog(string.Format("Feature named {0} have the request state {1} and the package state is {2}", current3.DisplayName, current3.RequestState, current3.PackageState));
+                _logger.AppendToLog(string.Format("Feature named {0} have the request state {1} and the package state is {2}", feature.DisplayName, feature.RequestState, feature.PackageState));
             }
             foreach (IFeatureSet current in this.FeatureSets.Values)
             {
@@ -149,9 +149,9 @@ namespace Garvovex.Burn.App.Common
         /// </summary>
         private void SetFeatureState(string key, RequestState requestState, IFeatureSet featureSet)
         {
-            RequestState requestState2 = featureSet.RequestState;
+            RequestState oldRequestState = featureSet.RequestState;
             featureSet.SetRequestState(requestState);
-            _logger.AppendToLog("SetupRequest updated - " + key + ". Old state: " + requestState2.ToString() + ", new state: " + requestState.ToString());
+            _logger.AppendToLog("SetupRequest updated - " + key + ". Old state: " + oldRequestState.ToString() + ", new state: " + requestState.ToString());
         }
         public void RefreshFeatureStates()
         {
@@ -188,17 +188,17 @@ namespace Garvovex.Burn.App.Common
                             RequestState requestState;
                             if (useRequestStates)
                             {
-                                RequestState requestState2 = current.Value.RequestState;
+                                RequestState currentRequestState = current.Value.RequestState;
                                 // With useRequestStates, a feature that is still requested Present
                                 // and is already present becomes Repair. Any other requested
                                 // change is kept as it is.
-                                if (GetRequestStateFromPackageState(current.Value.PackageState) == current.Value.RequestState && requestState2 == RequestState.Present)
+                                if (GetRequestStateFromPackageState(current.Value.PackageState) == current.Value.RequestState && currentRequestState == RequestState.Present)
                                 {
                                     requestState = RequestState.Repair;
                                 }
                                 else
                                 {
-                                    requestState = requestState2;
+                                    requestState = currentRequestState;
                                 }
                             }
                             else
@@ -218,53 +218,53 @@ namespace Garvovex.Burn.App.Common
                             }
                             this.SetFeatureState(current.Key, requestState, current.Value);
                         }
-                        foreach (KeyValuePair<string, IFeatureSet> current2 in from x in this.FeatureSets
+                        foreach (KeyValuePair<string, IFeatureSet> prerequisite in from x in this.FeatureSets
                                                                                where x.Value.IsPrerequisite
                                                                                select x)
                         {
                             // Prerequisites are never repaired on Modify. Their apply condition
                             // decides whether they are needed.
-                            current2.Value.UpdateRequestState(current2.Value.ApplyCondition, false);
+                            prerequisite.Value.UpdateRequestState(prerequisite.Value.ApplyCondition, false);
                         }
                         break;
                     }
                 case LaunchAction.Install:
                     {
-                        foreach (KeyValuePair<string, IFeatureSet> current3 in this.FeatureSets)
+                        foreach (KeyValuePair<string, IFeatureSet> feature in this.FeatureSets)
                         {
-                            current3.Value.UpdateRequestState(current3.Value.ApplyCondition, false);
+                            feature.Value.UpdateRequestState(feature.Value.ApplyCondition, false);
                         }
                         break;
                     }
                 case LaunchAction.Uninstall:
                     {
-                        foreach (KeyValuePair<string, IFeatureSet> current4 in from x in this.FeatureSets
+                        foreach (KeyValuePair<string, IFeatureSet> feature in from x in this.FeatureSets
                                                                                where !x.Value.IsPrerequisite
                                                                                select x)
                         {
                             // Uninstall removes only regular features. Prerequisites keep whatever
                             // state they already had.
-                            this.SetFeatureState(current4.Key, RequestState.Absent, current4.Value);
+                            this.SetFeatureState(feature.Key, RequestState.Absent, feature.Value);
                         }
                         break;
                     }
                 case LaunchAction.Repair:
                     {
-                        foreach (KeyValuePair<string, IFeatureSet> current5 in from x in this.FeatureSets
+                        foreach (KeyValuePair<string, IFeatureSet> feature in from x in this.FeatureSets
                                                                                where !x.Value.IsPrerequisite
                                                                                select x)
                         {
                             // Repair leaves absent features alone and repairs everything else,
                             // including cached or unknown packages.
-                            RequestState requestState3 = (this.GetRequestStateFromPackageState(current5.Value.PackageState) == RequestState.Absent) ? RequestState.None : RequestState.Repair;
-                            this.SetFeatureState(current5.Key, requestState3, current5.Value);
+                            RequestState requestState = (this.GetRequestStateFromPackageState(feature.Value.PackageState) == RequestState.Absent) ? RequestState.None : RequestState.Repair;
+                            this.SetFeatureState(feature.Key, requestState, feature.Value);
                         }
-                        foreach (KeyValuePair<string, IFeatureSet> current6 in from x in this.FeatureSets
+                        foreach (KeyValuePair<string, IFeatureSet> prerequisite in from x in this.FeatureSets
                                                                                where x.Value.IsPrerequisite
                                                                                select x)
                         {
                             // Prerequisites are excluded from a repair.
-                            this.SetFeatureState(current6.Key, RequestState.None, current6.Value);
+                            this.SetFeatureState(prerequisite.Key, RequestState.None, prerequisite.Value);
                         }
                         break;
                     }

@@ -69,13 +69,13 @@ namespace Garvovex.Burn.App.Common
         {
             // Plain properties are set before secure ones, so a secure property with the same name
             // is written last.
-            foreach (KeyValuePair<string, string> current in configuration.GetPropertiesToAdd())
+            foreach (KeyValuePair<string, string> property in configuration.GetPropertiesToAdd())
             {
-                this.AddStringProperty(current.Key, current.Value);
+                this.AddStringProperty(property.Key, property.Value);
             }
-            foreach (KeyValuePair<string, SecureString> current2 in configuration.GetSecurePropertiesToAdd())
+            foreach (KeyValuePair<string, SecureString> secureProperty in configuration.GetSecurePropertiesToAdd())
             {
-                this.AddSecureStringProperty(current2.Key, current2.Value);
+                this.AddSecureStringProperty(secureProperty.Key, secureProperty.Value);
             }
         }
 
