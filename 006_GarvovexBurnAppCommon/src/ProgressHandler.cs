@@ -222,7 +222,7 @@ namespace Garvovex.Burn.App.Common
 
         public bool PackageNameIsGuid(string packageId)
         {
-            bool temp = false;
+            bool isGuid = false;
             if (packageId.Length == 38) // If the packageId is a guid grouped with {}, for example {696B9H37-3C84-195A-95B1-4838AA191A52}
             {
                 // The braces are stripped before parsing, so only the 38-character braced GUID
@@ -232,10 +232,10 @@ namespace Garvovex.Burn.App.Common
 
                 if (Guid.TryParse(packageIdWithoutBrackets, out valueOut))
                 {
-                    temp = true;
+                    isGuid = true;
                 }
             }
-            return temp;
+            return isGuid;
         }
     }
 }
