@@ -371,8 +371,8 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
         /// </summary>
         private bool PasswordsAreEqual(SecureString password, SecureString passwordVerification)
         {
-            var fst = IntPtr.Zero;
-            var snd = IntPtr.Zero;
+            var passwordPointer = IntPtr.Zero;
+            var verificationPointer = IntPtr.Zero;
             try
             {
                 if (password == null || passwordVerification == null) return false;
@@ -380,15 +380,15 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
                 // case.
                 if (password.Length != passwordVerification.Length) return false;
 
-                fst = SecureStringToGlobalAllocUnicode(password);
-                snd = SecureStringToGlobalAllocUnicode(passwordVerification);
+                passwordPointer = SecureStringToGlobalAllocUnicode(password);
+                verificationPointer = SecureStringToGlobalAllocUnicode(passwordVerification);
 
-                if (PtrToStringUni(fst) == null || PtrToStringUni(fst) == null)
+                if (PtrToStringUni(passwordPointer) == null || PtrToStringUni(passwordPointer) == null)
                 {
                     return false;
                 }
 
-                if (PtrToStringUni(fst)!.Equals(PtrToStringUni(snd)))
+                if (PtrToStringUni(passwordPointer)!.Equals(PtrToStringUni(verificationPointer)))
                 {
                     return true;
                 }
@@ -401,8 +401,8 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
             }
             finally
             {
-                ZeroFreeGlobalAllocUnicode(fst);
-                ZeroFreeGlobalAllocUnicode(snd);
+                ZeroFreeGlobalAllocUnicode(passwordPointer);
+                ZeroFreeGlobalAllocUnicode(verificationPointer);
             }
         }
 

@@ -407,8 +407,8 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
         /// </summary>
         private bool PasswordsAreEqual()
         {
-            var ptr = IntPtr.Zero;
-            var ptr2 = IntPtr.Zero;
+            var passwordPointer = IntPtr.Zero;
+            var confirmPasswordPointer = IntPtr.Zero;
 
             try
             {
@@ -417,12 +417,12 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
                 {
                     return false;
                 }
-                ptr = Marshal.SecureStringToGlobalAllocUnicode(DatabaseUserPassword);
-                ptr2 = Marshal.SecureStringToGlobalAllocUnicode(ConfirmPassword);
+                passwordPointer = Marshal.SecureStringToGlobalAllocUnicode(DatabaseUserPassword);
+                confirmPasswordPointer = Marshal.SecureStringToGlobalAllocUnicode(ConfirmPassword);
 
-                if (Marshal.PtrToStringUni(ptr) != null && Marshal.PtrToStringUni(ptr) != null)
+                if (Marshal.PtrToStringUni(passwordPointer) != null && Marshal.PtrToStringUni(passwordPointer) != null)
                 {
-                    return Marshal.PtrToStringUni(ptr).Equals(Marshal.PtrToStringUni(ptr2)) ? true : false;
+                    return Marshal.PtrToStringUni(passwordPointer).Equals(Marshal.PtrToStringUni(confirmPasswordPointer)) ? true : false;
                 }
 
                 return false;
@@ -433,8 +433,8 @@ namespace Garvovex.Burn.UI.Sense.ViewModels
             }
             finally
             {
-                Marshal.ZeroFreeGlobalAllocUnicode(ptr);
-                Marshal.ZeroFreeGlobalAllocUnicode(ptr2);
+                Marshal.ZeroFreeGlobalAllocUnicode(passwordPointer);
+                Marshal.ZeroFreeGlobalAllocUnicode(confirmPasswordPointer);
             }
         }
 
