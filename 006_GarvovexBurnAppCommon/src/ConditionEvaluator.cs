@@ -63,8 +63,7 @@ namespace Garvovex.Burn.App.Common
 
             try
             {
-                var value = (bool) result;
-                return value;
+                return (bool) result;
             }
             catch (InvalidCastException e)
             {

@@ -67,8 +67,7 @@ namespace Garvovex.Burn.Flow.Sense.Desktop
             // Only "1", "true" or "yes" in any case count as true; any other non-empty value such
             // as "no" or "on" gives false, not the default.
             var trueValues = new List<string>() { "1", "true", "yes" };
-            var result = trueValues.Any(x => x.Equals(commandLineValue, System.StringComparison.InvariantCultureIgnoreCase));
-            return result;
+            return trueValues.Any(x => x.Equals(commandLineValue, System.StringComparison.InvariantCultureIgnoreCase));
         }
     }
 }

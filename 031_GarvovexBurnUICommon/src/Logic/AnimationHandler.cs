@@ -151,8 +151,7 @@ namespace Garvovex.Burn.UI.Common.Logic
             var boardObj = board.Children.FirstOrDefault();
             if (boardObj != null)
             {
-                var doubleAnimation = boardObj as DoubleAnimation;
-                return doubleAnimation;
+                return boardObj as DoubleAnimation;
             }
             return null;
         }
@@ -165,8 +164,7 @@ namespace Garvovex.Burn.UI.Common.Logic
                 var doubleAnimation = boardObj as DoubleAnimation;
                 if (doubleAnimation != null)
                 {
-                    var v = System.Convert.ToDouble(doubleAnimation.To);
-                    return v;
+                    return System.Convert.ToDouble(doubleAnimation.To);
                 }
             }
             // Marker value checked by ShouldRunHeightAnimation.
