@@ -214,7 +214,7 @@ namespace Garvovex.Connectors.SFDC
 
         public void GetBulkApiData(string strQuery, SfdcHelper helper, string tableName, BlockingCollection<object[]> sourceDataRows, EngineCallContext engineCallContext)
         {
-            var folderAvailable = false;
+            var jobCreated = false;
             // Chunking stays on only for the listed standard objects and custom objects ending in
             // "__c". For any other table the helper's flag is switched off here, and RunBatchQuery
             // and job-creation error handling read that changed flag.
@@ -225,9 +225,9 @@ namespace Garvovex.Connectors.SFDC
 
             try
             {
-                folderAvailable = helper.CreateJob(tableName);
+                jobCreated = helper.CreateJob(tableName);
 
-                SFDCLogger.Info(string.Format("Job created: {0}", folderAvailable), engineCallContext);
+                SFDCLogger.Info(string.Format("Job created: {0}", jobCreated), engineCallContext);
             }
             catch (Exception exJobCreation)
             {
@@ -241,7 +241,7 @@ namespace Garvovex.Connectors.SFDC
                 throw;
             }
 
-            if (!folderAvailable)
+            if (!jobCreated)
             {
                 throw new Exception("Unable to start a job and query the data");
             }
@@ -339,8 +339,8 @@ namespace Garvovex.Connectors.SFDC
 
         private IEnumerable<object[]> MakeEntryFromResultRecord(sObject record)
         {
-            var cf = this.DataRecordFromSObject(record);
-            var flattenizedRecords = cf.Flatten(false);
+            var dataRecord = this.DataRecordFromSObject(record);
+            var flattenizedRecords = dataRecord.Flatten(false);
 
             foreach (var flatRecord in flattenizedRecords.Item1)
             {
@@ -423,9 +423,9 @@ namespace Garvovex.Connectors.SFDC
             return qDrList;
         }
 
-        private void RemoveFullPathNamesNames(Dictionary<FlatFieldIndo, object> flRecFieldName)
+        private void RemoveFullPathNamesNames(Dictionary<FlatFieldIndo, object> flatRecord)
         {
-            foreach (var keyValuePair in flRecFieldName)
+            foreach (var keyValuePair in flatRecord)
             {
                 var subname = keyValuePair.Key.Name.Split('.');
                 keyValuePair.Key.Name = subname[subname.Length - 1];
@@ -463,9 +463,9 @@ namespace Garvovex.Connectors.SFDC
                 {
                     for (var i = 0; i < node.ChildNodes.Count; i++)
                     {
-                        var su = dr.AddNestedArray("subQuery");
+                        var subQueryArray = dr.AddNestedArray("subQuery");
 
-                        DataRecord newRec = su.AddNestedObject(node.LocalName);
+                        DataRecord newRec = subQueryArray.AddNestedObject(node.LocalName);
                         newRec.SetUniqueNodeNameStrategy(UniqFieldNameStrategy.Skip);
 
                         foreach (XmlNode cNode in node.ChildNodes[i].ChildNodes)
@@ -482,7 +482,7 @@ namespace Garvovex.Connectors.SFDC
                         // child records do not create rows when flattened.
                         if (newRec.NestedArrays.Count == 0 && newRec.NestedFields.Count == 0 && newRec.NestedObjects.Count == 0)
                         {
-                            su.RemoveNestedObject(newRec);
+                            subQueryArray.RemoveNestedObject(newRec);
                         }
                     }
                 }
@@ -527,7 +527,7 @@ namespace Garvovex.Connectors.SFDC
             return isText;
         }
 
-        private object ConvertToQvxType(string value, string fT)
+        private object ConvertToQvxType(string value, string valueType)
         {
             object ret = 0;
             // A null or empty value gives null for every type, so "false" or "0" are never
@@ -535,7 +535,7 @@ namespace Garvovex.Connectors.SFDC
             if (string.IsNullOrEmpty(value))
                 return null;
 
-            switch (fT)
+            switch (valueType)
             {
                 case "string":
                 case "anyType":
@@ -597,7 +597,7 @@ namespace Garvovex.Connectors.SFDC
                         // Unless convertToLocalTime is "1" or "true", datetime and time values are
                         // turned to UTC. Date values are never shifted, so a date stays on its
                         // calendar day.
-                        if (!string.Equals(this.convertToLocalTime, "1", StringComparison.InvariantCultureIgnoreCase) && !string.Equals(this.convertToLocalTime.ToLower(), "true", StringComparison.InvariantCultureIgnoreCase) && fT != "date")
+                        if (!string.Equals(this.convertToLocalTime, "1", StringComparison.InvariantCultureIgnoreCase) && !string.Equals(this.convertToLocalTime.ToLower(), "true", StringComparison.InvariantCultureIgnoreCase) && valueType != "date")
                         {
                             valDate = valDate.ToUniversalTime();
                         }
@@ -693,7 +693,7 @@ namespace Garvovex.Connectors.SFDC
                 }
             }
 
-            var cr = Utilities.Utilities.DataRecordFromParserResult(helper, parserResult);
+            var dataRecord = Utilities.Utilities.DataRecordFromParserResult(helper, parserResult);
 
             var plainQueriesOnly = SourceConnection.ConnectionProperties.GetConnectionProperty("plainQueriesOnly").Value;
             var isplainQueries = (plainQueriesOnly == "1") || (plainQueriesOnly == "true");
@@ -712,8 +712,8 @@ namespace Garvovex.Connectors.SFDC
 
             if (helper.IsBulkMode && !isPreview)
             {
-                cr.SetKeyInjectionStrategy(RelationStrategy.DoNotInjectPrimaryAndForeingKeys);
-                cr.Flatten(true).Item1[0].Keys.Select(x => x.Name).ToList()
+                dataRecord.SetKeyInjectionStrategy(RelationStrategy.DoNotInjectPrimaryAndForeingKeys);
+                dataRecord.Flatten(true).Item1[0].Keys.Select(x => x.Name).ToList()
                     .ForEach(x =>
                     {
                         // Bulk mode keeps only the part after the first dot of each flattened key,
@@ -726,10 +726,10 @@ namespace Garvovex.Connectors.SFDC
             {
                 if (isplainQueries)
                 {
-                    cr.SetKeyInjectionStrategy(RelationStrategy.DoNotInjectPrimaryAndForeingKeys);
+                    dataRecord.SetKeyInjectionStrategy(RelationStrategy.DoNotInjectPrimaryAndForeingKeys);
                 }
 
-                var records = cr.Flatten(true);
+                var records = dataRecord.Flatten(true);
 
                 records.Item1.ForEach(row =>
                 {
@@ -797,7 +797,7 @@ namespace Garvovex.Connectors.SFDC
             {
                 // Bulk results are flat CSV, so queries that need nested objects or arrays are
                 // rejected.
-                if (cr.NestedArrays.Any() || cr.NestedObjects.Any())
+                if (dataRecord.NestedArrays.Any() || dataRecord.NestedObjects.Any())
                 {
                     throw InvalidConnectAndSelectException.Wrap(new Exception(LocalizationResources.SFDCServer_CreateSelectStatement_Validation), InvalidConnectAndSelectReason.QueryInvalid);
                 }

@@ -78,12 +78,12 @@ namespace Garvovex.Connectors.SFDC
         /// </summary>
         private static bool GetMetadata(string connectionString, Action<object> metadataActionDelegate, out string message)
         {
-            object odbcConn = new object();
+            object connection = new object();
             var connected = false;
             message = string.Empty;
             try
             {
-                metadataActionDelegate(odbcConn);
+                metadataActionDelegate(connection);
                 connected = true;
             }
             catch (Exception ex)

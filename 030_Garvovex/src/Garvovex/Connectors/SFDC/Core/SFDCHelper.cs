@@ -391,12 +391,12 @@ namespace Garvovex.Connectors.SFDC.Core
             XmlSerializer serializer = new XmlSerializer(typeof(DescribeSObjectResult));
             using (StringReader rdr = new StringReader("<DescribeSObjectResult xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">\r\n " + xmlResponse.DocumentElement.ChildNodes[1].ChildNodes[0].ChildNodes[0].InnerXml + "</DescribeSObjectResult>"))
             {
-                DescribeSObjectResult fr = (DescribeSObjectResult)serializer.Deserialize(rdr);
+                DescribeSObjectResult description = (DescribeSObjectResult)serializer.Deserialize(rdr);
                 // Address and location compound fields are dropped so every remaining field maps
                 // to one column.
-                fr.fields =
-                    fr.fields.Where(f => f.type != fieldType.address && f.type != fieldType.location).ToArray();
-                return fr;
+                description.fields =
+                    description.fields.Where(f => f.type != fieldType.address && f.type != fieldType.location).ToArray();
+                return description;
             }
         }
 
@@ -525,13 +525,13 @@ namespace Garvovex.Connectors.SFDC.Core
                     describeSObjectRequest request = new describeSObjectRequest();
                     request.SessionHeader = _sessionHeader;
                     request.sObjectType = table;
-                    DescribeSObjectResult fr =
+                    DescribeSObjectResult description =
                         SfdcService.describeSObject(request).result;
-                    fr.fields =
-                        fr.fields.Where(x => x.soapType.ToString() != "tnsaddress"
+                    description.fields =
+                        description.fields.Where(x => x.soapType.ToString() != "tnsaddress"
                                              && x.soapType.ToString() != "tnslocation")
                                   .ToArray();
-                    return fr;
+                    return description;
                 }
             }
             catch (WebException ex)

@@ -125,7 +125,7 @@ namespace Garvovex.Connectors.SFDC.Utilities
 				.ToList()
 				.ForEach(x =>
 					{
-						var obj1 = dr.AddNestedObject(x.Key);
+						var relationObject = dr.AddNestedObject(x.Key);
 						var desc = new List<string>();
 						DescribeSObjectResult relatedToObject = null;
 						x.ToList().ForEach(field =>
@@ -152,7 +152,7 @@ namespace Garvovex.Connectors.SFDC.Utilities
                                         if (resultField != null)
                                         {
                                             var alias = GetAlias(relatedToObject.name, resultField.name, aliasDictionary);
-                                            obj1.AddDirectField(new DataField { Name = resultField.name, Metadata = resultField.type, Value = resultField.type, Alias = alias });
+                                            relationObject.AddDirectField(new DataField { Name = resultField.name, Metadata = resultField.type, Value = resultField.type, Alias = alias });
                                         }
                                         else
                                         {
@@ -172,7 +172,7 @@ namespace Garvovex.Connectors.SFDC.Utilities
 						if (desc.Count > 0)
 						{
 							// recursively call this method until there s nothing to get from this path - objDescription is the new level sObject - a result of a relation
-							DiscoverChildToParentFields(helper, desc, relatedToObject, obj1, null);
+							DiscoverChildToParentFields(helper, desc, relatedToObject, relationObject, null);
 						}
 					});
 
