@@ -295,19 +295,19 @@ namespace CalvoTra
 
             // Both default appenders are attached to all three loggers, so each logger writes to
             // the same memory and console outputs.
-            var fi = LoggingService.GetDefaultAppender(StandardL4NAppenders.Memory);
-            var fi2 = LoggingService.GetDefaultAppender(StandardL4NAppenders.Console);
+            var memoryAppender = LoggingService.GetDefaultAppender(StandardL4NAppenders.Memory);
+            var consoleAppender = LoggingService.GetDefaultAppender(StandardL4NAppenders.Console);
 
-            ((log4net.Repository.Hierarchy.Logger)(qvxLogger.Logger)).AddAppender(fi);
-            ((log4net.Repository.Hierarchy.Logger)(qvxLogger.Logger)).AddAppender(fi2);
+            ((log4net.Repository.Hierarchy.Logger)(qvxLogger.Logger)).AddAppender(memoryAppender);
+            ((log4net.Repository.Hierarchy.Logger)(qvxLogger.Logger)).AddAppender(consoleAppender);
             ((log4net.Repository.Hierarchy.Logger)(qvxLogger.Logger)).Repository.Configured = true;
 
-            ((log4net.Repository.Hierarchy.Logger)(sdkLogger.Logger)).AddAppender(fi);
-            ((log4net.Repository.Hierarchy.Logger)(sdkLogger.Logger)).AddAppender(fi2);
+            ((log4net.Repository.Hierarchy.Logger)(sdkLogger.Logger)).AddAppender(memoryAppender);
+            ((log4net.Repository.Hierarchy.Logger)(sdkLogger.Logger)).AddAppender(consoleAppender);
             ((log4net.Repository.Hierarchy.Logger)(sdkLogger.Logger)).Repository.Configured = true;
 
-            ((log4net.Repository.Hierarchy.Logger)(logger.Logger)).AddAppender(fi);
-            ((log4net.Repository.Hierarchy.Logger)(logger.Logger)).AddAppender(fi2);
+            ((log4net.Repository.Hierarchy.Logger)(logger.Logger)).AddAppender(memoryAppender);
+            ((log4net.Repository.Hierarchy.Logger)(logger.Logger)).AddAppender(consoleAppender);
             ((log4net.Repository.Hierarchy.Logger)(logger.Logger)).Repository.Configured = true;
 
             // Points LoggingService at the SFDC logger's name, which is "SFDC".
