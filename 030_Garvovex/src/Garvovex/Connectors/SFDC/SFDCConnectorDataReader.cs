@@ -609,7 +609,7 @@ namespace Garvovex.Connectors.SFDC
                 }
                 case "int":
                 {
-                    var Intval = (int)0;
+                    var Intval = 0;
                     int.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out Intval);
                     ret = Intval;
                     break;
@@ -790,8 +790,7 @@ namespace Garvovex.Connectors.SFDC
             if (!helper.IsBulkMode)
             {
                 // int.Parse throws if the timeout property is not a whole number.
-                int timeOut = int.Parse(properties.GetConnectionProperty("timeout").Value);
-                helper.Timeout = timeOut;
+                helper.Timeout = int.Parse(properties.GetConnectionProperty("timeout").Value);
             }
             else
             {

@@ -267,8 +267,7 @@ namespace Garvovex.Connectors.SFDC.Core
                             string[] queryArray = _url.Split(new string[] { "/" }, StringSplitOptions.RemoveEmptyEntries);
                             for (int j = 0; j < queryArray.Length; j++)
                             {
-                                string q = queryArray[j];
-                                list.Add(q);
+                                list.Add(queryArray[j]);
                             }
                             _urlbase = "https://" + list[1];
                             _apiVersion = list[5];
@@ -289,8 +288,7 @@ namespace Garvovex.Connectors.SFDC.Core
                 string[] queryArray = _url.Split(new string[] { "/" }, StringSplitOptions.RemoveEmptyEntries);
                 for (int j = 0; j < queryArray.Length; j++)
                 {
-                    string q = queryArray[j];
-                    list.Add(q);
+                    list.Add(queryArray[j]);
                 }
                 _urlbase = "https://" + list[1];
                 _apiVersion = list[5];
@@ -377,8 +375,7 @@ namespace Garvovex.Connectors.SFDC.Core
             // after the header.
             using (StringReader rdr = new StringReader("<DescribeGlobalResult xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">\r\n " + xmlResponse.DocumentElement.ChildNodes[1].ChildNodes[0].ChildNodes[0].InnerXml + "</DescribeGlobalResult>"))
             {
-                DescribeGlobalResult AllObjects = (DescribeGlobalResult)serializer.Deserialize(rdr);
-                return AllObjects;
+                return (DescribeGlobalResult)serializer.Deserialize(rdr);
             }
         }
 
@@ -411,8 +408,7 @@ namespace Garvovex.Connectors.SFDC.Core
             XmlSerializer serializer = new XmlSerializer(typeof(QueryResult));
             using (StringReader rdr = new StringReader("<QueryResult xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns=\"urn: partner.soap.sforce.com\"  xmlns:sf=\"urn: sobject.partner.soap.sforce.com\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">\r\n " + xmlResponse.DocumentElement.ChildNodes[1].ChildNodes[0].ChildNodes[0].InnerXml + "</QueryResult>"))
             {
-                QueryResult CurrentQueryResult = (QueryResult)serializer.Deserialize(rdr);
-                return CurrentQueryResult;
+                return (QueryResult)serializer.Deserialize(rdr);
             }
         }
 
@@ -479,8 +475,7 @@ namespace Garvovex.Connectors.SFDC.Core
             string[] queryArray = _url.Split(new string[] { "/" }, StringSplitOptions.RemoveEmptyEntries);
             for (int j = 0; j < queryArray.Length; j++)
             {
-                string q = queryArray[j];
-                list.Add(q);
+                list.Add(queryArray[j]);
             }
             _urlbase = "https://" + list[1];
             _apiVersion = list[5];
@@ -499,10 +494,7 @@ namespace Garvovex.Connectors.SFDC.Core
                 {
                     describeGlobalRequest request = new describeGlobalRequest();
                     request.SessionHeader = _sessionHeader;
-                    DescribeGlobalResult objs =
-                        SfdcService.describeGlobal(request).result;
-
-                    return objs;
+                    return SfdcService.describeGlobal(request).result;
                 }
             }
             catch (Exception ex)

@@ -50,9 +50,7 @@ namespace Garvovex.Connectors.SFDC.Services
             var _helper = new SfdcHelper(sfdcConnectionProp, _oauthService, engineCallContext);
             LoginIfNecessary(sfdcConnectionProp, _helper);
             string sfdcConnectionString = GetSFDCConnectionString(sfdcConnectionProp);
-            var res = SFDCMetadataUtils.GetTables(sfdcConnectionString, null, parameters.ContainerName, parameters.OwnerName, _helper);
-
-            return res;
+            return SFDCMetadataUtils.GetTables(sfdcConnectionString, null, parameters.ContainerName, parameters.OwnerName, _helper);
         }
 
         /// <summary>

@@ -81,8 +81,7 @@ namespace Garvovex.Connectors.SFDC.Services
                 }
                 loadScript += ";\n\n";
 
-                var result = loadScript + queryString + ";";
-                return result;
+                return loadScript + queryString + ";";
             }
             else
             {
@@ -142,8 +141,7 @@ namespace Garvovex.Connectors.SFDC.Services
                             if (!string.IsNullOrEmpty(queries[i]) && !string.IsNullOrEmpty(queries[i].Replace(Environment.NewLine, string.Empty)))
                             {
                                 SFDCLogger.Debug(string.Format("SfdcQueryBuilderService: queryString{0}:{1}", i, queries[i]));
-                                var tmp = BuildWithLoad(sfdcConnectionProp, queries[i], _helper, aliasDictionary, plainQueriesOnly);
-                                result.AppendLine(tmp);
+                                result.AppendLine(BuildWithLoad(sfdcConnectionProp, queries[i], _helper, aliasDictionary, plainQueriesOnly));
                                 result.AppendLine();
                             }
                         }

@@ -239,8 +239,7 @@ namespace Garvovex.Connectors.SFDC.Utilities
         {
 	        // No resolver is set and DTDs are ignored, so external entities in the response are
 	        // not fetched.
-	        var textReader = new XmlTextReader(sr) {XmlResolver = null, DtdProcessing = DtdProcessing.Ignore};
-			return textReader;
+	        return new XmlTextReader(sr) {XmlResolver = null, DtdProcessing = DtdProcessing.Ignore};
 		}
     }
 }

@@ -140,8 +140,7 @@ namespace Garvovex.Connectors.SFDC.Core.Flattenizer
                 var result = no.Flat(generateLoadStatement);
                 if (generateLoadStatement)
                 {
-                    var no_result_loadStatement = result.Item2;
-                    loadStatement += no_result_loadStatement;
+                    loadStatement += result.Item2;
                 }
                
                 // Example: parent "Account" with child "Owner" gives the name FK_AccountOwner,
@@ -179,8 +178,7 @@ namespace Garvovex.Connectors.SFDC.Core.Flattenizer
                     var result = no.Flat(generateLoadStatement);
                     if (generateLoadStatement)
                     {
-                        var no_result_loadStatement = result.Item2;
-                        loadStatement += no_result_loadStatement;
+                        loadStatement += result.Item2;
                     }
                     var foreingKeyName = $"FK_{this.FullName}{no.Name}";
                     result.Item1.ForEach(nor => {
