@@ -30,7 +30,7 @@ namespace Garvovex.Connectors.SFDC.Utilities
             {
                 result.ParentToChildQueries.ForEach(parentToChildQuery =>
                 {
-                    var dra = dr.AddNestedArray("subQuery");
+                    var subQueryArray = dr.AddNestedArray("subQuery");
 	                
                     string subQueryObjName = null;
 
@@ -52,7 +52,7 @@ namespace Garvovex.Connectors.SFDC.Utilities
 
                     var parentToChildrecord = Utilities.DataRecordFromParserResult(helper, parentToChildQuery, subQueryObjName, aliasDictionary);
 
-                    dra.AddNestedObject(parentToChildrecord);
+                    subQueryArray.AddNestedObject(parentToChildrecord);
                     
                 });
             }
@@ -126,7 +126,7 @@ namespace Garvovex.Connectors.SFDC.Utilities
 				.ForEach(x =>
 					{
 						var relationObject = dr.AddNestedObject(x.Key);
-						var desc = new List<string>();
+						var deeperFields = new List<string>();
 						DescribeSObjectResult relatedToObject = null;
 						x.ToList().ForEach(field =>
 							{
@@ -142,7 +142,7 @@ namespace Garvovex.Connectors.SFDC.Utilities
                                         // "Parent.Owner.Name" passes "Owner.Name" to the next
                                         // level, which adds its nested object under this
                                         // relationship's object.
-                                        desc.Add(field.fullName.Substring(field.fullName.IndexOf(".", StringComparison.Ordinal) + 1));
+                                        deeperFields.Add(field.fullName.Substring(field.fullName.IndexOf(".", StringComparison.Ordinal) + 1));
                                     }
                                     else
                                     {
@@ -169,10 +169,10 @@ namespace Garvovex.Connectors.SFDC.Utilities
 
 
 							});
-						if (desc.Count > 0)
+						if (deeperFields.Count > 0)
 						{
 							// recursively call this method until there s nothing to get from this path - objDescription is the new level sObject - a result of a relation
-							DiscoverChildToParentFields(helper, desc, relatedToObject, relationObject, null);
+							DiscoverChildToParentFields(helper, deeperFields, relatedToObject, relationObject, null);
 						}
 					});
 
