@@ -460,9 +460,9 @@ namespace SelneTro.Logging
 
                 _configurationUtil.IsMessageIdEnabled = configProvider.GetConfigSetting<bool>("MessageIdEnabled", false);
 
-                _configurationUtil.CentralizedLoggingBufferSize = configProvider.GetConfigSetting<int>("CentralizedLoggingBufferSize", 512);
+                _configurationUtil.CentralizedLoggingBufferSize = configProvider.GetConfigSetting<int>("CentralizedLoggingBufferSize", LogDbConstants.DEFAULT_CENTRALIZED_LOGGING_BUFFER_SIZE);
 
-                var timeout = configProvider.GetConfigSetting<int>("CentralizedLoggingTimeoutSeconds", 30);
+                var timeout = configProvider.GetConfigSetting<int>("CentralizedLoggingTimeoutSeconds", LogDbConstants.DEFAULT_CENTRALIZED_LOGGING_TIMEOUT_SECONDS);
                 // The timeout is clamped to at least one second. For example, 0 or -5 becomes 1,
                 // while 30 stays 30.
                 _configurationUtil.CentralizedLoggingTimeout = timeout < 1 ? 1 : timeout;
@@ -487,8 +487,8 @@ namespace SelneTro.Logging
             _configurationUtil.IsLoggingToFileEnabled = true;
             _configurationUtil.IsCentralizedLoggingEnabled = false;
             _configurationUtil.IsMessageIdEnabled = false;
-            _configurationUtil.CentralizedLoggingBufferSize = 512;
-            _configurationUtil.CentralizedLoggingTimeout = 30;
+            _configurationUtil.CentralizedLoggingBufferSize = LogDbConstants.DEFAULT_CENTRALIZED_LOGGING_BUFFER_SIZE;
+            _configurationUtil.CentralizedLoggingTimeout = LogDbConstants.DEFAULT_CENTRALIZED_LOGGING_TIMEOUT_SECONDS;
             _configurationUtil.CentralizedLoggingAppender = "SelneTro.Logging.log4net.Appender.QSRemotingAppender";
             _configurationUtil.RemoteLoggingSink = "tcp://localhost:9090/GarvovexLoggingSink";
         }
