@@ -46,9 +46,9 @@ namespace SelneTro.Logging
 
             if (_isDbEnabled)
             {
-                Process processName = Process.GetCurrentProcess();
-                _logManager.GlobalContext.Properties[QSLog.PROCESS_NAME] = processName.ProcessName.ToLower(CultureInfo.InvariantCulture);
-                _logManager.GlobalContext.Properties[QSLog.PROCESS_ID] = processName.Id.ToString(CultureInfo.InvariantCulture);
+                Process currentProcess = Process.GetCurrentProcess();
+                _logManager.GlobalContext.Properties[QSLog.PROCESS_NAME] = currentProcess.ProcessName.ToLower(CultureInfo.InvariantCulture);
+                _logManager.GlobalContext.Properties[QSLog.PROCESS_ID] = currentProcess.Id.ToString(CultureInfo.InvariantCulture);
 
                 _jsonSettings = new JsonSerializerSettings();
                 // PayloadJsonSerializer turns the payload object into the ADDED_COLS JSON. Nulls
