@@ -13,7 +13,7 @@ namespace SelneTro.Logging.Configuration.Filters
     /// </summary>
     public class ConfigurationAppender : IConfigurationAppender
     {
-        private readonly ILoggerXelementCreator _layoutXelementCreator;
+        private readonly ILoggerXelementCreator _loggerXelementCreator;
         private readonly IConfigurationUtil _configurationUtil;
         private readonly IThresholdUtil _thresholdUtil;
         private readonly IAppenderXelementCreator _appenderXelementCreator;
@@ -23,17 +23,17 @@ namespace SelneTro.Logging.Configuration.Filters
         private readonly Dictionary<Facility, Tuple<string, string>> _filterProperties = new Dictionary<Facility, Tuple<string, string>>();
         private readonly Dictionary<string, Tuple<Facility, XElement>> _customAppenders = new Dictionary<string, Tuple<Facility, XElement>>();
 
-        public ConfigurationAppender(Func<IConfigurationUtil, IAppenderXelementCreator> appenderXelementCreatorProvider, ILoggerXelementCreator layoutXelementCreator, IConfigurationUtil configurationUtil, IThresholdUtil thresholdUtil)
+        public ConfigurationAppender(Func<IConfigurationUtil, IAppenderXelementCreator> appenderXelementCreatorProvider, ILoggerXelementCreator loggerXelementCreator, IConfigurationUtil configurationUtil, IThresholdUtil thresholdUtil)
         {
             Utility.ParameterUtility.CheckNotNull(appenderXelementCreatorProvider, "appenderXelementCreatorProvider");
-            Utility.ParameterUtility.CheckNotNull(layoutXelementCreator, "layoutXElementCreator");
+            Utility.ParameterUtility.CheckNotNull(loggerXelementCreator, "layoutXElementCreator");
             Utility.ParameterUtility.CheckNotNull(configurationUtil, "configurationUtil");
             // This check tests configurationUtil again under the thresholdUtil name, so a null
             // thresholdUtil passes.
             Utility.ParameterUtility.CheckNotNull(configurationUtil, "thresholdUtil");
 
             _appenderXelementCreator = appenderXelementCreatorProvider.Invoke(configurationUtil);
-            _layoutXelementCreator = layoutXelementCreator;
+            _loggerXelementCreator = loggerXelementCreator;
             _configurationUtil = configurationUtil;
             _thresholdUtil = thresholdUtil;
         }
@@ -88,7 +88,7 @@ namespace SelneTro.Logging.Configuration.Filters
 
                     QSLogLevel maxThreshold = CalculateLogLevelForLogger(data, facility);
 
-                    var loggerElement = _layoutXelementCreator.Create(_configurationUtil.CreateLoggerName(facility), appenderNames, maxThreshold);
+                    var loggerElement = _loggerXelementCreator.Create(_configurationUtil.CreateLoggerName(facility), appenderNames, maxThreshold);
 
                     // A logger of the same name already in the local configuration is extended
                     // with the new level and appender references instead of being duplicated.
@@ -145,10 +145,10 @@ namespace SelneTro.Logging.Configuration.Filters
 
         public IEnumerable<string> GetCurrentAppenderNames()
         {
-            IEnumerable<string> logAppenderSetup = _baseConfigurations.Select(conf => conf.Name);
+            IEnumerable<string> baseAppenderNames = _baseConfigurations.Select(conf => conf.Name);
             IEnumerable<string> customAppenders = _customAppenders.Keys;
             // Union drops duplicate names shared by base and custom appenders.
-            return logAppenderSetup.Union(customAppenders).ToList();
+            return baseAppenderNames.Union(customAppenders).ToList();
         }
 
         public void SetAdditionalColumns(Facility facility, IEnumerable<string> columns)
