@@ -14,7 +14,7 @@ namespace SelneTro.Logging.Configuration.Filters
     /// </summary>
     public class FileInfoFilter : IFileInfoFilter
     {
-        private readonly IFileSystemUtil _fileSystemInfo;
+        private readonly IFileSystemUtil _fileSystemUtil;
         private readonly long _maxFileSize;
         private readonly string _filePath;
 
@@ -22,11 +22,11 @@ namespace SelneTro.Logging.Configuration.Filters
         /// maxFileSize is in bytes and compared inclusively, so a file exactly that size passes;
         /// filePath is checked here once and reused on every Process call.
         /// </summary>
-        public FileInfoFilter(IFileSystemUtil fileSystemInfo, long maxFileSize, string filePath)
+        public FileInfoFilter(IFileSystemUtil fileSystemUtil, long maxFileSize, string filePath)
         {
-            ParameterUtility.CheckNotNull(fileSystemInfo, "fileInfoProvider");
+            ParameterUtility.CheckNotNull(fileSystemUtil, "fileInfoProvider");
             ParameterUtility.CheckNotNull(filePath, nameof(filePath));
-            _fileSystemInfo = fileSystemInfo;
+            _fileSystemUtil = fileSystemUtil;
             _maxFileSize = maxFileSize;
             _filePath = filePath;
         }
@@ -58,7 +58,7 @@ namespace SelneTro.Logging.Configuration.Filters
             {
                 // Example: with a limit of 1024, a 1024-byte file is valid and a 1025-byte file is
                 // not.
-                data.IsLocalConfigValid = _fileSystemInfo.FileLength(_filePath) <= _maxFileSize;
+                data.IsLocalConfigValid = _fileSystemUtil.FileLength(_filePath) <= _maxFileSize;
                 if (!data.IsLocalConfigValid)
                 {
                     data.ErrorMessage = Format.AsInvariant($"Maximum file size is {_maxFileSize} bytes.");
@@ -90,7 +90,7 @@ namespace SelneTro.Logging.Configuration.Filters
         {
             try
             {
-                data.IsLocalConfigPresent = _fileSystemInfo.FileExists(_filePath);
+                data.IsLocalConfigPresent = _fileSystemUtil.FileExists(_filePath);
             }
             catch (SecurityException ex)
             {
