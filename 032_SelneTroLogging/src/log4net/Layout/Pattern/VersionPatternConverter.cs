@@ -23,8 +23,7 @@ namespace SelneTro.Logging.log4net.Layout.Pattern
             {
                 return;
             }
-            var entryAssembly = assembly.GetName();
-            writer.Write(entryAssembly.Version);
+            writer.Write(assembly.GetName().Version);
         }
         #endregion
     }
