@@ -31,9 +31,9 @@ namespace SelneTro.Logging.Configuration.Filters
             {
                 XmlReaderSettings settings = new XmlReaderSettings();
                 // The schema is compiled on every call from the resource string.
-                using (StringReader xmlReader = new StringReader(Resources.ConfigXmlSchema))
+                using (StringReader schemaReader = new StringReader(Resources.ConfigXmlSchema))
                 {
-                    settings.Schemas.Add(null, XmlReader.Create(xmlReader));
+                    settings.Schemas.Add(null, XmlReader.Create(schemaReader));
                 }
                 settings.ValidationType = ValidationType.Schema;
                 using (StringReader txtReader = new StringReader(data.ConfigurationElement.ToString()))
