@@ -34,60 +34,60 @@ namespace Garvovex.QvwLibrary
         {
             if (this.BitWidth == 0)
                 return 0;
-            int num1 = at + this.BitOffset / 8;
-            int num2 = at + (this.BitOffset + this.BitWidth - 1) / 8;
-            int num3 = (int)buffer[num1];
-            for (int index = num2 - num1, length = 1; length <= index; ++length)
+            int firstByte = at + this.BitOffset / 8;
+            int lastByte = at + (this.BitOffset + this.BitWidth - 1) / 8;
+            int bits = (int)buffer[firstByte];
+            for (int extraBytes = lastByte - firstByte, byteNo = 1; byteNo <= extraBytes; ++byteNo)
             {
-                int num4 = (int)buffer[num1 + length];
-                for (int shift = length; shift > 0; --shift)
-                    num4 <<= 8;
-                num3 = num4 + num3;
+                int byteValue = (int)buffer[firstByte + byteNo];
+                for (int shift = byteNo; shift > 0; --shift)
+                    byteValue <<= 8;
+                bits = byteValue + bits;
             }
             if (this.BitOffset != 0)
-                num3 >>= this.BitOffset % 8;
+                bits >>= this.BitOffset % 8;
             switch (this.BitWidth)
             {
                 case 1:
-                    return num3 & 1;
+                    return bits & 1;
                 case 2:
-                    return num3 & 3;
+                    return bits & 3;
                 case 3:
-                    return num3 & 7;
+                    return bits & 7;
                 case 4:
-                    return num3 & 15;
+                    return bits & 15;
                 case 5:
-                    return num3 & 31;
+                    return bits & 31;
                 case 6:
-                    return num3 & 63;
+                    return bits & 63;
                 case 7:
-                    return num3 & 127;
+                    return bits & 127;
                 case 8:
-                    return num3 & (int)byte.MaxValue;
+                    return bits & (int)byte.MaxValue;
                 case 9:
-                    return num3 & 511;
+                    return bits & 511;
                 case 10:
-                    return num3 & 1023;
+                    return bits & 1023;
                 case 11:
-                    return num3 & 2047;
+                    return bits & 2047;
                 case 12:
-                    return num3 & 4095;
+                    return bits & 4095;
                 case 13:
-                    return num3 & 8191;
+                    return bits & 8191;
                 case 14:
-                    return num3 & 16383;
+                    return bits & 16383;
                 case 15:
-                    return num3 & 32767;
+                    return bits & 32767;
                 case 16:
-                    return num3 & (int)ushort.MaxValue;
+                    return bits & (int)ushort.MaxValue;
                 case 17:
-                    return num3 & 131071;
+                    return bits & 131071;
                 case 18:
-                    return num3 & 262143;
+                    return bits & 262143;
                 case 19:
-                    return num3 & 524287;
+                    return bits & 524287;
                 case 20:
-                    return num3 & 1048575;
+                    return bits & 1048575;
                 default:
                     throw new NotSupportedException();
             }
