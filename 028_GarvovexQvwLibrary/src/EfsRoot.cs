@@ -14,34 +14,34 @@ namespace Garvovex.QvwLibrary
         public EfsRoot(QvwFile file, EfsReader reader)
         {
             this.m_File = file;
-            long num1 = Math.Min(16384L, reader.Length);
-            if (num1 < 256L)
+            long tailLength = Math.Min(16384L, reader.Length);
+            if (tailLength < 256L)
                 throw new EfsException("File too short");
-            byte[] numArray = new byte[num1];
-            long num2 = reader.BaseStream.Seek((long)-numArray.Length, SeekOrigin.End);
-            reader.Read(numArray);
-            int num3 = numArray.Length - 4;
-            while (num3 >= 0)
+            byte[] tail = new byte[tailLength];
+            long tailStart = reader.BaseStream.Seek((long)-tail.Length, SeekOrigin.End);
+            reader.Read(tail);
+            int markerAt = tail.Length - 4;
+            while (markerAt >= 0)
             {
-                if (numArray[num3] == (byte)69 && numArray[num3 + 1] == (byte)88 && (numArray[num3 + 2] == (byte)69 && numArray[num3 + 3] == (byte)88))
+                if (tail[markerAt] == (byte)69 && tail[markerAt + 1] == (byte)88 && (tail[markerAt + 2] == (byte)69 && tail[markerAt + 3] == (byte)88))
                 {
-                    reader.Seek(num2 + (long)num3 - 252L);
-                    uint num4 = reader.ReadUInt32();
-                    uint num5 = reader.ReadUInt32();
+                    reader.Seek(tailStart + (long)markerAt - 252L);
+                    uint tocOffset32 = reader.ReadUInt32();
+                    uint tocSize32 = reader.ReadUInt32();
                     reader.ReadUInt32();
-                    uint num6 = reader.ReadUInt32();
-                    this.m_Large = num6 != 0U;
-                    long num7 = reader.ReadInt64();
-                    long num8 = reader.ReadInt64();
+                    uint largeFlag = reader.ReadUInt32();
+                    this.m_Large = largeFlag != 0U;
+                    long tocOffset64 = reader.ReadInt64();
+                    long tocSize64 = reader.ReadInt64();
                     reader.ReadInt64();
-                    this.m_TocSize = this.m_Large ? num8 : (long)num5;
-                    this.m_TocOffset = this.m_Large ? num7 : (long)num4;
+                    this.m_TocSize = this.m_Large ? tocSize64 : (long)tocSize32;
+                    this.m_TocOffset = this.m_Large ? tocOffset64 : (long)tocOffset32;
                     if (this.m_TocOffset + this.m_TocSize > reader.Length)
                         throw new EfsException("TOC: Invalid offset");
                     this.m_TocCount = (int)(this.m_TocSize / 256L);
                     break;
                 }
-                --num3;
+                --markerAt;
             }
         }
 
