@@ -20,14 +20,14 @@ namespace Garvovex.QvwLibrary
             for (index = 0; index < buffer.Length && buffer[index] != (byte)0; ++index)
                 ;
             this.m_FileName = Encoding.UTF8.GetString(buffer, 0, index);
-            long num1 = reader.ReadInt64();
-            long num2 = reader.ReadInt64();
+            long fileOffset64 = reader.ReadInt64();
+            long fileSize64 = reader.ReadInt64();
             this.m_Large = reader.ReadUInt32() != 0U;
             this.m_CheckSum = reader.ReadUInt32();
-            uint num3 = reader.ReadUInt32();
-            uint num4 = reader.ReadUInt32();
-            this.m_FileSize = this.m_File.Large ? num2 : (long)num4;
-            this.m_FileOffset = this.m_File.Large ? num1 : (long)num3;
+            uint fileOffset32 = reader.ReadUInt32();
+            uint fileSize32 = reader.ReadUInt32();
+            this.m_FileSize = this.m_File.Large ? fileSize64 : (long)fileSize32;
+            this.m_FileOffset = this.m_File.Large ? fileOffset64 : (long)fileOffset32;
         }
 
         public string FileName => this.m_FileName;
