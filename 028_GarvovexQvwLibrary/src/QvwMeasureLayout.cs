@@ -8,15 +8,15 @@ namespace Garvovex.QvwLibrary
         {
             this.Chart = chart;
             this.Title = (string)properties[0]["Data"]["ExpressionVisual"]["Label"]["v"];
-            string str1 = (string)properties[0]["Data"]["ExpressionData"]["Definition"]["v"];
-            string s = str1.Trim();
-            for (; s.StartsWith("="); s = s.Substring(1).Trim())
+            string definition = (string)properties[0]["Data"]["ExpressionData"]["Definition"]["v"];
+            string expression = definition.Trim();
+            for (; expression.StartsWith("="); expression = expression.Substring(1).Trim())
                 ;
-            int length = s.IndexOf('(');
-            if (length != -1 && s.EndsWith(")"))
+            int openParen = expression.IndexOf('(');
+            if (openParen != -1 && expression.EndsWith(")"))
             {
-                this.Aggr = s.Substring(0, length).ToLowerInvariant();
-                this.Field = s.Substring(length + 1, s.Length - length - 2);
+                this.Aggr = expression.Substring(0, openParen).ToLowerInvariant();
+                this.Field = expression.Substring(openParen + 1, expression.Length - openParen - 2);
                 if (this.Aggr == "info")
                 {
                     this.Aggr = "only";
@@ -26,7 +26,7 @@ namespace Garvovex.QvwLibrary
             else
             {
                 this.Aggr = "zzz";
-                this.Field = s;
+                this.Field = expression;
             }
         }
 
