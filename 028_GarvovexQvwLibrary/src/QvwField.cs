@@ -57,18 +57,18 @@ namespace Garvovex.QvwLibrary
             this.CurAttr = this.LoadFieldAttributes(reader);
             this.NumberType = reader.ReadInt32();
             int num1 = reader.ReadInt32();
-            bool flag = false;
+            bool symbolArrayLoaded = false;
             if (this.NumberType == 6)
             {
                 this.SymbolArray = this.LoadBaseSymbolArray(reader, this.NumberType);
-                flag = true;
+                symbolArrayLoaded = true;
             }
-            if (!flag)
+            if (!symbolArrayLoaded)
             {
                 if (this.Owner.UseCompression != 0)
                 {
-                    BinaryReader reader1 = new BinaryReader(this.ReadTo(reader));
-                    this.SymbolArray = this.LoadBaseSymbolArray(reader1, this.NumberType);
+                    BinaryReader chunkReader = new BinaryReader(this.ReadTo(reader));
+                    this.SymbolArray = this.LoadBaseSymbolArray(chunkReader, this.NumberType);
                 }
                 else
                     this.SymbolArray = this.LoadBaseSymbolArray(reader, this.NumberType);
@@ -78,7 +78,7 @@ namespace Garvovex.QvwLibrary
             this.LegacyAndMode = reader.ReadInt32();
             this.CalculateAlternatives = reader.ReadInt32();
             this.MyNumber = reader.ReadInt32();
-            int num2 = reader.ReadInt32();
+            int infoDataCount = reader.ReadInt32();
             reader.ReadInt32();
             if (this.Owner.FileType == 1701)
                 reader.ReadInt32();
@@ -96,22 +96,22 @@ namespace Garvovex.QvwLibrary
             int num3 = reader.ReadInt32();
             if (num3 != 0)
                 throw new System.NotSupportedException();
-            if (num2 != 0 || num3 != 0)
+            if (infoDataCount != 0 || num3 != 0)
             {
                 this.Owner.ReadString(reader, true);
                 this.Owner.ReadString(reader, true);
                 if (this.Owner.UseCompression != 0)
                 {
-                    BinaryReader reader1 = new BinaryReader(this.ReadTo(reader));
-                    for (int index = 0; index < num2; ++index)
+                    BinaryReader chunkReader = new BinaryReader(this.ReadTo(reader));
+                    for (int index = 0; index < infoDataCount; ++index)
                     {
-                        QvwInfoData qvwInfoData = new QvwInfoData(this, reader1);
+                        QvwInfoData qvwInfoData = new QvwInfoData(this, chunkReader);
                         this.infoData.Add(qvwInfoData);
                     }
                 }
                 else
                 {
-                    for (int index = 0; index < num2; ++index)
+                    for (int index = 0; index < infoDataCount; ++index)
                     {
                         QvwInfoData qvwInfoData = new QvwInfoData(this, reader);
                         this.infoData.Add(qvwInfoData);
@@ -119,8 +119,8 @@ namespace Garvovex.QvwLibrary
                 }
             }
             reader.ReadInt32();
-            int num4 = reader.ReadInt32();
-            for (int index = 0; index < num4; ++index)
+            int doubleCount = reader.ReadInt32();
+            for (int index = 0; index < doubleCount; ++index)
                 reader.ReadDouble();
             reader.ReadInt32();
             reader.ReadInt32();
@@ -178,42 +178,42 @@ namespace Garvovex.QvwLibrary
 
         private Stream ReadTo(BinaryReader reader)
         {
-            int num1 = reader.ReadInt32();
-            long num2;
-            if (num1 < 0)
+            int size32 = reader.ReadInt32();
+            long totalSize;
+            if (size32 < 0)
             {
-                num2 = reader.ReadInt64();
+                totalSize = reader.ReadInt64();
             }
             else
             {
-                long count = num1;
-                num2 = count;
+                long count = size32;
+                totalSize = count;
             }
-            int num3 = reader.ReadInt32();
-            if (num3 < 1 && num2 != 0L)
+            int chunkSize = reader.ReadInt32();
+            if (chunkSize < 1 && totalSize != 0L)
                 throw new QvwException("Invalid ChunkSize");
-            long count1 = (long)num3;
-            int num4 = QvwField.GzCalcLen((int)System.Math.Min(num2, count1));
+            long chunkLength = (long)chunkSize;
+            int packedLength = QvwField.GzCalcLen((int)System.Math.Min(totalSize, chunkLength));
             MemoryStream buffer = new MemoryStream();
-            for (long index1 = 0; index1 < num2; index1 += count1)
+            for (long offset = 0; offset < totalSize; offset += chunkLength)
             {
-                int num5 = (int)System.Math.Min(count1, num2 - index1);
+                int readLength = (int)System.Math.Min(chunkLength, totalSize - offset);
                 if (this.Owner.UseCompression != 0)
                 {
-                    byte[] numArray = QvwFile.Uncompress(reader);
-                    buffer.Position = index1;
-                    buffer.Write(numArray, 0, numArray.Length);
+                    byte[] chunk = QvwFile.Uncompress(reader);
+                    buffer.Position = offset;
+                    buffer.Write(chunk, 0, chunk.Length);
                 }
                 else
                 {
-                    byte[] numArray = reader.ReadBytes(num5);
-                    this.Owner.Unscramble(numArray);
-                    buffer.Position = index1;
-                    buffer.Write(numArray, 0, numArray.Length);
+                    byte[] chunk = reader.ReadBytes(readLength);
+                    this.Owner.Unscramble(chunk);
+                    buffer.Position = offset;
+                    buffer.Write(chunk, 0, chunk.Length);
                 }
             }
-            if (buffer.Length > num2)
-                buffer.SetLength(num2);
+            if (buffer.Length > totalSize)
+                buffer.SetLength(totalSize);
             buffer.Position = 0L;
             return (Stream)buffer;
         }
@@ -244,11 +244,11 @@ namespace Garvovex.QvwLibrary
 
             public Dual(QvwFile owner, BinaryReader reader)
             {
-                byte num = reader.ReadByte();
-                this.Kind = num;
-                this.Text = ((uint)num & 4U) > 0U ? owner.ReadString(reader, false) : (string)null;
-                this.Double = ((uint)num & 2U) > 0U ? reader.ReadDouble() : double.NaN;
-                this.Int = ((uint)num & 1U) > 0U ? reader.ReadInt32() : 0;
+                byte kind = reader.ReadByte();
+                this.Kind = kind;
+                this.Text = ((uint)kind & 4U) > 0U ? owner.ReadString(reader, false) : (string)null;
+                this.Double = ((uint)kind & 2U) > 0U ? reader.ReadDouble() : double.NaN;
+                this.Int = ((uint)kind & 1U) > 0U ? reader.ReadInt32() : 0;
             }
 
             public Dual(string text)
