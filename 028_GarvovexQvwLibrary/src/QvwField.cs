@@ -56,7 +56,7 @@ namespace Garvovex.QvwLibrary
             this.DefAttr = this.LoadFieldAttributes(reader);
             this.CurAttr = this.LoadFieldAttributes(reader);
             this.NumberType = reader.ReadInt32();
-            int num1 = reader.ReadInt32();
+            reader.ReadInt32();
             bool symbolArrayLoaded = false;
             if (this.NumberType == 6)
             {
@@ -186,8 +186,7 @@ namespace Garvovex.QvwLibrary
             }
             else
             {
-                long count = size32;
-                totalSize = count;
+                totalSize = size32;
             }
             int chunkSize = reader.ReadInt32();
             if (chunkSize < 1 && totalSize != 0L)
