@@ -58,7 +58,7 @@ namespace Garvovex.QvwLibrary
             this.NumberType = reader.ReadInt32();
             reader.ReadInt32();
             bool symbolArrayLoaded = false;
-            if (this.NumberType == 6)
+            if (this.NumberType == FAST_FIX)
             {
                 this.SymbolArray = this.LoadBaseSymbolArray(reader, this.NumberType);
                 symbolArrayLoaded = true;

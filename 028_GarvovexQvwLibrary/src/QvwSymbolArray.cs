@@ -16,7 +16,7 @@ namespace Garvovex.QvwLibrary
             if (capacity < 0L)
                 throw new InvalidDataException();
             List<QvwField.Dual> dualArray = new List<QvwField.Dual>();
-            if (numberType == 6)
+            if (numberType == FAST_FIX)
             {
                 for (int index = 0; (long)index < capacity; ++index)
                     dualArray.Add(new QvwField.Dual(reader.ReadInt32()));
