@@ -24,44 +24,44 @@ namespace Garvovex.QvwLibrary
                 this.Width = Math.Max(this.Width, qvwObjectLayout.Left + qvwObjectLayout.Width);
                 this.Height = Math.Max(this.Height, qvwObjectLayout.Top + qvwObjectLayout.Height);
             }
-            foreach (QdlData.Entry member1 in properties.Members)
+            foreach (QdlData.Entry member in properties.Members)
             {
-                if (member1.Name.StartsWith("Legacy") && member1.Name.EndsWith("Properties"))
+                if (member.Name.StartsWith("Legacy") && member.Name.EndsWith("Properties"))
                 {
-                    string str = member1.Name.Substring(6, member1.Name.Length - 16);
-                    switch (str)
+                    string objectType = member.Name.Substring(6, member.Name.Length - 16);
+                    switch (objectType)
                     {
                         case "Button":
-                            foreach (QdlData.Entry member2 in member1.Value.Members)
-                                this.Find((string)member2.Value["Frame"]["ObjectId"]).Button(member2.Value);
+                            foreach (QdlData.Entry objectEntry in member.Value.Members)
+                                this.Find((string)objectEntry.Value["Frame"]["ObjectId"]).Button(objectEntry.Value);
                             break;
                         case "CurrentSelection":
-                            foreach (QdlData.Entry member2 in member1.Value.Members)
-                                this.Find((string)member2.Value["Layout"]["Frame"]["ObjectId"]).CurrentSelection(member2.Value);
+                            foreach (QdlData.Entry objectEntry in member.Value.Members)
+                                this.Find((string)objectEntry.Value["Layout"]["Frame"]["ObjectId"]).CurrentSelection(objectEntry.Value);
                             break;
                         case "Graph":
-                            foreach (QdlData.Entry member2 in member1.Value.Members)
-                                this.Find((string)member2.Value["GraphLayout"]["Frame"]["ObjectId"]).Graph(member2.Value);
+                            foreach (QdlData.Entry objectEntry in member.Value.Members)
+                                this.Find((string)objectEntry.Value["GraphLayout"]["Frame"]["ObjectId"]).Graph(objectEntry.Value);
                             break;
                         case "LineArrow":
-                            foreach (QdlData.Entry member2 in member1.Value.Members)
-                                this.Find((string)member2.Value["Layout"]["Frame"]["ObjectId"]).LineArrow(member2.Value);
+                            foreach (QdlData.Entry objectEntry in member.Value.Members)
+                                this.Find((string)objectEntry.Value["Layout"]["Frame"]["ObjectId"]).LineArrow(objectEntry.Value);
                             break;
                         case "ListBox":
-                            foreach (QdlData.Entry member2 in member1.Value.Members)
-                                this.Find((string)member2.Value["Layout"]["Frame"]["ObjectId"]).Listbox(member2.Value);
+                            foreach (QdlData.Entry objectEntry in member.Value.Members)
+                                this.Find((string)objectEntry.Value["Layout"]["Frame"]["ObjectId"]).Listbox(objectEntry.Value);
                             break;
                         case "MultiBox":
-                            foreach (QdlData.Entry member2 in member1.Value.Members)
-                                this.Find((string)member2.Value["Layout"]["Frame"]["ObjectId"]).MultiBox(member2.Value);
+                            foreach (QdlData.Entry objectEntry in member.Value.Members)
+                                this.Find((string)objectEntry.Value["Layout"]["Frame"]["ObjectId"]).MultiBox(objectEntry.Value);
                             break;
                         case "TableBox":
-                            foreach (QdlData.Entry member2 in member1.Value.Members)
-                                this.Find((string)member2.Value["Layout"]["Frame"]["ObjectId"]).TableBox(member2.Value);
+                            foreach (QdlData.Entry objectEntry in member.Value.Members)
+                                this.Find((string)objectEntry.Value["Layout"]["Frame"]["ObjectId"]).TableBox(objectEntry.Value);
                             break;
                         case "TextObject":
-                            foreach (QdlData.Entry member2 in member1.Value.Members)
-                                this.Find((string)member2.Value["Layout"]["Frame"]["ObjectId"]).TextObject(member2.Value);
+                            foreach (QdlData.Entry objectEntry in member.Value.Members)
+                                this.Find((string)objectEntry.Value["Layout"]["Frame"]["ObjectId"]).TextObject(objectEntry.Value);
                             break;
                     }
                 }
