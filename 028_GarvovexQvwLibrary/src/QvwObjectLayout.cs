@@ -53,11 +53,11 @@ namespace Garvovex.QvwLibrary
         {
             this.Type = "button";
             this.Text = (string)properties["Text"]["v"];
-            QdlData qdlData = properties["ActionItems"];
-            if (qdlData.Count != 1)
+            QdlData actionItems = properties["ActionItems"];
+            if (actionItems.Count != 1)
                 return;
-            string str = (string)qdlData[0]["Type"];
-            if (!(str == "ClearAll"))
+            string actionType = (string)actionItems[0]["Type"];
+            if (!(actionType == "ClearAll"))
                 return;
             this.Action = "clear";
         }
