@@ -17,8 +17,8 @@ namespace Garvovex.QvwLibrary
             if (reader.ReadByte() != (byte)0)
                 this.Owner.ReadString(reader, false);
             reader.ReadDouble();
-            int num = reader.ReadInt32();
-            for (int index = 0; index < num; ++index)
+            int stringCount = reader.ReadInt32();
+            for (int index = 0; index < stringCount; ++index)
                 this.Owner.ReadString(reader, false);
             if (reader.ReadInt32() != 0)
                 throw new InvalidDataException();
