@@ -13,7 +13,6 @@ namespace Garvovex.QvwLibrary
         {
             this.Sheet = sheet;
             this.Id = (string)frame["ObjectId"];
-            string str = (string)frame["Rect"]["Left"];
             this.Left = int.Parse((string)frame["Rect"]["Left"]);
             this.Top = int.Parse((string)frame["Rect"]["Top"]);
             this.Width = int.Parse((string)frame["Rect"]["Width"]);
