@@ -94,43 +94,43 @@ namespace Garvovex.Connectors.Odbc
             {
                 OdbcConnection nativeConnection = (OdbcConnection)sourceConnection.NativeConnection;
                 List<TableInfo> tableInfoList = new List<TableInfo>();
-                List<string[]> stringArrayList = new List<string[]>();
+                List<string[]> tablesAndViews = new List<string[]>();
                 if (nativeConnection.Driver.ToLower().Contains("snowflake"))
                 {
-                    string[] strArray = {
+                    string[] schemaQualifier = {
   databaseName,
   ownerName
 };
                     // A double quote is hard-coded here instead of the source's delimiters, so
                     // names are quoted as "db"."schema".
                     var delimiter = "\"";
-                    DataTable dataTable1;
+                    DataTable tables;
                     // Both statements qualify the schema as database.schema. An empty databaseName
                     // still yields "" as the first part.
-                    using (OdbcDataAdapter odbcDataAdapter = new OdbcDataAdapter("SHOW TERSE TABLES IN SCHEMA  " + string.Join(".", ((IEnumerable<string>)strArray).Select<string, string>((Func<string, string>)(oq => QuoteName(oq, delimiter, delimiter)))), nativeConnection))
+                    using (OdbcDataAdapter odbcDataAdapter = new OdbcDataAdapter("SHOW TERSE TABLES IN SCHEMA  " + string.Join(".", ((IEnumerable<string>)schemaQualifier).Select<string, string>((Func<string, string>)(oq => QuoteName(oq, delimiter, delimiter)))), nativeConnection))
                     {
-                        dataTable1 = new DataTable();
-                        odbcDataAdapter.Fill(dataTable1);
+                        tables = new DataTable();
+                        odbcDataAdapter.Fill(tables);
                     }
 
                     //Get Views
-                    DataTable dataTable2;
-                    using (OdbcDataAdapter odbcDataAdapter = new OdbcDataAdapter("SHOW TERSE VIEWS IN SCHEMA  " + string.Join(".", ((IEnumerable<string>)strArray).Select<string, string>((Func<string, string>)(oq => QuoteName(oq, delimiter, delimiter)))), nativeConnection))
+                    DataTable views;
+                    using (OdbcDataAdapter odbcDataAdapter = new OdbcDataAdapter("SHOW TERSE VIEWS IN SCHEMA  " + string.Join(".", ((IEnumerable<string>)schemaQualifier).Select<string, string>((Func<string, string>)(oq => QuoteName(oq, delimiter, delimiter)))), nativeConnection))
                     {
-                        dataTable2 = new DataTable();
-                        odbcDataAdapter.Fill(dataTable2);
+                        views = new DataTable();
+                        odbcDataAdapter.Fill(views);
                     }
 
-                    foreach (DataRow row in (InternalDataCollectionBase)dataTable1.Rows)
-                        stringArrayList.Add(new string[3]
+                    foreach (DataRow row in (InternalDataCollectionBase)tables.Rows)
+                        tablesAndViews.Add(new string[3]
                         {
         row["database_name"].ToString(),
         row["schema_name"].ToString(),
         row["name"].ToString()
                         });
 
-                    foreach (DataRow row in (InternalDataCollectionBase)dataTable2.Rows)
-                        stringArrayList.Add(new string[3]
+                    foreach (DataRow row in (InternalDataCollectionBase)views.Rows)
+                        tablesAndViews.Add(new string[3]
                         {
         row["database_name"].ToString(),
         row["schema_name"].ToString(),
@@ -142,12 +142,12 @@ namespace Garvovex.Connectors.Odbc
                     ODBCLogger.Debug("Begin call..GetSchema tables and views");
                     // Empty strings become null restrictions, so GetSchema does not filter on that
                     // level at all rather than matching an empty name.
-                    DataTable schema1 = nativeConnection.GetSchema("Tables", new string[2]
+                    DataTable tablesSchema = nativeConnection.GetSchema("Tables", new string[2]
                     {
                         OdbcMetadataUtils.NullIfEmpty(databaseName),
                         OdbcMetadataUtils.NullIfEmpty(ownerName)
                     });
-                    DataTable schema2 = nativeConnection.GetSchema("Views", new string[2]
+                    DataTable viewsSchema = nativeConnection.GetSchema("Views", new string[2]
                     {
                         OdbcMetadataUtils.NullIfEmpty(databaseName),
                         OdbcMetadataUtils.NullIfEmpty(ownerName)
@@ -155,28 +155,28 @@ namespace Garvovex.Connectors.Odbc
 
                     ODBCLogger.Debug("End call..GetSchema table and views");
                     // Columns 0, 1 and 2 are read by position as catalog, schema and name.
-                    foreach (DataRow row in (InternalDataCollectionBase)schema1.Rows)
-                        stringArrayList.Add(new string[3]
+                    foreach (DataRow row in (InternalDataCollectionBase)tablesSchema.Rows)
+                        tablesAndViews.Add(new string[3]
                         {
         row[0].ToString(),
         row[1].ToString(),
         row[2].ToString()
                         });
-                    foreach (DataRow row in (InternalDataCollectionBase)schema2.Rows)
-                        stringArrayList.Add(new string[3]
+                    foreach (DataRow row in (InternalDataCollectionBase)viewsSchema.Rows)
+                        tablesAndViews.Add(new string[3]
                         {
         row[0].ToString(),
         row[1].ToString(),
         row[2].ToString()
                         });
-                    ODBCLogger.Debug(string.Format("Total number of Tables and Views : {0}", (object)stringArrayList.Count));
+                    ODBCLogger.Debug(string.Format("Total number of Tables and Views : {0}", (object)tablesAndViews.Count));
                 }
                 // A non-empty databaseName argument overrides the database taken from the
                 // connection string in the filter below.
                 if (!string.IsNullOrEmpty(databaseName))
                     connectionStringDabaseName = databaseName;
                 IEnumerable<string> tableQualifiers = GetTableQualifiers(databaseName, ownerName);
-                foreach (string[] strArray1 in stringArrayList)
+                foreach (string[] tableOrView in tablesAndViews)
                 {
                     // For these drivers the database is compared against the schema column (index
                     // 1), and any row with a non-empty catalog is accepted.
@@ -185,17 +185,17 @@ namespace Garvovex.Connectors.Odbc
                         nativeConnection.Driver.ToLower().Contains("spark"))
                     {
                         if (!string.IsNullOrEmpty(connectionStringDabaseName) &&
-                            strArray1[1].ToLower() == connectionStringDabaseName.ToLower() ||
-                            !string.IsNullOrEmpty(strArray1[0]))
-                            tableInfoList.Add(new TableInfo(strArray1[2], tableQualifiers));
+                            tableOrView[1].ToLower() == connectionStringDabaseName.ToLower() ||
+                            !string.IsNullOrEmpty(tableOrView[0]))
+                            tableInfoList.Add(new TableInfo(tableOrView[2], tableQualifiers));
                     }
                     else if (!string.IsNullOrEmpty(connectionStringDabaseName) &&
-                     strArray1[0].ToLower() == connectionStringDabaseName.ToLower() ||
-                     string.IsNullOrEmpty(strArray1[0]) ||
+                     tableOrView[0].ToLower() == connectionStringDabaseName.ToLower() ||
+                     string.IsNullOrEmpty(tableOrView[0]) ||
                      string.IsNullOrEmpty(connectionStringDabaseName) &&
-                     strArray1[1].ToLower() == ownerName.ToLower())
+                     tableOrView[1].ToLower() == ownerName.ToLower())
                     {
-                        tableInfoList.Add(new TableInfo(strArray1[2], tableQualifiers));
+                        tableInfoList.Add(new TableInfo(tableOrView[2], tableQualifiers));
                     }
                 }
                 return tableInfoList;
@@ -224,11 +224,11 @@ namespace Garvovex.Connectors.Odbc
                 List<FieldInfo> fieldInfoList = new List<FieldInfo>();
                 // Primary-key detection is off from the start for the "gbq" and "athena" keys. It
                 // is also turned off below when an unsupported column type is found.
-                bool flag = driverKey != "gbq" && driverKey != "athena";
+                bool detectPrimaryKeys = driverKey != "gbq" && driverKey != "athena";
                 var columns = new List<Tuple<string, string>>();
                 if (driverKey.ToLower() == "snowflake")
                 {
-                    var columns1 = ExecuteGetFieldsQuery("SHOW COLUMNS IN TABLE  " + string.Join(
+                    var columnsTable = ExecuteGetFieldsQuery("SHOW COLUMNS IN TABLE  " + string.Join(
                                                              ".",
                                                              ((IEnumerable<string>)(new string[]
                                                              {
@@ -240,19 +240,19 @@ namespace Garvovex.Connectors.Odbc
                                                                 QuoteName(oq, sourceInfoMetadata.DelimiterStart, sourceInfoMetadata.DelimiterEnd)))),
 
                                                          nativeConnection);
-                    columns.AddRange(columns1.Rows.Cast<DataRow>().Select(row => Tuple.Create(row["column_name"].ToString(), row["data_type"].ToString())));
+                    columns.AddRange(columnsTable.Rows.Cast<DataRow>().Select(row => Tuple.Create(row["column_name"].ToString(), row["data_type"].ToString())));
                 }
 
                 else if (driverKey.ToLower() == "mysql")
                 {
                     // MySQL's SHOW COLUMNS takes at most database.table. Empty parts are dropped,
                     // so with no database the statement is just `table`.
-                    var columns1 = ExecuteGetFieldsQuery("SHOW COLUMNS FROM " + string.Join(".", ((IEnumerable<string>)(new string[2]
+                    var columnsTable = ExecuteGetFieldsQuery("SHOW COLUMNS FROM " + string.Join(".", ((IEnumerable<string>)(new string[2]
                     {
       databaseName,
       tableName
                     })).Where<string>((Func<string, bool>)(s => !string.IsNullOrEmpty(s))).Select<string, string>((Func<string, string>)(oq => QuoteName(oq, sourceInfoMetadata.DelimiterStart, sourceInfoMetadata.DelimiterEnd)))), nativeConnection);
-                    columns.AddRange(columns1.Rows.Cast<DataRow>().Select(row => Tuple.Create((string)row["Field"], (string)(row["Type"]))));
+                    columns.AddRange(columnsTable.Rows.Cast<DataRow>().Select(row => Tuple.Create((string)row["Field"], (string)(row["Type"]))));
                 }
                 else
                 {
@@ -280,7 +280,7 @@ namespace Garvovex.Connectors.Odbc
                         {
               "xml"
                         }).Contains(tuple.Item2))
-                            flag = false;
+                            detectPrimaryKeys = false;
                     }
                     else
                     {
@@ -288,7 +288,7 @@ namespace Garvovex.Connectors.Odbc
                         fieldInfoList.Add(fieldInfo);
                     }
                 }
-                if (flag)
+                if (detectPrimaryKeys)
                 {
                     DataTable dataTable;
                     // FillSchema reads only the result metadata for SELECT *, so no rows are
@@ -326,26 +326,26 @@ namespace Garvovex.Connectors.Odbc
         /// </summary>
         private static string GetTypeName(OdbcType odbcType)
         {
-            string str;
+            string typeName;
             switch (odbcType)
             {
                 case OdbcType.Text:
-                    str = "xml";
+                    typeName = "xml";
                     break;
                 case OdbcType.Binary:
-                    str = "sql_variant";
+                    typeName = "sql_variant";
                     break;
                 case OdbcType.Double:
-                    str = "float";
+                    typeName = "float";
                     break;
                 case OdbcType.DateTime:
-                    str = "datetime2";
+                    typeName = "datetime2";
                     break;
                 default:
-                    str = odbcType.ToString().ToLower();
+                    typeName = odbcType.ToString().ToLower();
                     break;
             }
-            return str;
+            return typeName;
         }
 
         /// <summary>
@@ -459,11 +459,11 @@ namespace Garvovex.Connectors.Odbc
           string ownerName)
         {
             List<string> stringList = new List<string>();
-            bool flag1 = !string.IsNullOrWhiteSpace(databaseName);
-            bool flag2 = !string.IsNullOrWhiteSpace(ownerName);
-            if (flag1)
+            bool hasDatabase = !string.IsNullOrWhiteSpace(databaseName);
+            bool hasOwner = !string.IsNullOrWhiteSpace(ownerName);
+            if (hasDatabase)
                 stringList.Add(databaseName);
-            if (flag2)
+            if (hasOwner)
                 stringList.Add(ownerName);
             return (IEnumerable<string>)stringList;
         }
