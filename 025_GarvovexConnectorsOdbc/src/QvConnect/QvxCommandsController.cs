@@ -396,7 +396,7 @@ namespace Garvovex.Connectors.Odbc.QvConnect
             // Blocks with no timeout until a client connects to the data pipe.
             _qvConnectController.NamedPipeDataServerStream.WaitForConnection();
             //read data
-            var npss = _qvConnectController.NamedPipeDataServerStream;
+            var dataPipeStream = _qvConnectController.NamedPipeDataServerStream;
             var buffer = new Byte[1024];
             // File.Create truncates an existing file, so a shorter result leaves no old bytes at
             // the end of that file.
@@ -406,7 +406,7 @@ namespace Garvovex.Connectors.Odbc.QvConnect
                 {
                     // A read of zero bytes means the writer has closed the pipe, which ends the
                     // copy loop.
-                    var count = npss.Read(buffer, 0, 1024);
+                    var count = dataPipeStream.Read(buffer, 0, 1024);
                     if (count == 0) break;
                     writer.Write(buffer, 0, count);
                 }
