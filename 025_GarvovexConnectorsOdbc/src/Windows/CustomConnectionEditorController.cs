@@ -30,12 +30,12 @@ namespace Garvovex.Connectors.Odbc.Windows
             var updateInfos = new List<PropertyUpdateInfo>();
             var odbcProperties = parameters.Properties as OdbcConnectionProperties;
             var command = container.Resolve<CustomExecuteCommand>();
-            var name = string.Empty;
-            var arguments = string.Empty;
-            var p = string.Empty;
+            var connectionString = string.Empty;
+            var userId = string.Empty;
+            var credentialsConnectionString = string.Empty;
             var getCmdParams = new[] {commandId, "connect", JsonUtils.ToJson(parameters.Properties) };
             var cmdContext = new CommandContext(null, EngineCallContext.UnavailableEngineCallContext);
-            var cmdParams = new CustomExecuteCommandParametersFactory().Create(name, arguments, p, getCmdParams);
+            var cmdParams = new CustomExecuteCommandParametersFactory().Create(connectionString, userId, credentialsConnectionString, getCmdParams);
             var resultValue = command.Execute(cmdContext, cmdParams);
             // The cast assumes the command always returns its own Response type, even when it
             // fails.
