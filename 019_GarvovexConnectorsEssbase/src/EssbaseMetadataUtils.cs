@@ -62,10 +62,10 @@ namespace Garvovex.Connectors.Essbase
                 var path = "northwind";
 
                 // Get the root XmlNode
-                var nodeA = xmlDoc.SelectSingleNode(path);
+                var rootXmlNode = xmlDoc.SelectSingleNode(path);
                 var states = new List<HierarchicalTableInfo>();
                 var nextNode = new List<HierarchicalTableInfo>();
-                foreach (XmlNode subnodeStates in nodeA.ChildNodes)
+                foreach (XmlNode subnodeStates in rootXmlNode.ChildNodes)
                 {
                     // All state nodes share one nextNode list, which stays empty, so they show no
                     // children.
@@ -75,7 +75,7 @@ namespace Garvovex.Connectors.Essbase
                     LoadNode(xmlDoc, subnodeStates.Name, result);
                     states.Add(stateNode);
                 }
-                var rootNode = new HierarchicalTableInfo(nodeA.Name, null, new List<FieldInfo>(), states);
+                var rootNode = new HierarchicalTableInfo(rootXmlNode.Name, null, new List<FieldInfo>(), states);
                 result.Add(rootNode);
                 return;
             }
@@ -122,24 +122,24 @@ namespace Garvovex.Connectors.Essbase
             {
                 var States = new List<HierarchicalTableInfo>();
                 var countries = new List<HierarchicalTableInfo>();
-                var dictemp = new List<HierarchicalTableInfo>();
+                var stateNodes = new List<HierarchicalTableInfo>();
                 var fieldInfos = new List<FieldInfo>();
                 fieldInfos.Add(new FieldInfo("City Name", string.Empty, null, "CitaName"));
                 fieldInfos.Add(new FieldInfo("County", string.Empty, null, "Countie"));
                 fieldInfos.Add(new FieldInfo("Population", string.Empty, null, "Pops"));
                 // All three states share the same empty countries list as their children, so the
                 // test tree stops at this level.
-                dictemp.Add(new HierarchicalTableInfo("Massachusetts", null, fieldInfos, countries));
-                dictemp.Add(new HierarchicalTableInfo("Maine", null, fieldInfos, countries));
-                dictemp.Add(new HierarchicalTableInfo("New Hampshire", null, fieldInfos, countries));
-                States.Add(new HierarchicalTableInfo("States", null, fieldInfos, dictemp));
+                stateNodes.Add(new HierarchicalTableInfo("Massachusetts", null, fieldInfos, countries));
+                stateNodes.Add(new HierarchicalTableInfo("Maine", null, fieldInfos, countries));
+                stateNodes.Add(new HierarchicalTableInfo("New Hampshire", null, fieldInfos, countries));
+                States.Add(new HierarchicalTableInfo("States", null, fieldInfos, stateNodes));
 
-                var countries2 = new List<HierarchicalTableInfo>();
-                var fieldInfos2 = new List<FieldInfo>();
-                countries2.Add(new HierarchicalTableInfo("USA", null, fieldInfos2, countries));
-                countries2.Add(new HierarchicalTableInfo("Canada", null, fieldInfos2, countries));
-                countries2.Add(new HierarchicalTableInfo("Mexico", null, fieldInfos2, countries));
-                States.Add(new HierarchicalTableInfo("Countries", null, fieldInfos2, countries2));
+                var countryNodes = new List<HierarchicalTableInfo>();
+                var countryFieldInfos = new List<FieldInfo>();
+                countryNodes.Add(new HierarchicalTableInfo("USA", null, countryFieldInfos, countries));
+                countryNodes.Add(new HierarchicalTableInfo("Canada", null, countryFieldInfos, countries));
+                countryNodes.Add(new HierarchicalTableInfo("Mexico", null, countryFieldInfos, countries));
+                States.Add(new HierarchicalTableInfo("Countries", null, countryFieldInfos, countryNodes));
 
                 var tempTables = new HierarchicalTableInfo("RootNode", null, new List<FieldInfo>(), States);
                 result.Add(tempTables);
