@@ -202,8 +202,8 @@ namespace Garvovex.Connectors.Essbase
                     (info, s) => { info.Caption = s; },
                     " ({})", 1);
 
-                SDK.Common.DataContracts.PropertyUpdateInfo pui2 = SDK.Common.DataContracts.PropertyUpdateInfoFactory.CreateValueUpdate("value", null, JsonConvert.SerializeObject(resultData));
-                return new List<SDK.Common.DataContracts.PropertyUpdateInfo> { pui2 };
+                SDK.Common.DataContracts.PropertyUpdateInfo previewUpdate = SDK.Common.DataContracts.PropertyUpdateInfoFactory.CreateValueUpdate("value", null, JsonConvert.SerializeObject(resultData));
+                return new List<SDK.Common.DataContracts.PropertyUpdateInfo> { previewUpdate };
             }
 
             return changesList;
