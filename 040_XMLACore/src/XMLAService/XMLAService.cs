@@ -103,8 +103,7 @@ namespace XMLA.Core.XMLAService
 		{
 			var request = CreateDiscoverRequest(RequestType.DISCOVER_DATASOURCES, string.Empty);
 			var response = SendRequest<DiscoverRequest, DataSource>(request);
-			var result = response.List;
-			return result;
+			return response.List;
 		}
 
 		public List<Cube> GetCubes(string dataSource, string catalogName = null)
@@ -123,16 +122,14 @@ namespace XMLA.Core.XMLAService
 				};
 			}
 			var response = SendRequest<DiscoverRequest, Cube>(request);
-			var result = response.List;
-			return result;
+			return response.List;
 		}
 
 		public List<Catalog> GetCatalogs(string dataSource)
 		{
 			var request = CreateDiscoverRequest(RequestType.DBSCHEMA_CATALOGS, dataSource);
 			var response = SendRequest<DiscoverRequest, Catalog>(request);
-			var result = response.List;
-			return result;
+			return response.List;
 		}
 
 		public List<Measure> GetMeasures(string dataSource, string cubeName, string catalogName)
@@ -147,8 +144,7 @@ namespace XMLA.Core.XMLAService
 				}
 			};
 			var response = SendRequest<DiscoverRequest, Measure>(request);
-			var result = response.List;
-			return result;
+			return response.List;
 		}
 
 		public List<Member> GetMembers(string dataSource, string cubeName, string catalogName, string dimensionName, string level)
@@ -165,8 +161,7 @@ namespace XMLA.Core.XMLAService
 				}
 			};
 			var response = SendRequest<DiscoverRequest, Member>(request);
-			var result = response.List;
-			return result;
+			return response.List;
 		}
 
 		public List<Level> GetLevels(string dataSource, string cubeName, string catalogName, string dimensionName = null)
@@ -182,8 +177,7 @@ namespace XMLA.Core.XMLAService
 				}
 			};
 			var response = SendRequest<DiscoverRequest, Level>(request);
-			var result = response.List;
-			return result;
+			return response.List;
 		}
 
 		public List<Hierarchy> GetHierarchy(string dataSource, string cubeName, string catalogName, string dimensionName)
@@ -199,8 +193,7 @@ namespace XMLA.Core.XMLAService
 				}
 			};
 			var response = SendRequest<DiscoverRequest, Hierarchy>(request);
-			var result = response.List;
-			return result;
+			return response.List;
 		}
 
 		public List<Function> GetFunctions(string dataSource)
