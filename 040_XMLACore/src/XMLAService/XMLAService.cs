@@ -566,12 +566,12 @@ namespace XMLA.Core.XMLAService
 		{
 			XmlNamespaceManager namespaceManager = new XmlNamespaceManager(new NameTable());
 			namespaceManager.AddNamespace("SOAP-ENV", "http://schemas.xmlsoap.org/soap/envelope/");
-			XmlNode selectSingleNode = xmlDoc.SelectSingleNode("//SOAP-ENV:Fault", namespaceManager);
-			if (selectSingleNode != null)
+			XmlNode faultNode = xmlDoc.SelectSingleNode("//SOAP-ENV:Fault", namespaceManager);
+			if (faultNode != null)
 			{
 				// The faultstring is searched for with no namespace, matching the unqualified
 				// child of a SOAP 1.1 Fault.
-				XmlNode xmlNode = selectSingleNode.SelectSingleNode("faultstring");
+				XmlNode xmlNode = faultNode.SelectSingleNode("faultstring");
 				if (xmlNode != null)
 				{
 					throw new XMLARequestProcessingException(WebUtility.HtmlDecode(xmlNode.InnerText));
