@@ -211,16 +211,16 @@ namespace Garvovex.Connectors.DataMarket
                 Regex number_quotes = new Regex("##\\d+##");
                 Regex quotes = new Regex("['\"].*?[\"']");
                 Dictionary<string, string> substitutions = new Dictionary<string, string>();
-                int fixInt = 0;
+                int placeholderNumber = 0;
                 string result = quotes.Replace(query, m =>
                 {
                     // For example, 'abc' becomes ##0## and the mapping keeps abc with its quotes
                     // removed; every placeholder is put back before the result leaves this
                     // constructor.
-                    string ret = "##" + fixInt + "##";
-                    substitutions[ret] = m.Value.Replace("\"", "").Replace("'", "");
-                    fixInt++;
-                    return ret;
+                    string placeholder = "##" + placeholderNumber + "##";
+                    substitutions[placeholder] = m.Value.Replace("\"", "").Replace("'", "");
+                    placeholderNumber++;
+                    return placeholder;
                 });
     
                 // General cleanup of spacing
