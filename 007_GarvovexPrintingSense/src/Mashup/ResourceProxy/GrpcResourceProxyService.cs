@@ -13,7 +13,7 @@ internal class GrpcResourceProxyService
 
   public GrpcResourceProxyService(IQSLogManager qsLogManager, string host, int port)
   {
-    this._logger = qsLogManager.GetLogger(SelneTro.Logging.Facility.Printing, (Type) this.GetType());
+    this._logger = qsLogManager.GetLogger(SelneTro.Logging.Facility.Printing, this.GetType());
     this.GrpcResourceProxy = new GrpcResourceProxyImpl(qsLogManager);
     Server server = new Server();
     server.Services.Add(RwrResourceProxy.ResourceProxy.BindService((RwrResourceProxy.ResourceProxy.ResourceProxyBase) this.GrpcResourceProxy));
@@ -24,21 +24,21 @@ internal class GrpcResourceProxyService
 
   internal void Stop(CancellationToken cancellationToken)
   {
-    this._logger.Debug((object) "stopping GRPC resource proxy server...");
+    this._logger.Debug("stopping GRPC resource proxy server...");
     // Waits for shutdown only until the token is cancelled, which throws
     // OperationCanceledException; shutdown may then still be running.
     this._server.ShutdownAsync().Wait(cancellationToken);
-    this._logger.Debug((object) "GRPC resource proxy server stopped");
+    this._logger.Debug("GRPC resource proxy server stopped");
   }
 
   internal void Start()
   {
-    this._logger.Debug((object) "Starting GRPC resource proxy server...");
+    this._logger.Debug("Starting GRPC resource proxy server...");
     this._server.Start();
     // BoundPort is read after Start, so a requested port of 0 is logged as the port actually
     // assigned.
-    string text = string.Join("; ", this._server.Ports.Select<ServerPort, string>((Func<ServerPort, string>) (p => string.Format("{0}:{1}", (object) p.Host, (object) p.BoundPort))));
-    this._logger.Debug((object) ("GRPC resource proxy server listening on " + text));
+    string text = string.Join("; ", this._server.Ports.Select<ServerPort, string>(p => string.Format("{0}:{1}", p.Host, p.BoundPort)));
+    this._logger.Debug("GRPC resource proxy server listening on " + text);
   }
 }
 }

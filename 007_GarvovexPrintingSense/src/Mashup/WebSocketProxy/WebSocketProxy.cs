@@ -34,11 +34,11 @@ internal class WebSocketProxy
   /// <summary>
   /// App keys are matched case-insensitively, so keys differing only in case count as the same app.
   /// </summary>
-  private readonly ConcurrentDictionary<string, SenseAppInfo> _senseApps = new ConcurrentDictionary<string, SenseAppInfo>((IEqualityComparer<string>) StringComparer.InvariantCultureIgnoreCase);
+  private readonly ConcurrentDictionary<string, SenseAppInfo> _senseApps = new ConcurrentDictionary<string, SenseAppInfo>(StringComparer.InvariantCultureIgnoreCase);
 
   internal WebSocketProxy(IQSLogManager qsLogManager, int port)
   {
-    this._logger = qsLogManager.GetLogger(SelneTro.Logging.Facility.Printing, (Type) this.GetType());
+    this._logger = qsLogManager.GetLogger(SelneTro.Logging.Facility.Printing, this.GetType());
     this._port = port;
   }
 
@@ -97,7 +97,7 @@ internal class WebSocketProxy
           if (!WebSocketSessionValidator.TryValidateAndGetToken(key, out token) || token == null || !this._senseApps.TryGetValue(token, out senseAppInfo))
           {
             key.Close(CloseReason.ApplicationError);
-            return (WebSocketProxyConnection) null;
+            return null;
           }
           WebSocketProxyConnection proxyConnection = new WebSocketProxyConnection(senseAppInfo);
           proxyConnection.OnMessage += (EventHandler<string>) ((sender, message) => key.Send(message));
@@ -105,7 +105,7 @@ internal class WebSocketProxy
           return proxyConnection;
         })));
         // Wakes a message handler that saw no map entry and is waiting on this session.
-        Monitor.Pulse((object) session);
+        Monitor.Pulse(session);
       }
       // Forces the engine connection to be created now instead of on the first message.
       _ = lazy.Value;
@@ -121,8 +121,8 @@ internal class WebSocketProxy
           {
             // Waits up to 10 seconds for the connect handler to add the entry; on timeout or if it
             // is still missing, the session is closed below.
-            if (!Monitor.Wait((object) session, 10000) || !this._connectionMaps.TryGetValue(session, out lazy))
-              lazy = (Lazy<WebSocketProxyConnection>) null;
+            if (!Monitor.Wait(session, 10000) || !this._connectionMaps.TryGetValue(session, out lazy))
+              lazy = null;
           }
         }
       }
@@ -145,7 +145,7 @@ internal class WebSocketProxy
           List<string> list = new List<string>();
           foreach (Exception innerException in t.Exception.Flatten().InnerExceptions)
             list.Add(innerException.Message);
-          this._logger.Error((object) ("Error sending request " + (lazy.Value != null ? " to " + lazy.Value.ServerUri.AbsoluteUri : string.Empty) + " with Json " + value + ". Errors: " + string.Join(", ", list.ToArray())));
+          this._logger.Error("Error sending request " + (lazy.Value != null ? " to " + lazy.Value.ServerUri.AbsoluteUri : string.Empty) + " with Json " + value + ". Errors: " + string.Join(", ", list.ToArray()));
         }), TaskContinuationOptions.NotOnRanToCompletion);
       }
     });

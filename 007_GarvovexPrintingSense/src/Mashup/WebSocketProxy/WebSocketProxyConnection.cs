@@ -131,7 +131,7 @@ internal class WebSocketProxyConnection
             return;
           // Handlers are dropped before the close so late engine messages are not sent to a
           // session that is closing.
-          this.OnMessage = (EventHandler<string>) null;
+          this.OnMessage = null;
           client.Close();
           return;
         }
@@ -161,7 +161,7 @@ internal class WebSocketProxyConnection
   {
     try
     {
-      this.OnMessage?.Invoke((object) this, message);
+      this.OnMessage?.Invoke(this, message);
     }
     catch (Exception ex)
     {

@@ -14,7 +14,7 @@ internal class WebSocketSessionValidator
 
   private static bool TryGetAppIdentity(string path, out string identity)
   {
-    identity = (string) null;
+    identity = null;
     Match match = WebSocketSessionValidator.AppIdAndIdentityRegex.Match(path);
     if (!match.Success)
       return false;
@@ -31,7 +31,7 @@ internal class WebSocketSessionValidator
 
   public static bool TryValidateAndGetToken(WebSocketSession session, out string token)
   {
-    token = (string) null;
+    token = null;
     string identity;
     if (!WebSocketSessionValidator.TryGetAppIdentity(session.Path, out identity))
       return false;
