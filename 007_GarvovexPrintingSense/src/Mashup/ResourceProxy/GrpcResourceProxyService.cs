@@ -37,8 +37,8 @@ internal class GrpcResourceProxyService
     this._server.Start();
     // BoundPort is read after Start, so a requested port of 0 is logged as the port actually
     // assigned.
-    string text = string.Join("; ", this._server.Ports.Select<ServerPort, string>(p => string.Format("{0}:{1}", p.Host, p.BoundPort)));
-    this._logger.Debug("GRPC resource proxy server listening on " + text);
+    string listeningAddresses = string.Join("; ", this._server.Ports.Select<ServerPort, string>(p => string.Format("{0}:{1}", p.Host, p.BoundPort)));
+    this._logger.Debug("GRPC resource proxy server listening on " + listeningAddresses);
   }
 }
 }

@@ -142,10 +142,10 @@ internal class WebSocketProxy
         {
           if (!this._logger.IsErrorEnabled)
             return;
-          List<string> list = new List<string>();
+          List<string> errorMessages = new List<string>();
           foreach (Exception innerException in t.Exception.Flatten().InnerExceptions)
-            list.Add(innerException.Message);
-          this._logger.Error("Error sending request " + (lazy.Value != null ? " to " + lazy.Value.ServerUri.AbsoluteUri : string.Empty) + " with Json " + value + ". Errors: " + string.Join(", ", list.ToArray()));
+            errorMessages.Add(innerException.Message);
+          this._logger.Error("Error sending request " + (lazy.Value != null ? " to " + lazy.Value.ServerUri.AbsoluteUri : string.Empty) + " with Json " + value + ". Errors: " + string.Join(", ", errorMessages.ToArray()));
         }), TaskContinuationOptions.NotOnRanToCompletion);
       }
     });
@@ -210,8 +210,8 @@ internal class WebSocketProxy
       return false;
     // Only sessions whose connection already exists are matched; unevaluated and rejected
     // sessions are skipped.
-    KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>[] array = Enumerable.ToArray<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>>(Enumerable.Where<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>>((IEnumerable<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>>) this._connectionMaps, (Func<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>, bool>) (c => c.Value != null && c.Value.IsValueCreated && c.Value.Value != null && string.Equals(c.Value.Value.SessionKey, sessionKey, StringComparison.Ordinal))));
-    WebSocketSession[] sessions = Enumerable.ToArray<WebSocketSession>(Enumerable.Select<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>, WebSocketSession>((IEnumerable<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>>) array, (Func<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>, WebSocketSession>) (c => c.Key)));
+    KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>[] matchingConnections = Enumerable.ToArray<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>>(Enumerable.Where<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>>((IEnumerable<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>>) this._connectionMaps, (Func<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>, bool>) (c => c.Value != null && c.Value.IsValueCreated && c.Value.Value != null && string.Equals(c.Value.Value.SessionKey, sessionKey, StringComparison.Ordinal))));
+    WebSocketSession[] sessions = Enumerable.ToArray<WebSocketSession>(Enumerable.Select<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>, WebSocketSession>((IEnumerable<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>>) matchingConnections, (Func<KeyValuePair<WebSocketSession, Lazy<WebSocketProxyConnection>>, WebSocketSession>) (c => c.Key)));
     this.FastCloseMappedConnections(sessions);
     return true;
   }

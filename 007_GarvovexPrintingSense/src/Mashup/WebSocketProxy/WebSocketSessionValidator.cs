@@ -35,12 +35,12 @@ internal class WebSocketSessionValidator
     string identity;
     if (!WebSocketSessionValidator.TryGetAppIdentity(session.Path, out identity))
       return false;
-    Uri result;
+    Uri origin;
     // The Origin header must be an absolute URI, or the session is refused.
-    if (!Uri.TryCreate(session.Origin, UriKind.Absolute, out result))
+    if (!Uri.TryCreate(session.Origin, UriKind.Absolute, out origin))
       return false;
     Uri uri;
-    if (!Uri.TryCreate(result, session.Path, out uri))
+    if (!Uri.TryCreate(origin, session.Path, out uri))
       return false;
     token = identity;
     return true;
