@@ -72,8 +72,7 @@ namespace Garvovex.Printing.Sense.Domain.Model
 			{
 				unchecked
 				{
-					var result = base.GetHashCode();
-					return result;
+					return base.GetHashCode();
 				}
 			}
     }

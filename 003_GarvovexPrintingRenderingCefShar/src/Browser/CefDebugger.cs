@@ -241,8 +241,7 @@ namespace Garvovex.Printing.Rendering.CefSharp.Browser
         {
             return async (m, a) =>
             {
-                var result = await wc.Send<T>(m, a);
-                return result;
+                return await wc.Send<T>(m, a);
             };
         }
 

@@ -118,8 +118,7 @@ namespace Garvovex.Printing.Rendering.CefSharp.CefSharpEx
                 .FirstOrDefault();
             if (func != null)
             {
-                var handler = new SimpleResourceRequestHandler(new StreamResourceHandler(func, _streamResourceHandlerLog), _logFactory, _requestCounter);
-                return handler;
+                return new SimpleResourceRequestHandler(new StreamResourceHandler(func, _streamResourceHandlerLog), _logFactory, _requestCounter);
             }
             return null;
         }
