@@ -116,17 +116,17 @@ namespace Garvovex.Printing.Sense.Repository
             var endpoint = "qrs/notification?handle=" + handle;
             this.RestJsonCall<object>(this.LocalRepository, endpoint, PrintingServiceUser, null, client =>
             {
-                var cancellationSource = new System.Threading.ManualResetEventSlim(false);
+                var responded = new System.Threading.ManualResetEventSlim(false);
                 client.DeleteAsync(endpoint, () =>
                 {
-                    cancellationSource.Set();
+                    responded.Set();
                 }, ex =>
                 {
                     this._systemLog.ErrorFormat("Error in rest call with endpoint {0}: {1}", endpoint, ex);
-                    cancellationSource.Set();
+                    responded.Set();
                 });
 
-                if (!cancellationSource.Wait(TimeSpan.FromSeconds(10)))
+                if (!responded.Wait(TimeSpan.FromSeconds(10)))
                 {
                     this._systemLog.ErrorFormat("Error in rest call with endpoint {0}: the endpoint did not respond within {1} secs",
                         endpoint, 10);
