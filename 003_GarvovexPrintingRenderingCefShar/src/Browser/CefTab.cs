@@ -391,10 +391,10 @@ namespace Garvovex.Printing.Rendering.CefSharp.Browser
       {
         // A new handler is added on every such call and is never removed, so it keeps reapplying
         // the zoom to each main frame load.
-        _browser.FrameLoadStart += (s, argsi) =>
+        _browser.FrameLoadStart += (s, args) =>
         {
           var b = (ChromiumWebBrowser)s;
-          if (argsi.Frame.IsMain)
+          if (args.Frame.IsMain)
           {
             b.SetZoomLevel(_zoomLevel);
           }

@@ -372,9 +372,9 @@ namespace Garvovex.Printing.Filters
 
         public override string ToString()
         {
-            var ffsString = string.Format("[{0}]", string.Join(", ", Fields));
+            var fieldsString = string.Format("[{0}]", string.Join(", ", Fields));
 
-            return String.Format("Fields: {0}, Void: {1}", ffsString, IsVoid);
+            return String.Format("Fields: {0}, Void: {1}", fieldsString, IsVoid);
         }
     }
 }
