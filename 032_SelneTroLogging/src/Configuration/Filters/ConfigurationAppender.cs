@@ -26,7 +26,7 @@ namespace SelneTro.Logging.Configuration.Filters
         public ConfigurationAppender(Func<IConfigurationUtil, IAppenderXelementCreator> appenderXelementCreatorProvider, ILoggerXelementCreator loggerXelementCreator, IConfigurationUtil configurationUtil, IThresholdUtil thresholdUtil)
         {
             Utility.ParameterUtility.CheckNotNull(appenderXelementCreatorProvider, "appenderXelementCreatorProvider");
-            Utility.ParameterUtility.CheckNotNull(loggerXelementCreator, "layoutXElementCreator");
+            Utility.ParameterUtility.CheckNotNull(loggerXelementCreator, "loggerXelementCreator");
             Utility.ParameterUtility.CheckNotNull(configurationUtil, "configurationUtil");
             // This check tests configurationUtil again under the thresholdUtil name, so a null
             // thresholdUtil passes.

@@ -24,7 +24,7 @@ namespace SelneTro.Logging.Configuration.Filters
         /// </summary>
         public FileInfoFilter(IFileSystemUtil fileSystemUtil, long maxFileSize, string filePath)
         {
-            ParameterUtility.CheckNotNull(fileSystemUtil, "fileInfoProvider");
+            ParameterUtility.CheckNotNull(fileSystemUtil, "fileSystemUtil");
             ParameterUtility.CheckNotNull(filePath, nameof(filePath));
             _fileSystemUtil = fileSystemUtil;
             _maxFileSize = maxFileSize;
