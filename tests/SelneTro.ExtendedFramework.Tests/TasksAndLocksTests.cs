@@ -68,6 +68,19 @@ namespace SelneTro.ExtendedFramework.Tests
         }
 
         [Fact]
+        public async Task Using_PassesTheActionsFaultAfterDisposing()
+        {
+            var stream = new System.IO.MemoryStream();
+
+            await Assert.ThrowsAsync<InvalidOperationException>(() =>
+                Utilities.Using(() => stream, (Action<System.IO.MemoryStream>)(s => throw new InvalidOperationException())));
+
+            Assert.False(stream.CanRead);
+            await Assert.ThrowsAsync<ArgumentException>(() =>
+                Utilities.Using(() => new System.IO.MemoryStream(), s => Task.FromException(new ArgumentException())));
+        }
+
+        [Fact]
         public void ReferenceLock_SerializesEqualKeys()
         {
             var referenceLock = new ReferenceLock<string>();

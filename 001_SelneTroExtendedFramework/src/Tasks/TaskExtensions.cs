@@ -238,10 +238,10 @@ namespace SelneTro.ExtendedFramework.Tasks
                 {
                     // Pass
                 }
-                // Returns the finished task itself, so the result is Task<Task>; awaiting it once
-                // does not surface the action's exception.
+                // Returns the finished task itself; Unwrap passes on its outcome, so the action's
+                // exception reaches the caller.
                 return t;
-            });
+            }).Unwrap();
         }
 
         /// <summary>
@@ -264,7 +264,7 @@ namespace SelneTro.ExtendedFramework.Tasks
                     // Pass
                 }
                 return task;
-            });
+            }).Unwrap();
         }
 
         /// <summary>
