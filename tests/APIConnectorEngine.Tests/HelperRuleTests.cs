@@ -103,6 +103,24 @@ namespace APIConnectorEngine.Tests
                 OAuthFlowHelper.ParseOAuth2AccessToken(new[] { "access_token=abc", "expires_in=3600", "ext_expires_in=3600" }, _ => { }));
         }
 
+        [Fact]
+        public void DoubleParameterIsReadWithAPointWhateverTheCulture()
+        {
+            var culture = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+            culture.NumberFormat.NumberDecimalSeparator = ",";
+            culture.NumberFormat.NumberGroupSeparator = ".";
+            var before = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            try
+            {
+                Assert.Equal(1.5, new APIConnectorInterfaces.Tables_and_Data.Parameters.ParameterSimple("rate") { CurrentValue = "1.5" }.CurrentValueAsDouble());
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = before;
+            }
+        }
+
         private class Response : IWebRequestAndResponse
         {
             public readonly StringBuilder Text = new StringBuilder();

@@ -574,10 +574,10 @@ namespace APIConnectorInterfaces.Tables_and_Data.Parameters
             // and parse explicit.
             try
             {
-                // Tries the current culture first. On a FormatException, such as "1.5" under a
-                // culture that uses a comma as the decimal separator, it parses again with "." and
-                // no group separator.
-                return double.Parse(s);
+                // Reads the point-decimal form that the validation rule accepts, whatever the
+                // current culture. On a FormatException it parses again with "." and no group
+                // separator.
+                return double.Parse(s, NumberStyles.Float, CultureInfo.InvariantCulture);
             }
             catch (FormatException)
             {
