@@ -188,8 +188,8 @@ namespace QvWebStorageProviderConnectorPackage.Services
 
             try
             {
-                // With caching on, the connector is never called: a null cache result leaves the
-                // stream empty and still returns normally.
+                // With caching on, a cached file is written from the cache; on a miss the
+                // connector is called as below.
                 if (this.IsCachingEnabled)
                 {
                     this.InitializeClientCache();
@@ -200,8 +200,8 @@ namespace QvWebStorageProviderConnectorPackage.Services
                     {
                         // Return the file stream
                         destinationStream.Write(contents, 0, contents.Length);
+                        return;
                     }
-                    return;
                 }
 
                 // Get the raw file from dropbox (i.e. not much/any post processing)

@@ -211,8 +211,8 @@ namespace QvWebStorageProviderConnectorPackage.Services
 
             try
             {
-                // With caching on, the connector is never called, and a null cache result leaves
-                // the stream empty.
+                // With caching on, a cached file is written from the cache; on a miss the
+                // connector is called as below.
                 if (this.IsCachingEnabled)
                 {
                     this.InitializeClientCache();
@@ -223,8 +223,8 @@ namespace QvWebStorageProviderConnectorPackage.Services
                     {
                         // Return the file stream
                         destinationStream.Write(contents, 0, contents.Length);
+                        return;
                     }
-                    return;
                 }
 
                 // Get the raw file from Office365/Sharepoint (i.e. not much/any post processing)
