@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
 using Garvovex.Connectors.Odbc;
 using Garvovex.Connectors.Odbc.DataContracts;
+using Garvovex.Connectors.Odbc.JSON.Commands;
 using Garvovex.Connectors.Odbc.Services;
 using Garvovex.Connectors.Odbc.Services.ConnectionCacheService;
 using Garvovex.Connectors.SDK.Common.DataContracts;
@@ -79,6 +82,23 @@ namespace QvOdbcConnectorPackage.Tests
                 var connection = cache.GetConnection(odbc, "app1", "app2");
                 Assert.NotSame(connection, cache.GetConnection(odbc, "app2", "app1"));
             }
+        }
+
+        /// <summary>A refresh-token exchange whose proxy cannot be reached answers with a failure and its reason.</summary>
+        [Fact]
+        public void RefreshTokenExchangeThatCannotConnectAnswersWithAFailure()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var json = "{\"connectionProperties\":[{\"name\":\"driver\",\"value\":\"gbq\"},{\"name\":\"UseProxy\",\"value\":\"true\"},"
+                + "{\"name\":\"ProxyHost\",\"value\":\"127.0.0.1\"},{\"name\":\"ProxyPort\",\"value\":\"" + port + "\"},{\"name\":\"RowsFetchedPerBlock\",\"value\":\"1\"},"
+                + "{\"name\":\"DefaultStringColumnLength\",\"value\":\"1\"},{\"name\":\"Timeout\",\"value\":\"1\"},{\"name\":\"confirmationCode\",\"value\":\"code\"}]}";
+            var command = new CustomExecuteCommand(new OdbcConnectionPropertiesFactory(Metadata, Drivers), null, null, null, null, null);
+            var response = command.Execute(null, new CustomExecuteCommandParametersFactory().Create(null, null, null, new[] { "getrefreshtoken", "", json }));
+            Assert.False(response.Success);
+            Assert.NotEmpty(response.ErrorMessage);
         }
 
         [Fact]

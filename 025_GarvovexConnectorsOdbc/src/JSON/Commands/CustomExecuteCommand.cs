@@ -164,15 +164,15 @@ namespace Garvovex.Connectors.Odbc.JSON.Commands
                         request.ContentType = "application/x-www-form-urlencoded";
                         var data = Encoding.UTF8.GetBytes(body);
                         request.ContentLength = data.Length;
-                        // The body is written before the try block, so connection failures while
-                        // writing escape the WebException handling below.
-                        using (var stream = request.GetRequestStream())
-                        {
-                            stream.Write(data, 0, data.Length);
-                            stream.Flush();
-                        }
                         try
                         {
+                            // The body is written inside the try, so a connection failure while
+                            // writing is reported like any other WebException.
+                            using (var stream = request.GetRequestStream())
+                            {
+                                stream.Write(data, 0, data.Length);
+                                stream.Flush();
+                            }
                             using (var reader = new StreamReader(request.GetResponse().GetResponseStream()))
                             {
                                 var actual = reader.ReadToEnd();
