@@ -84,6 +84,20 @@ namespace QvOdbcConnectorPackage.Tests
             }
         }
 
+        [Fact]
+        public void ConnectionCacheHandsOutNoBusyConnection()
+        {
+            using (var cache = new ConnectionCacheService())
+            {
+                const string odbc = "driver={PostgreSQL Unicode};Server=h";
+                var connection = cache.GetConnection(odbc, "app", "s1");
+                cache.MakeBusy(connection);
+                Assert.NotSame(connection, cache.GetConnection(odbc, "app", "s1"));
+                cache.MakeFree(connection);
+                Assert.Same(connection, cache.GetConnection(odbc, "app", "s1"));
+            }
+        }
+
         /// <summary>A refresh-token exchange whose proxy cannot be reached answers with a failure and its reason.</summary>
         [Fact]
         public void RefreshTokenExchangeThatCannotConnectAnswersWithAFailure()

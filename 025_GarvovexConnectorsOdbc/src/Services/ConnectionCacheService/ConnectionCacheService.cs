@@ -45,7 +45,8 @@ namespace Garvovex.Connectors.Odbc.Services.ConnectionCacheService
                 created.Owner = owner;
                 return created;
             });
-            if (!owner.Equals(bucket.Owner))
+            // Another owner's bucket or a busy connection is not handed out; the caller gets its own.
+            if (!owner.Equals(bucket.Owner) || bucket.IsBusy)
             {
                 return new OdbcConnection(connectionString);
             }
