@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using Garvovex.Connectors.Odbc;
 using Garvovex.Connectors.Odbc.DataContracts;
 using Garvovex.Connectors.Odbc.JSON.Commands;
@@ -95,6 +98,25 @@ namespace QvOdbcConnectorPackage.Tests
                 Assert.NotSame(connection, cache.GetConnection(odbc, "app", "s1"));
                 cache.MakeFree(connection);
                 Assert.Same(connection, cache.GetConnection(odbc, "app", "s1"));
+            }
+        }
+
+        /// <summary>The same file added from many threads at once is saved once and found by all.</summary>
+        [Fact]
+        public void FileManagerSavesTheSameFileOnceWhenAddedConcurrently()
+        {
+            var files = new OdbcFileManager();
+            files.StartTracking(Properties(""));
+            try
+            {
+                var content = Enumerable.Range(0, 1 << 20).Select(i => (byte)i).ToArray();
+                var paths = new ConcurrentBag<string>();
+                Parallel.For(0, 64, i => paths.Add(files.AddFile(new FileContent("key.pem", content))));
+                Assert.Single(paths.Distinct());
+            }
+            finally
+            {
+                files.Release();
             }
         }
 

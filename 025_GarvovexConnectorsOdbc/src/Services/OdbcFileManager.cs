@@ -62,10 +62,10 @@ namespace Garvovex.Connectors.Odbc.Services
 
         public string AddFile(FileContent file)
         {
-            var key = Convert.ToBase64String(_sha256Hash.ComputeHash(file.Content));
             string filePath = string.Empty;
             lock (_objectLock)
             {
+                var key = Convert.ToBase64String(_sha256Hash.ComputeHash(file.Content));
                 if (!_filePathList.TryGetValue(key, out filePath))
                 {
                     var directoryPath = CreateTempDirectory();
