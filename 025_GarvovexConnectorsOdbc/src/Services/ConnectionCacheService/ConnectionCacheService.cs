@@ -50,8 +50,8 @@ namespace Garvovex.Connectors.Odbc.Services.ConnectionCacheService
             {
                 return new OdbcConnection(connectionString);
             }
-            // Only a fetch refreshes LastUsed. Marking a connection busy does not stop it
-            // expiring, since the watchdog never checks IsBusy.
+            // Only a fetch refreshes LastUsed. A connection marked busy does not expire until it
+            // is made free, so a long read keeps its connection.
             UpdateLastUsedDate(bucket);
             return bucket.Connection;
         }
@@ -161,7 +161,7 @@ namespace Garvovex.Connectors.Odbc.Services.ConnectionCacheService
 
             foreach (var item in toBeRemoved)
             {
-                if (IsExpired(item.Value.LastUsed))
+                if (!item.Value.IsBusy && IsExpired(item.Value.LastUsed))
                 {
                     ClearConnection(item.Value);
                 }
