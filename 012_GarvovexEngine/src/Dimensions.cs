@@ -425,17 +425,16 @@ namespace Garvovex.Engine
     /// 1:Adjustable single/two lines depending on available space.
     /// </summary>
     [Newtonsoft.Json.JsonProperty("qMultiLine")]
-    public byte MultiLine
+    public sbyte MultiLine
     {
       get { return _multiLine; }
       set { _multiLine = value; }
     }
 
     /// <summary>
-    /// Declared as byte, which cannot hold -1, so the documented single-line value of -1 cannot be
-    /// stored here; the default is 0.
+    /// Signed, so the single-line value of -1 can be held; the default is 0.
     /// </summary>
-    private byte _multiLine;
+    private sbyte _multiLine;
 
     /// <summary>
     /// Color used for the active caption background. Only valid if enabled.

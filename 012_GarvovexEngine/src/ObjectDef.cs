@@ -106,7 +106,7 @@ namespace Garvovex.Engine
     bool ShowCaption { get; set; }
 
     [JsonProperty("qMultiLine")]
-    byte MultiLine { get; set; }
+    sbyte MultiLine { get; set; }
 
     [JsonProperty("qActiveBgColor")]
     ColorAreaDef ActiveBgColor { get; set; }
