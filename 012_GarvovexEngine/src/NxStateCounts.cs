@@ -29,5 +29,8 @@ namespace Garvovex.Engine
 
 		[JsonProperty("qSelectedExcluded")]
 		public int SelectedExcluded { get => Get<int>("qSelectedExcluded"); set => Set("qSelectedExcluded", value); }
+
+		[JsonProperty("qLockedExcluded")]
+		public int LockedExcluded { get => Get<int>("qLockedExcluded"); set => Set("qLockedExcluded", value); }
 	}
 }

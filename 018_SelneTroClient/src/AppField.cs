@@ -141,7 +141,8 @@ namespace SelneTro.Client
 				{StateEnumType.Deselected, c => c.Deselected},
 				{StateEnumType.Alternative, c => c.Alternative},
 				{StateEnumType.Excluded, c => c.Excluded},
-				{StateEnumType.SelectedExcluded, c => c.SelectedExcluded}
+				{StateEnumType.SelectedExcluded, c => c.SelectedExcluded},
+				{StateEnumType.ExcludedLocked, c => c.LockedExcluded}
 			};
 		private ListObjectPager _listObjectPager;
 

@@ -109,6 +109,18 @@ namespace SelneTro.Client.Tests
         }
 
         [Fact]
+        public void An_app_field_gives_the_size_and_pages_of_its_excluded_locked_values()
+        {
+            using (var fixture = new AppFixture())
+            {
+                var country = fixture.App.GetAppField("Country");
+
+                Assert.Equal(0, country.GetExcludedLockedSize().cy);
+                Assert.Empty(country.GetExcludedLocked(new[] { new NxPage { Height = 10, Width = 1 } }).Single().Matrix);
+            }
+        }
+
+        [Fact]
         public void The_extended_current_selection_is_made_anew_for_the_next_session()
         {
             using (var first = new AppFixture())
