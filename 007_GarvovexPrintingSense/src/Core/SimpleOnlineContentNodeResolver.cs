@@ -116,7 +116,8 @@ namespace Garvovex.Printing.Sense.Core
                 var filterResponse = _navigator.Filter(filterRequest);
 
                 // After a failed filter the state goes back to the no-selection bookmark and the
-                // settings are reset, so the next request rebuilds its full filter.
+                // settings are reset, so the next request rebuilds its full filter; the request is
+                // answered empty and its remaining steps are not applied.
                 if (filterResponse is UnappliedFilterResponse)
                 {
                     _navigator.Filter(new ApplyBookmarkRequest(_noSelectionsBookmarkId));
@@ -130,11 +131,11 @@ namespace Garvovex.Printing.Sense.Core
                     {
                         ReturnContent(new EmptyContentNodeResponse(request.RequestId));
                     }
+                    return;
                 }
             }
 
-            // The request is still added to the batch even after a failed filter, so it gets
-            // content fetched under the reset state as well.
+            // Only a request whose filter steps all applied is added to the batch.
             _currentContentRequestBatch.Add(new ContentRequest(request));
         }
 
