@@ -3,8 +3,7 @@ using System.Collections.Generic;
 namespace Garvovex.Printing.Sense.Core.Trees
 {
     /// <summary>
-    /// Keeps its own child list. The base TreeNode.ReplaceChild works on a different list, so it
-    /// cannot find these children.
+    /// Keeps its own child list; the base TreeNode.ReplaceChild works on it through Children.
     /// </summary>
     public abstract class InternalTreeNode : TreeNode
     {

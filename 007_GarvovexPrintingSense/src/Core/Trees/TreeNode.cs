@@ -103,12 +103,12 @@ namespace Garvovex.Printing.Sense.Core.Trees
         }
 
         /// <summary>
-        /// Matches by reference, and only in this class's own list. Returns false when the child is
-        /// absent.
+        /// Matches by reference, in the node's Children (a subclass's own list where it keeps one).
+        /// Returns false when the child is absent.
         /// </summary>
         public bool ReplaceChild(TreeNode oldChild, TreeNode newChild)
         {
-            var ix = _children.FindIndex(c => c == oldChild);
+            var ix = Children.FindIndex(c => c == oldChild);
 
             if (ix < 0)
             {
@@ -118,7 +118,7 @@ namespace Garvovex.Printing.Sense.Core.Trees
             // Detaches the old node so its parent no longer points here.
             oldChild.Parent = null;
             newChild.Parent = this;
-            _children[ix] = newChild;
+            Children[ix] = newChild;
 
             return true;
         }
