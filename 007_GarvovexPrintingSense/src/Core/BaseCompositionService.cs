@@ -51,7 +51,8 @@ namespace Garvovex.Printing.Sense.Core
             IComposer producer = _producerMap[type];
             if (producer != null)
             {
-                // Returns without waiting; composition results arrive only through AfterCompose.
+                // Returns without waiting; composition results arrive only through AfterCompose,
+                // failures through OnCompositionError.
                 ComposeAsync(reportRequest, producer);
             }
         }
@@ -77,9 +78,9 @@ namespace Garvovex.Printing.Sense.Core
                         AfterCompose(stream, reportRequest, meta);
                     }
                 }
-                catch (Exception)
+                catch (Exception exception)
                 {
-                    // not our responsibility here
+                    OnCompositionError(reportRequest, exception);
                 }
             }, _cts.Token);
         }
@@ -87,5 +88,7 @@ namespace Garvovex.Printing.Sense.Core
         protected abstract Stream CreateOutputStream(ReportRequest reportRequest);
 
         protected abstract void AfterCompose(Stream stream, ReportRequest reportRequest, CompositionMeta compositionMeta);
+
+        protected abstract void OnCompositionError(ReportRequest reportRequest, Exception exception);
     }
 }
