@@ -9,6 +9,8 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using Autofac;
+using Garvovex.Printing.Sense.Repository;
 using Newtonsoft.Json;
 using Xunit;
 
@@ -150,6 +152,31 @@ namespace SelneTroPrintingService.Tests
 
             var error = Assert.ThrowsAny<Exception>(() => Program.Run(template, Path.Combine(_folder, "report.svg")));
             Assert.Equal("Image type not supported", error.GetBaseException().Message);
+        }
+
+        [Fact]
+        public void DownloadFromABrokerThatIsNotThereReportsTheErrorInsteadOfNoData()
+        {
+            var builder = new ContainerBuilder();
+            builder.RegisterModule(new Garvovex.Printing.Sense.Module(false, "http://127.0.0.1:4848", _folder, "127.0.0.1", 0, 3600, null));
+            builder.RegisterInstance(new ClosedNode()).As<ILocalNode>();
+            using (var container = builder.Build())
+            {
+                object outcome = null;
+                container.Resolve<ILocalRepositoryClient>().DownloadDataAsyncFromBroker("logo.png", data => outcome = data, error => outcome = error);
+
+                Assert.IsAssignableFrom<Exception>(outcome);
+            }
+        }
+
+        /// <summary>
+        /// A node whose services are on a loopback port nothing listens on.
+        /// </summary>
+        private class ClosedNode : ILocalNode
+        {
+            public Uri LocalProxy { get; } = new Uri("http://127.0.0.1:1/");
+            public Uri LocalRepository => LocalProxy;
+            public Uri LocalBroker => LocalProxy;
         }
     }
 }

@@ -8,6 +8,7 @@ namespace Garvovex.Printing.Sense.Repository
     using SelneTro.Common;
     using SelneTro.Common.Communication.REST.Client;
     using SelneTro.Common.Communication.REST.Server;
+    using SelneTro.Common.Exceptions;
     using SelneTro.Common.Security;
     using SelneTro.Communication.Communication;
     using SelneTro.Communication.Security.Certificates;
@@ -82,7 +83,7 @@ namespace Garvovex.Printing.Sense.Repository
                         var response = c.Get(endpoint, (string)null, null);
                         if (response.ResponseStream == null)
                         {
-                            return null;
+                            throw new RESTClientException(() => "REST call failed", (RestResponse)response);
                         }
 
                         var length = Convert.ToInt32(response.ResponseStream.Length);
@@ -213,6 +214,7 @@ namespace Garvovex.Printing.Sense.Repository
             catch (Exception e)
             {
                 this._systemLog.Error(requestMessage + " failed", e);
+                throw;
             }
 
             return result;
