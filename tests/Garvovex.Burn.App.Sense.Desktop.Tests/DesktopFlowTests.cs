@@ -112,15 +112,15 @@ namespace Garvovex.Burn.App.Sense.Desktop.Tests
             Assert.Equal(ViewFlowEnum.StorageLocation, flow.NavigateFromInstallLocationView(ButtonEnum.Next).ViewFlow.FlowId);
             Assert.Equal(ViewFlowEnum.ReadyToInstall, flow.NavigateFromStorageLocationView(ButtonEnum.Next).ViewFlow.FlowId);
 
-            // The storage page writes the chosen folder to the MSI properties even when the folder
-            // fails validation; the page itself goes back to its default for the next visit.
+            // A folder that fails validation does not reach the MSI properties; the page itself
+            // goes back to its default for the next visit.
             var storageFlow = (ViewFlow)_installConfig.ViewFlows.Keys.Single(x => x.FlowId == ViewFlowEnum.StorageLocation);
             storageFlow.Setup();
             var expandedDefault = storage.Destination.Destination;
             storage.Destination.Destination = "relative";
             storageFlow.ViewDisplayer.Navigate();
             storageFlow.NavigateComplete();
-            Assert.Equal("relative", _initConfig.DesktopMsiProperties.Storagedir);
+            Assert.Equal(DefaultStorageDir, _initConfig.DesktopMsiProperties.Storagedir);
             Assert.Equal(expandedDefault, storage.Destination.Destination);
             Assert.Empty(storage.PathValidationMessage);
         }

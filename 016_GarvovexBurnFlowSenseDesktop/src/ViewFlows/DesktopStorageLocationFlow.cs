@@ -74,13 +74,12 @@ namespace Garvovex.Burn.Flow.Sense.Desktop.ViewFlows
             if (string.IsNullOrEmpty(_storageLocationConfig.PathValidationMessage))
                 _storageLocationConfig.PathValidationMessage = ValidateFilePermissions(destination);
 
+            // Only a valid path is written to the properties.
             if (string.IsNullOrEmpty(_storageLocationConfig.PathValidationMessage))
             {
                 _storageLocationConfig.Destination.Destination = destination;
+                config.DesktopMsiProperties.Storagedir = destination;
             }
-
-            // The chosen path is written to the properties even when validation failed.
-            config.DesktopMsiProperties.Storagedir = destination;
 
             if (ViewDisplayer.InputMessage?.Action != ButtonEnum.CancelButtonPressed)
             {
