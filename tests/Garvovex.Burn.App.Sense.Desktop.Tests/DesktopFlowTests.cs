@@ -126,6 +126,20 @@ namespace Garvovex.Burn.App.Sense.Desktop.Tests
         }
 
         [Fact]
+        public void InstallFolderThatFailsValidationDoesNotReachTheMsiProperties()
+        {
+            InstallFlow(new DesktopCommandLineArguments(), ButtonEnum.Custom);
+            var install = (BrowseUiConfig)_installConfig.InstallLocationDialogConfig.ViewDisplayerArgs.Configuration;
+            var installFlow = (ViewFlow)_installConfig.ViewFlows.Keys.Single(x => x.FlowId == ViewFlowEnum.InstallLocation);
+            installFlow.Setup();
+            install.Destination.Destination = "relative";
+            installFlow.ViewDisplayer.Navigate();
+            installFlow.NavigateComplete();
+
+            Assert.Equal(DefaultInstallDir, _initConfig.DesktopMsiProperties.Installdir);
+        }
+
+        [Fact]
         public void OnlyOneOfTheTwoFoldersOnTheCommandLineStopsTheInit()
         {
             InstallFlow(new DesktopCommandLineArguments { InstallDir = @"C:\Apps" }, ButtonEnum.Quick);

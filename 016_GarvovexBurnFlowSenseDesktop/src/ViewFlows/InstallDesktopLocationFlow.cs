@@ -64,12 +64,10 @@ namespace Garvovex.Burn.Flow.Sense.Desktop.ViewFlows
             if (string.IsNullOrEmpty(_installLocationConfig.PathValidationMessage))
                 _installLocationConfig.PathValidationMessage = ValidateFilePermissions(destination);
 
-            // Set before the validation result is checked, so an invalid folder still reaches the
-            // MSI properties.
-            config.DesktopMsiProperties.Installdir = destination;
-
+            // Only a valid folder reaches the MSI properties.
             if (string.IsNullOrEmpty(_installLocationConfig.PathValidationMessage))
             {
+                config.DesktopMsiProperties.Installdir = destination;
                 _installLocationConfig.Destination.Destination = destination;
             }
 
