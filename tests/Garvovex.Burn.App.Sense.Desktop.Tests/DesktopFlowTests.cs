@@ -245,6 +245,17 @@ namespace Garvovex.Burn.App.Sense.Desktop.Tests
             Assert.Equal(@"C:\Apps\Sense", (string)sent["INSTALLDIR"]);
         }
 
+        [Fact]
+        public void ConnectionStringWithAnEmptyPasswordIsRead()
+        {
+            var entity = new ConnectionStringEntity("<configuration><connectionStrings><add name=\"repository\" " +
+                "connectionString=\"Host=localhost;Port=4432;User ID=repository;Password=;Ssl Mode=Prefer\" /></connectionStrings></configuration>");
+
+            Assert.Equal("repository", entity.DbUserName);
+            Assert.Equal(string.Empty, entity.DbUserPassword);
+            Assert.Equal("Prefer", entity.DbSslMode);
+        }
+
         private class Displayer : Garvovex.Burn.Common.Interfaces.FlowHelpers.IViewDisplayer
         {
             private readonly Func<ButtonEnum> _press;

@@ -38,11 +38,11 @@ namespace Garvovex.Burn.Common.Entities
             var connectionString = connectionStringNode.Attributes.GetNamedItem("connectionString").Value;
 
             var trimCharacters = new[] { '\'', ' ', '\t' };
-            // Each pair splits at the first "=", so values may contain "="; a key with no value
-            // throws, and a duplicate key throws in ToDictionary.
+            // Each pair splits at the first "=", so values may contain "=" and may be empty; a key
+            // with no "=" throws, and a duplicate key throws in ToDictionary.
             var connectionStringValues = connectionString
                 .Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
-                .Select(part => part.Split(new[] { '=' }, 2, StringSplitOptions.RemoveEmptyEntries))
+                .Select(part => part.Split(new[] { '=' }, 2, StringSplitOptions.None))
                 .ToDictionary(split => split[0].Trim(trimCharacters), split => split[1].Trim(trimCharacters));
 
             DbHost = connectionStringValues[_hostString];
