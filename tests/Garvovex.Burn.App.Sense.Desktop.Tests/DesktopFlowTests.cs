@@ -9,6 +9,7 @@ using Garvovex.Burn.Common.Config.Root;
 using Garvovex.Burn.Common.Entities;
 using Garvovex.Burn.Common.Enums;
 using Garvovex.Burn.Common.Feature;
+using Garvovex.Burn.Common.Mappers;
 using Garvovex.Burn.Common.Interfaces.Flows;
 using Garvovex.Burn.Common.Messaging;
 using Garvovex.Burn.Common.Sense.Config;
@@ -254,6 +255,14 @@ namespace Garvovex.Burn.App.Sense.Desktop.Tests
             Assert.Equal("repository", entity.DbUserName);
             Assert.Equal(string.Empty, entity.DbUserPassword);
             Assert.Equal("Prefer", entity.DbSslMode);
+        }
+
+        [Fact]
+        public void RepositoryDatabasePackageMapsToItsServiceLabel()
+        {
+            var service = MsiServiceNameToMsiServiceEnumMapper.Map(BundlePackageNameToMsiServiceNameMapper.Map("PostgreSQL"));
+
+            Assert.Equal("SERVICENAME_REPOSITORY_DATABASE", MsiServiceEnumToStringEnumMapper.Map(service, new KeyResources()));
         }
 
         private class Displayer : Garvovex.Burn.Common.Interfaces.FlowHelpers.IViewDisplayer

@@ -19,6 +19,8 @@ namespace Garvovex.Burn.Common.Mappers
                     return MsiServiceStartupEnum.SchedulerServiceStart;
                 case "SelneTroRepositoryService":
                     return MsiServiceStartupEnum.RepositoryServiceStart;
+                case "SelneTroRepositoryDatabase":
+                    return MsiServiceStartupEnum.RepositoryDatabaseServiceStart;
                 case "SelneTroEngineService":
                     return MsiServiceStartupEnum.EngineServiceStart;
                 case "SelneTroPrintingService":
