@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Net;
 using SelneTro.Common.Communication.REST.Client;
+using SelneTro.Common.Communication.REST.Server;
+using SelneTro.Communication.Communication;
 using SelneTro.Common.Exceptions;
 using Autofac;
 using Xunit;
@@ -85,6 +88,23 @@ namespace SelneTro.Common.Tests
             var client = _host.Container.Resolve<IBaseRESTClientFactory>().CreateAnonymous(_host.BaseUri);
             Assert.Equal(HttpStatusCode.NotFound, client.Get("nothing/here").StatusCode);
             Assert.Throws<RESTClientException>(() => client.Post("greeting/world", "x"));
+        }
+
+        [Fact]
+        public void ExtendedUserInfoIsTakenFromServiceAccountsOnly()
+        {
+            Func<string, string, ICallContext> contextFor = (userDirectory, userId) =>
+            {
+                var context = new CallContext();
+                new CallContextInitializer(context).Initialize(new NameValueCollection
+                {
+                    { "X-Garvovex-User", HttpConstants.GenerateUserHeaderValue(userDirectory, userId) },
+                    { "X-Garvovex-ExtendedUserInfo", HttpConstants.GenerateExtendedUserInfoHeaderValue("DOM", "other", "Other") }
+                });
+                return context;
+            };
+            Assert.Equal("me", contextFor("DOM", "me").UserId);
+            Assert.Equal("other", contextFor("INTERNAL", "sa_scheduler").UserId);
         }
     }
 }

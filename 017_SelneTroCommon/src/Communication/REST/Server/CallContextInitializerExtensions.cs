@@ -35,10 +35,10 @@ namespace SelneTro.Common.Communication.REST.Server
             var userHeaderParsed = HttpConstants.ParseUserHeaderValue(user, out string userDirectory, out string userId);
             string userDirectoryFromHeader = default, userIdFromHeader = default, userNameFromHeader = default;
             IEnumerable<string> userAttributesFromHeader = default;
-            // Extended user info is used only when the user header parses, the user is not a
+            // Extended user info is used only when the user header parses, the user is a
             // service account, and the extended header parses. The identity it carries then
             // replaces the one in the user header.
-            if (!string.IsNullOrEmpty(extendedUserInfo) && userHeaderParsed && !CallContextExtensions.IsServiceAccount(userDirectory, userId) && HttpConstants.ParseExtendedUserInfoHeaderValue(extendedUserInfo, out userDirectoryFromHeader, out userIdFromHeader, out userNameFromHeader, out userAttributesFromHeader))
+            if (!string.IsNullOrEmpty(extendedUserInfo) && userHeaderParsed && CallContextExtensions.IsServiceAccount(userDirectory, userId) && HttpConstants.ParseExtendedUserInfoHeaderValue(extendedUserInfo, out userDirectoryFromHeader, out userIdFromHeader, out userNameFromHeader, out userAttributesFromHeader))
             {
                 initializer.Initialize(security, new TraceValue(trace), proxyHeader, (userDirectoryFromHeader, userIdFromHeader, userNameFromHeader, userAttributesFromHeader), httpRequest, capabilities, requestSeqId,commandSignature, originatorContextId);
             }
