@@ -91,6 +91,15 @@ namespace SelneTro.Common.Tests
         }
 
         [Fact]
+        public void TaskResultIsTheResponseBody()
+        {
+            var client = _host.Container.Resolve<IBaseRESTClientFactory>().Create(_host.BaseUri);
+            var response = client.Get("letters/world");
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Equal(5, client.Deserialize(response.ResponseString, typeof(int)));
+        }
+
+        [Fact]
         public void ExtendedUserInfoIsTakenFromServiceAccountsOnly()
         {
             Func<string, string, ICallContext> contextFor = (userDirectory, userId) =>

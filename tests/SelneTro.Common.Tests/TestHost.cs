@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
+using System.Threading.Tasks;
 using Autofac;
 using SelneTro.Common.Security.Cryptography;
 using SelneTro.Common.Communication.REST.Server;
@@ -19,12 +20,17 @@ namespace SelneTro.Common.Tests
     {
         [RESTMethod(ID = "5b1f3c1e-2a39-4e37-9a53-5b6c4b1d0a01", Method = HTTPMethod.Get, URITemplate = "greeting/{name}")]
         string Greet(string name);
+
+        [RESTMethod(ID = "5b1f3c1e-2a39-4e37-9a53-5b6c4b1d0a02", Method = HTTPMethod.Get, URITemplate = "letters/{name}")]
+        Task<int> CountLetters(string name);
     }
 
     public class GreetingService : IGreetingService
     {
         [RESTMethodLogging(AuditActivityLog = true)]
         public string Greet(string name) => "hello " + name;
+
+        public Task<int> CountLetters(string name) => Task.Run(() => name.Length);
     }
 
     /// <summary>

@@ -362,7 +362,10 @@ namespace SelneTro.Common.Communication.REST.Server
                     returnValue.SetSerializationContext(SerializationContextFlags.ServiceAccount);
                 }
 
-                var response = serializer.Serialize(returnValue, parsedRequest.Method.ReturnType, this._contractResolverFactory.Create(parsedRequest));
+                // A Task<T> method's result is serialized as a T, so a value type is wrapped as for
+                // a method that returns T.
+                var returnType = typeof(Task).IsAssignableFrom(parsedRequest.Method.ReturnType) && parsedRequest.Method.ReturnType.IsGenericType ? parsedRequest.Method.ReturnType.GetGenericArguments()[0] : parsedRequest.Method.ReturnType;
+                var response = serializer.Serialize(returnValue, returnType, this._contractResolverFactory.Create(parsedRequest));
                 HttpConnectionHandler.WriteResponse(httpRequest, httpResponse, httpRecording, response);
             }
 
@@ -482,13 +485,15 @@ namespace SelneTro.Common.Communication.REST.Server
                     try
                     {
 
-                            // Task-returning methods are waited on synchronously. Their result is
-                            // never kept, so returnValue stays null and the response is written as
-                            // for a null value. A fault in the task arrives wrapped in an
-                            // AggregateException, which HandleException unwraps.
+                            // Task-returning methods are waited on synchronously. The result of a
+                            // Task<T> becomes returnValue; a plain Task leaves it null and the
+                            // response is written as for a null value. A fault in the task arrives
+                            // wrapped in an AggregateException, which HandleException unwraps.
                             if (typeof(Task).IsAssignableFrom(parsedRequest.Method.ReturnType))
                             {
-                                ((Task)GetReturnValue(parsedRequest, requestLifetimeScope, parameterArray)).Wait();
+                                var task = (Task)GetReturnValue(parsedRequest, requestLifetimeScope, parameterArray);
+                                task.Wait();
+                                returnValue = parsedRequest.Method.ReturnType.GetProperty("Result")?.GetValue(task);
                             }
                             else
                             {
