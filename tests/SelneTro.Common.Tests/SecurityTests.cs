@@ -117,5 +117,14 @@ namespace SelneTro.Common.Tests
                 Assert.True(fired.Wait(5000) && fired.Wait(5000));
             }
         }
+
+        [Fact]
+        public void PublicKeyIsTakenFromAPublicOnlyCertificate()
+        {
+            var crypto = _host.Container.Resolve<ICryptoSupport>();
+            var publicOnly = new DotNetCert(new System.Security.Cryptography.X509Certificates.X509Certificate2(_host.Client.MicrosoftCertificate.RawData));
+            Assert.False(publicOnly.HasPrivateKey);
+            Assert.Equal(_host.Client.PublicKey, crypto.GetPublicKey(publicOnly));
+        }
     }
 }

@@ -74,7 +74,7 @@ namespace SelneTro.Common.Security.Cryptography
 
         public ICipherParameters GetPublicKey(IDotNetCert certificate)
         {
-            return Org.BouncyCastle.Security.DotNetUtilities.GetKeyPair(certificate.PrivateKey).Public;
+            return certificate.PublicKey;
         }
 
         public IBufferedCipher CreateSymmetricCipher(ICipherAlgorithm algorithm)
