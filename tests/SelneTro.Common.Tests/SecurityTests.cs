@@ -9,6 +9,7 @@ using SelneTro.Common.Communication.SAML;
 using SelneTro.Common.Security.Certificates;
 using SelneTro.Common.Security.Cryptography;
 using SelneTro.Common.Security.Logging;
+using SelneTro.Common.Timers;
 using SelneTro.Common.Triggers;
 using SelneTro.Communication.Log;
 using SelneTro.Communication.Security;
@@ -125,6 +126,19 @@ namespace SelneTro.Common.Tests
             var publicOnly = new DotNetCert(new System.Security.Cryptography.X509Certificates.X509Certificate2(_host.Client.MicrosoftCertificate.RawData));
             Assert.False(publicOnly.HasPrivateKey);
             Assert.Equal(_host.Client.PublicKey, crypto.GetPublicKey(publicOnly));
+        }
+
+        [Fact]
+        public void TimeoutWithACancelledTokenNeverRuns()
+        {
+            var ran = new ManualResetEventSlim();
+            var cancelled = new ManualResetEventSlim();
+            using (new WrappedTimer(new WrappedTimerParameters(TimeSpan.FromMilliseconds(50), TimeSpan.FromMilliseconds(-1), () => ran.Set(), new CancellationToken(true), () => cancelled.Set())))
+            {
+                _host.Container.Resolve<IOneShotTimer>().Timeout(() => ran.Set(), TimeSpan.FromMilliseconds(50), new CancellationToken(true));
+                Assert.True(cancelled.IsSet);
+                Assert.False(ran.Wait(1000));
+            }
         }
     }
 }

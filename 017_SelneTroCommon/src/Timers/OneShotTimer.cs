@@ -58,6 +58,13 @@ namespace SelneTro.Common.Timers
         /// <param name="cancellationToken">The cancellation token.</param>
         public void Timeout(Action action, TimeSpan dueTime, CancellationToken cancellationToken)
         {
+            // An already cancelled token gets no timer: its post-cancellation action would run at
+            // once and dispose the scope while the timer is still being resolved from it.
+            if (cancellationToken.IsCancellationRequested)
+            {
+                return;
+            }
+
             // Each timeout gets its own child scope, so the resolved IWrappedTimer is disposed
             // with that scope and not kept alive by the parent.
             var timerScope = _lifetimeScope.BeginLifetimeScope();

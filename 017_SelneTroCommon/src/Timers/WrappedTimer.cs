@@ -39,10 +39,10 @@ namespace SelneTro.Common.Timers
         {
             _action = parameters.Action;
             _postCancellationAction = parameters.PostCancellationAction;
-            // Registered before the timer exists. If the token is already cancelled, Cancel runs
-            // at once while _timer is still null, and the resulting exception is caught there.
-            _cancellationTokenRegistration = parameters.CancellationToken.Register(Cancel);
+            // Registered after the timer exists. If the token is already cancelled, Cancel runs
+            // at once, stops the timer and runs the post-cancellation action.
             _timer = new Timer(TimeOutCallback, null, parameters.Delay, parameters.Period);
+            _cancellationTokenRegistration = parameters.CancellationToken.Register(Cancel);
         }
 
         /// <summary>
