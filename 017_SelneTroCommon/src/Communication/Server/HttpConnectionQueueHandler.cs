@@ -57,10 +57,10 @@ namespace SelneTro.Common.Communication.Server
 
                 foreach (var duplicatedRequest in item.RequestDuplicates)
                 {
-                    // The original is passed on only if it reached Served. Otherwise each
-                    // duplicate runs the handler itself rather than copying a failed or forbidden
-                    // response.
-                    HandleConnection(duplicatedRequest, item.RequestHandler, originalRequest.State == ContextState.Served ? originalRequest : null);
+                    // The original is passed on only if it reached Served without the 403 or 500
+                    // of a failed handler. Otherwise each duplicate runs the handler itself rather
+                    // than copying a failed or forbidden response.
+                    HandleConnection(duplicatedRequest, item.RequestHandler, originalRequest.State == ContextState.Served && originalRequest.Response.StatusCode != (int)HttpStatusCode.Forbidden && originalRequest.Response.StatusCode != (int)HttpStatusCode.InternalServerError ? originalRequest : null);
                 }
             }
         }

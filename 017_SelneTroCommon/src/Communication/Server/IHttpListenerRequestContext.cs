@@ -18,6 +18,7 @@ namespace SelneTro.Common.Communication.Server
         bool IsDuplicatable { get; }
         IHttpRecording Recording { get; }
         ContextState State { get; }
+        IHttpListenerResponseWrapper Response { get; }
         string HttpMethod { get; }
         string UserHeader { get; }
         /// <summary>
