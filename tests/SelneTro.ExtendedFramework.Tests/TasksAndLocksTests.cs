@@ -68,6 +68,17 @@ namespace SelneTro.ExtendedFramework.Tests
         }
 
         [Fact]
+        public async Task GetDelayTask_CancelAfterTheDelayDoesNotThrow()
+        {
+            var cts = new CancellationTokenSource();
+
+            await Utilities.GetDelayTask(TimeSpan.Zero, cts.Token);
+            Thread.Sleep(100);
+
+            Assert.Null(Record.Exception(() => cts.Cancel()));
+        }
+
+        [Fact]
         public async Task Using_PassesTheActionsFaultAfterDisposing()
         {
             var stream = new System.IO.MemoryStream();

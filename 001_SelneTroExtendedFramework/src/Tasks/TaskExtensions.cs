@@ -133,12 +133,11 @@ namespace SelneTro.ExtendedFramework.Tasks
             // Blocks a thread-pool thread for the whole delay instead of using a timer.
             Action delayAction = () =>
             {
+                // The registration is disposed before the event, so a later cancel does not call
+                // Set on a disposed event.
                 using (var mre = new ManualResetEvent(false))
+                using (cancellationToken.Register(() => { mre.Set(); }))
                 {
-                    // Registration is not disposed, so the callback may call Set on an already
-                    // disposed event after the using block ends; the catch below covers only
-                    // exceptions thrown while waiting.
-                    cancellationToken.Register(() => { mre.Set(); });
                     try
                     {
                         // Return true if cancelled by CancellationToken. False if elapsed.
