@@ -79,6 +79,20 @@ namespace SelneTro.ExtendedFramework.Tests
         }
 
         [Fact]
+        public async Task LoopAsync_StopsAsCanceledWhenTheTokenIsCanceled()
+        {
+            var cts = new CancellationTokenSource();
+            int count = 0;
+
+            await Assert.ThrowsAnyAsync<OperationCanceledException>(() => Utilities.LoopAsync(() =>
+            {
+                if (++count == 3) cts.Cancel();
+                return count < 10 ? Task.CompletedTask : Task.FromException(new InvalidOperationException());
+            }, cts.Token));
+            Assert.Equal(3, count);
+        }
+
+        [Fact]
         public async Task Using_PassesTheActionsFaultAfterDisposing()
         {
             var stream = new System.IO.MemoryStream();

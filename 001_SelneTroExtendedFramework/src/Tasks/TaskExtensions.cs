@@ -164,8 +164,12 @@ namespace SelneTro.ExtendedFramework.Tasks
 
         public static Task LoopAsync(Func<Task> taskFunc, CancellationToken cancellationToken)
         {
-            // Repeats taskFunc without end; the token is passed along but never checked, so only a
-            // fault stops the loop.
+            // Repeats taskFunc until an iteration faults or the token is canceled, which ends the
+            // loop as canceled.
+            if (cancellationToken.IsCancellationRequested)
+            {
+                return Task.FromCanceled(cancellationToken);
+            }
             return taskFunc().ContinueWith(iterationTask =>
             {
                 if (iterationTask.IsFaulted && iterationTask.Exception != null)
