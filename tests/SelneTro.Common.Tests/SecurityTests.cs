@@ -120,6 +120,17 @@ namespace SelneTro.Common.Tests
         }
 
         [Fact]
+        public void IntervalTriggerWithACancelledTokenNeverFires()
+        {
+            var fired = new ManualResetEventSlim();
+            using (var interval = new IntervalTrigger(new CancellationToken(true), TimeSpan.FromMilliseconds(20), _host.Container.Resolve<IQSLogManager>()))
+            {
+                interval.RegisterAction(() => fired.Set());
+                Assert.False(fired.Wait(500));
+            }
+        }
+
+        [Fact]
         public void PublicKeyIsTakenFromAPublicOnlyCertificate()
         {
             var crypto = _host.Container.Resolve<ICryptoSupport>();

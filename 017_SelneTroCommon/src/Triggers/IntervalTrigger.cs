@@ -41,10 +41,11 @@ namespace SelneTro.Common.Triggers
             _logger = logManager.GetLogger(Facility.App, GetType());
 
             // Cancelling the token stops the timer but does not dispose the trigger; setting
-            // Interval afterwards starts a new timer.
-            cancellationToken.Register(StopInterval);
-
+            // Interval afterwards starts a new timer. Registered after the timer exists, so an
+            // already cancelled token stops it at once.
             StartInterval();
+
+            cancellationToken.Register(StopInterval);
         }
 
         private void StopInterval()
