@@ -3,6 +3,7 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Xml;
 using Autofac;
 using SelneTro.Common.Communication.SAML;
@@ -150,6 +151,23 @@ namespace SelneTro.Common.Tests
                 Assert.True(cancelled.IsSet);
                 Assert.False(ran.Wait(1000));
             }
+        }
+
+        [Fact]
+        public void TimerDisposedWhileItsCancellationRunsDoesNotHang()
+        {
+            var cancellation = new CancellationTokenSource();
+            var cancelling = new ManualResetEventSlim();
+            WrappedTimer timer = null;
+            timer = new WrappedTimer(new WrappedTimerParameters(TimeSpan.FromMilliseconds(-1), TimeSpan.FromMilliseconds(-1), () => { }, cancellation.Token, () =>
+            {
+                cancelling.Set();
+                Thread.Sleep(200);
+                timer.Change(TimeSpan.FromMilliseconds(-1), TimeSpan.FromMilliseconds(-1));
+            }));
+            Task.Run(() => cancellation.Cancel());
+            cancelling.Wait();
+            Assert.True(Task.Run(() => timer.Dispose()).Wait(5000));
         }
     }
 }

@@ -107,11 +107,12 @@ namespace SelneTro.Common.Timers
         public void Dispose()
         {
             // Disposing the registration first keeps a late cancellation from calling Cancel
-            // during or after teardown. Calling Dispose a second time dereferences the null
+            // during or after teardown. It waits for a running Cancel, which takes the lock, so it
+            // is done outside the lock. Calling Dispose a second time dereferences the null
             // _timer.
+            _cancellationTokenRegistration.Dispose();
             lock (_disposeLock)
             {
-                _cancellationTokenRegistration.Dispose();
                 _timer.Dispose();
                 _timer = null;
             }
