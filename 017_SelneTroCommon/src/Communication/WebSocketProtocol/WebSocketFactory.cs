@@ -35,11 +35,12 @@ namespace SelneTro.Common.Communication.WebSocketProtocol
             _securityConfigurator = securityConfigurator;
         }
 
-        private IWebSocketHandler NewWebSocketHandler()
+        private IWebSocketHandler NewWebSocketHandler(out ILifetimeScope lifetime)
         {
             // Each handler gets its own child scope, so registrations made while building it stay
-            // local to that handler; the scope is never disposed here.
-            var lifetime = _currentScope.BeginLifetimeScope();
+            // local to that handler; the session it makes disposes the scope with itself, and a
+            // failed attempt disposes it before reporting the error.
+            lifetime = _currentScope.BeginLifetimeScope();
 
             // Resolving a Func and invoking it yields a fresh handler instance from the child
             // scope.
@@ -59,8 +60,12 @@ namespace SelneTro.Common.Communication.WebSocketProtocol
             Action<IWebSocketSession> onConnect, Action<Exception> onError)
         {
             // A new handler and scope are created per outgoing connection attempt.
-            var webSocketHandler = NewWebSocketHandler();
-            webSocketHandler.NewClientWebSocketAsync(remoteUri, appSessionName, clientSecurityConfiguration, onConnect,onError );
+            var webSocketHandler = NewWebSocketHandler(out var lifetime);
+            webSocketHandler.NewClientWebSocketAsync(remoteUri, appSessionName, clientSecurityConfiguration, onConnect, ex =>
+            {
+                lifetime.Dispose();
+                onError(ex);
+            });
         }
 
         /// <summary>
@@ -76,7 +81,7 @@ namespace SelneTro.Common.Communication.WebSocketProtocol
         public void SetupListenerToAcceptWebSocketAsync(TcpListener listener, SecurityConfiguration securityConfiguration,
             Action<IServerWebSocketSession> onConnect, Action<Exception> onError, Func<IHttpRequestHeaders, WebSocketUpgradeValidatorResult> webSocketUpgradeValidator = null)
         {
-            var webSocketHandler = NewWebSocketHandler();
+            var webSocketHandler = NewWebSocketHandler(out var lifetime);
             // Each accepted or failed connection re-arms the listener, so exactly one pending
             // accept stays outstanding per chain.
             webSocketHandler.IncomingServerWebSocketAsync(listener,securityConfiguration,session =>
@@ -87,6 +92,7 @@ namespace SelneTro.Common.Communication.WebSocketProtocol
                 onConnect(session);
             }, exception =>
             {
+                lifetime.Dispose();
                 // Re-arming also happens on error, so one failed handshake does not stop the
                 // listener, unless the listener itself is no longer bound.
                 if (listener.Server.IsBound)
