@@ -1,3 +1,4 @@
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Garvovex.Engine;
 using Garvovex.Engine.Communication;
@@ -5,13 +6,13 @@ using Garvovex.Engine.Communication;
 namespace SelneTro.Client
 {
     /// <summary>
-    /// Caches one ExtendedCurrentSelection session-object task in a static field, shared by every
-    /// call to these extensions.
+    /// Caches one ExtendedCurrentSelection session-object task per app, shared by every call to
+    /// these extensions for that app.
     /// </summary>
     public static class SelectionExtensions
     {
         private static readonly object ExtendedCurrentSelectionsLock = new object();
-        private static volatile Task<IExtendedCurrentSelection> _extendedCurrentSelectionTask;
+        private static readonly ConditionalWeakTable<IApp, Task<IExtendedCurrentSelection>> ExtendedCurrentSelectionTasks = new ConditionalWeakTable<IApp, Task<IExtendedCurrentSelection>>();
 
         public static IExtendedCurrentSelection GetExtendedCurrentSelection(this IApp source)
         {
@@ -26,21 +27,21 @@ namespace SelneTro.Client
             // builds a new session object.
             lock (ExtendedCurrentSelectionsLock)
             {
-                if (SessionIsDisposed(_extendedCurrentSelectionTask))
+                if (ExtendedCurrentSelectionTasks.TryGetValue(source, out var cachedTask) && SessionIsDisposed(cachedTask))
                 {
-                    _extendedCurrentSelectionTask = null;
+                    ExtendedCurrentSelectionTasks.Remove(source);
                 }
             }
 
-            // Double-checked creation. The volatile read skips the lock on the common path. The
+            // Double-checked creation. The table read skips the lock on the common path. The
             // re-read inside the lock ensures that racing callers create only one session object
-            // and share its task.
-            Task<IExtendedCurrentSelection> extendedCurrentSelectionTask = _extendedCurrentSelectionTask;
+            // per app and share its task.
+            ExtendedCurrentSelectionTasks.TryGetValue(source, out Task<IExtendedCurrentSelection> extendedCurrentSelectionTask);
             if (extendedCurrentSelectionTask == null)
             {
                 lock (ExtendedCurrentSelectionsLock)
                 {
-                    extendedCurrentSelectionTask = _extendedCurrentSelectionTask;
+                    ExtendedCurrentSelectionTasks.TryGetValue(source, out extendedCurrentSelectionTask);
                     if (extendedCurrentSelectionTask == null)
                     {
                         var genericObjectProperties =
@@ -55,7 +56,7 @@ namespace SelneTro.Client
                                     currentSelections.CurrentSelections = source.GetCurrentSelection();
                                     return currentSelections;
                                 });
-                        _extendedCurrentSelectionTask = extendedCurrentSelectionTask;
+                        ExtendedCurrentSelectionTasks.Add(source, extendedCurrentSelectionTask);
                     }
                 }
             }

@@ -137,6 +137,20 @@ namespace SelneTro.Client.Tests
         }
 
         [Fact]
+        public void Two_open_apps_each_get_their_own_extended_current_selection()
+        {
+            using (var first = new AppFixture())
+            using (var second = new AppFixture())
+            {
+                ((GenericObject)first.App.GetAppField("Country")).SelectListObjectValues("/qListObjectDef", new[] { 1 }, false);
+                ((GenericObject)second.App.GetAppField("Year")).SelectListObjectValues("/qListObjectDef", new[] { 0 }, false);
+
+                Assert.Equal(new[] { "Country" }, first.App.GetExtendedCurrentSelection().FieldNames);
+                Assert.Equal(new[] { "Year" }, second.App.GetExtendedCurrentSelection().FieldNames);
+            }
+        }
+
+        [Fact]
         public void Schema_validation_rejects_a_layout_member_that_the_schema_does_not_allow()
         {
             using (var fixture = new AppFixture())
