@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Garvovex.Engine;
 using SelneTro.Client.Visualizations;
+using SelneTro.Client.Visualizations.MapComponents;
 using Xunit;
 
 namespace SelneTro.Client.Tests
@@ -148,6 +149,14 @@ namespace SelneTro.Client.Tests
                 Assert.Equal(new[] { "Country" }, first.App.GetExtendedCurrentSelection().FieldNames);
                 Assert.Equal(new[] { "Year" }, second.App.GetExtendedCurrentSelection().FieldNames);
             }
+        }
+
+        [Fact]
+        public void A_point_or_polygon3_layer_definition_has_its_own_layer_type()
+        {
+            Assert.Equal(LayerType.Point, new PointLayerDef().Type);
+            Assert.Equal(LayerType.Polygon3, new Polygon3LayerDef().Type);
+            Assert.Equal(LayerType.Polygon, new PolygonLayer().Type);
         }
 
         [Fact]

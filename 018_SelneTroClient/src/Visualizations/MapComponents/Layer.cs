@@ -14,8 +14,7 @@ namespace SelneTro.Client.Visualizations.MapComponents
     {
         public Layer()
         {
-            // Subclasses never set "type", so PointLayerDef, Polygon3LayerDef and the others
-            // report Polygon unless the caller assigns Type.
+            // Polygon by default; the point and polygon3 layers set their own type.
             Set<LayerType>("type", LayerType.Polygon);
             Set<string>("version", "");
             Set<string>("cId", "");
@@ -132,6 +131,7 @@ namespace SelneTro.Client.Visualizations.MapComponents
     {
         public PointLayerDef()
         {
+            Set<LayerType>("type", LayerType.Point);
             // A fresh hypercube definition per instance, not shared between layers.
             Set<VisualizationHyperCubeDef>("qHyperCubeDef", new VisualizationHyperCubeDef());
             Set<bool>("useSize", true);
@@ -198,6 +198,7 @@ namespace SelneTro.Client.Visualizations.MapComponents
     {
         public Polygon3LayerDef()
         {
+            Set<LayerType>("type", LayerType.Polygon3);
             // This hypercube belongs to the layer itself. It is separate from the one created
             // inside Polygon3LayerGeodataDef.
             Set<VisualizationHyperCubeDef>("qHyperCubeDef", new VisualizationHyperCubeDef());
@@ -296,6 +297,7 @@ namespace SelneTro.Client.Visualizations.MapComponents
     {
         public PointLayer()
         {
+            Set<LayerType>("type", LayerType.Point);
             Set<bool>("useSize", true);
             Set<int>("bubbleSizes", 8);
             Set<IEnumerable<int>>("rangeBubbleSizes", Enumerable.Empty<int>());
@@ -372,6 +374,7 @@ namespace SelneTro.Client.Visualizations.MapComponents
     {
         public Polygon3Layer()
         {
+            Set<LayerType>("type", LayerType.Polygon3);
             // geodata carries its own hypercube, separate from the layer's qHyperCube set below.
             Set<Polygon3LayerGeodata>("geodata", new Polygon3LayerGeodata());
             Set<string>("measureDef", "");

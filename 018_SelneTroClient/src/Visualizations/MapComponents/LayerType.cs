@@ -8,6 +8,10 @@ namespace SelneTro.Client.Visualizations.MapComponents
     public enum LayerType
     {
         [QixName("polygon")]
-        Polygon
+        Polygon,
+        [QixName("point")]
+        Point,
+        [QixName("polygon3")]
+        Polygon3
     }
 }
