@@ -21,12 +21,12 @@ namespace APIConnectorInterfaces
 
             if (paramValue is string)
             {
-                // String values are quoted, with any quote or backslash escaped.
-                return $"\"{paramKey}\":\"{((string)paramValue).Replace("\\", "\\\\").Replace("\"", "\\\"")}\"";
+                // String values are quoted, with any quote, backslash or control character escaped.
+                return $"\"{paramKey}\":{Newtonsoft.Json.JsonConvert.ToString((string)paramValue)}";
             }
 
-            // Other types use ToString as they are. For example, true gives "True".
-            return $"\"{paramKey}\":{paramValue}";
+            // Other types are written as JSON values. For example, true gives true and 1.5 gives 1.5 in any culture.
+            return $"\"{paramKey}\":{Newtonsoft.Json.JsonConvert.SerializeObject(paramValue)}";
         }
 
         public override string ToString()

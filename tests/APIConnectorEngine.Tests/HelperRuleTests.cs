@@ -46,6 +46,26 @@ namespace APIConnectorEngine.Tests
         }
 
         [Fact]
+        public void JsonParamsGiveValidJsonWhateverTheValueAndCulture()
+        {
+            var before = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var text = JsonParameterHelper.Get(new IJsonParam[] { new JsonParam("s", "say \"hi\"\\\n"), new JsonParam("b", true), new JsonParam("d", 1.5) });
+                Assert.DoesNotContain("\n", text);
+                var json = Newtonsoft.Json.Linq.JObject.Parse(text);
+                Assert.Equal("say \"hi\"\\\n", (string)json["s"]);
+                Assert.True((bool)json["b"]);
+                Assert.Equal(1.5, (double)json["d"]);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = before;
+            }
+        }
+
+        [Fact]
         public void LocalhostUrlsAreRefusedAndOtherValuesPass()
         {
             var rule = new BlockLocalhostUrlValidationRule();
