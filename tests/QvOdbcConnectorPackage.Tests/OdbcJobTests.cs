@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
 using ConnectorHost;
+using GarvovexView.Qvx.QvxLibrary;
 using Xunit;
 
 namespace QvOdbcConnectorPackage.Tests
@@ -64,6 +66,25 @@ namespace QvOdbcConnectorPackage.Tests
             Assert.Contains("  Bob | Lyon | <null>" + Environment.NewLine + "  Chen | <null> | 100" + Environment.NewLine + "  4 rows", text);
             Assert.Contains("\"message\":\"ERROR (08001)> connection to server at", text);
             Assert.Contains("password authentication failed", text);
+        }
+
+        /// <summary>
+        /// A driver read through the engine's helper, whose helper exits at once: the connect answers
+        /// with an error instead of waiting for the helper's pipe for ever.
+        /// </summary>
+        [Fact]
+        public void ConnectThroughAHelperThatExitsAtOnceAnswersWithAnError()
+        {
+            using (var session = new ConnectorSession(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "QvOdbcConnectorPackage.exe"), "host-user",
+                "/appconfprop", "postgres-reading-strategy", "engine", "/appconfprop", "GarvovexEngineLocation", "/bin/false"))
+            {
+                var connect = Task.Run(() => session.Send(QvxCommand.QvxConnect, database.Connector(TestDatabase.Password)));
+                var answered = connect.Wait(TimeSpan.FromSeconds(30));
+                if (!answered) session.Process.Kill();
+                Assert.True(answered, "the connect never answered");
+                Assert.Equal(QvxResult.QVX_UNKNOWN_ERROR, connect.Result.Result);
+                Assert.Contains("exited", connect.Result.ErrorMessage);
+            }
         }
     }
 }

@@ -137,9 +137,14 @@ namespace Garvovex.Connectors.Odbc.QvConnect
                 }
                 _process.Start();
 
-                // Blocks until the helper opens the pipe given in its arguments; if the helper
-                // never connects, this waits indefinitely.
-                _namedPipeCommandServerStream.WaitForConnection();
+                // Waits until the helper opens the pipe given in its arguments; a helper that
+                // exits before it does makes the start fail.
+                var connection = _namedPipeCommandServerStream.WaitForConnectionAsync();
+                while (!connection.Wait(100))
+                {
+                    if (_process.HasExited)
+                        throw new Exception($"QvConnect process exited with code {_process.ExitCode} before opening the command pipe");
+                }
                 _started = true;
             }
             catch (Exception ex)
