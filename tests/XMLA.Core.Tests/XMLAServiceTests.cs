@@ -64,6 +64,21 @@ namespace XMLATests
         }
 
         [Fact]
+        public void Execute_RowWithoutItsLastCells_GetsEmptyCellsForThem()
+        {
+            using (var server = new SoapListener(request => SoapListener.Rowset("Execute", "<row><C0>2023</C0></row><row><C0>2024</C0><C1>5</C1></row>")))
+            {
+                var service = new XMLAService("127.0.0.1", server.Port, null, null);
+                var columns = new List<Column> { new Column { Name = "C0" }, new Column { Name = "C1" } };
+
+                var rows = service.Execute("Sample", "SELECT", columns, false).ToList();
+
+                Assert.Equal(new[] { "2023", "" }, rows[0].Cells);
+                Assert.Equal(new[] { "2024", "5" }, rows[1].Cells);
+            }
+        }
+
+        [Fact]
         public void Execute_ReadToItsEnd_ReleasesTheConnection_SoLaterExecutesAnswer()
         {
             using (var server = new SoapListener(request => SoapListener.Rowset("Execute", "<row><C0>2023</C0><C1>5</C1></row>")))

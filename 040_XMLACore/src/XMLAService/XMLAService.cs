@@ -445,6 +445,12 @@ namespace XMLA.Core.XMLAService
 								}
 								else if (reader.NodeType == XmlNodeType.EndElement && reader.Name == "row")
 								{
+									// Empty cells left out after the last element get an empty
+									// string too.
+									while (row.Cells.Count < columns.Count)
+									{
+										row.Cells.Add(string.Empty);
+									}
 									// With maxRowCount 5, rows with index 0 to 4 are yielded and
 									// the end of the sixth row stops reading.
 									if (isPreview && maxRowCount != null && rowIndex > maxRowCount - 1)
