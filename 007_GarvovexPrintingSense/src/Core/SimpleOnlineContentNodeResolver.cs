@@ -54,7 +54,11 @@ namespace Garvovex.Printing.Sense.Core
             _currentFilterSettings = new FilterSettings();
 
             _cancellationToken = _cancellationTokenSource.Token;
-            Task.Run(ConsumeAndProcess, _cancellationTokenSource.Token);
+            // The task holds the resolver only weakly, so a dropped resolver is finalized and the loop stops.
+            var owner = new WeakReference<SimpleOnlineContentNodeResolver>(this);
+            var queue = _queue;
+            var cancellationToken = _cancellationToken;
+            Task.Run(() => ConsumeAndProcess(owner, queue, cancellationToken), cancellationToken);
         }
 
         private void Stop()
@@ -75,24 +79,26 @@ namespace Garvovex.Printing.Sense.Core
         /// Requests that share the same filter pile up in the batch, which is sent when the queue
         /// drains or when the filter has to change.
         /// </summary>
-        private void ConsumeAndProcess()
+        private static void ConsumeAndProcess(WeakReference<SimpleOnlineContentNodeResolver> owner, BlockingCollection<IContentNodeRequest> queue, CancellationToken cancellationToken)
         {
-            while (!_cancellationToken.IsCancellationRequested)
+            while (!cancellationToken.IsCancellationRequested)
             {
+                SimpleOnlineContentNodeResolver resolver;
                 // An empty queue means no more requests are waiting right now, so the batch is
                 // flushed instead of being held.
-                if(_queue.Count == 0)
+                if(queue.Count == 0 && owner.TryGetTarget(out resolver))
                 {
-                    ProcessCurrentBatch();
+                    resolver.ProcessCurrentBatch();
                 }
 
                 IContentNodeRequest request;
                 // The one second timeout keeps the loop checking for cancellation even when
-                // nothing is queued.
-                _queue.TryTake(out request, 1000);
-                if (request != null)
+                // nothing is queued; the resolver is not held while waiting.
+                resolver = null;
+                queue.TryTake(out request, 1000);
+                if (request != null && owner.TryGetTarget(out resolver))
                 {
-                    ProcessNextRequest(request);
+                    resolver.ProcessNextRequest(request);
                 }
             }
         }
