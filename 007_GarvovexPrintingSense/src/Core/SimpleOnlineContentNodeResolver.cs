@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -83,22 +84,34 @@ namespace Garvovex.Printing.Sense.Core
         {
             while (!cancellationToken.IsCancellationRequested)
             {
-                SimpleOnlineContentNodeResolver resolver;
-                // An empty queue means no more requests are waiting right now, so the batch is
-                // flushed instead of being held.
-                if(queue.Count == 0 && owner.TryGetTarget(out resolver))
+                SimpleOnlineContentNodeResolver resolver = null;
+                try
                 {
-                    resolver.ProcessCurrentBatch();
-                }
+                    // An empty queue means no more requests are waiting right now, so the batch is
+                    // flushed instead of being held.
+                    if(queue.Count == 0 && owner.TryGetTarget(out resolver))
+                    {
+                        resolver.ProcessCurrentBatch();
+                    }
 
-                IContentNodeRequest request;
-                // The one second timeout keeps the loop checking for cancellation even when
-                // nothing is queued; the resolver is not held while waiting.
-                resolver = null;
-                queue.TryTake(out request, 1000);
-                if (request != null && owner.TryGetTarget(out resolver))
+                    IContentNodeRequest request;
+                    // The one second timeout keeps the loop checking for cancellation even when
+                    // nothing is queued; the resolver is not held while waiting.
+                    resolver = null;
+                    queue.TryTake(out request, 1000);
+                    if (request != null && owner.TryGetTarget(out resolver))
+                    {
+                        resolver.ProcessNextRequest(request);
+                    }
+                }
+                catch (Exception ex)
                 {
-                    resolver.ProcessNextRequest(request);
+                    // A failure is reported and the loop goes on with the next request; the pending batch
+                    // is dropped and, as the navigator's selections are unknown, the next filtered request
+                    // rebuilds them from the no-selection bookmark.
+                    Trace.TraceError("SimpleOnlineContentNodeResolver: request failed: {0}", ex);
+                    resolver._currentContentRequestBatch.Clear();
+                    resolver._currentFilterSettings = null;
                 }
             }
         }
